@@ -1,0 +1,19 @@
+public struct Point2
+{
+    public int X;
+    public int Y;
+
+    public void SerializePoint(NetworkBuffer buffer)
+    {
+        buffer.CBCCEBKLNJJ();
+        buffer.PLCPKFPCCIH(8);
+        buffer.KDELCADJEHB(X);
+        buffer.APJCDEAHLHN(Y);
+    }
+    
+    public void DeserializePoint(NetworkBuffer buffer)
+    {
+        X = buffer.IIIOOFEFGJK();
+        Y = buffer.IIIOOFEFGJK();
+    }
+}

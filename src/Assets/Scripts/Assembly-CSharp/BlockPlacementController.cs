@@ -1,0 +1,437 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class BlockPlacementController : ChainedPartBase
+{
+    public UnityEngine.GameObject PlacementPreview;
+    public UnityEngine.GameObject PlacedPreview;
+    public UnityEngine.GameObject MirrorProxy;
+    public UnityEngine.Transform LineRoot;
+    public UnityEngine.GameObject BlockPrefab;
+    public UnityEngine.AudioSource PlaceAudio;
+    public BlockPlacer2 Placer;
+    public DraggingPreviewUpdater DragUpdater;
+    public UnityEngine.Vector3 DragStart;
+    public UnityEngine.Vector3 DragEnd;
+    public bool IsDragging;
+    private float lastActionTime;
+
+    public void UpdatePlacement()
+    {
+        if (IsDragging)
+        {
+            DragUpdater.Update();
+        }
+        else
+        {
+            Placer.RotateQuarterTurn();
+        }
+    }
+
+    public void ProcessPlacementInput()
+    {
+        if (UnityEngine.Time.time - lastActionTime < 0.1f)
+        {
+            return;
+        }
+        if (IsDragging)
+        {
+            if (PlacedPreview.activeSelf && !PlacedPreview.GetComponent<Preview>().IsCollided)
+            {
+                GameObject _Mb;
+                GameObject[] _Boxes = SpawnBlocks(out _Mb, UseGrid);
+                PlaceBlocks(_Mb, _Boxes);
+            }
+            SetDragging(false);
+        }
+        else
+        {
+            if (UseGrid)
+            {
+                if (PlacementPreview.activeSelf && !PlacementPreview.GetComponent<Preview>().IsCollided)
+                {
+                    SetDragging(true);
+                    DragStart = PlacementPreview.transform.position;
+                    GameObject _Mb;
+                    GameObject[] _Boxes = SpawnBlocks(out _Mb, UseGrid);
+                    PlaceBlocks(_Mb, _Boxes);
+                    SetDragging(false);
+                }
+            }
+            else
+            {
+                SetDragging(true);
+            }
+        }
+    }
+
+    public static bool UseGrid = false;
+
+    public void HideAllPreviews()
+    {
+        PlacementPreview.SetActive(false);
+        PlacedPreview.SetActive(false);
+        MirrorProxy.SetActive(false);
+    }
+
+    public void HidePreviews()
+    {
+        PlacementPreview.SetActive(false);
+        PlacedPreview.SetActive(false);
+        MirrorProxy.SetActive(false);
+    }
+
+    public void ResetPreviews()
+    {
+        PlacementPreview.SetActive(false);
+        PlacedPreview.SetActive(false);
+        MirrorProxy.SetActive(false);
+    }
+
+    public void ShowStartPreview()
+    {
+        PlacementPreview.SetActive(true);
+        PlacedPreview.SetActive(false);
+        MirrorProxy.SetActive(false);
+    }
+
+    public void ConfirmDragPreview()
+    {
+        if (IsDragging)
+        {
+            if (!(bool)((UnityEngine.Object)LineRoot))
+            {
+                SetDragging(false);
+            }
+            else
+            {
+                DragUpdater.SnapPreviewToSurfaceBackward();
+            }
+        }
+        else
+        {
+            Placer.UpdatePlacementMedium();
+        }
+    }
+
+    public void ShowPreviewPair()
+    {
+        PlacementPreview.SetActive(true);
+        PlacedPreview.SetActive(true);
+        MirrorProxy.SetActive(false);
+    }
+
+    private UnityEngine.GameObject[] SpawnBlocks(out UnityEngine.GameObject firstBlock, bool singleBlock)
+    {
+        UnityEngine.Vector3 a = ((UnityEngine.Component)LineRoot).transform.InverseTransformPoint(DragStart);
+        UnityEngine.Vector3 b = ((UnityEngine.Component)LineRoot).transform.InverseTransformPoint(DragEnd);
+        float _SubX = b.x - a.x;
+        float _NumCols = Mathf.Abs(b.x - a.x);
+        if (_NumCols == 0) {
+            _NumCols = 1;
+        }
+        float _StepX = _SubX / _NumCols;
+        List<GameObject> spawned = new List<GameObject>();
+        firstBlock = null;
+        
+        if (singleBlock == false)
+        {
+            for (int _CountX = 0; _CountX <= Mathf.RoundToInt(_NumCols); _CountX++)
+            {
+                float _X = a.x + (_CountX * _StepX);
+                float _SubZ = b.z - a.z;
+                float _NumLines = Mathf.Abs(b.z - a.z);
+                if (_NumLines == 0) {
+                    _NumLines = 1;
+                }
+                float _StepZ = _SubZ / _NumLines;
+                for (int _CountZ = 0; _CountZ <= Mathf.RoundToInt(_NumLines); _CountZ++)
+                {
+                    float _Z = a.z + (_CountZ * _StepZ);
+                    // Rows, Y (Vertical)
+                    float _SubY = b.y - a.y;
+                    float _NumRows = Mathf.Abs(b.y - a.y);
+                    if (_NumRows == 0) {
+                        _NumRows = 1;
+                    }
+                    float _StepY = _SubY / _NumRows;
+                    for (int _CountRow = 0; _CountRow <= Mathf.RoundToInt(_NumRows); _CountRow++)
+                    {
+                        float _Y = a.y + (_CountRow * _StepY);
+                        Vector3 point = new Vector3(_X, _Y, _Z);
+                        UnityEngine.Debug.Log("point: " + point);
+                        Vector3 worldPoint = ((UnityEngine.Component)LineRoot).transform.TransformPoint(point);
+                        UnityEngine.GameObject neww = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(BlockPrefab, worldPoint, ((UnityEngine.Component)LineRoot).transform.rotation);
+                        spawned.Add(neww); // add spawned cube to array list
+                        if (_CountX == 0 && _CountZ == 0 && _CountRow == 0)
+                        {
+                            firstBlock = neww;
+                        }
+                    }
+                }
+            }
+        }
+        else
+        {
+            Vector3 _X = a;
+            Vector3 worldPoint = ((UnityEngine.Component)LineRoot).transform.TransformPoint(_X);
+            UnityEngine.GameObject neww = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(BlockPrefab, worldPoint, ((UnityEngine.Component)LineRoot).transform.rotation);
+            spawned.Add(neww); // add spawned cube to array list
+            firstBlock = neww;
+        }
+        return spawned.ToArray();
+    }
+
+    private void SetDragging(bool dragging)
+    {
+        IsDragging = dragging;
+        if (dragging == true)
+        {
+            if ((bool)((UnityEngine.Object)Placer.AttachedTransform))
+            {
+                PlacementPreview.SetActive(false);
+                LineRoot = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(PlacementPreview, PlacementPreview.transform.position, PlacementPreview.transform.rotation).transform;
+                TerrainRootProxy component = ((UnityEngine.Component)Placer.AttachedTransform).GetComponent<TerrainRootProxy>();
+                if (!(bool)((UnityEngine.Object)component))
+                {
+                    ((UnityEngine.Component)LineRoot).transform.parent = ((UnityEngine.Component)Placer.AttachedTransform).transform;
+                }
+                MirrorProxy.GetComponent<MirrorPositionRotation>().Target = ((UnityEngine.Component)LineRoot).transform;
+            }
+        }
+        else
+        {
+            PlacedPreview.SetActive(false);
+            MirrorProxy.GetComponent<MirrorPositionRotation>().Target = PlacementPreview.transform;
+            if ((bool)((UnityEngine.Object)LineRoot))
+            {
+                UnityEngine.Object.Destroy((UnityEngine.Object)((UnityEngine.Component)LineRoot).gameObject);
+            }
+        }
+        MirrorProxy.SetActive(dragging);
+    }
+
+    public void ResetActionTimer(string actionName)
+    {
+        lastActionTime = UnityEngine.Time.time;
+    }
+
+    public void RestartActionTimer(string actionName)
+    {
+        lastActionTime = UnityEngine.Time.time;
+    }
+
+    private void PlaceBlocks(UnityEngine.GameObject firstBlock, UnityEngine.GameObject[] blocks)
+    {
+        Preview _Pre = PlacedPreview.GetComponentInChildren<Preview>();
+        if (_Pre == null)
+        {
+            return;
+        }
+        if (_Pre.IsCollided)
+        {
+            return;
+        }
+        UnityEngine.Transform parent = Placer.AttachedTransform;
+        if (((UnityEngine.Object)Placer.AttachedTransform) == (UnityEngine.Object)null)
+        {
+            return;
+        }
+
+        if (((UnityEngine.Component)parent).tag.Equals("Terrain")) {
+            parent = ((UnityEngine.Component)parent).GetComponent<TerrainRootProxy>().Root.transform;
+        }
+        Block _B = ((UnityEngine.Component)Placer.AttachedTransform).GetComponent<Block>();
+        if (_B != null)
+        {
+            parent = ((UnityEngine.Component)_B.Root).transform;
+        }
+        PlacedPreview.SetActive(false);
+        MultiBlock _NMoCom = firstBlock.GetComponent<MultiBlock>();
+        foreach (GameObject gameObject in blocks)
+        {
+            gameObject.transform.parent = parent;
+        }
+        PlaceAudio.clip = _NMoCom.PlaceSound;
+        PlaceAudio.Play();
+        if (_B != null)
+        {
+            if (!_B.IsThereBearing(firstBlock))
+            {
+                foreach (GameObject gameObject3 in blocks)
+                {
+                    MultiBlock _MommponentInChildren = gameObject3.GetComponent<MultiBlock>();
+                    _MommponentInChildren.SetRoot(_B.Root);
+                }
+            } else {
+                GameObject gameObject = new GameObject("object");
+                Root _R = gameObject.AddComponent<Root>();
+                Rigidbody rb = gameObject.AddComponent<Rigidbody>();
+                gameObject.transform.position = ((UnityEngine.Component)_B.Root).transform.position;
+                gameObject.transform.rotation = ((UnityEngine.Component)_B).transform.rotation;
+                firstBlock.transform.parent = ((UnityEngine.Component)_R).transform;
+                foreach (GameObject gameObject3 in blocks)
+                {
+                    gameObject3.transform.parent = ((UnityEngine.Component)_R).transform;
+                    MultiBlock _MommponentInChildren = gameObject3.GetComponent<MultiBlock>();
+                    _MommponentInChildren.SetRoot(_R);
+                }
+                ConfigurableJoint _Cointoint = gameObject.AddComponent<ConfigurableJoint>();
+                ((UnityEngine.Joint)_Cointoint).massScale = 1f;
+                _R.MultiblockAttachedToBearing = _NMoCom;
+                if ((UnityEngine.Object)((UnityEngine.Component)_B.Root).GetComponent<Rigidbody>() != (UnityEngine.Object)null)
+                {
+                    Rigidbody rigidbody = ((UnityEngine.Component)_B.Root).GetComponent<Rigidbody>();
+                    ((UnityEngine.Joint)_Cointoint).connectedBody = rigidbody;
+                    if (rigidbody.isKinematic) {
+                        PartChainController.Instance.AddStaticPart(rb);
+                    }
+                }
+                else
+                {
+                    ((UnityEngine.Joint)_Cointoint).connectedBody = (Rigidbody)null;
+                }
+                GameObject _NamentInChildren = _B.GetBearing(Placer.HitPoint + Placer.HitNormal);
+                
+                _Cointoint.angularXMotion = ConfigurableJointMotion.Locked;
+                _Cointoint.angularYMotion = ConfigurableJointMotion.Locked;
+                _Cointoint.angularZMotion = ConfigurableJointMotion.Locked;
+                switch (_B.GetSideByPosition(Placer.HitPoint + Placer.HitNormal))
+                {
+                    case BearingSide.Forward:
+                        _Cointoint.angularZMotion = ConfigurableJointMotion.Free;
+                        _B.ForwardBearingJoint = _Cointoint;
+                        _B.Root.BearingJoints.Add(_Cointoint);
+                        break;
+                    case BearingSide.Back:
+                        _Cointoint.angularZMotion = ConfigurableJointMotion.Free;
+                        _B.BackBearingJoint = _Cointoint;
+                        _B.Root.BearingJoints.Add(_Cointoint);
+                        break;
+                    case BearingSide.Right:
+                        _Cointoint.angularXMotion = ConfigurableJointMotion.Free;
+                        _B.RightBearingJoint = _Cointoint;
+                        _B.Root.BearingJoints.Add(_Cointoint);
+                        break;
+                    case BearingSide.Left:
+                        _Cointoint.angularXMotion = ConfigurableJointMotion.Free;
+                        _B.LeftBearingJoint = _Cointoint;
+                        _B.Root.BearingJoints.Add(_Cointoint);
+                        break;
+                    case BearingSide.Up:
+                        _Cointoint.angularYMotion = ConfigurableJointMotion.Free;
+                        _B.UpBearingJoint = _Cointoint;
+                        _B.Root.BearingJoints.Add(_Cointoint);
+                        break;
+                    case BearingSide.Bottom:
+                        _Cointoint.angularYMotion = ConfigurableJointMotion.Free;
+                        _B.DownBearingJoint = _Cointoint;
+                        _B.Root.BearingJoints.Add(_Cointoint);
+                        break;
+                }
+                _Cointoint.xMotion = (_Cointoint.yMotion = (_Cointoint.zMotion = ConfigurableJointMotion.Locked));
+                _Cointoint.angularXDrive = GameConfig.LooseJointDrive;
+                _Cointoint.angularYZDrive = GameConfig.LooseJointDrive;
+                Bearing _Nemponent = _NamentInChildren.GetComponentInChildren<Bearing>();
+                if (_Nemponent.IsControlledByEngine)
+                {
+                    _Cointoint.angularXDrive = GameConfig.StiffJointDrive;
+                    _Cointoint.angularYZDrive = GameConfig.StiffJointDrive;
+                }
+                else if (_Nemponent.IsControlledBySeat)
+                {
+                    _Cointoint.angularXDrive = GameConfig.SpringJointDrive;
+                    _Cointoint.angularYZDrive = GameConfig.SpringJointDrive;
+                }
+                else if (_Nemponent.IsControlledByController)
+                {
+                    _Cointoint.angularXDrive = GameConfig.HeavyJointDrive;
+                    _Cointoint.angularYZDrive = GameConfig.HeavyJointDrive;
+                }
+                ((UnityEngine.Joint)_Cointoint).enableCollision = true;
+                Vector3 anchor = gameObject.transform.InverseTransformPoint(((UnityEngine.Component)_B).transform.position);
+                ((UnityEngine.Joint)_Cointoint).anchor = anchor;
+                InitialRotation _IationtialRotation = gameObject.AddComponent<InitialRotation>();
+                if ((UnityEngine.Object)((UnityEngine.Joint)_Cointoint).connectedBody == (UnityEngine.Object)null) {
+                    _IationtialRotation.Rotation = gameObject.transform.localRotation;
+                    _IationtialRotation.Position = gameObject.transform.localPosition;
+                } else {
+                    _IationtialRotation.Position = ((UnityEngine.Component )((UnityEngine.Joint)_Cointoint).connectedBody).transform.InverseTransformPoint(gameObject.transform.position);
+                    _IationtialRotation.Rotation = UnityEngine.Quaternion.Inverse(((UnityEngine.Component)((UnityEngine.Joint)_Cointoint).connectedBody).transform.rotation) * gameObject.transform.rotation;
+                }
+            }
+        }
+        else
+        {
+            if (((UnityEngine.Component)Placer.AttachedTransform).tag.Equals("Terrain"))
+            {
+                _NMoCom.SetGrounded(true);
+                foreach (GameObject gameObject4 in blocks)
+                {
+                    MultiBlock _MommponentInChildren = gameObject4.GetComponent<MultiBlock>();
+                    _MommponentInChildren.SetRoot(((UnityEngine.Component)Placer.AttachedTransform).GetComponent<TerrainRootProxy>().Root.GetComponent<Root>());
+                }
+            }
+        }
+        Root _Rrit = _NMoCom.Root;
+        UnityEngine.Debug.Log("put in root");
+        HashSet<BlockMeshController> _UnityGitHashSet = new HashSet<BlockMeshController>();
+        List<MultiBlock> _List = new List<MultiBlock>();
+        foreach (GameObject gameObject5 in blocks)
+        {
+            MultiBlock _MommponentInChildren2 = gameObject5.GetComponent<MultiBlock>();
+            _List.Add(_MommponentInChildren2);
+            (_Rrit).Put(_MommponentInChildren2, false);
+            BlockMeshController _Chunk = _Rrit.MeshCombiner.IHLDBOIILMG(_MommponentInChildren2);
+            if (_Chunk != null)
+            {
+                _UnityGitHashSet.Add(_Chunk);
+            }
+            else
+            {
+                UnityEngine.Debug.Log("chunk is NULL");
+            }
+        }
+        if (MultiplayerManager.Instance) {
+            _Rrit.GetComponent<NetworkRoot>().SendSyncCommandAddManyMultiblocks(_List.ToArray());
+        }
+        foreach (BlockMeshController _Chunk2 in _UnityGitHashSet)
+        {
+            _Chunk2.RebuildEveryTypeMesh();
+        }
+        (_Rrit).RecalculateMass();
+        (_Rrit).RecetCenterOfMass();
+    }
+
+    public void HandleFixedUpdate()
+    {
+        if (IsDragging)
+        {
+            if (!(bool)((UnityEngine.Object)LineRoot))
+            {
+                SetDragging(false);
+            }
+            else
+            {
+                DragUpdater.FixedUpdate();
+            }
+        }
+        else
+        {
+            Placer.EMHFLPGDCFD();
+        }
+    }
+
+    public void HandleLateUpdate()
+    {
+        if (IsDragging)
+        {
+            DragUpdater.ToggleRotateOnRunOnUiThread();
+        }
+        else
+        {
+            Placer.AdjustRotationOnPress2();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PanelArgs : System.EventArgs
+{
+    public ChainedPartBase Panel; 
+}

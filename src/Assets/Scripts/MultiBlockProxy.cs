@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MultiBlockProxy : MonoBehaviour
+{
+  public MultiBlock MultiBlock;
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class MyWeaponSubsystem : MonoBehaviour
+{
+    private void Start()
+    {
+
+    }
+
+    private void Update()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class InitialRotation : MonoBehaviour
+{
+	public Quaternion Rotation;
+
+	public Vector3 Position;
+}

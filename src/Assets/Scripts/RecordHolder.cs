@@ -1,0 +1,5 @@
+public class RecordHolder {
+    public int FirstNumber;
+    public int SecondNumber;
+    public string Label;
+}

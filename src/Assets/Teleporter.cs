@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Teleporter : MonoBehaviour
+{
+
+    
+    public Transform Point;
+
+    void OnCollisionEnter(Collision collision)
+    {
+        collision.transform.position = Point.position;
+    }
+
+}

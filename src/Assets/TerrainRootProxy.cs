@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+public class TerrainRootProxy : MonoBehaviour
+{
+    public GameObject Root;
+}

@@ -1,0 +1,715 @@
+public struct RecordState
+{
+    public bool IsEnabled;
+    public bool IsVisible;
+    public int Priority;
+    public string Title;
+
+    public void DeserializeVariant01(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.NBAEKOLJKEG();
+        IsVisible = buffer.JLFFCONPNLI();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.NNCGAPBANKG();
+    }
+
+    public void DeserializeVariant02(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.JLFFCONPNLI();
+        IsVisible = buffer.NBAEKOLJKEG();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.NELADMBKAID();
+    }
+
+    public void SerializeVariant01(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.AEIIKPDGPHF(110);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.AEIIKPDGPHF(Priority);
+        buffer.KKAGBCIDEFO(Title);
+    }
+
+    public void DeserializeVariant03(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.NBAEKOLJKEG();
+        IsVisible = buffer.NBAEKOLJKEG();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.FAPGKCCBEAB();
+    }
+
+    public void DeserializeVariant04(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.JLFFCONPNLI();
+        IsVisible = buffer.JLFFCONPNLI();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.HJOFPAKEIBG();
+    }
+
+    public void DeserializeVariant05(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.JLFFCONPNLI();
+        IsVisible = buffer.JLFFCONPNLI();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.FAPGKCCBEAB();
+    }
+
+    public void SerializeVariant02(NetworkBuffer buffer)
+    {
+        buffer.CBCCEBKLNJJ();
+        buffer.PLCPKFPCCIH(158);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.PLCPKFPCCIH(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void DeserializeVariant06(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.NBAEKOLJKEG();
+        IsVisible = buffer.NBAEKOLJKEG();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.FAPGKCCBEAB();
+    }
+
+    public void SerializeVariant03(NetworkBuffer buffer)
+    {
+        buffer.IPKACDDIMGM();
+        buffer.ODIIJGLBHHF(21);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.AEIIKPDGPHF(Priority);
+        buffer.KKAGBCIDEFO(Title);
+    }
+
+    public void SerializeVariant04(NetworkBuffer buffer)
+    {
+        buffer.IPKACDDIMGM();
+        buffer.ODIIJGLBHHF(-63);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.PLCPKFPCCIH(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant05(NetworkBuffer buffer)
+    {
+        buffer.IPKACDDIMGM();
+        buffer.AEIIKPDGPHF(158);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.ODIIJGLBHHF(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant06(NetworkBuffer buffer)
+    {
+        buffer.CBCCEBKLNJJ();
+        buffer.KDELCADJEHB(65);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.PLCPKFPCCIH(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void DeserializeVariant07(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.JLFFCONPNLI();
+        IsVisible = buffer.JLFFCONPNLI();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.FAPGKCCBEAB();
+    }
+
+    public void DeserializeVariant08(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.NBAEKOLJKEG();
+        IsVisible = buffer.JLFFCONPNLI();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.NELADMBKAID();
+    }
+
+    public void SerializeVariant07(NetworkBuffer buffer)
+    {
+        buffer.CBCCEBKLNJJ();
+        buffer.AEIIKPDGPHF(-167);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.ODIIJGLBHHF(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant08(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.APJCDEAHLHN(-2);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.APJCDEAHLHN(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant09(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.ODIIJGLBHHF(26);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.AEIIKPDGPHF(Priority);
+        buffer.KKAGBCIDEFO(Title);
+    }
+
+    public void SerializeVariant10(NetworkBuffer buffer)
+    {
+        buffer.CBCCEBKLNJJ();
+        buffer.PLCPKFPCCIH(93);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.PLCPKFPCCIH(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant11(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.ODIIJGLBHHF(-182);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.ODIIJGLBHHF(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant12(NetworkBuffer buffer)
+    {
+        buffer.CBCCEBKLNJJ();
+        buffer.AEIIKPDGPHF(140);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.PLCPKFPCCIH(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant13(NetworkBuffer buffer)
+    {
+        buffer.CBCCEBKLNJJ();
+        buffer.AEIIKPDGPHF(-135);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.PLCPKFPCCIH(Priority);
+        buffer.KKAGBCIDEFO(Title);
+    }
+
+    public void SerializeVariant14(NetworkBuffer buffer)
+    {
+        buffer.CBCCEBKLNJJ();
+        buffer.ODIIJGLBHHF(-58);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.ODIIJGLBHHF(Priority);
+        buffer.KKAGBCIDEFO(Title);
+    }
+
+    public void SerializeVariant15(NetworkBuffer buffer)
+    {
+        buffer.IPKACDDIMGM();
+        buffer.AEIIKPDGPHF(-12);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.APJCDEAHLHN(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void DeserializeVariant09(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.JLFFCONPNLI();
+        IsVisible = buffer.JLFFCONPNLI();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.FAPGKCCBEAB();
+    }
+
+    public void SerializeVariant16(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.AEIIKPDGPHF(166);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.AEIIKPDGPHF(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant17(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.ODIIJGLBHHF(92);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.KDELCADJEHB(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant18(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.PLCPKFPCCIH(-147);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.KDELCADJEHB(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant19(NetworkBuffer buffer)
+    {
+        buffer.CBCCEBKLNJJ();
+        buffer.KDELCADJEHB(-7);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.PLCPKFPCCIH(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void DeserializeVariant10(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.NBAEKOLJKEG();
+        IsVisible = buffer.JLFFCONPNLI();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.HJOFPAKEIBG();
+    }
+
+    public void DeserializeVariant11(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.NBAEKOLJKEG();
+        IsVisible = buffer.JLFFCONPNLI();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.NNCGAPBANKG();
+    }
+
+    public void SerializeVariant20(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.APJCDEAHLHN(66);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.PLCPKFPCCIH(Priority);
+        buffer.KKAGBCIDEFO(Title);
+    }
+
+    public void DeserializeVariant12(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.JLFFCONPNLI();
+        IsVisible = buffer.NBAEKOLJKEG();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.NELADMBKAID();
+    }
+
+    public void SerializeVariant21(NetworkBuffer buffer)
+    {
+        buffer.CBCCEBKLNJJ();
+        buffer.APJCDEAHLHN(-45);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.ODIIJGLBHHF(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant22(NetworkBuffer buffer)
+    {
+        buffer.IPKACDDIMGM();
+        buffer.ODIIJGLBHHF(-27);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.ODIIJGLBHHF(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant23(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.PLCPKFPCCIH(-40);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.KDELCADJEHB(Priority);
+        buffer.KKAGBCIDEFO(Title);
+    }
+
+    public void SerializeVariant24(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.APJCDEAHLHN(-46);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.AEIIKPDGPHF(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void DeserializeVariant13(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.JLFFCONPNLI();
+        IsVisible = buffer.JLFFCONPNLI();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.HJOFPAKEIBG();
+    }
+
+    public void DeserializeVariant14(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.JLFFCONPNLI();
+        IsVisible = buffer.JLFFCONPNLI();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.FAPGKCCBEAB();
+    }
+
+    public void DeserializeVariant15(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.JLFFCONPNLI();
+        IsVisible = buffer.NBAEKOLJKEG();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.HJOFPAKEIBG();
+    }
+
+    public void DeserializeVariant16(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.JLFFCONPNLI();
+        IsVisible = buffer.NBAEKOLJKEG();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.NELADMBKAID();
+    }
+
+    public void SerializeVariant25(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.AEIIKPDGPHF(-158);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.ODIIJGLBHHF(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant26(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.ODIIJGLBHHF(-80);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.APJCDEAHLHN(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant27(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.KDELCADJEHB(178);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.PLCPKFPCCIH(Priority);
+        buffer.KKAGBCIDEFO(Title);
+    }
+
+    public void DeserializeVariant17(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.JLFFCONPNLI();
+        IsVisible = buffer.NBAEKOLJKEG();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.NELADMBKAID();
+    }
+
+    public void DeserializeVariant18(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.JLFFCONPNLI();
+        IsVisible = buffer.NBAEKOLJKEG();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.HJOFPAKEIBG();
+    }
+
+    public void SerializeVariant28(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.APJCDEAHLHN(-17);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.PLCPKFPCCIH(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant29(NetworkBuffer buffer)
+    {
+        buffer.IPKACDDIMGM();
+        buffer.APJCDEAHLHN(-149);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.PLCPKFPCCIH(Priority);
+        buffer.KKAGBCIDEFO(Title);
+    }
+
+    public void DeserializeVariant19(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.JLFFCONPNLI();
+        IsVisible = buffer.JLFFCONPNLI();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.NNCGAPBANKG();
+    }
+
+    public void DeserializeVariant20(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.NBAEKOLJKEG();
+        IsVisible = buffer.JLFFCONPNLI();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.HJOFPAKEIBG();
+    }
+
+    public void DeserializeVariant21(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.JLFFCONPNLI();
+        IsVisible = buffer.JLFFCONPNLI();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.NNCGAPBANKG();
+    }
+
+    public void SerializeVariant30(NetworkBuffer buffer)
+    {
+        buffer.CBCCEBKLNJJ();
+        buffer.KDELCADJEHB(-100);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.AEIIKPDGPHF(Priority);
+        buffer.KKAGBCIDEFO(Title);
+    }
+
+    public void SerializeVariant31(NetworkBuffer buffer)
+    {
+        buffer.CBCCEBKLNJJ();
+        buffer.KDELCADJEHB(119);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.PLCPKFPCCIH(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant32(NetworkBuffer buffer)
+    {
+        buffer.IPKACDDIMGM();
+        buffer.ODIIJGLBHHF(-135);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.AEIIKPDGPHF(Priority);
+        buffer.KKAGBCIDEFO(Title);
+    }
+
+    public void SerializeVariant33(NetworkBuffer buffer)
+    {
+        buffer.IPKACDDIMGM();
+        buffer.ODIIJGLBHHF(86);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.PLCPKFPCCIH(Priority);
+        buffer.KKAGBCIDEFO(Title);
+    }
+
+    public void SerializeVariant34(NetworkBuffer buffer)
+    {
+        buffer.IPKACDDIMGM();
+        buffer.APJCDEAHLHN(-93);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.AEIIKPDGPHF(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant35(NetworkBuffer buffer)
+    {
+        buffer.CBCCEBKLNJJ();
+        buffer.APJCDEAHLHN(-148);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.APJCDEAHLHN(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant36(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.AEIIKPDGPHF(36);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.ODIIJGLBHHF(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void DeserializeVariant22(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.NBAEKOLJKEG();
+        IsVisible = buffer.NBAEKOLJKEG();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.NELADMBKAID();
+    }
+
+    public void SerializeVariant37(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.PLCPKFPCCIH(-45);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.APJCDEAHLHN(Priority);
+        buffer.KKAGBCIDEFO(Title);
+    }
+
+    public void SerializeVariant38(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.PLCPKFPCCIH(-79);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.APJCDEAHLHN(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void DeserializeVariant23(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.JLFFCONPNLI();
+        IsVisible = buffer.JLFFCONPNLI();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.HJOFPAKEIBG();
+    }
+
+    public void SerializeVariant39(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.KDELCADJEHB(-108);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.KDELCADJEHB(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant40(NetworkBuffer buffer)
+    {
+        buffer.IPKACDDIMGM();
+        buffer.KDELCADJEHB(1001);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.KDELCADJEHB(Priority);
+        buffer.KKAGBCIDEFO(Title);
+    }
+
+    public void SerializeVariant41(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.ODIIJGLBHHF(186);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.AEIIKPDGPHF(Priority);
+        buffer.KKAGBCIDEFO(Title);
+    }
+
+    public void DeserializeVariant24(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.NBAEKOLJKEG();
+        IsVisible = buffer.NBAEKOLJKEG();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.FAPGKCCBEAB();
+    }
+
+    public void DeserializeVariant25(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.NBAEKOLJKEG();
+        IsVisible = buffer.JLFFCONPNLI();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.HJOFPAKEIBG();
+    }
+
+    public void SerializeVariant42(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.ODIIJGLBHHF(80);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.KDELCADJEHB(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void DeserializeVariant26(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.JLFFCONPNLI();
+        IsVisible = buffer.NBAEKOLJKEG();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.NELADMBKAID();
+    }
+
+    public void DeserializeVariant27(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.NBAEKOLJKEG();
+        IsVisible = buffer.NBAEKOLJKEG();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.NNCGAPBANKG();
+    }
+
+    public void DeserializeVariant28(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.NBAEKOLJKEG();
+        IsVisible = buffer.NBAEKOLJKEG();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.FAPGKCCBEAB();
+    }
+
+    public void SerializeVariant43(NetworkBuffer buffer)
+    {
+        buffer.IPKACDDIMGM();
+        buffer.KDELCADJEHB(-88);
+        buffer.BHJOGJIDHBK(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.ODIIJGLBHHF(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void DeserializeVariant29(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.NBAEKOLJKEG();
+        IsVisible = buffer.NBAEKOLJKEG();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.FAPGKCCBEAB();
+    }
+
+    public void SerializeVariant44(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.KDELCADJEHB(-125);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.PLCPKFPCCIH(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant45(NetworkBuffer buffer)
+    {
+        buffer.PKIBDDNPLBP();
+        buffer.KDELCADJEHB(75);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.KMEGNFHALKP(IsVisible);
+        buffer.APJCDEAHLHN(Priority);
+        buffer.GEGLIHBMALO(Title);
+    }
+
+    public void SerializeVariant46(NetworkBuffer buffer)
+    {
+        buffer.IPKACDDIMGM();
+        buffer.APJCDEAHLHN(66);
+        buffer.KMEGNFHALKP(IsEnabled);
+        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.APJCDEAHLHN(Priority);
+        buffer.KKAGBCIDEFO(Title);
+    }
+
+    public void DeserializeVariant30(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.NBAEKOLJKEG();
+        IsVisible = buffer.JLFFCONPNLI();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.FAPGKCCBEAB();
+    }
+
+    public void DeserializeVariant31(NetworkBuffer buffer)
+    {
+        IsEnabled = buffer.JLFFCONPNLI();
+        IsVisible = buffer.NBAEKOLJKEG();
+        Priority = buffer.IIIOOFEFGJK();
+        Title = buffer.HJOFPAKEIBG();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LeaveButton : MonoBehaviour
+{
+    public void OnButtonClick()
+    {
+        EventBus.DispatchEvent("OnRoomLeaveClicked");
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Wheel : MonoBehaviour
+{
+ public GameObject RootObject;
+}

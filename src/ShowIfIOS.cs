@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ShowIfIOS : MonoBehaviour
+{
+	public GameObject Target;
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class MaterialsTypes : MonoBehaviour
+{
+    public List<MaterialKind> MaterialTypes;
+}

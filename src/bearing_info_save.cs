@@ -1,0 +1,6 @@
+[System.Serializable]
+public class BearingInfoSave
+{
+    public string connectionGUID;
+    public int[] Tasks;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class DriverSeatSave
+{
+    public float WheelRotation;
+}

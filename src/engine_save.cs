@@ -1,0 +1,7 @@
+[System.Serializable]
+public class EngineSave
+{
+    public float MaxSpeed;
+    public float CurrentSpeed;
+    public bool IsInputConnected;
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class HoverEngineSave
+{
+    public float Height;
+    public bool IsOn;
+}

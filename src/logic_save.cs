@@ -1,0 +1,5 @@
+[System.Serializable]
+public class LogicSave
+{
+    public bool IsOn;
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class PushButtonSave
+{
+    public bool IsOn;
+    public int Index;
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public class SensorSave
+{
+    public bool SwitchMode;
+    public int RayLength;
+    public bool IsOn;
+}

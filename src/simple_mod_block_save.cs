@@ -1,0 +1,6 @@
+[System.Serializable]
+public class SimpleModBlockSave
+{
+    public string uuid;
+    public string modname;
+}

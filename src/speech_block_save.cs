@@ -1,0 +1,7 @@
+[System.Serializable]
+public class SpeechBlockSave
+{
+    public string Text;
+    public int BaseFrequency;
+    public int Voice;
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class SwitchSave
+{
+    public bool IsOn;
+    public int Index;
+}
