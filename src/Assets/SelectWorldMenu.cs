@@ -177,7 +177,7 @@ public class SelectWorldMenu : MonoBehaviour
 
 	public void CancelWorldWithReward()
 	{
-		currentLockedWorld.StartLoginFlow();
+		currentLockedWorld.WatchRewardedAd();
 		ShowRewardedBanner();
 		HideLoadingDialog();
 	}
@@ -200,7 +200,7 @@ public class SelectWorldMenu : MonoBehaviour
 
 	public void RetryWorldLoad()
 	{
-		currentLockedWorld.StartSyncFlow();
+		currentLockedWorld.WatchRewardedAd();
 		ShowRewardedNotice();
 		ShowLoadingPanel();
 	}
@@ -241,7 +241,7 @@ public class SelectWorldMenu : MonoBehaviour
 
 	public void ConfirmWorldChoice()
 	{
-		currentLockedWorld.StartCreditsFlow();
+		currentLockedWorld.WatchRewardedAd();
 		ShowDarkWithoutReward();
 		HideLoadingPopup();
 	}
@@ -273,7 +273,7 @@ public class SelectWorldMenu : MonoBehaviour
 
 	public void ConfirmWorldAndShowRewards()
 	{
-		currentLockedWorld.StartConnectionCheck();
+		currentLockedWorld.WatchRewardedAd();
 		ShowRewardedDialog();
 		ShowLoadingBackdrop();
 	}
@@ -371,21 +371,21 @@ public class SelectWorldMenu : MonoBehaviour
 
 	public void ConfirmWorldWithLoading()
 	{
-		currentLockedWorld.StartLoginFlow();
+		currentLockedWorld.WatchRewardedAd();
 		ShowRewardedDialog();
 		ShowLoadingBackdrop();
 	}
 
 	public void ApplyWorldRewardShow()
 	{
-		currentLockedWorld.StartPasswordFlow();
+		currentLockedWorld.WatchRewardedAd();
 		ShowRewardedDialog();
 		ShowLoadingNotice();
 	}
 
 	public void CancelWorldDarkLoad()
 	{
-		currentLockedWorld.StartLoginFlow();
+		currentLockedWorld.WatchRewardedAd();
 		ShowDarkWithoutReward();
 		ShowLoadingBackdrop();
 	}
@@ -403,7 +403,7 @@ public class SelectWorldMenu : MonoBehaviour
 
 	public void ConfirmWorldShowRewardPanel()
 	{
-		currentLockedWorld.StartCreditsFlow();
+		currentLockedWorld.WatchRewardedAd();
 		ShowRewardedPanel();
 		ShowLoadingPanel();
 	}

@@ -1,0 +1,78 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+
+// The start: does the engine's part. It registers the scenes (Scenes.cs), loads the one named on the command line
+// (none: "LevelCore" with "BigWorld", as a new game starts), runs the frame loop and turns input lines into input.
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        Scenes.RegisterAll();
+        Start(args.Length > 0 ? args[0] : null);
+        string line;
+        while (!FrameLoop.QuitRequested && (line = Console.In.ReadLine()) != null)
+            Execute(line);
+        Application.Quit();
+        return 0;
+    }
+
+    public static void Start(string scene)
+    {
+        if (scene == null)
+        {
+            SceneLoader.CurrentWorld = SceneLoader.WorldId.BigWorld;
+            SceneManager.LoadScene("LevelCore");
+            SceneManager.LoadScene(SceneLoader.WorldScenes[SceneLoader.CurrentWorld], LoadSceneMode.Additive);
+        }
+        else SceneManager.LoadScene(scene);
+        FrameLoop.RunFrame();
+    }
+
+    // One line of input, then the frames it asks for (one unless "wait N").
+    public static void Execute(string line)
+    {
+        string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0 || w[0].StartsWith("#")) return;
+        int frames = 1;
+        switch (w[0])
+        {
+            case "wait": frames = w.Length > 1 ? int.Parse(w[1]) : 1; break;
+            case "key": Input.SetKey(Key(w[1]), true); FrameLoop.RunFrame(); Input.SetKey(Key(w[1]), false); break;
+            case "hold": Input.SetKey(Key(w[1]), true); break;
+            case "release": Input.SetKey(Key(w[1]), false); break;
+            case "mouse": Input.mousePosition = new Vector3(F(w[1]), F(w[2]), 0f); break;
+            case "look": Input.SetAxis("Mouse X", F(w[1])); Input.SetAxis("Mouse Y", F(w[2])); break;
+            case "axis": Input.SetAxis(w[1].Replace('_', ' '), F(w[2])); break;
+            case "aim": Aim(new Vector3(F(w[1]), F(w[2]), F(w[3])), new Vector3(F(w[4]), F(w[5]), F(w[6]))); break;
+            case "click": Click(line.Trim().Substring(6)); break;
+            case "scene": SceneManager.LoadScene(w[1], w.Length > 2 && w[2] == "additive" ? LoadSceneMode.Additive : LoadSceneMode.Single); break;
+            case "quit": Application.Quit(); return;
+            default: Debug.LogWarning("player: unknown input '" + line + "'"); return;
+        }
+        for (int i = 0; i < frames && !FrameLoop.QuitRequested; i++) FrameLoop.RunFrame();
+    }
+
+    static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+    static KeyCode Key(string s) => (KeyCode)Enum.Parse(typeof(KeyCode), s, true);
+
+    // Points the main camera from a position along a direction, as the player's look would.
+    public static void Aim(Vector3 from, Vector3 direction)
+    {
+        Camera cam = Camera.main;
+        if (cam == null) { Debug.LogWarning("player: no main camera to aim"); return; }
+        cam.transform.SetPositionAndRotation(from, Quaternion.LookRotation(direction));
+    }
+
+    // Clicks the active object at that name or path, as a tap on it through the event system would.
+    public static bool Click(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        if (go == null) { Debug.LogWarning("player: nothing active to click at '" + path + "'"); return false; }
+        foreach (IPointerClickHandler h in go.GetComponents<IPointerClickHandler>())
+            h.OnPointerClick(new PointerEventData(EventSystem.current));
+        return true;
+    }
+}
