@@ -1,6 +1,23 @@
-// Stand-in for Unity's Animator and animation assets: parameters, speed and the state asked for are kept; nothing moves.
-using System;
+// Stand-in for Unity's Animator, animation assets and Playables: animator parameters, speed and the state asked for, and a director's time, are kept; nothing moves.
 using System.Collections.Generic;
+
+namespace UnityEngine.Playables
+{
+    // A handle to a playable. Nothing here builds playable graphs, so every handle is the null playable: no inputs, and setting its time does nothing.
+    public struct Playable
+    {
+        public void SetTime(double value) { }
+        public int GetInputCount() => 0;
+        public Playable GetInput(int inputPort) => new Playable();
+    }
+
+    public class PlayableDirector : Behaviour
+    {
+        public double time;
+        public double duration { get; set; }
+        public void Evaluate() { }
+    }
+}
 
 namespace UnityEngine
 {
@@ -18,7 +35,6 @@ namespace UnityEngine
     public class AnimationClip : Motion
     {
         public float length;
-        public float frameRate = 60f;
     }
 
     public class Animator : Behaviour
@@ -41,10 +57,7 @@ namespace UnityEngine
         public void SetBool(int id, bool value) => parameters[id] = value;
         public bool GetBool(string name) => GetBool(StringToHash(name));
         public bool GetBool(int id) => parameters.TryGetValue(id, out object v) && v is bool b && b;
-        public void SetInteger(string name, int value) => parameters[StringToHash(name)] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(StringToHash(name), out object v) && v is int i ? i : 0;
         public void SetTrigger(string name) => parameters[StringToHash(name)] = true;
-        public void ResetTrigger(string name) => parameters.Remove(StringToHash(name));
 
         public void Play(string stateName) => Play(StringToHash(stateName));
         public void Play(string stateName, int layer) => Play(StringToHash(stateName));

@@ -1,24 +1,40 @@
 // Stand-in for Unity's inspector and editor attributes: they carry their arguments and change nothing at run time, except RequireComponent, which AddComponent reads.
 using System;
 
-namespace UnityEngine
+namespace UnityEngine.Serialization
 {
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class HeaderAttribute : Attribute
+    public class FormerlySerializedAsAttribute : Attribute
+    {
+        public readonly string oldName;
+        public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
+    }
+}
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field, Inherited = true)]
+    public abstract class PropertyAttribute : Attribute
+    {
+        public int order;
+    }
+
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public class HeaderAttribute : PropertyAttribute
     {
         public readonly string header;
         public HeaderAttribute(string header) { this.header = header; }
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class TooltipAttribute : Attribute
+    public class TooltipAttribute : PropertyAttribute
     {
         public readonly string tooltip;
         public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public class RangeAttribute : Attribute
+    public class RangeAttribute : PropertyAttribute
     {
         public readonly float min;
         public readonly float max;
@@ -26,7 +42,7 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Class | AttributeTargets.Struct, AllowMultiple = true)]
-    public class SpaceAttribute : Attribute
+    public class SpaceAttribute : PropertyAttribute
     {
         public readonly float height;
         public SpaceAttribute() { height = 8f; }
@@ -34,7 +50,7 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public class TextAreaAttribute : Attribute
+    public class TextAreaAttribute : PropertyAttribute
     {
         public readonly int minLines;
         public readonly int maxLines;

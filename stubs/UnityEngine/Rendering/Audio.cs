@@ -9,11 +9,9 @@ namespace UnityEngine.Audio
     {
         readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
         readonly List<AudioMixerGroup> groups = new List<AudioMixerGroup>();
-        public AudioMixerGroup outputAudioMixerGroup;
 
         public bool SetFloat(string name, float value) { parameters[name] = value; return true; }
         public bool GetFloat(string name, out float value) => parameters.TryGetValue(name, out value);
-        public bool ClearFloat(string name) => parameters.Remove(name);
 
         // Groups are found by path below "Master"; a group named by the path is made the first time it is asked for.
         public AudioMixerGroup[] FindMatchingGroups(string subPath)
@@ -36,39 +34,24 @@ namespace UnityEngine
     using UnityEngine.Audio;
 
     public enum AudioType { UNKNOWN = 0, ACC = 1, AIFF = 2, IT = 10, MOD = 12, MPEG = 13, OGGVORBIS = 14, S3M = 17, WAV = 20, XM = 21, XMA = 22, VAG = 23, AUDIOQUEUE = 24 }
-    public enum AudioDataLoadState { Unloaded, Loading, Loaded, Failed }
 
     public sealed class AudioClip : Object
     {
-        public delegate void PCMReaderCallback(float[] data);
-        public delegate void PCMSetPositionCallback(int position);
-
         [SerializeField] private float[] m_Data = new float[0];
         [SerializeField] private int m_Samples;
         [SerializeField] private int m_Channels = 1;
         [SerializeField] private int m_Frequency = 44100;
-        PCMReaderCallback reader;
-        PCMSetPositionCallback setPosition;
         AudioClip() { }
 
         public int samples => m_Samples;
         public int channels => m_Channels;
         public int frequency => m_Frequency;
         public float length => m_Frequency > 0 ? m_Samples / (float)m_Frequency : 0f;
-        public bool loadInBackground;
-        public AudioDataLoadState loadState => AudioDataLoadState.Loaded;
-        public bool LoadAudioData() => true;
-        public bool UnloadAudioData() => true;
 
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) => Create(name, lengthSamples, channels, frequency, stream, null, null);
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream, PCMReaderCallback pcmreadercallback) => Create(name, lengthSamples, channels, frequency, stream, pcmreadercallback, null);
-        // A clip that is not streamed is filled from the reader at once, as Unity does.
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream, PCMReaderCallback pcmreadercallback, PCMSetPositionCallback pcmsetpositioncallback)
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
             if (lengthSamples <= 0 || channels <= 0 || frequency <= 0) throw new ArgumentException("AudioClip.Create: length, channels and frequency must be greater than zero");
-            var clip = new AudioClip { name = name, m_Samples = lengthSamples, m_Channels = channels, m_Frequency = frequency, m_Data = new float[lengthSamples * channels], reader = pcmreadercallback, setPosition = pcmsetpositioncallback };
-            if (!stream && pcmreadercallback != null) { pcmsetpositioncallback?.Invoke(0); pcmreadercallback(clip.m_Data); }
-            return clip;
+            return new AudioClip { name = name, m_Samples = lengthSamples, m_Channels = channels, m_Frequency = frequency, m_Data = new float[lengthSamples * channels] };
         }
 
         // Offsets are in samples per channel; reads and writes past the end wrap to the start.
@@ -82,14 +65,11 @@ namespace UnityEngine
         public bool GetData(float[] data, int offsetSamples)
         {
             if (m_Data.Length == 0 || data == null) return false;
-            if (reader != null && setPosition != null) setPosition(offsetSamples);
             int start = offsetSamples * m_Channels;
             for (int i = 0; i < data.Length; i++) data[i] = m_Data[(start + i) % m_Data.Length];
             return true;
         }
     }
-
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
 
     public class AudioSource : Behaviour
     {
@@ -100,13 +80,7 @@ namespace UnityEngine
         public bool mute;
         public bool playOnAwake = true;
         public float spatialBlend;
-        public float panStereo;
         public int priority = 128;
-        public float minDistance = 1f;
-        public float maxDistance = 500f;
-        public float dopplerLevel = 1f;
-        public AudioRolloffMode rolloffMode;
-        public bool ignoreListenerPause;
         public AudioMixerGroup outputAudioMixerGroup;
         bool playing, paused;
         float startedAt, pausedAt, oneShotsEnd;
@@ -124,11 +98,8 @@ namespace UnityEngine
             get => !playing || clip == null || clip.length <= 0f ? 0f : loop ? Position % clip.length : Math.Min(Position, clip.length);
             set => startedAt = (paused ? pausedAt : Now) - value / Math.Max(Math.Abs(pitch), 1e-6f);
         }
-        public int timeSamples { get => clip == null ? 0 : (int)(time * clip.frequency); set => time = clip == null ? 0f : value / (float)clip.frequency; }
 
         public void Play() { playing = clip != null; paused = false; startedAt = Now; }
-        public void Play(ulong delay) => Play();
-        public void PlayDelayed(float delay) { Play(); startedAt += delay; }
         public void Stop() { playing = paused = false; oneShotsEnd = 0f; }
         public void Pause() { if (!paused) { paused = true; pausedAt = Now; } }
         public void UnPause() { if (paused) { paused = false; startedAt += Now - pausedAt; oneShotsEnd += Now - pausedAt; } }
@@ -138,7 +109,5 @@ namespace UnityEngine
             if (clip == null) { Debug.LogWarning("PlayOneShot was called with a null AudioClip."); return; }
             oneShotsEnd = Math.Max(oneShotsEnd, Now + clip.length / Math.Max(Math.Abs(pitch), 1e-6f));
         }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => PlayClipAtPoint(clip, position, 1f);
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
     }
 }

@@ -23,7 +23,6 @@ namespace UnityEngine
         public static bool fullScreen { get; set; } = true;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static Rect safeArea => new Rect(0f, 0f, w, h);
 
         public static void SetResolution(int width, int height, bool fullscreen) => SetResolution(width, height, fullscreen, 0);
         public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)
@@ -46,8 +45,6 @@ namespace UnityEngine
         public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0.0196078f);
         public RenderTexture targetTexture;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
-        public bool allowHDR = true;
-        public bool allowMSAA = true;
         [SerializeField] private float m_Aspect = -1f;
 
         public Camera() { cameras.Add(this); }
@@ -61,13 +58,11 @@ namespace UnityEngine
         public static Camera main => Live().Find(c => c.CompareTag("MainCamera"));
         public static Camera current => null;   // set only while a camera renders, which never happens here
         public static Camera[] allCameras => Live().ToArray();
-        public static int allCamerasCount => Live().Count;
 
         public int pixelWidth => Math.Max(1, (int)Math.Round((targetTexture != null ? targetTexture.width : Screen.width) * rect.width));
         public int pixelHeight => Math.Max(1, (int)Math.Round((targetTexture != null ? targetTexture.height : Screen.height) * rect.height));
         public Rect pixelRect => new Rect(rect.x * (targetTexture != null ? targetTexture.width : Screen.width), rect.y * (targetTexture != null ? targetTexture.height : Screen.height), pixelWidth, pixelHeight);
         public float aspect { get => m_Aspect > 0f ? m_Aspect : pixelWidth / (float)pixelHeight; set => m_Aspect = value; }
-        public void ResetAspect() => m_Aspect = -1f;
 
         public void Render() { }
         public void RenderWithShader(Shader shader, string replacementTag) => Render();

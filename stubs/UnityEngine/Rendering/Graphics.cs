@@ -34,16 +34,12 @@ namespace UnityEngine
         public Color color = Color.white;
         public float intensity = 1f;
         public float range = 10f;
-        public float spotAngle = 30f;
         public LightShadows shadows = LightShadows.None;
-        public float shadowStrength = 1f;
-        public int cullingMask = -1;
     }
 
     public static class Gizmos
     {
         public static Color color { get; set; } = Color.white;
-        public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
         public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 }

@@ -40,7 +40,6 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) => values[name] = value;
         public void SetFloat(int nameID, float value) => SetFloat(Shader.IDToName(nameID), value);
-        public void SetInt(string name, int value) => values[name] = (float)value;
         public void SetColor(string name, Color value) => values[name] = (Vector4)value;
         public void SetColor(int nameID, Color value) => SetColor(Shader.IDToName(nameID), value);
         public void SetVector(string name, Vector4 value) => values[name] = value;
@@ -50,7 +49,6 @@ namespace UnityEngine
 
         public float GetFloat(string name) => values.TryGetValue(name, out object v) && v is float f ? f : 0f;
         public float GetFloat(int nameID) => GetFloat(Shader.IDToName(nameID));
-        public int GetInt(string name) => (int)GetFloat(name);
         public Color GetColor(string name) => GetVector(name);
         public Color GetColor(int nameID) => GetVector(Shader.IDToName(nameID));
         public Vector4 GetVector(string name) => values.TryGetValue(name, out object v) && v is Vector4 c ? c : Vector4.zero;
@@ -83,8 +81,6 @@ namespace UnityEngine
         public int renderQueue { get => m_CustomRenderQueue >= 0 ? m_CustomRenderQueue : (m_Shader != null ? m_Shader.renderQueue : 2000); set => m_CustomRenderQueue = value; }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
-        public Vector2 mainTextureScale { get => GetTextureScale("_MainTex"); set => SetTextureScale("_MainTex", value); }
         public string[] shaderKeywords { get => keywords.ToArray(); set { keywords.Clear(); if (value != null) foreach (string k in value) EnableKeyword(k); } }
 
         public void CopyPropertiesFromMaterial(Material mat)
@@ -101,7 +97,6 @@ namespace UnityEngine
 
         public void EnableKeyword(string keyword) { if (!keywords.Contains(keyword)) keywords.Add(keyword); }
         public void DisableKeyword(string keyword) => keywords.Remove(keyword);
-        public bool IsKeywordEnabled(string keyword) => keywords.Contains(keyword);
 
         public void SetFloat(string name, float value) => props[name] = value;
         public void SetFloat(int nameID, float value) => SetFloat(Shader.IDToName(nameID), value);
@@ -129,7 +124,6 @@ namespace UnityEngine
         public Vector4 GetVector(int nameID) => GetVector(Shader.IDToName(nameID));
         public Texture GetTexture(string name) => props.TryGetValue(name, out object v) ? v as Texture : null;
         public Texture GetTexture(int nameID) => GetTexture(Shader.IDToName(nameID));
-        public float[] GetFloatArray(string name) => props.TryGetValue(name, out object v) && v is float[] a ? (float[])a.Clone() : null;
         public Vector2 GetTextureOffset(string name) { Vector4 st = ST(name); return new Vector2(st.z, st.w); }
         public Vector2 GetTextureScale(string name) { Vector4 st = ST(name); return new Vector2(st.x, st.y); }
         Vector4 ST(string name) => props.TryGetValue(name + "_ST", out object v) ? (Vector4)v : new Vector4(1f, 1f, 0f, 0f);

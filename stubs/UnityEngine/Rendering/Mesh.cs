@@ -24,20 +24,17 @@ namespace UnityEngine
     {
         [SerializeField] private Vector3[] m_Vertices = new Vector3[0];
         [SerializeField] private Vector3[] m_Normals = new Vector3[0];
-        [SerializeField] private Vector4[] m_Tangents = new Vector4[0];
         [SerializeField] private Vector2[] m_UV = new Vector2[0];
         [SerializeField] private Vector2[] m_UV2 = new Vector2[0];
         [SerializeField] private Color[] m_Colors = new Color[0];
         [SerializeField] private int[][] m_SubMeshes = { new int[0] };
         [SerializeField] private Bounds m_Bounds;
         public IndexFormat indexFormat = IndexFormat.UInt16;
-        public bool isReadable => true;
 
         public Mesh() { name = ""; }
 
         public Vector3[] vertices { get => (Vector3[])m_Vertices.Clone(); set => m_Vertices = Copy(value); }
         public Vector3[] normals { get => (Vector3[])m_Normals.Clone(); set => m_Normals = Copy(value); }
-        public Vector4[] tangents { get => (Vector4[])m_Tangents.Clone(); set => m_Tangents = Copy(value); }
         public Vector2[] uv { get => (Vector2[])m_UV.Clone(); set => m_UV = Copy(value); }
         public Vector2[] uv2 { get => (Vector2[])m_UV2.Clone(); set => m_UV2 = Copy(value); }
         public Color[] colors { get => (Color[])m_Colors.Clone(); set => m_Colors = Copy(value); }
@@ -74,7 +71,6 @@ namespace UnityEngine
             if (submesh < 0 || submesh >= m_SubMeshes.Length) throw new IndexOutOfRangeException("Failed getting triangles. Submesh index is out of bounds.");
             return (int[])m_SubMeshes[submesh].Clone();
         }
-        public int[] GetIndices(int submesh) => GetTriangles(submesh);
         public void SetTriangles(int[] triangles, int submesh) => SetTriangles(triangles, submesh, true);
         public void SetTriangles(int[] triangles, int submesh, bool calculateBounds)
         {
@@ -84,18 +80,13 @@ namespace UnityEngine
             if (calculateBounds) RecalculateBounds();
         }
         public void SetTriangles(List<int> triangles, int submesh) => SetTriangles(triangles.ToArray(), submesh, true);
-        public void SetVertices(List<Vector3> inVertices) => m_Vertices = inVertices.ToArray();
-        public void SetNormals(List<Vector3> inNormals) => m_Normals = inNormals.ToArray();
-        public void SetColors(List<Color> inColors) => m_Colors = inColors.ToArray();
-        public void SetUVs(int channel, List<Vector2> uvs) { if (channel == 0) m_UV = uvs.ToArray(); else if (channel == 1) m_UV2 = uvs.ToArray(); }
 
         public void MarkDynamic() { }
-        public void UploadMeshData(bool markNoLongerReadable) { }
 
         public void Clear() => Clear(true);
         public void Clear(bool keepVertexLayout)
         {
-            m_Vertices = new Vector3[0]; m_Normals = new Vector3[0]; m_Tangents = new Vector4[0];
+            m_Vertices = new Vector3[0]; m_Normals = new Vector3[0];
             m_UV = new Vector2[0]; m_UV2 = new Vector2[0]; m_Colors = new Color[0];
             m_SubMeshes = new[] { new int[0] };
             m_Bounds = default(Bounds);
@@ -128,12 +119,10 @@ namespace UnityEngine
             m_Normals = n;
         }
 
-        public void RecalculateTangents() { }
-
         internal Mesh Duplicate(string newName)
         {
             var m = new Mesh { name = newName, indexFormat = indexFormat, m_Bounds = m_Bounds };
-            m.m_Vertices = Copy(m_Vertices); m.m_Normals = Copy(m_Normals); m.m_Tangents = Copy(m_Tangents);
+            m.m_Vertices = Copy(m_Vertices); m.m_Normals = Copy(m_Normals);
             m.m_UV = Copy(m_UV); m.m_UV2 = Copy(m_UV2); m.m_Colors = Copy(m_Colors);
             m.m_SubMeshes = Array.ConvertAll(m_SubMeshes, s => Copy(s));
             return m;
@@ -158,7 +147,7 @@ namespace UnityEngine
             {
                 Mesh src = ci.mesh;
                 Matrix4x4 m = useMatrices ? ci.transform : Matrix4x4.identity;
-                // cofactors of the upper 3x3: the inverse transpose scaled by the determinant
+                // rows of the cofactor matrix of the upper 3x3: the inverse transpose scaled by the determinant
                 Vector3 c0 = new Vector3(m.m11 * m.m22 - m.m12 * m.m21, m.m12 * m.m20 - m.m10 * m.m22, m.m10 * m.m21 - m.m11 * m.m20);
                 Vector3 c1 = new Vector3(m.m02 * m.m21 - m.m01 * m.m22, m.m00 * m.m22 - m.m02 * m.m20, m.m01 * m.m20 - m.m00 * m.m21);
                 Vector3 c2 = new Vector3(m.m01 * m.m12 - m.m02 * m.m11, m.m02 * m.m10 - m.m00 * m.m12, m.m00 * m.m11 - m.m01 * m.m10);
@@ -171,7 +160,7 @@ namespace UnityEngine
                     if (hasNormals)
                     {
                         Vector3 n = i < src.m_Normals.Length ? src.m_Normals[i] : Vector3.zero;
-                        norms.Add((c0 * n.x + c1 * n.y + c2 * n.z).normalized * sign);
+                        norms.Add(new Vector3(Vector3.Dot(c0, n), Vector3.Dot(c1, n), Vector3.Dot(c2, n)).normalized * sign);
                     }
                     if (hasUV) uvs.Add(i < src.m_UV.Length ? src.m_UV[i] : Vector2.zero);
                     if (hasUV2) uvs2.Add(i < src.m_UV2.Length ? src.m_UV2[i] : Vector2.zero);

@@ -15,8 +15,6 @@ namespace UnityEngine
         [SerializeField] private bool m_Enabled = true;
         public ShadowCastingMode shadowCastingMode = ShadowCastingMode.On;
         public bool receiveShadows = true;
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
         Material[] owned = new Material[0];   // the copies this renderer made; a clone of the object makes its own, as in Unity
         MaterialPropertyBlock block;
 
@@ -48,7 +46,6 @@ namespace UnityEngine
             get { for (int i = 0; i < m_Materials.Length; i++) Instance(i); return (Material[])m_Materials.Clone(); }
             set { sharedMaterials = value; owned = (Material[])m_Materials.Clone(); }
         }
-        public void GetSharedMaterials(System.Collections.Generic.List<Material> m) { m.Clear(); m.AddRange(m_Materials); }
 
         public void SetPropertyBlock(MaterialPropertyBlock properties)
         {
@@ -61,7 +58,6 @@ namespace UnityEngine
             dest.Clear();
             if (block != null) foreach (var p in block.values) dest.values[p.Key] = p.Value;
         }
-        public bool HasPropertyBlock() => block != null && !block.isEmpty;
 
         internal virtual Mesh BoundsMesh => null;
         // The world-space box around the mesh's local bounds moved by the transform (a point at the position when there is no mesh).
@@ -96,9 +92,6 @@ namespace UnityEngine
         public Color startColor = Color.white;
         public Color endColor = Color.white;
         public bool useWorldSpace = true;
-        public bool loop;
-        public int numCapVertices;
-        public int numCornerVertices;
 
         public int positionCount { get => m_Positions.Length; set => Array.Resize(ref m_Positions, Math.Max(0, value)); }
         public void SetPosition(int index, Vector3 position)
@@ -108,23 +101,10 @@ namespace UnityEngine
         }
         public Vector3 GetPosition(int index) => index >= 0 && index < m_Positions.Length ? m_Positions[index] : Vector3.zero;
         public void SetPositions(Vector3[] positions) { for (int i = 0; i < positions.Length && i < m_Positions.Length; i++) m_Positions[i] = positions[i]; }
-        public int GetPositions(Vector3[] positions)
-        {
-            int n = Math.Min(positions.Length, m_Positions.Length);
-            Array.Copy(m_Positions, positions, n);
-            return n;
-        }
     }
 
     public class Projector : Behaviour
     {
         public Material material;
-        public float nearClipPlane = 0.1f;
-        public float farClipPlane = 100f;
-        public float fieldOfView = 60f;
-        public float aspectRatio = 1f;
-        public bool orthographic;
-        public float orthographicSize = 10f;
-        public int ignoreLayers;
     }
 }

@@ -6,9 +6,6 @@ namespace UnityEngine
     public class SplatPrototype
     {
         public Texture2D texture;
-        public Texture2D normalMap;
-        public Vector2 tileSize = new Vector2(15f, 15f);
-        public Vector2 tileOffset;
     }
 
     public sealed class TerrainData : Object
