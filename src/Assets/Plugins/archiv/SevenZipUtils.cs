@@ -1,4 +1,6 @@
 using System.IO;
+using System.IO.Compression;
+using CompressionStream = System.IO.Compression.GZipStream;
 using UnityEngine;
 
 public static class FileCompression
@@ -11,7 +13,7 @@ public static class FileCompression
     /// <param name="compressedFile">Имя сжатого файла</param>
     public static void CompressFile(string sourceFile, string compressedFile)
     {
-        using (FileStream sourceStream = new FileStream(sourceFile, FileMode.OpenOrCreate))
+        using (FileStream sourceStream = new FileStream(sourceFile, FileMode.Open))
         {
             using (FileStream compressedStream = File.Create(compressedFile))
             {
@@ -47,7 +49,7 @@ public static class FileCompression
     /// <param name="targetFile">Восстановлаемый файл</param>
     public static void DecompressFile(string compressedFile, string targetFile)
     {
-        using (FileStream compressedStream = new FileStream(compressedFile, FileMode.OpenOrCreate))
+        using (FileStream compressedStream = new FileStream(compressedFile, FileMode.Open))
         {
             using (FileStream targetStream = File.Create(targetFile))
             {
@@ -62,7 +64,7 @@ public static class FileCompression
 
     public static string DecompressFileToString(string compressedFile)
     {
-        using (FileStream compressedStream = new FileStream(compressedFile, FileMode.OpenOrCreate))
+        using (FileStream compressedStream = new FileStream(compressedFile, FileMode.Open))
         {
             using (MemoryStream targetStream = new MemoryStream())
             {
