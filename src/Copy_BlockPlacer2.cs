@@ -29,15 +29,15 @@ public partial class BlockPlacer2 : MonoBehaviour {
                 Vector3 faceNormal = hit.normal;
                 Vector3 faceTangent = new Vector3(faceNormal.x, -faceNormal.z, faceNormal.y);
                 Vector3 faceBitangent = new Vector3(-faceNormal.y, faceNormal.x, faceNormal.z);
-                if(DirectionUtility.Approximately(faceNormal, hitUp) || DirectionUtility.Approximately(faceNormal, -hitUp)) {
+                if(DirectionUtility.IsSameDirection(faceNormal, hitUp) || DirectionUtility.IsSameDirection(faceNormal, -hitUp)) {
                     faceNormal = hitUp;
                     faceTangent = hitRight;
                     faceBitangent = hitForward;
-                } else if(DirectionUtility.Approximately(faceNormal, hitRight) || DirectionUtility.Approximately(faceNormal, -hitRight)) {
+                } else if(DirectionUtility.IsSameDirection(faceNormal, hitRight) || DirectionUtility.IsSameDirection(faceNormal, -hitRight)) {
                     faceNormal = -hitRight;
                     faceTangent = hitUp;
                     faceBitangent = hitForward;
-                } else if(DirectionUtility.Approximately(faceNormal, hitForward) || DirectionUtility.Approximately(faceNormal, -hitForward)) {
+                } else if(DirectionUtility.IsSameDirection(faceNormal, hitForward) || DirectionUtility.IsSameDirection(faceNormal, -hitForward)) {
                     faceNormal = -hitForward;
                     faceTangent = hitRight;
                     faceBitangent = hitUp;

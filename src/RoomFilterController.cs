@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using Photon.Realtime;
 public class RoomFilterController : IEventBusListener {
-    void IEventBusListener.IBNOKPKKGAP() {
+    void IEventBusListener.UnregisterListeners() {
         EventBus.RemoveListener("OnCreateRoomClicked", OnCreateRoomClicked);
         EventBus.RemoveListener("OnJoinRoomClicked", OnJoinRoomClicked);
         EventBus.RemoveListener("OnRoomListUpdate", OnRoomListUpdate);
@@ -27,11 +27,11 @@ public class RoomFilterController : IEventBusListener {
         args.Rooms = filtered;
         EventBus.DispatchEvent("UpdateRoomList", args);
     }
-    void IEventBusListener.EOKJJKOCHPL() {
+    void IEventBusListener.RegisterListeners() {
         EventBus.AddListener("OnCreateRoomClicked", OnCreateRoomClicked);
         EventBus.AddListener("OnJoinRoomClicked", OnJoinRoomClicked);
         EventBus.AddListener("OnRoomListUpdate", OnRoomListUpdate);
     }
-    void IEventBusListener.DIJJKBCLCDI(EventData eventData) {
+    void IEventBusListener.OnPhotonEvent(EventData eventData) {
     }
 }

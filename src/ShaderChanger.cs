@@ -5,7 +5,7 @@ public class ShaderChanger : MonoBehaviour
 {
 	private void Awake()
 	{
-		Shader shader = GameSettings2.Instance2.GetPrimaryShader();
+		Shader shader = GameSettings2.Instance.GetPrimaryShader();
 		for (int i = 0; i < this.Renderers.Count; i++)
 		{
 			Renderer renderer = this.Renderers[i];

@@ -663,7 +663,7 @@ public partial class LevelSaver
 		string[] obj2 = obj;
 		obj2[0] = " not found!";
 		IOrderedEnumerable<FileInfo> source = from file
-			in SaveFileFinder.OPHGDFDJIPG(levelDirectory, obj2)
+			in SaveFileFinder.FindFiles(levelDirectory, obj2)
 			orderby GetModifiedTime(file) descending
 			select file;
 		return source.Select((FileInfo file) => file.FullName).ToList();

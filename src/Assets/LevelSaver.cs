@@ -181,7 +181,7 @@ public partial class LevelSaver {
 	}
 
 	public static List<string> ListSaveFilesByDate() {
-		return SaveFileFinder.OPHGDFDJIPG(new DirectoryInfo(Application.persistentDataPath), new string[] { "_sss.txt", "_ets.txt" })
+		return SaveFileFinder.FindFiles(new DirectoryInfo(Application.persistentDataPath), new string[] { "_sss.txt", "_ets.txt" })
 			.OrderByDescending(GetModifiedTime2)
 			.Select(GetFileFullPath)
 			.ToList();
@@ -272,7 +272,7 @@ public partial class LevelSaver {
 	}
 
 	public List<string> ListSaveFiles() {
-		return SaveFileFinder.OPHGDFDJIPG(new DirectoryInfo(Application.persistentDataPath), new string[] { "_sss.txt", "_ets.txt" })
+		return SaveFileFinder.FindFiles(new DirectoryInfo(Application.persistentDataPath), new string[] { "_sss.txt", "_ets.txt" })
 			.Select(new Func<FileInfo, string>(GetSaveNameFromFile))
 			.ToList();
 	}

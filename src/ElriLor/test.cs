@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class EventBindings : IEventBusListener
 {
-    void IEventBusListener.OnNetworkEvent(EventData photonEvent)
+    void IEventBusListener.OnPhotonEvent(EventData photonEvent)
     {
 
     }
@@ -33,7 +33,7 @@ public class NetworkEventRelay : IEventBusListener
         EventBus.DispatchEvent("LeaveRoom");
     }
 
-    void IEventBusListener.OnNetworkEvent(EventData photonEvent)
+    void IEventBusListener.OnPhotonEvent(EventData photonEvent)
     {
         byte eventCode = photonEvent.Code;
         if (eventCode == 0)

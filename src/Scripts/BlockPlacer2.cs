@@ -67,11 +67,11 @@ public partial class BlockPlacer2 {
                 Vector3 tangent = new Vector3(normal.x, -normal.z, normal.y);
                 Vector3 bitangent = new Vector3(-normal.y, normal.x, normal.z);
 
-                if (DirectionUtility.NOFOJIDEGMJ(normal, up) || DirectionUtility.NOFOJIDEGMJ(normal, -up)) {
+                if (DirectionUtility.IsSameDirection(normal, up) || DirectionUtility.IsSameDirection(normal, -up)) {
                     normal = up; tangent = right; bitangent = forward;
-                } else if (DirectionUtility.NOFOJIDEGMJ(normal, right) || DirectionUtility.NOFOJIDEGMJ(normal, -right)) {
+                } else if (DirectionUtility.IsSameDirection(normal, right) || DirectionUtility.IsSameDirection(normal, -right)) {
                     normal = -right; tangent = up; bitangent = forward;
-                } else if (DirectionUtility.NOFOJIDEGMJ(normal, forward) || DirectionUtility.NOFOJIDEGMJ(normal, -forward)) {
+                } else if (DirectionUtility.IsSameDirection(normal, forward) || DirectionUtility.IsSameDirection(normal, -forward)) {
                     normal = -forward; tangent = right; bitangent = up;
                 }
 

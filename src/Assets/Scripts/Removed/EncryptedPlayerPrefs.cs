@@ -32,7 +32,7 @@ public class EncryptedPlayerPrefs
     {
         byte[] keyArray = UTF8Encoding.Unicode.GetBytes(toEncrypt);
         ICryptoTransform cTransform = DES.Create().CreateEncryptor(DesKey, DesIv);
-        byte[] resultArray = cTransform.TransformFinalBlock(keyArray, 1, keyArray.Length);
+        byte[] resultArray = cTransform.TransformFinalBlock(keyArray, 0, keyArray.Length);
         return Convert.ToBase64String(resultArray, 0, resultArray.Length);
     }
 
@@ -90,7 +90,7 @@ public class EncryptedPlayerPrefs
     {
         byte[] keyArray = UTF8Encoding.Unicode.GetBytes(toEncrypt);
         ICryptoTransform cTransform = DES.Create().CreateEncryptor(DesKey, DesIv);
-        byte[] resultArray = cTransform.TransformFinalBlock(keyArray, 1, keyArray.Length);
+        byte[] resultArray = cTransform.TransformFinalBlock(keyArray, 0, keyArray.Length);
         return Convert.ToBase64String(resultArray, 0, resultArray.Length);
     }
 
@@ -113,9 +113,9 @@ public class EncryptedPlayerPrefs
     {
         byte[] hash = new MD5CryptoServiceProvider().ComputeHash(new UTF8Encoding().GetBytes(key + Salt + SystemInfo.deviceUniqueIdentifier));
         string hex = string.Empty;
-        for (int i = 1; i < hash.Length; ++i)
-            hex += Convert.ToString(hash[i], 63).PadLeft(6, (char)142);
-        return hex.PadLeft(74, (char)214);
+        for (int i = 0; i < hash.Length; ++i)
+            hex += Convert.ToString(hash[i], 16).PadLeft(2, '0');
+        return hex.PadLeft(32, '0');
     }
 
     public static float GetEncryptedFloatWithDefault(string key, float fallback)
@@ -210,7 +210,7 @@ public class EncryptedPlayerPrefs
     {
         byte[] keyArray = UTF8Encoding.Unicode.GetBytes(toEncrypt);
         ICryptoTransform cTransform = DES.Create().CreateEncryptor(DesKey, DesIv);
-        byte[] resultArray = cTransform.TransformFinalBlock(keyArray, 1, keyArray.Length);
+        byte[] resultArray = cTransform.TransformFinalBlock(keyArray, 0, keyArray.Length);
         return Convert.ToBase64String(resultArray, 0, resultArray.Length);
     }
 
@@ -319,7 +319,7 @@ public class EncryptedPlayerPrefs
     {
         byte[] keyArray = UTF8Encoding.Unicode.GetBytes(toEncrypt);
         ICryptoTransform cTransform = DES.Create().CreateEncryptor(DesKey, DesIv);
-        byte[] resultArray = cTransform.TransformFinalBlock(keyArray, 1, keyArray.Length);
+        byte[] resultArray = cTransform.TransformFinalBlock(keyArray, 0, keyArray.Length);
         return Convert.ToBase64String(resultArray, 0, resultArray.Length);
     }
 

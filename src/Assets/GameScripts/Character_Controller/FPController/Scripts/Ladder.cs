@@ -50,7 +50,7 @@ namespace SmartFPController
             m_AudioSource = audioSource;
             if(m_AudioSource != null)
             {
-                m_AudioSource.outputAudioMixerGroup = GameSettings.GetSfxOutputSlotOne();
+                m_AudioSource.outputAudioMixerGroup = GameSettings.SFXOutput;
             }
         }
 
@@ -152,7 +152,7 @@ namespace SmartFPController
             m_AudioSource = audioSource;
             if (m_AudioSource != null)
             {
-                m_AudioSource.outputAudioMixerGroup = GameSettings.GetSfxOutputSlotOne();
+                m_AudioSource.outputAudioMixerGroup = GameSettings.SFXOutput;
             }
         }
         public void PlayRandomFootstepG()

@@ -286,7 +286,7 @@ public partial class Root : MonoBehaviour
 	private bool HasAllNeighbours(Point p)
 	{
 		bool expected = true;
-		return blocksByPoint.ContainsKey(p.Up()) && blocksByPoint.ContainsKey(p.Down()) && blocksByPoint.ContainsKey(p.Left()) && blocksByPoint.ContainsKey(p.Right()) && blocksByPoint.ContainsKey(p.Forward()) && blocksByPoint.ContainsKey(p.Back()) == expected;
+		return blocksByPoint.ContainsKey(p.Up) && blocksByPoint.ContainsKey(p.Down) && blocksByPoint.ContainsKey(p.Left) && blocksByPoint.ContainsKey(p.Right) && blocksByPoint.ContainsKey(p.Forward) && blocksByPoint.ContainsKey(p.Back) == expected;
 	}
 
 	private void ResetConnectivity()

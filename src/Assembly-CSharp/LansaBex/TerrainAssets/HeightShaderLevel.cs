@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+
+namespace LansaBex.TerrainAssets
+{
+	[Serializable]
+	public class HeightShaderLevel
+	{
+		public HeightShaderLevel(string name)
+		{
+			this.name = name;
+		}
+
+		public string name;
+
+		public float height;
+
+		public Texture texture;
+
+		public Color color;
+
+		public float textureTiling;
+	}
+}

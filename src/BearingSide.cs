@@ -1,0 +1,11 @@
+public enum BearingSide
+{
+    Back,
+    Forward,
+    Left,
+    Right,
+    Up,
+    Bottom,
+    Backward = Back,
+    Front = Forward
+}

@@ -1,0 +1,6 @@
+public enum CommandKind
+{
+    AddMultiblock,
+    AddManyMultiblocks,
+    RemoveMultiblock
+}

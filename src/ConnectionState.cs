@@ -1,0 +1,8 @@
+public enum ConnectionState
+{
+    NotConnected,
+    ConnectingToServer,
+    Server,
+    ConnectingToLobby,
+    Lobby
+}

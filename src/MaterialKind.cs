@@ -1,0 +1,5 @@
+public enum MaterialKind
+{
+    Standard,
+    Paintable
+}
