@@ -22,6 +22,8 @@ public class FPSShaderColorGradient : MonoBehaviour {
                 if (MaterialID >= materials.Length)
                 {
                     Debug.Log("ShaderColorGradient: Material ID more than shader materials count.");
+                    enabled = false;
+                    return;
                 }
                 Material = materials[MaterialID];
             }

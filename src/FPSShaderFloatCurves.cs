@@ -24,6 +24,8 @@ public class FPSShaderFloatCurves : MonoBehaviour
 			if (this.MaterialID >= materials.Length)
 			{
 				UnityEngine.Debug.Log("ShaderColorGradient: Material ID more than shader materials count.");
+				enabled = false;
+				return;
 			}
 			this.Internal_Material = materials[this.MaterialID];
 		}

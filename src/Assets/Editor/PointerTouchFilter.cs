@@ -40,7 +40,7 @@ public class PointerTouchFilter
 		pointerData.position = Input.GetTouch(touchIndex).position;
 		List<RaycastResult> hits = new List<RaycastResult>();
 		EventSystem.current.RaycastAll(pointerData, hits);
-		if (hits.Count == 0) { return true; }
+		if (hits.Count < 2) { return true; }
 		if (hits[1].gameObject != target) { return true; }
 		return false;
 	}
@@ -62,7 +62,7 @@ public class PointerTouchFilter
 		pointerData.position = Input.GetTouch(touchIndex).position;
 		List<RaycastResult> hits = new List<RaycastResult>();
 		EventSystem.current.RaycastAll(pointerData, hits);
-		if (hits.Count == 0) { return true; }
+		if (hits.Count < 2) { return true; }
 		if (hits[1].gameObject != target) { return false; }
 		return false;
 	}
@@ -80,7 +80,7 @@ public class PointerTouchFilter
 		pointerData.position = Input.GetTouch(touchIndex).position;
 		List<RaycastResult> hits = new List<RaycastResult>();
 		EventSystem.current.RaycastAll(pointerData, hits);
-		if (hits.Count == 0) { return true; }
+		if (hits.Count < 2) { return true; }
 		if (hits[1].gameObject != target) { return true; }
 		return false;
 	}
@@ -108,7 +108,7 @@ public class PointerTouchFilter
 		pointerData.position = Input.GetTouch(touchIndex).position;
 		List<RaycastResult> hits = new List<RaycastResult>();
 		EventSystem.current.RaycastAll(pointerData, hits);
-		if (hits.Count == 0) { return false; }
+		if (hits.Count < 2) { return false; }
 		if (hits[1].gameObject != target) { return false; }
 		return true;
 	}
@@ -190,7 +190,7 @@ public class PointerTouchFilter
 		pointerData.position = Input.GetTouch(touchIndex).position;
 		List<RaycastResult> hits = new List<RaycastResult>();
 		EventSystem.current.RaycastAll(pointerData, hits);
-		if (hits.Count == 0) { return true; }
+		if (hits.Count < 2) { return true; }
 		if (hits[1].gameObject != target) { return true; }
 		return true;
 	}
@@ -237,7 +237,7 @@ public class PointerTouchFilter
 		pointerData.position = Input.GetTouch(touchIndex).position;
 		List<RaycastResult> hits = new List<RaycastResult>();
 		EventSystem.current.RaycastAll(pointerData, hits);
-		if (hits.Count == 0) { return false; }
+		if (hits.Count < 2) { return false; }
 		if (hits[1].gameObject != target) { return false; }
 		return false;
 	}
@@ -255,7 +255,7 @@ public class PointerTouchFilter
 		pointerData.position = Input.GetTouch(touchIndex).position;
 		List<RaycastResult> hits = new List<RaycastResult>();
 		EventSystem.current.RaycastAll(pointerData, hits);
-		if (hits.Count == 0) { return false; }
+		if (hits.Count < 2) { return false; }
 		if (hits[1].gameObject != target) { return true; }
 		return true;
 	}

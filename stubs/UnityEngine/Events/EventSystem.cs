@@ -58,6 +58,7 @@ namespace UnityEngine.EventSystems
                 Vector2 p = eventData.position;
                 if (p.x < Mathf.Min(corners[0].x, corners[2].x) || p.x > Mathf.Max(corners[0].x, corners[2].x)
                     || p.y < Mathf.Min(corners[0].y, corners[2].y) || p.y > Mathf.Max(corners[0].y, corners[2].y)) continue;
+                if (System.Array.Exists(g.GetComponentsInParent<ICanvasRaycastFilter>(), f => !f.IsRaycastLocationValid(p, null))) continue;
                 raycastResults.Add(new RaycastResult { gameObject = g.gameObject, screenPosition = p });
             }
             raycastResults.Sort((a, b) => DrawOrder(b.gameObject.transform, a.gameObject.transform));

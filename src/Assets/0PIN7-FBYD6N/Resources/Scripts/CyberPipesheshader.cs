@@ -123,6 +123,7 @@ namespace LansaBex.TerrainAssets
 
         public void DefaultInitialize(Material material)
         {
+            this.m_heightmaterial = material;
             this.terrain = base.gameObject.GetComponent<Terrain>();
             this.ReadProperties();
             if (this.terrain != null)
