@@ -81,6 +81,17 @@ public static class Scenes
         Button("BuildBattleButton", canvas.transform, menu.OnBuildBattleClicked);
         menu.HouseAdsBanner = Add<Image>("HouseAdsBanner", canvas.transform, false);
         menu.LoadingPanel = Node("LoadingPanel", canvas.transform, false);
+        Add<RotateUI>("Spinner", menu.LoadingPanel.transform).Speed = 200f;
+        var version = Add<VersionText>("VersionText", canvas.transform);
+        version.Text = version.gameObject.AddComponent<Text>();
+        Button("MoreGamesButton", canvas.transform, canvas.AddComponent<MoreGames>().OnRaftClicked);
+        var help = Add<Slideshow>("HelpPopup", canvas.transform, false);
+        help.Slides = new System.Collections.Generic.List<Sprite> { BlankSprite(), BlankSprite(), BlankSprite() };
+        help.Slide = Add<Image>("Slide", help.transform);
+        help.Page = Add<Text>("Page", help.transform);
+        Button("BackButton", help.transform, help.OnBackClicked);
+        Button("NextButton", help.transform, help.OnNextClicked);
+        Button("HelpButton", canvas.transform, () => help.gameObject.SetActive(true));
 
         var loadOrNew = Node("LoadOrNewCanvas", null, false);
         menu.LoadOrNewCanvas = loadOrNew;
@@ -110,7 +121,14 @@ public static class Scenes
 
     static void LevelCore()
     {
-        MainCamera();
+        var cam = MainCamera();
+        cam.gameObject.AddComponent<MobileColorGrading>();
+        cam.gameObject.AddComponent<Blur>().enabled = false;
+        cam.gameObject.AddComponent<ColorCorrectionLookup>();
+        cam.gameObject.AddComponent<ColorCorrectionLookup>().enabled = false;
+        cam.gameObject.AddComponent<AudioSource>();
+        cam.gameObject.AddComponent<UnderwaterBlur>();
+        Add<FaceCamera>("Sun").transform.position = new Vector3(0f, 400f, 800f);
         Add<EventSystem>("EventSystem");
     }
 
@@ -118,5 +136,15 @@ public static class Scenes
     {
         Node("Terrain").tag = "Terrain";
         Add<Light>("Directional Light");
+        var clouds = Add<CloudsManager>("Clouds");
+        clouds.Velocity = new Vector3(3f, 0f, 0f);
+        clouds.DistanceToDelete = 2000f;
+        clouds.SpawnPoint1 = Node("SpawnPoint1", clouds.transform).transform;
+        clouds.SpawnPoint2 = Node("SpawnPoint2", clouds.transform).transform;
+        clouds.SpawnPoint1.position = new Vector3(-1000f, 150f, -500f);
+        clouds.SpawnPoint2.position = new Vector3(-1000f, 150f, 500f);
+        clouds.ActiveClouds = new System.Collections.Generic.List<GameObject>();
+        clouds.InactiveClouds = new System.Collections.Generic.List<GameObject>();
+        for (int i = 0; i < 8; i++) clouds.InactiveClouds.Add(Node("Cloud", clouds.transform, false));
     }
 }
