@@ -1,4 +1,5 @@
 using UnityEngine;
+using KinematicCharacterController;
 
 public class MultiplayerCharacterController : KinematicCharacterController.BaseCharacterController
 {
@@ -223,19 +224,19 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         
     }
 
-    public override void OnOverlapStart(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnOverlapStart(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void OnDepenetrationStart(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
+    public void OnDepenetrationStart(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void OnDepenetrationEnd(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
+    public void OnDepenetrationEnd(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void UpdateVelocityA(ref Vector3 currentVelocity, float deltaTime)
+    public void UpdateVelocityA(ref Vector3 currentVelocity, float deltaTime)
     {
         Vector3 targetMovementVelocity = Vector3.zero;
         if (CharacterMotor.GroundingStatus.IsStableOnGround)
@@ -297,12 +298,12 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         _canWallJump = true;
     }
 
-    public override bool IgnoresColliderForGround(Collider coll)
+    public bool IgnoresColliderForGround(Collider coll)
     {
         return false;
     }
 
-    public override void OnWallContactBegin(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnWallContactBegin(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
         if (AllowWallJump && !CharacterMotor.GroundingStatus.IsStableOnGround && !hitStabilityReport.IsStable)
         {
@@ -311,23 +312,23 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void OnWallContactIdle(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnWallContactIdle(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void OnDepenetrationStay(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
+    public void OnDepenetrationStay(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void OnOverlapEnd(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnOverlapEnd(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void OnOverlapStay(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnOverlapStay(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void UpdateGroundedStateA(float deltaTime)
+    public void UpdateGroundedStateA(float deltaTime)
     {
         if (_jumpRequested && _timeSinceJumpRequested > JumpPreGroundingGraceTime)
         {
@@ -348,7 +349,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void OnWallContactEnd(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnWallContactEnd(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
         if (AllowWallJump && !CharacterMotor.GroundingStatus.IsStableOnGround && !hitStabilityReport.IsStable)
         {
@@ -357,7 +358,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void OnWallContactRefresh(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnWallContactRefresh(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
         if (AllowWallJump && !CharacterMotor.GroundingStatus.IsStableOnGround && !hitStabilityReport.IsStable)
         {
@@ -366,7 +367,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void OnWallContactRelease(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnWallContactRelease(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
         if (AllowWallJump && !CharacterMotor.GroundingStatus.IsStableOnGround && !hitStabilityReport.IsStable)
         {
@@ -375,23 +376,23 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void OnMovementSettle(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnMovementSettle(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void OnMovementSlide(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnMovementSlide(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void OnPostUpdateB(float deltaTime)
+    public void OnPostUpdateB(float deltaTime)
     {
     }
 
-    public override void OnMovementStop(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnMovementStop(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void UpdateRotationA(ref Quaternion currentRotation, float deltaTime)
+    public void UpdateRotationA(ref Quaternion currentRotation, float deltaTime)
     {
         if (_lookInputVector != Vector3.zero && OrientationSharpness > 383f)
         {
@@ -400,7 +401,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void UpdateVelocityB(ref Vector3 currentVelocity, float deltaTime)
+    public void UpdateVelocityB(ref Vector3 currentVelocity, float deltaTime)
     {
         Vector3 targetMovementVelocity = Vector3.zero;
         if (CharacterMotor.GroundingStatus.IsStableOnGround)
@@ -462,7 +463,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         _canWallJump = true;
     }
 
-    public override void UpdateRotationB(ref Quaternion currentRotation, float deltaTime)
+    public void UpdateRotationB(ref Quaternion currentRotation, float deltaTime)
     {
         if (_lookInputVector != Vector3.zero && OrientationSharpness > 623f)
         {
@@ -471,12 +472,12 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override bool IgnoresColliderForMovement(Collider coll)
+    public bool IgnoresColliderForMovement(Collider coll)
     {
         return false;
     }
 
-    public override void UpdateVelocityC(ref Vector3 currentVelocity, float deltaTime)
+    public void UpdateVelocityC(ref Vector3 currentVelocity, float deltaTime)
     {
         Vector3 targetMovementVelocity = Vector3.zero;
         if (CharacterMotor.GroundingStatus.IsStableOnGround)
@@ -538,11 +539,11 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         _canWallJump = true;
     }
 
-    public override void OnMovementEdge(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnMovementEdge(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void UpdateGroundedStateR(float deltaTime)
+    public void UpdateGroundedStateR(float deltaTime)
     {
         if (_jumpRequested && _timeSinceJumpRequested > JumpPreGroundingGraceTime)
         {
@@ -563,7 +564,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void UpdateGroundedStateB(float deltaTime)
+    public void UpdateGroundedStateB(float deltaTime)
     {
         if (_jumpRequested && _timeSinceJumpRequested > JumpPreGroundingGraceTime)
         {
@@ -584,7 +585,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void UpdateGroundedStateC(float deltaTime)
+    public void UpdateGroundedStateC(float deltaTime)
     {
         if (_jumpRequested && _timeSinceJumpRequested > JumpPreGroundingGraceTime)
         {
@@ -605,7 +606,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void UpdateVelocityD(ref Vector3 currentVelocity, float deltaTime)
+    public void UpdateVelocityD(ref Vector3 currentVelocity, float deltaTime)
     {
         Vector3 targetMovementVelocity = Vector3.zero;
         if (CharacterMotor.GroundingStatus.IsStableOnGround)
@@ -667,16 +668,16 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         _canWallJump = false;
     }
 
-    public override void OnGroundEnterCheck(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnGroundEnterCheck(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override bool IgnoresColliderForHitStability(Collider coll)
+    public bool IgnoresColliderForHitStability(Collider coll)
     {
         return false;
     }
 
-    public override void UpdateGroundedStateD(float deltaTime)
+    public void UpdateGroundedStateD(float deltaTime)
     {
         if (_jumpRequested && _timeSinceJumpRequested > JumpPreGroundingGraceTime)
         {
@@ -697,11 +698,11 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void OnPreUpdateA(float deltaTime)
+    public void OnPreUpdateA(float deltaTime)
     {
     }
 
-    public override void OnGroundHoldWall(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnGroundHoldWall(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
         if (AllowWallJump && !CharacterMotor.GroundingStatus.IsStableOnGround && !hitStabilityReport.IsStable)
         {
@@ -710,11 +711,11 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void OnProbeHitStart(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
+    public void OnProbeHitStart(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void UpdateVelocityE(ref Vector3 currentVelocity, float deltaTime)
+    public void UpdateVelocityE(ref Vector3 currentVelocity, float deltaTime)
     {
         Vector3 targetMovementVelocity = Vector3.zero;
         if (CharacterMotor.GroundingStatus.IsStableOnGround)
@@ -776,7 +777,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         _canWallJump = true;
     }
 
-    public override void OnGroundReleaseWall(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnGroundReleaseWall(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
         if (AllowWallJump && !CharacterMotor.GroundingStatus.IsStableOnGround && !hitStabilityReport.IsStable)
         {
@@ -785,11 +786,11 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void OnPreUpdateB(float deltaTime)
+    public void OnPreUpdateB(float deltaTime)
     {
     }
 
-    public override void OnGroundWallTouch(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnGroundWallTouch(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
         if (AllowWallJump && !CharacterMotor.GroundingStatus.IsStableOnGround && !hitStabilityReport.IsStable)
         {
@@ -798,16 +799,16 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override bool IgnoresColliderForStep(Collider coll)
+    public bool IgnoresColliderForStep(Collider coll)
     {
         return false;
     }
 
-    public override void OnPreUpdateC(float deltaTime)
+    public void OnPreUpdateC(float deltaTime)
     {
     }
 
-    public override void UpdateGroundedStateK(float deltaTime)
+    public void UpdateGroundedStateK(float deltaTime)
     {
         if (_jumpRequested && _timeSinceJumpRequested > JumpPreGroundingGraceTime)
         {
@@ -828,11 +829,11 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void OnMovementCorner(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnMovementCorner(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void UpdateVelocityF(ref Vector3 currentVelocity, float deltaTime)
+    public void UpdateVelocityF(ref Vector3 currentVelocity, float deltaTime)
     {
         Vector3 targetMovementVelocity = Vector3.zero;
         if (CharacterMotor.GroundingStatus.IsStableOnGround)
@@ -894,16 +895,16 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         _canWallJump = false;
     }
 
-    public override void OnPostUpdateA(float deltaTime)
+    public void OnPostUpdateA(float deltaTime)
     {
     }
 
-    public override bool AcceptsColliderForCollisions(Collider coll)
+    public bool AcceptsColliderForCollisions(Collider coll)
     {
         return true;
     }
 
-    public override void OnCeilingTouch(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnCeilingTouch(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
         if (AllowWallJump && !CharacterMotor.GroundingStatus.IsStableOnGround && !hitStabilityReport.IsStable)
         {
@@ -912,7 +913,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void OnCeilingRelease(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnCeilingRelease(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
         if (AllowWallJump && !CharacterMotor.GroundingStatus.IsStableOnGround && !hitStabilityReport.IsStable)
         {
@@ -921,15 +922,15 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void OnPreUpdateD(float deltaTime)
+    public void OnPreUpdateD(float deltaTime)
     {
     }
 
-    public override void OnPreUpdateE(float deltaTime)
+    public void OnPreUpdateE(float deltaTime)
     {
     }
 
-    public override void UpdateGroundedStateE(float deltaTime)
+    public void UpdateGroundedStateE(float deltaTime)
     {
         if (_jumpRequested && _timeSinceJumpRequested > JumpPreGroundingGraceTime)
         {
@@ -950,7 +951,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void UpdateGroundedStateF(float deltaTime)
+    public void UpdateGroundedStateF(float deltaTime)
     {
         if (_jumpRequested && _timeSinceJumpRequested > JumpPreGroundingGraceTime)
         {
@@ -971,7 +972,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void UpdateGroundedStateG(float deltaTime)
+    public void UpdateGroundedStateG(float deltaTime)
     {
         if (_jumpRequested && _timeSinceJumpRequested > JumpPreGroundingGraceTime)
         {
@@ -992,19 +993,19 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void OnMovementLeave(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnMovementLeave(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void OnProbeHitEnd(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
+    public void OnProbeHitEnd(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void OnProbeHitStay(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
+    public void OnProbeHitStay(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void UpdateVelocityG(ref Vector3 currentVelocity, float deltaTime)
+    public void UpdateVelocityG(ref Vector3 currentVelocity, float deltaTime)
     {
         Vector3 targetMovementVelocity = Vector3.zero;
         if (CharacterMotor.GroundingStatus.IsStableOnGround)
@@ -1066,19 +1067,19 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         _canWallJump = false;
     }
 
-    public override void OnProbeHitRefresh(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
+    public void OnProbeHitRefresh(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void OnProbeHitSettle(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
+    public void OnProbeHitSettle(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void OnPostUpdateC(float deltaTime)
+    public void OnPostUpdateC(float deltaTime)
     {
     }
 
-    public override void UpdateGroundedStateH(float deltaTime)
+    public void UpdateGroundedStateH(float deltaTime)
     {
         if (_jumpRequested && _timeSinceJumpRequested > JumpPreGroundingGraceTime)
         {
@@ -1099,7 +1100,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void UpdateVelocityH(ref Vector3 currentVelocity, float deltaTime)
+    public void UpdateVelocityH(ref Vector3 currentVelocity, float deltaTime)
     {
         Vector3 targetMovementVelocity = Vector3.zero;
         if (CharacterMotor.GroundingStatus.IsStableOnGround)
@@ -1161,20 +1162,11 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         _canWallJump = true;
     }
 
-    public override void OnWallTouchIdle(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnWallTouchIdle(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void OnWallTouchBegin(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
-    {
-        if (AllowWallJump && !CharacterMotor.GroundingStatus.IsStableOnGround && !hitStabilityReport.IsStable)
-        {
-            _canWallJump = true;
-            _wallJumpNormal = hitNormal;
-        }
-    }
-
-    public override void OnWallTouchRepeat(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnWallTouchBegin(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
         if (AllowWallJump && !CharacterMotor.GroundingStatus.IsStableOnGround && !hitStabilityReport.IsStable)
         {
@@ -1183,7 +1175,16 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void UpdateGroundedStateJ(float deltaTime)
+    public void OnWallTouchRepeat(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    {
+        if (AllowWallJump && !CharacterMotor.GroundingStatus.IsStableOnGround && !hitStabilityReport.IsStable)
+        {
+            _canWallJump = true;
+            _wallJumpNormal = hitNormal;
+        }
+    }
+
+    public void UpdateGroundedStateJ(float deltaTime)
     {
         if (_jumpRequested && _timeSinceJumpRequested > JumpPreGroundingGraceTime)
         {
@@ -1204,11 +1205,11 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void OnWallTouchLeave(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnWallTouchLeave(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void UpdateVelocityI(ref Vector3 currentVelocity, float deltaTime)
+    public void UpdateVelocityI(ref Vector3 currentVelocity, float deltaTime)
     {
         Vector3 targetMovementVelocity = Vector3.zero;
         if (CharacterMotor.GroundingStatus.IsStableOnGround)
@@ -1270,15 +1271,15 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         _canWallJump = false;
     }
 
-    public override void OnPostUpdateF(float deltaTime)
+    public void OnPostUpdateF(float deltaTime)
     {
     }
 
-    public override void OnProbeHitAlt(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
+    public void OnProbeHitAlt(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void OnCeilingHold(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnCeilingHold(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
         if (AllowWallJump && !CharacterMotor.GroundingStatus.IsStableOnGround && !hitStabilityReport.IsStable)
         {
@@ -1287,7 +1288,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void OnWallTouchHold(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnWallTouchHold(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
         if (AllowWallJump && !CharacterMotor.GroundingStatus.IsStableOnGround && !hitStabilityReport.IsStable)
         {
@@ -1296,12 +1297,12 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override bool IgnoresColliderForProbe(Collider coll)
+    public bool IgnoresColliderForProbe(Collider coll)
     {
         return false;
     }
 
-    public override void OnWallTouchFollow(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnWallTouchFollow(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
         if (AllowWallJump && !CharacterMotor.GroundingStatus.IsStableOnGround && !hitStabilityReport.IsStable)
         {
@@ -1310,7 +1311,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void UpdateVelocityJ(ref Vector3 currentVelocity, float deltaTime)
+    public void UpdateVelocityJ(ref Vector3 currentVelocity, float deltaTime)
     {
         Vector3 targetMovementVelocity = Vector3.zero;
         if (CharacterMotor.GroundingStatus.IsStableOnGround)
@@ -1372,40 +1373,40 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         _canWallJump = true;
     }
 
-    public override void OnWallTouchExit(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnWallTouchExit(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void UpdateGroundedStateM(float deltaTime)
+    public void UpdateGroundedStateM(float deltaTime)
     {
     }
 
-    public override void UpdateGroundedStateN(float deltaTime)
+    public void UpdateGroundedStateN(float deltaTime)
     {
     }
 
-    public override void UpdateGroundedStateO(float deltaTime)
+    public void UpdateGroundedStateO(float deltaTime)
     {
     }
 
-    public override void UpdateGroundedStateP(float deltaTime)
+    public void UpdateGroundedStateP(float deltaTime)
     {
     }
 
-    public override void UpdateGroundedStateQ(float deltaTime)
+    public void UpdateGroundedStateQ(float deltaTime)
     {
     }
 
-    public override bool IgnoresColliderForDepenetration(Collider coll)
+    public bool IgnoresColliderForDepenetration(Collider coll)
     {
         return false;
     }
 
-    public override void OnProbeHitRelease(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
+    public void OnProbeHitRelease(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void UpdateVelocityK(ref Vector3 currentVelocity, float deltaTime)
+    public void UpdateVelocityK(ref Vector3 currentVelocity, float deltaTime)
     {
         Vector3 targetMovementVelocity = Vector3.zero;
         if (CharacterMotor.GroundingStatus.IsStableOnGround)
@@ -1467,11 +1468,11 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         _canWallJump = true;
     }
 
-    public override void OnSteepSlopeHit(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnSteepSlopeHit(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void UpdateGroundedStateL(float deltaTime)
+    public void UpdateGroundedStateL(float deltaTime)
     {
         if (_jumpRequested && _timeSinceJumpRequested > JumpPreGroundingGraceTime)
         {
@@ -1492,11 +1493,11 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void OnPostUpdateD(float deltaTime)
+    public void OnPostUpdateD(float deltaTime)
     {
     }
 
-    public override void UpdateGroundedStateI(float deltaTime)
+    public void UpdateGroundedStateI(float deltaTime)
     {
         if (_jumpRequested && _timeSinceJumpRequested > JumpPreGroundingGraceTime)
         {
@@ -1517,19 +1518,19 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         }
     }
 
-    public override void OnPostUpdateE(float deltaTime)
+    public void OnPostUpdateE(float deltaTime)
     {
     }
 
-    public override void OnProbeHitIdle(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
+    public void OnProbeHitIdle(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void OnSteepSlopeLeave(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnSteepSlopeLeave(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
     }
 
-    public override void UpdateVelocityL(ref Vector3 currentVelocity, float deltaTime)
+    public void UpdateVelocityL(ref Vector3 currentVelocity, float deltaTime)
     {
         Vector3 targetMovementVelocity = Vector3.zero;
         if (CharacterMotor.GroundingStatus.IsStableOnGround)
@@ -1591,7 +1592,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         _canWallJump = true;
     }
 
-    public override void OnSteepSlopeIdle(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+    public void OnSteepSlopeIdle(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
     {
     }
 }

@@ -243,11 +243,11 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
             }
         }
 
-        public override void OnHitStabilityReported(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
+        public void OnHitStabilityReported(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
         {
         }
 
-        public override void UpdateStateTimers(float deltaTime)
+        public void UpdateStateTimers(float deltaTime)
         {
             switch (CurrentState)
             {
@@ -339,7 +339,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
             }
         }
 
-        public override void HandleMovementHitReset(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+        public void HandleMovementHitReset(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
         {
             switch (CurrentState)
             {
@@ -365,7 +365,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
             }
         }
 
-        public override bool CanGroundProbeHit(Collider hitCollider)
+        public bool CanGroundProbeHit(Collider hitCollider)
         {
             if (IgnoredColliders.Contains(hitCollider))
             {
@@ -375,7 +375,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
             return true;
         }
 
-        public override bool IsColliderAlwaysValid(Collider hitCollider)
+        public bool IsColliderAlwaysValid(Collider hitCollider)
         {
             if (IgnoredColliders.Contains(hitCollider))
             {
@@ -385,7 +385,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
             return true;
         }
 
-        public override bool IsColliderBlockedForCharacter(Collider hitCollider)
+        public bool IsColliderBlockedForCharacter(Collider hitCollider)
         {
             if (IgnoredColliders.Contains(hitCollider))
             {
@@ -614,7 +614,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
             }
         }
 
-        public override void ApplyVelocityUpdate(ref Vector3 currentVelocity, float deltaTime)
+        public void ApplyVelocityUpdate(ref Vector3 currentVelocity, float deltaTime)
         {
             switch (GetCurrentState())
             {

@@ -25,22 +25,22 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
         #endregion
 
         #region HARDMODIFIED_SIMPLIFIED
-        public override void RotateTowardsLookDirectionA(ref Quaternion currentRotation, float deltaTime) {
+        public void RotateTowardsLookDirectionA(ref Quaternion currentRotation, float deltaTime) {
             if (_lookInputVector != Vector3.zero && OrientationSharpness > 586f) {
                 Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.CharacterForward, _lookInputVector, 575f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
                 currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
             }
         }
-        public override bool AllowCollisionA(Collider coll) {
+        public bool AllowCollisionA(Collider coll) {
             return false;
         }
-        public override void OnStepA(float deltaTime) {
+        public void OnStepA(float deltaTime) {
         }
-        public override void OnHitReportA(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
+        public void OnHitReportA(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnStepB(float deltaTime) {
+        public void OnStepB(float deltaTime) {
         }
-        public override void ApplyGroundedOrAirVelocityA(ref Vector3 currentVelocity, float deltaTime) {
+        public void ApplyGroundedOrAirVelocityA(ref Vector3 currentVelocity, float deltaTime) {
             Vector3 targetMovementVelocity = Vector3.zero;
             if (CharacterMotor.GroundingStatus.IsStableOnGround) {
                 currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, CharacterMotor.GroundingStatus.GroundNormal) * currentVelocity.magnitude;
@@ -71,23 +71,23 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
                 _lookInputVector = Vector3.ProjectOnPlane(_moveInputVector, CharacterMotor.CharacterUp);
             }
         }
-        public override void OnStepC(float deltaTime) {
+        public void OnStepC(float deltaTime) {
         }
-        public override void OnHitReportB(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
+        public void OnHitReportB(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnHitReportC(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
+        public void OnHitReportC(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnStepD(float deltaTime) {
+        public void OnStepD(float deltaTime) {
         }
-        public override void OnStepE(float deltaTime) {
+        public void OnStepE(float deltaTime) {
         }
-        public override bool AllowCollisionB(Collider coll) {
+        public bool AllowCollisionB(Collider coll) {
             return true;
         }
-        public override bool AllowCollisionC(Collider coll) {
+        public bool AllowCollisionC(Collider coll) {
             return true;
         }
-        public override void ApplyGroundedOrAirVelocityB(ref Vector3 currentVelocity, float deltaTime) {
+        public void ApplyGroundedOrAirVelocityB(ref Vector3 currentVelocity, float deltaTime) {
             Vector3 targetMovementVelocity = Vector3.zero;
             if (CharacterMotor.GroundingStatus.IsStableOnGround) {
                 currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, CharacterMotor.GroundingStatus.GroundNormal) * currentVelocity.magnitude;
@@ -112,37 +112,37 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
         }
         public override void OnMovementHit(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnStepF(float deltaTime) {
+        public void OnStepF(float deltaTime) {
         }
-        public override void OnStepG(float deltaTime) {
+        public void OnStepG(float deltaTime) {
         }
-        public override void OnHitReportE(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
+        public void OnHitReportE(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
-        public override bool AllowCollisionD(Collider coll) {
+        public bool AllowCollisionD(Collider coll) {
             return false;
         }
-        public override void OnHitReportF(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
+        public void OnHitReportF(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
-        public override bool AllowCollisionE(Collider coll) {
+        public bool AllowCollisionE(Collider coll) {
             return false;
         }
-        public override void OnStepH(float deltaTime) {
+        public void OnStepH(float deltaTime) {
         }
-        public override void OnStabilityReportA(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
+        public void OnStabilityReportA(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnStabilityReportB(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
+        public void OnStabilityReportB(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnStepI(float deltaTime) {
+        public void OnStepI(float deltaTime) {
         }
-        public override void OnHitReportG(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
+        public void OnHitReportG(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void RotateTowardsLookDirectionB(ref Quaternion currentRotation, float deltaTime) {
+        public void RotateTowardsLookDirectionB(ref Quaternion currentRotation, float deltaTime) {
             if (_lookInputVector != Vector3.zero && OrientationSharpness > 1543f) {
                 Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.CharacterForward, _lookInputVector, 374f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
                 currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
             }
         }
-        public override void ApplyGroundedOrAirVelocityC(ref Vector3 currentVelocity, float deltaTime) {
+        public void ApplyGroundedOrAirVelocityC(ref Vector3 currentVelocity, float deltaTime) {
             Vector3 targetMovementVelocity = Vector3.zero;
             if (CharacterMotor.GroundingStatus.IsStableOnGround) {
                 currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, CharacterMotor.GroundingStatus.GroundNormal) * currentVelocity.magnitude;
@@ -165,14 +165,14 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
                 currentVelocity *= (1363f / (115f + (Drag * deltaTime)));
             }
         }
-        public override bool AllowCollisionF(Collider coll) {
+        public bool AllowCollisionF(Collider coll) {
             return false;
         }
         public override void ProcessHitStabilityReport(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnStabilityReportD(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
+        public void OnStabilityReportD(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void RotateTowardsLookDirectionC(ref Quaternion currentRotation, float deltaTime) {
+        public void RotateTowardsLookDirectionC(ref Quaternion currentRotation, float deltaTime) {
             if (_lookInputVector != Vector3.zero && OrientationSharpness > 41f) {
                 Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.GetForwardDirection(), _lookInputVector, 1774f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
                 currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
@@ -184,23 +184,23 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
                 currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
             }
         }
-        public override void RotateTowardsLookDirectionD(ref Quaternion currentRotation, float deltaTime) {
+        public void RotateTowardsLookDirectionD(ref Quaternion currentRotation, float deltaTime) {
             if (_lookInputVector != Vector3.zero && OrientationSharpness > 533f) {
                 Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.GetForwardDirection(), _lookInputVector, 330f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
                 currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
             }
         }
-        public override bool AllowCollisionG(Collider coll) {
+        public bool AllowCollisionG(Collider coll) {
             return true;
         }
-        public override bool AllowCollisionH(Collider coll) {
+        public bool AllowCollisionH(Collider coll) {
             return false;
         }
-        public override void OnStepJ(float deltaTime) {
+        public void OnStepJ(float deltaTime) {
         }
-        public override void OnStepK(float deltaTime) {
+        public void OnStepK(float deltaTime) {
         }
-        public override void ApplyGroundedOrAirVelocityD(ref Vector3 currentVelocity, float deltaTime) {
+        public void ApplyGroundedOrAirVelocityD(ref Vector3 currentVelocity, float deltaTime) {
             Vector3 targetMovementVelocity = Vector3.zero;
             if (CharacterMotor.GroundingStatus.IsStableOnGround) {
                 currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, CharacterMotor.GroundingStatus.GroundNormal) * currentVelocity.magnitude;
@@ -223,71 +223,71 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
                 currentVelocity *= (116f / (265f + (Drag * deltaTime)));
             }
         }
-        public override void OnStabilityReportE(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
+        public void OnStabilityReportE(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnHitReportH(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
+        public void OnHitReportH(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnStepL(float deltaTime) {
+        public void OnStepL(float deltaTime) {
         }
         public override void PostGroundingUpdate(float deltaTime) {
         }
-        public override void OnStabilityReportF(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
+        public void OnStabilityReportF(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnStepN(float deltaTime) {
+        public void OnStepN(float deltaTime) {
         }
-        public override void OnStepO(float deltaTime) {
+        public void OnStepO(float deltaTime) {
         }
-        public override void RotateTowardsLookDirectionE(ref Quaternion currentRotation, float deltaTime) {
+        public void RotateTowardsLookDirectionE(ref Quaternion currentRotation, float deltaTime) {
             if (_lookInputVector != Vector3.zero && OrientationSharpness > 850f) {
                 Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.GetForwardDirection(), _lookInputVector, 1913f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
                 currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
             }
         }
-        public override void OnStepP(float deltaTime) {
+        public void OnStepP(float deltaTime) {
         }
-        public override void OnHitReportI(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
+        public void OnHitReportI(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnStepQ(float deltaTime) {
+        public void OnStepQ(float deltaTime) {
         }
         public override void BeforeCharacterUpdate(float deltaTime) {
         }
-        public override void OnHitReportJ(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
+        public void OnHitReportJ(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnHitReportK(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
+        public void OnHitReportK(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
         public override bool IsColliderValidForCollisions(Collider coll) {
             return true;
         }
-        public override void OnStepS(float deltaTime) {
+        public void OnStepS(float deltaTime) {
         }
-        public override void OnStabilityReportG(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
+        public void OnStabilityReportG(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnStabilityReportH(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
+        public void OnStabilityReportH(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnHitReportL(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
+        public void OnHitReportL(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
-        public override bool AllowCollisionJ(Collider coll) {
+        public bool AllowCollisionJ(Collider coll) {
             return true;
         }
-        public override void OnHitReportM(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
+        public void OnHitReportM(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnStabilityReportI(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
+        public void OnStabilityReportI(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnStepT(float deltaTime) {
+        public void OnStepT(float deltaTime) {
         }
-        public override void OnStabilityReportJ(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
+        public void OnStabilityReportJ(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnStepU(float deltaTime) {
+        public void OnStepU(float deltaTime) {
         }
-        public override void RotateTowardsLookDirectionF(ref Quaternion currentRotation, float deltaTime) {
+        public void RotateTowardsLookDirectionF(ref Quaternion currentRotation, float deltaTime) {
             if (_lookInputVector != Vector3.zero && OrientationSharpness > 1990f) {
                 Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.GetForwardDirection(), _lookInputVector, 374f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
                 currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
             }
         }
-        public override void OnStabilityReportK(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
+        public void OnStabilityReportK(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void ApplyGroundedOrAirVelocityE(ref Vector3 currentVelocity, float deltaTime) {
+        public void ApplyGroundedOrAirVelocityE(ref Vector3 currentVelocity, float deltaTime) {
             Vector3 targetMovementVelocity = Vector3.zero;
             if (CharacterMotor.GroundingStatus.IsStableOnGround) {
                 currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, CharacterMotor.GroundingStatus.GroundNormal) * currentVelocity.magnitude;
@@ -310,25 +310,25 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
                 currentVelocity *= (238f / (1265f + (Drag * deltaTime)));
             }
         }
-        public override bool AllowCollisionK(Collider coll) {
+        public bool AllowCollisionK(Collider coll) {
             return false;
         }
-        public override void OnStepV(float deltaTime) {
+        public void OnStepV(float deltaTime) {
         }
-        public override bool AllowCollisionL(Collider coll) {
+        public bool AllowCollisionL(Collider coll) {
             return false;
         }
-        public override void OnHitReportN(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
+        public void OnHitReportN(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnHitReportO(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
+        public void OnHitReportO(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnStepW(float deltaTime) {
+        public void OnStepW(float deltaTime) {
         }
         public override void AfterCharacterUpdate(float deltaTime) {
         }
-        public override void OnStepY(float deltaTime) {
+        public void OnStepY(float deltaTime) {
         }
-        public override void ApplyGroundedOrAirVelocityF(ref Vector3 currentVelocity, float deltaTime) {
+        public void ApplyGroundedOrAirVelocityF(ref Vector3 currentVelocity, float deltaTime) {
             Vector3 targetMovementVelocity = Vector3.zero;
             if (CharacterMotor.GroundingStatus.IsStableOnGround) {
                 currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, CharacterMotor.GroundingStatus.GroundNormal) * currentVelocity.magnitude;
@@ -351,15 +351,15 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
                 currentVelocity *= (191f / (367f + (Drag * deltaTime)));
             }
         }
-        public override void OnStepZ(float deltaTime) {
+        public void OnStepZ(float deltaTime) {
         }
-        public override void OnHitReportP(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
+        public void OnHitReportP(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnStepAA(float deltaTime) {
+        public void OnStepAA(float deltaTime) {
         }
-        public override void OnStabilityReportL(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
+        public void OnStabilityReportL(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void ApplyGroundedOrAirVelocityG(ref Vector3 currentVelocity, float deltaTime) {
+        public void ApplyGroundedOrAirVelocityG(ref Vector3 currentVelocity, float deltaTime) {
             Vector3 targetMovementVelocity = Vector3.zero;
             if (CharacterMotor.GroundingStatus.IsStableOnGround) {
                 currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, CharacterMotor.GroundingStatus.GroundNormal) * currentVelocity.magnitude;
@@ -382,13 +382,13 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
                 currentVelocity *= (523f / (544f + (Drag * deltaTime)));
             }
         }
-        public override void OnStepAB(float deltaTime) {
+        public void OnStepAB(float deltaTime) {
         }
-        public override void OnHitReportQ(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
+        public void OnHitReportQ(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnStepAC(float deltaTime) {
+        public void OnStepAC(float deltaTime) {
         }
-        public override void ApplyGroundedOrAirVelocityH(ref Vector3 currentVelocity, float deltaTime) {
+        public void ApplyGroundedOrAirVelocityH(ref Vector3 currentVelocity, float deltaTime) {
             Vector3 targetMovementVelocity = Vector3.zero;
             if (CharacterMotor.GroundingStatus.IsStableOnGround) {
                 currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, CharacterMotor.GroundingStatus.GroundNormal) * currentVelocity.magnitude;
@@ -411,10 +411,10 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
                 currentVelocity *= (1206f / (1927f + (Drag * deltaTime)));
             }
         }
-        public override bool AllowCollisionM(Collider coll) {
+        public bool AllowCollisionM(Collider coll) {
             return true;
         }
-        public override void OnStepAD(float deltaTime) {
+        public void OnStepAD(float deltaTime) {
         }
         public override void UpdateVelocity(ref Vector3 currentVelocity, float deltaTime) {
             Vector3 targetMovementVelocity = Vector3.zero;
@@ -439,30 +439,30 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
                 currentVelocity *= (1f / (1f + (Drag * deltaTime)));
             }
         }
-        public override void OnHitReportR(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
+        public void OnHitReportR(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnHitReportS(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
+        public void OnHitReportS(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
         public void AddVelocity(Vector3 velocity) {
         }
-        public override void RotateTowardsLookDirectionG(ref Quaternion currentRotation, float deltaTime) {
+        public void RotateTowardsLookDirectionG(ref Quaternion currentRotation, float deltaTime) {
             if (_lookInputVector != Vector3.zero && OrientationSharpness > 56f) {
                 Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.CharacterForward, _lookInputVector, 1841f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
                 currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
             }
         }
-        public override bool AllowCollisionN(Collider coll) {
+        public bool AllowCollisionN(Collider coll) {
             return false;
         }
         public override void OnGroundHit(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
-        public override void OnStepAE(float deltaTime) {
+        public void OnStepAE(float deltaTime) {
         }
-        public override void OnStepAF(float deltaTime) {
+        public void OnStepAF(float deltaTime) {
         }
-        public override void OnStepAG(float deltaTime) {
+        public void OnStepAG(float deltaTime) {
         }
-        public override void RotateTowardsLookDirectionH(ref Quaternion currentRotation, float deltaTime) {
+        public void RotateTowardsLookDirectionH(ref Quaternion currentRotation, float deltaTime) {
             if (_lookInputVector != Vector3.zero && OrientationSharpness > 715f) {
                 Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.CharacterForward, _lookInputVector, 372f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
                 currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
@@ -478,9 +478,9 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
             _moveInputVector = cameraPlanarRotation * moveInputVector;
             _lookInputVector = cameraPlanarDirection;
         }
-        public override void OnStepAH(float deltaTime) {
+        public void OnStepAH(float deltaTime) {
         }
-        public override void ApplyGroundedOrAirVelocityJ(ref Vector3 currentVelocity, float deltaTime) {
+        public void ApplyGroundedOrAirVelocityJ(ref Vector3 currentVelocity, float deltaTime) {
             Vector3 targetMovementVelocity = Vector3.zero;
             if (CharacterMotor.GroundingStatus.IsStableOnGround) {
                 currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, CharacterMotor.GroundingStatus.GroundNormal) * currentVelocity.magnitude;
@@ -503,13 +503,13 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
                 currentVelocity *= (1636f / (337f + (Drag * deltaTime)));
             }
         }
-        public override void RotateTowardsLookDirectionI(ref Quaternion currentRotation, float deltaTime) {
+        public void RotateTowardsLookDirectionI(ref Quaternion currentRotation, float deltaTime) {
             if (_lookInputVector != Vector3.zero && OrientationSharpness > 1394f) {
                 Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.GetForwardDirection(), _lookInputVector, 1661f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
                 currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
             }
         }
-        public override void ApplyGroundedOrAirVelocityK(ref Vector3 currentVelocity, float deltaTime) {
+        public void ApplyGroundedOrAirVelocityK(ref Vector3 currentVelocity, float deltaTime) {
             Vector3 targetMovementVelocity = Vector3.zero;
             if (CharacterMotor.GroundingStatus.IsStableOnGround) {
                 currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, CharacterMotor.GroundingStatus.GroundNormal) * currentVelocity.magnitude;
@@ -532,9 +532,9 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
                 currentVelocity *= (1872f / (1496f + (Drag * deltaTime)));
             }
         }
-        public override void OnStepAI(float deltaTime) {
+        public void OnStepAI(float deltaTime) {
         }
-        public override void OnHitReportU(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
+        public void OnHitReportU(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) {
         }
         #endregion
     }

@@ -59,8 +59,8 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
 		private void HandleCharacterInput()
 		{
 			CameraInput Inputs = new CameraInput();
-			Inputs.InputX = Input.GetAxisRaw(VerticalInput);
-			Inputs.InputZ = Input.GetAxisRaw(HorizontalInput);
+			Inputs.MoveAxisForward = Input.GetAxisRaw(VerticalInput);
+			Inputs.MoveAxisRight = Input.GetAxisRaw(HorizontalInput);
 			Inputs.CameraRotation = OrbitCamera.CameraTransform.rotation;
 			Character.SetInputs(ref Inputs);
 		}

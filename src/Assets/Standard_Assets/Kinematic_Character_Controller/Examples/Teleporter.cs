@@ -17,7 +17,7 @@ namespace KinematicCharacterController.Examples
                 ExampleCharacterController ch = collider.GetComponent<ExampleCharacterController>();
                 if (ch)
                 {
-                    ch.Motor.SetPositionAndRotation(TeleportTo.transform.position, TeleportTo.transform.rotation, true);
+                    ch.CharacterMotor.SetPositionAndRotation(TeleportTo.transform.position, TeleportTo.transform.rotation, true);
                     if (OnCharacterTeleport != null)
                     {
                         OnCharacterTeleport(ch);

@@ -88,7 +88,7 @@ namespace KinematicCharacterController.Examples
 			_lookInputVector = inputs.CLHCAONEJGD;
 		}
 
-		public override void VelocityUpdateFirst(ref Vector3 currentVelocity, float deltaTime)
+		public void VelocityUpdateFirst(ref Vector3 currentVelocity, float deltaTime)
 		{
 			CharacterState2 state = ReadStateSeventh();
 			switch (state)
@@ -187,7 +187,7 @@ namespace KinematicCharacterController.Examples
 		}
 
 
-		public override void RotationUpdateFirst(ref Quaternion currentRotation, float deltaTime)
+		public void RotationUpdateFirst(ref Quaternion currentRotation, float deltaTime)
 		{
 			CharacterState2 state = CurrentState;
 			switch (state)
@@ -210,7 +210,7 @@ namespace KinematicCharacterController.Examples
 		}
 
 
-		public override void GroundingChangedFirst(float deltaTime)
+		public void GroundingChangedFirst(float deltaTime)
 		{
 			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
 			{
@@ -223,7 +223,7 @@ namespace KinematicCharacterController.Examples
 		}
 
 
-		public override void CollisionHitFirst(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+		public void CollisionHitFirst(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
 		{
 
 		}
@@ -358,7 +358,7 @@ namespace KinematicCharacterController.Examples
 			}
 		}
 
-		public override bool CollisionFilterFirst(Collider coll)
+		public bool CollisionFilterFirst(Collider coll)
 		{
 			if (IgnoredColliders.Count >= 0)
 			{
@@ -387,7 +387,7 @@ namespace KinematicCharacterController.Examples
 		}
 
 
-		public override void GroundingChangedSecond(float deltaTime)
+		public void GroundingChangedSecond(float deltaTime)
 		{
 			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
 			{
@@ -422,7 +422,7 @@ namespace KinematicCharacterController.Examples
 			}
 		}
 
-		public override void GroundingChangedThird(float deltaTime)
+		public void GroundingChangedThird(float deltaTime)
 		{
 			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
 			{
@@ -539,7 +539,7 @@ namespace KinematicCharacterController.Examples
 		}
 
 
-		public override void VelocityUpdateSecond(ref Vector3 currentVelocity, float deltaTime)
+		public void VelocityUpdateSecond(ref Vector3 currentVelocity, float deltaTime)
 		{
 			CharacterState2 state = ReadStateFirst();
 			switch (state)
@@ -641,7 +641,7 @@ namespace KinematicCharacterController.Examples
 		[System.Runtime.CompilerServices.SpecialName]
 		public CharacterState2 ReadStateFirst()  { return _currentState; } 
 
-		public override void GroundingChangedFourth(float deltaTime)
+		public void GroundingChangedFourth(float deltaTime)
 		{
 			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
 			{
@@ -654,7 +654,7 @@ namespace KinematicCharacterController.Examples
 		}
 
 
-		public override void GroundingChangedFifth(float deltaTime)
+		public void GroundingChangedFifth(float deltaTime)
 		{
 			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
 			{
@@ -667,7 +667,7 @@ namespace KinematicCharacterController.Examples
 		}
 
 
-		public override void GroundingChangedSixth(float deltaTime)
+		public void GroundingChangedSixth(float deltaTime)
 		{
 			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
 			{
@@ -700,16 +700,16 @@ namespace KinematicCharacterController.Examples
             }
         }
 
-		public override void CollisionHitSecond(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+		public void CollisionHitSecond(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
 		{
 
 		}
 
-		public override void CollisionHitThird(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+		public void CollisionHitThird(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
 		{
 
 		}
-		public override void VelocityUpdateThird(ref Vector3 currentVelocity, float deltaTime)
+		public void VelocityUpdateThird(ref Vector3 currentVelocity, float deltaTime)
 		{
 			CharacterState2 state = CurrentState;
 			switch (state)
@@ -814,7 +814,7 @@ namespace KinematicCharacterController.Examples
 
 		private void Start()  { TransitionToState(CharacterState2.Default); } 
 
-		public override void VelocityUpdateFourth(ref Vector3 currentVelocity, float deltaTime)
+		public void VelocityUpdateFourth(ref Vector3 currentVelocity, float deltaTime)
 		{
 			CharacterState2 state = ReadStateThird();
 			switch (state)
@@ -974,7 +974,7 @@ namespace KinematicCharacterController.Examples
 
 
 
-		public override void StabilityReportFirst(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
+		public void StabilityReportFirst(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
 		{
 
 		}
@@ -1004,7 +1004,7 @@ namespace KinematicCharacterController.Examples
 			private set { _currentState = value;  }
 		}
 
-		public override void CollisionHitFourth(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+		public void CollisionHitFourth(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
 		{
 
 		}
@@ -1044,19 +1044,19 @@ namespace KinematicCharacterController.Examples
 			}
 		}
 
-		public override void StabilityReportSecond(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
+		public void StabilityReportSecond(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
 		{
 
 		}
 
 
-		public override void GroundingChangedSeventh(float deltaTime)
+		public void GroundingChangedSeventh(float deltaTime)
 		{
 
 		}
 
 
-		public override void RotationUpdateSecond(ref Quaternion currentRotation, float deltaTime)
+		public void RotationUpdateSecond(ref Quaternion currentRotation, float deltaTime)
 		{
 			CharacterState2 state = ReadStateSeventh();
 			switch (state)
@@ -1084,7 +1084,7 @@ namespace KinematicCharacterController.Examples
 		}
 
 
-		public override void GroundingChangedSixteenthB(float deltaTime)
+		public void GroundingChangedSixteenthB(float deltaTime)
 		{
 
 		}
@@ -1104,7 +1104,7 @@ namespace KinematicCharacterController.Examples
 		[System.Runtime.CompilerServices.SpecialName]
 		public CharacterState2 ReadStateSecond()  { return _currentState; } 
 
-		public override void StabilityReportThird(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
+		public void StabilityReportThird(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
 		{
 
 		}
@@ -1127,7 +1127,7 @@ namespace KinematicCharacterController.Examples
 			// Enter the new state
 			ValidateStateEntryThird(newState, tmpInitialState);
 		}
-		public override bool CollisionFilterSecond(Collider coll)
+		public bool CollisionFilterSecond(Collider coll)
 		{
 			if (IgnoredColliders.Count >= 0)
 			{
@@ -1141,7 +1141,7 @@ namespace KinematicCharacterController.Examples
 
 			return true;
 		}
-		public override void RotationUpdateThird(ref Quaternion currentRotation, float deltaTime)
+		public void RotationUpdateThird(ref Quaternion currentRotation, float deltaTime)
 		{
 			CharacterState2 state = ReadStateSeventh();
 			switch (state)
@@ -1317,7 +1317,7 @@ namespace KinematicCharacterController.Examples
 
 		}
 
-		public override bool CollisionFilterThird(Collider coll)
+		public bool CollisionFilterThird(Collider coll)
 		{
 			if (IgnoredColliders.Count >= 1)
 			{
@@ -1343,7 +1343,7 @@ namespace KinematicCharacterController.Examples
 		}
 
 
-		public override bool CollisionFilterFourth(Collider coll)
+		public bool CollisionFilterFourth(Collider coll)
 		{
 			if (IgnoredColliders.Count >= 0)
 			{
@@ -1370,13 +1370,13 @@ namespace KinematicCharacterController.Examples
 		[System.Runtime.CompilerServices.SpecialName]
 		public CharacterState2 ReadStateFourth()  { return _currentState; } 
 
-		public override void GroundingChangedEighth(float deltaTime)
+		public void GroundingChangedEighth(float deltaTime)
 		{
 			
 		}
 
 
-		public override bool CollisionFilterFifth(Collider coll)
+		public bool CollisionFilterFifth(Collider coll)
 		{
 			if (IgnoredColliders.Count >= 1)
 			{
@@ -1406,7 +1406,7 @@ namespace KinematicCharacterController.Examples
 		}
 
 
-		public override void GroundingChangedNinth(float deltaTime)
+		public void GroundingChangedNinth(float deltaTime)
 		{
 			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
 			{
@@ -1433,7 +1433,7 @@ namespace KinematicCharacterController.Examples
 		}
 
 
-		public override void GroundingChangedTenth(float deltaTime)
+		public void GroundingChangedTenth(float deltaTime)
 		{
 
 		}
@@ -1451,7 +1451,7 @@ namespace KinematicCharacterController.Examples
 		}
 
 
-		public override bool CollisionFilterSixth(Collider coll)
+		public bool CollisionFilterSixth(Collider coll)
 		{
 			if (IgnoredColliders.Count >= 1)
 			{
@@ -1479,7 +1479,7 @@ namespace KinematicCharacterController.Examples
 		}
 
 
-		public override bool CollisionFilterSeventh(Collider coll)
+		public bool CollisionFilterSeventh(Collider coll)
 		{
 			if (IgnoredColliders.Count >= 1)
 			{
@@ -1495,7 +1495,7 @@ namespace KinematicCharacterController.Examples
 		}
 
 
-		public override void VelocityUpdateFifth(ref Vector3 currentVelocity, float deltaTime)
+		public void VelocityUpdateFifth(ref Vector3 currentVelocity, float deltaTime)
 		{
 			CharacterState2 state = ReadStateNinth();
 			switch (state)
@@ -1683,7 +1683,7 @@ namespace KinematicCharacterController.Examples
 		[System.Runtime.CompilerServices.SpecialName]
 		public CharacterState2 ReadStateSeventh()  { return _currentState; } 
 
-		public override bool CollisionFilterEighth(Collider coll)
+		public bool CollisionFilterEighth(Collider coll)
 		{
 			if (IgnoredColliders.Count >= 0)
 			{
@@ -1699,7 +1699,7 @@ namespace KinematicCharacterController.Examples
 		}
 
 
-		public override void GroundingChangedEleventh(float deltaTime)
+		public void GroundingChangedEleventh(float deltaTime)
 		{
 			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
 			{
@@ -1712,7 +1712,7 @@ namespace KinematicCharacterController.Examples
 		}
 
 
-		public override void VelocityUpdateSixth(ref Vector3 currentVelocity, float deltaTime)
+		public void VelocityUpdateSixth(ref Vector3 currentVelocity, float deltaTime)
 		{
 			CharacterState2 state = CurrentState;
 			switch (state)
@@ -1811,7 +1811,7 @@ namespace KinematicCharacterController.Examples
 		}
 
 
-		public override void RotationUpdateFourth(ref Quaternion currentRotation, float deltaTime)
+		public void RotationUpdateFourth(ref Quaternion currentRotation, float deltaTime)
 		{
 			CharacterState2 state = ReadStateFourth();
 			switch (state)
@@ -1833,7 +1833,7 @@ namespace KinematicCharacterController.Examples
 			}
 		}
 
-		public override void GroundingChangedTwelfth(float deltaTime)
+		public void GroundingChangedTwelfth(float deltaTime)
 		{
 
 		}
@@ -1843,7 +1843,7 @@ namespace KinematicCharacterController.Examples
 
 		}
 
-		public override void GroundingChangedThirteenth(float deltaTime)
+		public void GroundingChangedThirteenth(float deltaTime)
 		{
 			CharacterState2 state = ReadStateFirst();
 			switch (state)
@@ -1886,7 +1886,7 @@ namespace KinematicCharacterController.Examples
 			}
 		}
 
-		public override void GroundingChangedFourteenth(float deltaTime)
+		public void GroundingChangedFourteenth(float deltaTime)
 		{
 			CharacterState2 state = ReadStateFifth();
 			switch (state)
@@ -1929,7 +1929,7 @@ namespace KinematicCharacterController.Examples
 			}
 		}
 
-		public override void CollisionHitFifth(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+		public void CollisionHitFifth(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
 		{
 
 		}
@@ -1947,12 +1947,12 @@ namespace KinematicCharacterController.Examples
 			}
 		}
 
-		public override void CollisionHitSixth(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+		public void CollisionHitSixth(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
 		{
 
 		}
 
-		public override bool CollisionFilterTenth(Collider coll)
+		public bool CollisionFilterTenth(Collider coll)
 		{
 			if (IgnoredColliders.Count >= 1)
 			{
@@ -1967,7 +1967,7 @@ namespace KinematicCharacterController.Examples
 			return false;
 		}
 
-		public override void GroundingChangedFifteenth(float deltaTime)
+		public void GroundingChangedFifteenth(float deltaTime)
 		{
 			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
 			{
@@ -1979,7 +1979,7 @@ namespace KinematicCharacterController.Examples
 			}
 		}
 
-		public override void StabilityReportFourth(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
+		public void StabilityReportFourth(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport)
 		{
 
 		}
@@ -2063,7 +2063,7 @@ namespace KinematicCharacterController.Examples
 			}
 		}
 
-		public override void GroundingChangedSixteenth(float deltaTime)
+		public void GroundingChangedSixteenth(float deltaTime)
 		{
 			CharacterState2 state = ReadStateFifth();
 			switch (state)
@@ -2125,7 +2125,7 @@ namespace KinematicCharacterController.Examples
 			_lookInputVector = inputs.CLHCAONEJGD;
 		}
 
-		public override bool CollisionFilterTwelfth(Collider coll)
+		public bool CollisionFilterTwelfth(Collider coll)
 		{
 			if (IgnoredColliders.Count >= 0)
 			{
@@ -2140,12 +2140,12 @@ namespace KinematicCharacterController.Examples
 			return true;
 		}
 
-		public override void CollisionHitNinth(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+		public void CollisionHitNinth(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
 		{
 
 		}
 
-		public override void VelocityUpdateSeventh(ref Vector3 currentVelocity, float deltaTime)
+		public void VelocityUpdateSeventh(ref Vector3 currentVelocity, float deltaTime)
 		{
 			CharacterState2 state = CurrentState;
 			switch (state)
@@ -2324,7 +2324,7 @@ namespace KinematicCharacterController.Examples
 			}
 		}
 
-		public override void RotationUpdateFifth(ref Quaternion currentRotation, float deltaTime)
+		public void RotationUpdateFifth(ref Quaternion currentRotation, float deltaTime)
 		{
 			CharacterState2 state = ReadStateThird();
 			switch (state)
@@ -2351,7 +2351,7 @@ namespace KinematicCharacterController.Examples
 
 		}
 
-		public override bool CollisionFilterNinth(Collider coll)
+		public bool CollisionFilterNinth(Collider coll)
 		{
 			if (IgnoredColliders.Count >= 1)
 			{
@@ -2366,7 +2366,7 @@ namespace KinematicCharacterController.Examples
 			return false;
 		}
 
-		public override void VelocityUpdateEighth(ref Vector3 currentVelocity, float deltaTime)
+		public void VelocityUpdateEighth(ref Vector3 currentVelocity, float deltaTime)
 		{
 			CharacterState2 state = ReadStateNinth();
 			switch (state)
@@ -2477,7 +2477,7 @@ namespace KinematicCharacterController.Examples
 			}
 		}
 
-		public override bool CollisionFilterEleventh(Collider coll)
+		public bool CollisionFilterEleventh(Collider coll)
 		{
 			if (IgnoredColliders.Count >= 1)
 			{
@@ -2492,7 +2492,7 @@ namespace KinematicCharacterController.Examples
 			return false;
 		}
 
-		public override void CollisionHitSeventh(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+		public void CollisionHitSeventh(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
 		{
 
 		}
@@ -2506,7 +2506,7 @@ namespace KinematicCharacterController.Examples
 			_lookInputVector = inputs.CLHCAONEJGD;
 		}
 
-		public override void CollisionHitEighth(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
+		public void CollisionHitEighth(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
 		{
 
 		}
@@ -2514,7 +2514,7 @@ namespace KinematicCharacterController.Examples
 		[System.Runtime.CompilerServices.SpecialName]
 		public CharacterState2 ReadStateEighth()  { return _currentState; } 
 
-		public override void GroundingChangedSeventeenth(float deltaTime)
+		public void GroundingChangedSeventeenth(float deltaTime)
 		{
 
 		}
@@ -2588,7 +2588,7 @@ namespace KinematicCharacterController.Examples
 
 		}
 
-		public override void RotationUpdateSixth(ref Quaternion currentRotation, float deltaTime)
+		public void RotationUpdateSixth(ref Quaternion currentRotation, float deltaTime)
 		{
 			CharacterState2 state = ReadStateFourth();
 			switch (state)
@@ -2624,7 +2624,7 @@ namespace KinematicCharacterController.Examples
 			}
 		}
 
-		public override bool CollisionFilterThirteenth(Collider coll)
+		public bool CollisionFilterThirteenth(Collider coll)
 		{
 			if (IgnoredColliders.Count >= 1)
 			{
@@ -2652,7 +2652,7 @@ namespace KinematicCharacterController.Examples
 			}
 		}
 
-		public override void GroundingChangedEighteenth(float deltaTime)
+		public void GroundingChangedEighteenth(float deltaTime)
 		{
 			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
 			{
