@@ -6,6 +6,9 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
+using KinematicCharacterController;
+using KinematicCharacterController.Examples;
+using KinematicCharacterController.Walkthrough.NavMeshExample;
 
 // The scenes as the engine would load them: each object in its plainest form (blank art), with the components,
 // child names and field links that the game's scripts look up, and the buttons wired to their handlers.
@@ -16,6 +19,8 @@ public static class Scenes
         SceneManager.Register("Obb", Obb);
         SceneManager.Register("Menu", Menu);
         SceneManager.Register("LevelCore", LevelCore);
+        SceneManager.Register("CharacterExample", CharacterExample);
+        SceneManager.Register("Sea", Sea);
         foreach (string world in SceneLoader.WorldScenes.Values) SceneManager.Register(world, World);
     }
 
@@ -118,5 +123,67 @@ public static class Scenes
     {
         Node("Terrain").tag = "Terrain";
         Add<Light>("Directional Light");
+    }
+
+    static BoxCollider Box(string name, Vector3 position, Vector3 size, Transform parent = null)
+    {
+        var box = Add<BoxCollider>(name, parent);
+        box.transform.position = position;
+        box.size = size;
+        return box;
+    }
+
+    // A KCC character (feet at its origin, a 1x2x1 body) whose motor links it on Awake.
+    public static T Character<T>(string name, Vector3 position) where T : BaseCharacterController
+    {
+        var body = Node(name, null, false);
+        body.transform.position = position;
+        var box = body.AddComponent<BoxCollider>();
+        box.center = new Vector3(0f, 1f, 0f);
+        box.size = new Vector3(1f, 2f, 1f);
+        var character = body.AddComponent<T>();
+        body.AddComponent<KinematicCharacterMotor>().CharacterController = character;
+        body.SetActive(true);
+        return character;
+    }
+
+    // The KCC walkthrough: MyPlayer drives its character and OrbitCamera; an example character drops into a teleporter.
+    static void CharacterExample()
+    {
+        Box("Ground", new Vector3(0f, -0.5f, 0f), new Vector3(200f, 1f, 200f));
+        Add<Light>("Directional Light");
+        var character = Character<MyCharacterController>("Character", Vector3.zero);
+        var followPoint = Node("CameraFollowPoint", character.transform).transform;
+        followPoint.localPosition = new Vector3(0f, 1.6f, 0f);
+        var player = Add<MyPlayer>("Player");
+        player.OrbitCamera = MainCamera().gameObject.AddComponent<OrbitCamera>();
+        player.CameraFollowPoint = followPoint;
+        player.Character = character;
+        Character<ExampleCharacterController>("ExampleCharacter", new Vector3(20f, 3f, 0f));
+        var from = Box("TeleporterA", new Vector3(20f, 0.5f, 0f), new Vector3(2f, 1f, 2f)).gameObject.AddComponent<KinematicCharacterController.Examples.Teleporter>();
+        var to = Box("TeleporterB", new Vector3(-20f, 0f, -20f), new Vector3(2f, 1f, 2f)).gameObject.AddComponent<KinematicCharacterController.Examples.Teleporter>();
+        from.GetComponent<BoxCollider>().isTrigger = to.GetComponent<BoxCollider>().isTrigger = true;
+        from.TeleportTo = to;
+        to.TeleportTo = from;
+    }
+
+    // The top-down sea view: CameraController on the main camera, added by ProjManager when a SeaUICanvas is there.
+    static void Sea()
+    {
+        var cam = MainCamera();
+        cam.orthographic = true;
+        cam.orthographicSize = 7f;
+        Add<EventSystem>("EventSystem");
+        Node("SeaUICanvas");
+        var manager = Node("SeaManager", null, false);
+        var proj = manager.AddComponent<ProjManager>();
+        proj.cameraRotation = new Vector3(90f, 0f, 0f);
+        proj.dragPlane = Box("DragPlane", Vector3.zero, new Vector3(1000f, 0.01f, 1000f)).transform;
+        proj.dragPlane.gameObject.layer = LayerMask.NameToLayer("CameraDragLayer");
+        manager.AddComponent<SeaLoadManager>().seaObj = Node("SeaTile", null, false);
+        Node("dragPanel", manager.transform);
+        manager.AddComponent<UIEventController>();
+        manager.SetActive(true);
+        cam.gameObject.AddComponent<CameraSeaChecker>().seaMaterial = new Material(Shader.Find("Standard"));
     }
 }
