@@ -48,6 +48,7 @@ public static class Program
             case "axis": Input.SetAxis(w[1].Replace('_', ' '), F(w[2])); break;
             case "aim": Aim(new Vector3(F(w[1]), F(w[2]), F(w[3])), new Vector3(F(w[4]), F(w[5]), F(w[6]))); break;
             case "click": Click(line.Trim().Substring(6)); break;
+            case "text": Type(w[1], line.Trim().Substring(6 + w[1].Length)); break;
             case "scene": SceneManager.LoadScene(w[1], w.Length > 2 && w[2] == "additive" ? LoadSceneMode.Additive : LoadSceneMode.Single); break;
             case "quit": Application.Quit(); return;
             default: Debug.LogWarning("player: unknown input '" + line + "'"); return;
@@ -64,6 +65,14 @@ public static class Program
         Camera cam = Camera.main;
         if (cam == null) { Debug.LogWarning("player: no main camera to aim"); return; }
         cam.transform.SetPositionAndRotation(from, Quaternion.LookRotation(direction));
+    }
+
+    // Types into the active input field at that name or path, as the on-screen keyboard would.
+    public static void Type(string path, string text)
+    {
+        GameObject go = GameObject.Find(path);
+        if (go == null || go.GetComponent<UnityEngine.UI.InputField>() == null) { Debug.LogWarning("player: no active input field at '" + path + "'"); return; }
+        go.GetComponent<UnityEngine.UI.InputField>().text = text;
     }
 
     // Clicks the active object at that name or path, as a tap on it through the event system would.

@@ -16,6 +16,7 @@ public static class Scenes
         SceneManager.Register("Obb", Obb);
         SceneManager.Register("Menu", Menu);
         SceneManager.Register("LevelCore", LevelCore);
+        SceneManager.Register("BuildBattleLobby", BuildBattleLobby);
         foreach (string world in SceneLoader.WorldScenes.Values) SceneManager.Register(world, World);
     }
 
@@ -106,6 +107,50 @@ public static class Scenes
             world.Progress = Add<Slider>("Progress", world.transform);
             world.gameObject.AddComponent<Button>().onClick.AddListener(world.OnClicked);
         }
+    }
+
+    // The lobby (MainMenu's "BuildBattleLobby"): a screen per connection state, the room list, the create-room popup,
+    // and, while in a room, the leave button and the chat; the EventBus and the PhotonController live beside them.
+    static void BuildBattleLobby()
+    {
+        MainCamera();
+        Add<EventSystem>("EventSystem");
+        Add<EventBus>("EventBus");
+        var photon = Add<PhotonController>("PhotonController");
+        var canvas = Node("Canvas");
+        var screens = canvas.AddComponent<MP_ScreensManager>();
+        screens.NotConnectedScreen = Node("NotConnectedScreen", canvas.transform);
+        Button("MultiplayerButton", screens.NotConnectedScreen.transform, () => EventBus.DispatchEvent("OnMultiplayerClicked"));
+        screens.ConnectingToServerScreen = Node("ConnectingToServerScreen", canvas.transform, false);
+        screens.ServerScreen = Node("ServerScreen", canvas.transform, false);
+        Button("LobbyButton", screens.ServerScreen.transform, () => EventBus.DispatchEvent("OnGoToLobbyClicked"));
+        screens.ConnectingToLobbyScreen = Node("ConnectingToLobbyScreen", canvas.transform, false);
+        var lobby = Add<LobbyScreen>("LobbyScreen", canvas.transform, false);
+        screens.LobbyScreen = lobby.gameObject;
+        lobby.Content = Node("Content", lobby.transform).transform;
+        var row = Add<RoomRow>("RoomRow", Node("Prefabs", null, false).transform);
+        row.RoomName = Add<Text>("RoomName", row.transform);
+        row.PlayersCount = Add<Text>("PlayersCount", row.transform);
+        row.MapName = Add<Text>("MapName", row.transform);
+        lobby.RowPrefab = row.gameObject;
+        var popup = Add<CreateRoomPopup>("CreateRoomPopup", lobby.transform, false);
+        popup.RoomNameInput = Add<InputField>("RoomNameInput", popup.transform);
+        popup.MapDropDown = Add<Dropdown>("MapDropDown", popup.transform);
+        popup.MapDropDown.captionText = Add<Text>("Label", popup.MapDropDown.transform);
+        popup.MapDropDown.AddOptions(new System.Collections.Generic.List<string>(SceneLoader.WorldScenes.Values));
+        Button("CreateButton", popup.transform, popup.OnCreateClicked);
+        Button("CreateRoomButton", lobby.transform, () => popup.gameObject.SetActive(true));
+        screens.LoadingScreen = Node("LoadingScreen", canvas.transform, false);
+        var room = screens.LoadingScreen.transform;
+        var leave = Add<LeaveButton>("LeaveButton", room);
+        leave.gameObject.AddComponent<Button>().onClick.AddListener(leave.OnButtonClick);
+        var chat = Add<Chat>("Chat", room, false);
+        photon.Chat = chat;
+        Button("ChatButton", room, chat.OnChatButtonClicked);
+        chat.InputField = Add<InputField>("InputField", chat.transform);
+        chat.Messages = Add<Text>("Messages", chat.transform);
+        chat.ScrollRect = Add<ScrollRect>("ScrollRect", chat.transform);
+        Button("SendButton", chat.transform, chat.OnSendClicked);
     }
 
     static void LevelCore()

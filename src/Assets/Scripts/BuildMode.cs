@@ -15,13 +15,6 @@ public class SeatPairArgs : System.EventArgs
     public ConnectionState Right;
 }
 
-public class PoseRootArgs : System.EventArgs
-{
-    public BlockType AttachPoint;
-    public Quaternion Rotation;
-    public Vector3 Position;
-    public Root Root;
-}
 public class GameObjectArgs : System.EventArgs
 {
     public GameObject Prefab;
