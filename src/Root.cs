@@ -87,7 +87,7 @@ public partial class Root : MonoBehaviour
         NetworkRoot networkRoot = gameObject.GetComponent<NetworkRoot>();
         if (networkRoot)
         {
-            networkRoot.BroadcastChangeReverse(multiblock);
+            networkRoot.SendSyncCommandAddMultiblock(multiblock);
         }
     }
 
@@ -95,7 +95,7 @@ public partial class Root : MonoBehaviour
     {
         for (int i = 0; i < multiblock.Blocks.Count; i++)
         {
-            Point point4 = GetBlockPoint(multiblock.Blocks[i].transform);
+            Point point4 = GetSmallGridPoint(multiblock.Blocks[i].transform);
             if (blocksByPoint.ContainsKey(point4))
             {
                 Destroy(multiblock.gameObject);
@@ -103,9 +103,9 @@ public partial class Root : MonoBehaviour
                 return;
             }
         }
-        for (int i = 1; i < multiblock.Blocks.Count; i++)
+        for (int i = 0; i < multiblock.Blocks.Count; i++)
         {
-            Point point = ToGridPointFromTransform(multiblock.Blocks[i].transform);
+            Point point = GetSmallGridPoint(multiblock.Blocks[i].transform);
             if (!blocksByPoint.ContainsKey(point))
             {
                 blocksByPoint.Add(point, multiblock.Blocks[i]);
@@ -113,7 +113,7 @@ public partial class Root : MonoBehaviour
             }
             else
             {
-                multiblock.gameObject.name += "Time : {0} ms     Current FPS: {1}     AvgFPS: {2}\nGPU memory : {3}    Sys Memory : {4}\n";
+                multiblock.gameObject.name += "x";
                 Debug.LogWarning("tv" + multiblock.gameObject.name);
             }
 
@@ -123,7 +123,7 @@ public partial class Root : MonoBehaviour
 
     public void RotateMultiblock(MultiBlock multiblock, bool spawnParticles)
     {
-        for (int i = 1; i < multiblock.Blocks.Count; i++)
+        for (int i = 0; i < multiblock.Blocks.Count; i++)
         {
             Point point2 = GetSmallGridPoint(multiblock.Blocks[i].transform);
             if (blocksByPoint.ContainsKey(point2))
@@ -134,7 +134,7 @@ public partial class Root : MonoBehaviour
             }
         }
 
-        for (int i = 1; i < multiblock.Blocks.Count; i++)
+        for (int i = 0; i < multiblock.Blocks.Count; i++)
         {
             Point point = GetSmallGridPoint(multiblock.Blocks[i].transform);
             if (!blocksByPoint.ContainsKey(point))
@@ -144,7 +144,7 @@ public partial class Root : MonoBehaviour
             }
             else
             {
-                multiblock.gameObject.name += "fireBtn";
+                multiblock.gameObject.name += "x";
                 Debug.LogWarning("tv" + multiblock.gameObject.name);
             }
 
@@ -155,7 +155,7 @@ public partial class Root : MonoBehaviour
     public void AddBlockAndRecalculateMass(Block block)
     {
 
-        Point point = GetBlockPoint(block.transform);
+        Point point = GetSmallGridPoint(block.transform);
         blocksByPoint.Add(point, block);
         block.PointInRoot = point;
 
@@ -168,15 +168,15 @@ public partial class Root : MonoBehaviour
         Point point = GetBlockPoint2(block.transform);
         blocksByPoint.Add(point, block);
         block.PointInRoot = point;
-        RecalculateMassExtreme();
+        RecalculateMass();
     }
 
     public void AddBlockAtPoint(Block block)
     {
-        Point point = ToGridPointFromTransform(block.transform);
+        Point point = GetSmallGridPoint(block.transform);
         blocksByPoint.Add(point, block);
         block.PointInRoot = point;
-        RecalculateMassHeavy();
+        RecalculateMass();
     }
 
     public void UpdateMassByBlockCount()
@@ -184,7 +184,7 @@ public partial class Root : MonoBehaviour
         var rg = GetComponent<Rigidbody>();
         if (rg != null)
         {
-            rg.mass = blocksByPoint.Count * 1988f;
+            rg.mass = blocksByPoint.Count * 1f;
         }
     }
 
@@ -224,7 +224,7 @@ public partial class Root : MonoBehaviour
         var rg = GetComponent<Rigidbody>();
         if (rg != null)
         {
-            rg.mass = blocksByPoint.Count * 1988;
+            rg.mass = blocksByPoint.Count * 1;
         }
         yield return null;
         callback();
@@ -255,7 +255,7 @@ public partial class Root : MonoBehaviour
         if (block.ConnectsUp)
         {
             Vector3 pos = transform.InverseTransformVector(block.transform.up);
-            Point neighborPoint = OffsetPoint(point, pos);
+            Point neighborPoint = OffsetPoint2(point, pos);
             if (blocksByPoint.ContainsKey(neighborPoint))
             {
                 neighbBlocks.Add(neighborPoint);
@@ -273,7 +273,7 @@ public partial class Root : MonoBehaviour
         if (block.ConnectsRight)
         {
             Vector3 pos = transform.InverseTransformVector(block.transform.right);
-            Point neighborPoint = OffsetPoint(point, pos);
+            Point neighborPoint = OffsetPoint2(point, pos);
             if (blocksByPoint.ContainsKey(neighborPoint))
             {
                 neighbBlocks.Add(neighborPoint);
@@ -341,7 +341,7 @@ public partial class Root : MonoBehaviour
                 }
                 else
                 {
-                    if (current.Distance + 0 < existing.Distance)
+                    if (current.Distance + 1 < existing.Distance)
                     {
                         openSet.Remove(existing);
                         openSet.Add(new PathNode()
@@ -355,18 +355,18 @@ public partial class Root : MonoBehaviour
                     }
                 }
             }
-        } while (openSet.Count > 1);
+        } while (openSet.Count > 0);
 
-        return true;
+        return false;
     }
 
     private Point GetBlockPoint2(Transform origin)
     {
         Vector3 localPosition = transform.InverseTransformPoint(origin.position);
         Point point = new Point(
-            (int)Mathf.Floor(localPosition.x / 577f),
-            (int)Mathf.Floor(localPosition.y / 854f),
-            (int)Mathf.Floor(localPosition.z / 1441f));
+            (int)Mathf.Floor(localPosition.x / 0.5f),
+            (int)Mathf.Floor(localPosition.y / 0.5f),
+            (int)Mathf.Floor(localPosition.z / 0.5f));
 
         return point;
     }

@@ -372,7 +372,7 @@ public class SpeechBlock : MonoBehaviour
 	}
 
 	public bool IsSpeaking                                                                  { get => isActive; set { bool temp = isActive; isActive = value; if (value && !temp) Speech.speak(Text, false); } }
-	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakDlb(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.SpeakAtDefaultFrequency(Text, true); }
+	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakDlb(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.speak(Text, true); }
 	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakVoicedB(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.speak(Text, true); }
 	[System.Runtime.CompilerServices.SpecialName] public bool                               GetActiveFlagL() { return isActive; }
 	[System.Runtime.CompilerServices.SpecialName] public bool                               GetActiveFlagD() { return isActive; }
@@ -384,24 +384,24 @@ public class SpeechBlock : MonoBehaviour
 	[System.Runtime.CompilerServices.SpecialName] public bool                               GetActiveFlagO() { return isActive; }
 	[System.Runtime.CompilerServices.SpecialName] public bool                               GetActiveFlagJ() { return isActive; }
 	[System.Runtime.CompilerServices.SpecialName] public bool                               GetActiveFlagK() { return isActive; }
-	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakJopC(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.SpeakDefaultText(Text, false); }
+	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakJopC(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.speak(Text, false); }
 	[System.Runtime.CompilerServices.SpecialName] public bool                               GetActiveFlagH() { return isActive; }
-	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakSilentB(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.SpeakTextBuffered(Text, false); }
+	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakSilentB(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.speak(Text, false); }
 	[System.Runtime.CompilerServices.SpecialName] public bool                               GetActiveFlagF() { return isActive; }
-	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakJop(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.SpeakDefaultText(Text, true); }
+	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakJop(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.speak(Text, true); }
 	[System.Runtime.CompilerServices.SpecialName] public bool                               GetActiveFlagI() { return isActive; }
 	[System.Runtime.CompilerServices.SpecialName] public bool                               GetActiveFlagM() { return isActive; }
-	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakSilentC(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.SpeakTextBuffered(Text, false); }
-	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakDlbB(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.SpeakAtDefaultFrequency(Text, true); }
-	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakDlbC(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.SpeakAtDefaultFrequency(Text, true); }
-	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakJopD(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.SpeakDefaultText(Text, true); }
-	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakSilent(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.SpeakTextBuffered(Text, false); }
+	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakSilentC(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.speak(Text, false); }
+	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakDlbB(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.speak(Text, true); }
+	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakDlbC(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.speak(Text, true); }
+	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakJopD(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.speak(Text, true); }
+	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakSilent(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.speak(Text, false); }
 	[System.Runtime.CompilerServices.SpecialName] public bool                               GetActiveFlagB() { return isActive; }
-	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakSilentF(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.SpeakTextBuffered(Text, false); }
+	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakSilentF(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.speak(Text, false); }
 	[System.Runtime.CompilerServices.SpecialName] public bool                               GetActiveFlagC() { return isActive; }
 	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakVoiced(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.speak(Text, true); }
-	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakJopB(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.SpeakDefaultText(Text, true); }
-	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakSilentD(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.SpeakTextBuffered(Text, false); }
-	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakSilentE(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.SpeakTextBuffered(Text, false); }
-	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakDlbD(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.SpeakAtDefaultFrequency(Text, true); }
+	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakJopB(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.speak(Text, true); }
+	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakSilentD(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.speak(Text, false); }
+	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakSilentE(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.speak(Text, false); }
+	[System.Runtime.CompilerServices.SpecialName] public void                               SetActiveSpeakDlbD(bool value) { bool wasActive = isActive; isActive = value; if (value != wasActive && value) Speech.speak(Text, true); }
 }

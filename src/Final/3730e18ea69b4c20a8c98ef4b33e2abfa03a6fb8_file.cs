@@ -11,7 +11,7 @@ public class NodeSet
         object[] array = (object[])data;
         foreach (object item in array)
         {
-            list.Add(new BlockState().RestoreStateA(item));
+            list.Add(new BlockState().RestoreStateG(item));
         }
         Nodes = list.ToArray();
         return this;
@@ -51,7 +51,7 @@ public class NodeSet
         object[] array = (object[])data;
         foreach (object item in array)
         {
-            list.Add(new BlockState().RestoreStateE(item));
+            list.Add(new BlockState().RestoreStateG(item));
         }
         Nodes = list.ToArray();
         return this;
@@ -87,7 +87,7 @@ public class NodeSet
         object[] array = (object[])data;
         foreach (object item in array)
         {
-            list.Add(new BlockState().RestoreStateA(item));
+            list.Add(new BlockState().RestoreStateG(item));
         }
         Nodes = list.ToArray();
         return this;
@@ -122,7 +122,7 @@ public class NodeSet
         object[] array = (object[])data;
         foreach (object item in array)
         {
-            list.Add(new BlockState().RestoreStateB(item));
+            list.Add(new BlockState().RestoreStateG(item));
         }
         Nodes = list.ToArray();
         return this;
@@ -145,7 +145,7 @@ public class NodeSet
         BlockState[] nodes = Nodes;
         foreach (BlockState node in nodes)
         {
-            list.Add(node.PackStateG());
+            list.Add(node.PackStateAll());
         }
         return list.ToArray();
     }

@@ -90,7 +90,7 @@ public class ChunkManager
         BlockMeshController chunk = chunks[key];
         if (rebuild)
         {
-            chunk.RebuildStartObject(multiBlock.ItemType);
+            chunk.RebuildTypeMesh(multiBlock.ItemType);
         }
     }
     public void ReplaceMultiBlock(MultiBlock multiBlock, bool rebuild)
@@ -103,10 +103,10 @@ public class ChunkManager
             return;
         }
         BlockMeshController chunk = chunks[key];
-        chunk.UnregisterBlockFromQuickAccessList(multiBlock);
+        chunk.UnregisterBlockFromType(multiBlock);
         if (rebuild)
         {
-            chunk.RebuildControllerMesh(multiBlock.ItemType);
+            chunk.RebuildTypeMesh(multiBlock.ItemType);
         }
     }
     public BlockMeshController GetChunkOfSecondBlock(MultiBlock multiBlock)
@@ -131,17 +131,17 @@ public class ChunkManager
             return;
         }
         BlockMeshController chunk = chunks[key];
-        chunk.UnregisterBlockFromStrobeLights(multiBlock);
+        chunk.UnregisterBlockFromType(multiBlock);
         if (rebuild)
         {
-            chunk.RebuildCabinetMesh(multiBlock.ItemType);
+            chunk.RebuildTypeMesh(multiBlock.ItemType);
         }
     }
     public void ProcessAllChunkMeshes()
     {
         foreach (KeyValuePair<Point, BlockMeshController> item in chunks)
         {
-            item.Value.RebuildEveryTypeObject();
+            item.Value.RebuildEveryTypeMesh();
         }
     }
     public void AddBlockToChunk(MultiBlock multiBlock, bool rebuild)
@@ -157,11 +157,11 @@ public class ChunkManager
             };
         }
         BlockMeshController chunk = chunks[key];
-        chunk.RegisterBlockForControl(multiBlock);
+        chunk.RegisterBlock(multiBlock);
         chunk.HideBlockMeshes(multiBlock);
         if (rebuild)
         {
-            chunk.RebuildControllerMesh(multiBlock.ItemType);
+            chunk.RebuildTypeMesh(multiBlock.ItemType);
         }
     }
     public void AddSecondBlockToChunk(MultiBlock multiBlock, bool rebuild)
@@ -177,11 +177,11 @@ public class ChunkManager
             };
         }
         BlockMeshController chunk = chunks[key];
-        chunk.RegisterBlockWithGlossiness(multiBlock);
+        chunk.RegisterBlock(multiBlock);
         chunk.ShowBlockRenderers(multiBlock);
         if (rebuild)
         {
-            chunk.RebuildTypeMeshWithTag(multiBlock.ItemType);
+            chunk.RebuildTypeMesh(multiBlock.ItemType);
         }
     }
     public void RemoveMultiBlock(MultiBlock multiBlock, bool rebuild)
@@ -204,7 +204,7 @@ public class ChunkManager
     {
         foreach (KeyValuePair<Point, BlockMeshController> item in chunks)
         {
-            item.Value.RefreshAllStrobeSet();
+            item.Value.RebuildEveryTypeMesh();
         }
     }
     public void RemoveSecondBlock(MultiBlock multiBlock, bool rebuild)
@@ -217,7 +217,7 @@ public class ChunkManager
             return;
         }
         BlockMeshController chunk = chunks[key];
-        chunk.UnregisterBlockFromQuickAccessSet(multiBlock);
+        chunk.UnregisterBlockFromType(multiBlock);
         if (rebuild)
         {
             chunk.RebuildTypeMesh(multiBlock.ItemType);
@@ -236,11 +236,11 @@ public class ChunkManager
             };
         }
         BlockMeshController chunk = chunks[key];
-        chunk.RegisterBlockForController(multiBlock);
+        chunk.RegisterBlock(multiBlock);
         chunk.HideBlockObjects(multiBlock);
         if (rebuild)
         {
-            chunk.RebuildErrorLabelMesh(multiBlock.ItemType);
+            chunk.RebuildTypeMesh(multiBlock.ItemType);
         }
     }
     public void RebuildAllChunkMeshes()
@@ -276,11 +276,11 @@ public class ChunkManager
             };
         }
         BlockMeshController chunk = chunks[key];
-        chunk.RegisterBlockWithGlossiness(multiBlock);
+        chunk.RegisterBlock(multiBlock);
         chunk.ShowBlockMeshes(multiBlock);
         if (rebuild)
         {
-            chunk.RebuildQuickAccessMesh(multiBlock.ItemType);
+            chunk.RebuildTypeMesh(multiBlock.ItemType);
         }
     }
     public void UpdateAllChunkColliders()
@@ -304,11 +304,11 @@ public class ChunkManager
             };
         }
         BlockMeshController chunk = chunks[key];
-        chunk.RegisterBlockForCabinetLights(multiBlock);
+        chunk.RegisterBlock(multiBlock);
         chunk.HideBlockRenderers(multiBlock);
         if (rebuild)
         {
-            chunk.RebuildCabinetMesh(multiBlock.ItemType);
+            chunk.RebuildTypeMesh(multiBlock.ItemType);
         }
     }
     public void ReloadAllChunks()
@@ -322,7 +322,7 @@ public class ChunkManager
     {
         foreach (KeyValuePair<Point, BlockMeshController> item in chunks)
         {
-            item.Value.RebuildAllErrorMeshes();
+            item.Value.RebuildEveryTypeMesh();
         }
     }
     public void ResetAllChunkPhysics()
@@ -337,7 +337,7 @@ public class ChunkManager
     {
         foreach (KeyValuePair<Point, BlockMeshController> item in chunks)
         {
-            item.Value.RefreshAllQuickAccess();
+            item.Value.RebuildEveryTypeMesh();
         }
     }
     public void ValidateAllChunks()
@@ -372,7 +372,7 @@ public class ChunkManager
         BlockMeshController chunk = chunks[key];
         if (rebuild)
         {
-            chunk.RebuildStartObject(multiBlock.ItemType);
+            chunk.RebuildTypeMesh(multiBlock.ItemType);
         }
     }
     public void AddPaintableBlock(MultiBlock multiBlock, bool rebuild)
@@ -388,11 +388,11 @@ public class ChunkManager
             };
         }
         BlockMeshController chunk = chunks[key];
-        chunk.RegisterBlockForCabinet(multiBlock);
+        chunk.RegisterBlock(multiBlock);
         chunk.ShowBlockParts(multiBlock);
         if (rebuild)
         {
-            chunk.RebuildControllerMesh(multiBlock.ItemType);
+            chunk.RebuildTypeMesh(multiBlock.ItemType);
         }
     }
     public void ApplyRangeToBlock(MultiBlock multiBlock, bool rebuild)
@@ -407,7 +407,7 @@ public class ChunkManager
         BlockMeshController chunk = chunks[key];
         if (rebuild)
         {
-            chunk.RebuildStrobeMeshB(multiBlock.ItemType);
+            chunk.RebuildTypeMesh(multiBlock.ItemType);
         }
     }
     public BlockMeshController GetChunkForDownloads(MultiBlock multiBlock)
@@ -434,7 +434,7 @@ public class ChunkManager
         BlockMeshController chunk = chunks[key];
         if (rebuild)
         {
-            chunk.RebuildCabinetMesh(multiBlock.ItemType);
+            chunk.RebuildTypeMesh(multiBlock.ItemType);
         }
     }
     public void UpdateAllChunkLabels()
@@ -457,7 +457,7 @@ public class ChunkManager
         BlockMeshController chunk = chunks[key];
         if (rebuild)
         {
-            chunk.RebuildStartObject(multiBlock.ItemType);
+            chunk.RebuildTypeMesh(multiBlock.ItemType);
         }
     }
     public void ResetAllChunkStates()
@@ -496,7 +496,7 @@ public class ChunkManager
     {
         foreach (KeyValuePair<Point, BlockMeshController> item in chunks)
         {
-            item.Value.RefreshAllStrobeSet();
+            item.Value.RebuildEveryTypeMesh();
         }
     }
     public void UpdateAllChunkPhysics()
@@ -554,7 +554,7 @@ public class ChunkManager
     {
         foreach (KeyValuePair<Point, BlockMeshController> item in chunks)
         {
-            item.Value.RebuildAllStrobeMeshes();
+            item.Value.RebuildEveryTypeMesh();
         }
     }
     public void ApplyTimedBlock(MultiBlock multiBlock, bool rebuild)
@@ -569,14 +569,14 @@ public class ChunkManager
         BlockMeshController chunk = chunks[key];
         if (rebuild)
         {
-            chunk.RebuildControllerMesh(multiBlock.ItemType);
+            chunk.RebuildTypeMesh(multiBlock.ItemType);
         }
     }
     public void ResetAllChunkMeshes()
     {
         foreach (KeyValuePair<Point, BlockMeshController> item in chunks)
         {
-            item.Value.RebuildAllGlossyMeshes();
+            item.Value.RebuildEveryTypeMesh();
         }
     }
     public void UpdateBlockItem(MultiBlock multiBlock, bool rebuild)
@@ -604,10 +604,10 @@ public class ChunkManager
             return;
         }
         BlockMeshController chunk = chunks[key];
-        chunk.UnregisterBlockAndRefreshType(multiBlock);
+        chunk.UnregisterBlockFromType(multiBlock);
         if (rebuild)
         {
-            chunk.RebuildCabinetMesh(multiBlock.ItemType);
+            chunk.RebuildTypeMesh(multiBlock.ItemType);
         }
     }
     public void RefreshAllChunkPaint()
@@ -630,7 +630,7 @@ public class ChunkManager
         BlockMeshController chunk = chunks[key];
         if (rebuild)
         {
-            chunk.RebuildControllerMesh(multiBlock.ItemType);
+            chunk.RebuildTypeMesh(multiBlock.ItemType);
         }
     }
     public void UpdateMultiBlockBlock(MultiBlock multiBlock, bool rebuild)
@@ -643,10 +643,10 @@ public class ChunkManager
             return;
         }
         BlockMeshController chunk = chunks[key];
-        chunk.UnregisterBlockFromStrobeLights(multiBlock);
+        chunk.UnregisterBlockFromType(multiBlock);
         if (rebuild)
         {
-            chunk.RebuildControllerMesh(multiBlock.ItemType);
+            chunk.RebuildTypeMesh(multiBlock.ItemType);
         }
     }
     public BlockMeshController GetChunkForFilePath(MultiBlock multiBlock)

@@ -41,10 +41,11 @@ public class StateHolder {
 	public Point Snapshot;
 
 	public object ExportState23(){
-		return Snapshot.AEPOBDINAMM();	
+		return new object[3] {Snapshot.X, Snapshot.Y, Snapshot.Z};	
 	}
 	public StateHolder ImportState5(object data) {
-		Snapshot = new Point().FLCJACMMJBP(data);
+		object[] values = (object[])data;
+		Snapshot = new Point((int)values[0], (int)values[1], (int)values[2]);
 		return this;
 	}
 }

@@ -1,6 +1,5 @@
 using ExitGames.Client.Photon;
 using Photon.Pun;
-using QFSW.QC;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -14,7 +14,7 @@ public partial class Root : MonoBehaviour
 		{
 			Position = start,
 			Heuristic = Math.Abs(target.X - start.X) + Math.Abs(target.Y - start.Y) + Math.Abs(target.Z - start.Z),
-			Cost = 0
+			Distance = 0
 		});
 		do
 		{
@@ -25,7 +25,7 @@ public partial class Root : MonoBehaviour
 				current = enumerator.Current;
 				while (enumerator.MoveNext())
 				{
-					if (enumerator.Current.Score < current.Score)
+					if (enumerator.Current.TotalCost < current.TotalCost)
 					{
 						current = enumerator.Current;
 					}
@@ -53,18 +53,18 @@ public partial class Root : MonoBehaviour
 						{
 							Position = neighbours[i],
 							Heuristic = Math.Abs(target.X - neighbours[i].X) + Math.Abs(target.Y - neighbours[i].Y) + Math.Abs(target.Z - neighbours[i].Z),
-							Cost = current.Cost + 1,
+							Distance = current.Distance + 1,
 							Parent = current
 						});
 					}
-					else if (current.Cost + 1 < existing.Cost)
+					else if (current.Distance + 1 < existing.Distance)
 					{
 						hashSet.Remove(existing);
 						hashSet.Add(new PathNode
 						{
 							Position = neighbours[i],
 							Heuristic = Math.Abs(target.X - neighbours[i].X) + Math.Abs(target.Y - neighbours[i].Y) + Math.Abs(target.Z - neighbours[i].Z),
-							Cost = current.Cost + 1,
+							Distance = current.Distance + 1,
 							Parent = current
 						});
 					}
@@ -113,7 +113,7 @@ public partial class Root : MonoBehaviour
 		if (block.ConnectsForward)
 		{
 			Vector3 pos = base.transform.InverseTransformVector(block.transform.forward);
-			Point point = this.OffsetPoint(pointInRoot, pos);
+			Point point = this.OffsetPoint2(pointInRoot, pos);
 			if (this.blocksByPoint.ContainsKey(point))
 			{
 				list.Add(point);
@@ -131,7 +131,7 @@ public partial class Root : MonoBehaviour
 		if (block.ConnectsUp)
 		{
 			Vector3 pos3 = base.transform.InverseTransformVector(block.transform.up);
-			Point point3 = this.OffsetPoint(pointInRoot, pos3);
+			Point point3 = this.OffsetPoint2(pointInRoot, pos3);
 			if (this.blocksByPoint.ContainsKey(point3))
 			{
 				list.Add(point3);
@@ -149,7 +149,7 @@ public partial class Root : MonoBehaviour
 		if (block.ConnectsRight)
 		{
 			Vector3 pos5 = base.transform.InverseTransformVector(block.transform.right);
-			Point point5 = this.OffsetPoint(pointInRoot, pos5);
+			Point point5 = this.OffsetPoint2(pointInRoot, pos5);
 			if (this.blocksByPoint.ContainsKey(point5))
 			{
 				list.Add(point5);

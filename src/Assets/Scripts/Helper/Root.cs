@@ -11,6 +11,16 @@ public partial class Root : MonoBehaviour
         {
         }
 
+        public Rigidbody body;
+        public int state;
+        public object current;
+        public bool disposed;
+
+        public void Dispose()
+        {
+            disposed = true;
+        }
+
         public bool MoveNext()
         {
             int previousState = state;

@@ -29,7 +29,7 @@ public partial class Root : MonoBehaviour
 				}
 				Owner.IsLocked = true;
 				Owner.bearingDirty = false;
-				Owner.MeshCombiner.CDKHEBECJHL(Target, true);
+				Owner.MeshCombiner.RemoveMultiBlock(Target, true);
 				Blocks = Target.Blocks;
 				IEnumerable<Block> source = Blocks;
 				if (PointSelector == null)
@@ -97,6 +97,30 @@ public partial class Root : MonoBehaviour
 		{
 		}
 
+		public Action OnComplete;
+		public MultiBlock Target;
+		public Root Owner;
+		public int State;
+		public object Current;
+		public bool Disposed;
+		public List<Block> Blocks;
+		public Func<Block, Point> PointSelector;
+		public IEnumerable<Point> Points;
+		public Point[] PointArray;
+		public Renderer[] Renderers;
+		public int RendererIndex;
+		public Rigidbody Body;
+
+		private static Point SelectPoint03(Block block)
+		{
+			return block.PointInRoot;
+		}
+
+		public void Dispose()
+		{
+			Disposed = true;
+		}
+
 		object IEnumerator<object>.Current
 		{
 			[System.Diagnostics.DebuggerHidden]
@@ -133,6 +157,68 @@ public partial class Root : MonoBehaviour
 		internal bool Disposed;
 
 		internal int State;
+
+		public void Dispose()
+		{
+			Disposed = true;
+		}
+	}
+
+	private sealed class BlockUpdateIterator : IEnumerator
+	{
+		internal Root owner;
+
+		internal int state;
+
+		public object Current
+		{
+			get { return null; }
+		}
+
+		public bool MoveNext()
+		{
+			if (state++ == 0)
+			{
+				return true;
+			}
+			owner.RecalculateMass();
+			owner.RecetCenterOfMass();
+			return false;
+		}
+
+		public void Reset()
+		{
+			throw new NotSupportedException();
+		}
+	}
+
+	private sealed class BlockPointIterator : IEnumerator
+	{
+		internal Point[] points;
+
+		internal Root owner;
+
+		internal int state;
+
+		public object Current
+		{
+			get { return null; }
+		}
+
+		public bool MoveNext()
+		{
+			if (state++ == 0)
+			{
+				return true;
+			}
+			owner.CalcuateMass(points);
+			return false;
+		}
+
+		public void Reset()
+		{
+			throw new NotSupportedException();
+		}
 	}
 
 }

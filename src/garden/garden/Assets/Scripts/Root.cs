@@ -32,7 +32,7 @@ public partial class Root : MonoBehaviour
                     {
                         if (Owner.tag.Equals("Terrain") && !Owner.groundConnected)
                         {
-                            Current = Owner.StartCoroutine(Owner.UpdateMassRoutine());
+                            Current = Owner.StartCoroutine(Owner.BlockUpdateRoutine());
                             if (!Disposed)
                             {
                                 State = 4;
@@ -43,7 +43,7 @@ public partial class Root : MonoBehaviour
                     }
                     if (!Owner.MultiblockAttachedToBearing)
                     {
-                        Current = Owner.StartCoroutine(Owner.UpdateMassRoutine());
+                        Current = Owner.StartCoroutine(Owner.BlockUpdateRoutine());
                         if (!Disposed)
                         {
                             State = 3;
@@ -52,7 +52,7 @@ public partial class Root : MonoBehaviour
                     }
                     if (!Owner.bearingConnected)
                     {
-                        Current = Owner.StartCoroutine(Owner.UpdateMassRoutine());
+                        Current = Owner.StartCoroutine(Owner.BlockUpdateRoutine());
                         if (!Disposed)
                         {
                             State = 2;

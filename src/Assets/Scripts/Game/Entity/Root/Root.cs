@@ -180,7 +180,7 @@ public partial class Root : MonoBehaviour
 			{
 				Vector3 forward = this.transform.InverseTransformVector(block.transform.forward);
 				Point neighborPoint = AddRoundedOffsetBack(blockPoint, forward);
-				PropagateFromPoint(neighborPoint);
+				PropagateGroundedFlags(neighborPoint);
 			}
 
 			if (block.ConnectsBack)
@@ -214,8 +214,8 @@ public partial class Root : MonoBehaviour
 			if (block.ConnectsLeft)
 			{
 				Vector3 left = this.transform.InverseTransformVector(-block.transform.right);
-				Point neighborPoint = OffsetPoint(blockPoint, left);
-				PropagateFromPoint(neighborPoint);
+				Point neighborPoint = OffsetPoint2(blockPoint, left);
+				PropagateGroundedFlags(neighborPoint);
 			}
 		}
 	}
@@ -253,7 +253,7 @@ public partial class Root : MonoBehaviour
 				if (block.ConnectsBack)
 				{
 					Vector3 back = this.transform.InverseTransformVector(-block.transform.forward);
-					pending.Push(OffsetPoint(blockPoint, back));
+					pending.Push(OffsetPoint2(blockPoint, back));
 				}
 
 				if (block.ConnectsUp)
@@ -265,7 +265,7 @@ public partial class Root : MonoBehaviour
 				if (block.ConnectsDown)
 				{
 					Vector3 down = this.transform.InverseTransformVector(-block.transform.up);
-					pending.Push(OffsetPoint(blockPoint, down));
+					pending.Push(OffsetPoint2(blockPoint, down));
 				}
 
 				if (block.ConnectsRight)
@@ -277,7 +277,7 @@ public partial class Root : MonoBehaviour
 				if (block.ConnectsLeft)
 				{
 					Vector3 left = this.transform.InverseTransformVector(-block.transform.right);
-					pending.Push(OffsetPoint(blockPoint, left));
+					pending.Push(OffsetPoint2(blockPoint, left));
 				}
 			}
 		}
@@ -314,15 +314,15 @@ public partial class Root : MonoBehaviour
 		PutAndRecalculateMass(p, t);
 		NetworkRoot net = gameObject.GetComponent<NetworkRoot>();
 		if(net != null) {
-			net.BroadcastBadStateAdd(p);
+			net.SendSyncCommandAddMultiblock(p);
 		}
 	}
 
 	public void RegisterMultiBlock(MultiBlock p, bool t) {
-		AddAndRefresh(p, t);
+		PutAndRecalculateMass(p, t);
 		NetworkRoot net = gameObject.GetComponent<NetworkRoot>();
 		if(net != null) {
-			net.BroadcastChangeReverse(p);
+			net.SendSyncCommandAddMultiblock(p);
 		}
 	}
 
@@ -377,6 +377,11 @@ public partial class Root : MonoBehaviour
 		CalcuateMass(p);
 	}
 
+	void CalcuateMass(Point[] p) {
+		foreach (Point pt in p) blocksByPoint.Remove(pt);
+		RecalculateMass();
+	}
+
 	public IEnumerator ProcessMultiBlockRoutine(MultiBlock target, System.Action onComplete)
 	{
 		return new MultiBlockCallbackIterator { OnComplete = onComplete, Target = target, Owner = this };
@@ -395,21 +400,21 @@ public partial class Root : MonoBehaviour
 	public void ApplyLightMass() {
 		Rigidbody JRBody = GetComponent<Rigidbody>();
 		if(JRBody != null) {
-			JRBody.mass = blocksByPoint.Count * 1629f;
+			JRBody.mass = blocksByPoint.Count * 1f;
 		}
 	}
 
 	public void UpdateMassFromBlockCount() {
 		Rigidbody JRBody = GetComponent<Rigidbody>();
 		if(JRBody != null) {
-			JRBody.mass = blocksByPoint.Count * 1794f;
+			JRBody.mass = blocksByPoint.Count * 1f;
 		}
 	}
 
 	public void StartInertiaUpdate() {
 		Rigidbody JRBody = GetComponent<Rigidbody>();
 		if(JRBody != null) {
-			StartCoroutine(SettleRigidbodyLate(JRBody));
+			StartCoroutine(SettleRigidbody(JRBody));
 		}
 	}
 
@@ -537,8 +542,8 @@ public partial class Root : MonoBehaviour
 		PathNode startNode = new PathNode
 		{
 			Position = start,
-			H = Mathf.Abs(goal.X - start.X) + Mathf.Abs(goal.Y - start.Y) + Mathf.Abs(goal.Z - start.Z),
-			G = 0
+			Heuristic = Mathf.Abs(goal.X - start.X) + Mathf.Abs(goal.Y - start.Y) + Mathf.Abs(goal.Z - start.Z),
+			Distance = 0
 		};
 
 		open.Add(startNode);
@@ -548,7 +553,7 @@ public partial class Root : MonoBehaviour
 			var current = open.First();
 			foreach (var o in open)
 			{
-				if (o.F < current.F)
+				if (o.TotalCost < current.TotalCost)
 				{
 					current = o;
 				}
@@ -582,20 +587,20 @@ public partial class Root : MonoBehaviour
 					startNode = new PathNode
 					{
 						Position = neighbors[i],
-						H = Mathf.Abs(goal.X - neighbors[i].X) + Mathf.Abs(goal.Y - neighbors[i].Y) + Mathf.Abs(goal.Z - neighbors[i].Z),
-						G = current.G + 1,
+						Heuristic = Mathf.Abs(goal.X - neighbors[i].X) + Mathf.Abs(goal.Y - neighbors[i].Y) + Mathf.Abs(goal.Z - neighbors[i].Z),
+						Distance = current.Distance + 1,
 						Parent = current
 					};
 					open.Add(startNode);
 				}
-				else if (current.G < existingNode.G)
+				else if (current.Distance < existingNode.Distance)
 				{
 					open.Remove(existingNode);
 					startNode = new PathNode
 					{
 						Position = neighbors[i],
-						H = Mathf.Abs(goal.X - neighbors[i].X) + Mathf.Abs(goal.Y - neighbors[i].Y) + Mathf.Abs(goal.Z - neighbors[i].Z),
-						G = current.G,
+						Heuristic = Mathf.Abs(goal.X - neighbors[i].X) + Mathf.Abs(goal.Y - neighbors[i].Y) + Mathf.Abs(goal.Z - neighbors[i].Z),
+						Distance = current.Distance,
 						Parent = current
 					};
 					open.Add(startNode);
@@ -614,8 +619,8 @@ public partial class Root : MonoBehaviour
 		PathNode startNode = new PathNode
 		{
 			Position = start,
-			H = Mathf.Abs(goal.X - start.X) + Mathf.Abs(goal.Y - start.Y) + Mathf.Abs(goal.Z - start.Z),
-			G = 0
+			Heuristic = Mathf.Abs(goal.X - start.X) + Mathf.Abs(goal.Y - start.Y) + Mathf.Abs(goal.Z - start.Z),
+			Distance = 0
 		};
 		open.Add(startNode);
 
@@ -624,7 +629,7 @@ public partial class Root : MonoBehaviour
 			PathNode current = open.First();
 			foreach (PathNode o in open)
 			{
-				if (o.F < current.F)
+				if (o.TotalCost < current.TotalCost)
 				{
 					current = o;
 				}
@@ -657,20 +662,20 @@ public partial class Root : MonoBehaviour
 					startNode = new PathNode
 					{
 						Position = neighbors[i],
-						H = Mathf.Abs(goal.X - neighbors[i].X) + Mathf.Abs(goal.Y - neighbors[i].Y) + Mathf.Abs(goal.Z - neighbors[i].Z),
-						G = current.G + 1,
+						Heuristic = Mathf.Abs(goal.X - neighbors[i].X) + Mathf.Abs(goal.Y - neighbors[i].Y) + Mathf.Abs(goal.Z - neighbors[i].Z),
+						Distance = current.Distance + 1,
 						Parent = current
 					};
 					open.Add(startNode);
 				}
-				else if (current.G + 1 < existingNode.G)
+				else if (current.Distance + 1 < existingNode.Distance)
 				{
 					open.Remove(existingNode);
 					startNode = new PathNode
 					{
 						Position = neighbors[i],
-						H = Mathf.Abs(goal.X - neighbors[i].X) + Mathf.Abs(goal.Y - neighbors[i].Y) + Mathf.Abs(goal.Z - neighbors[i].Z),
-						G = current.G + 1,
+						Heuristic = Mathf.Abs(goal.X - neighbors[i].X) + Mathf.Abs(goal.Y - neighbors[i].Y) + Mathf.Abs(goal.Z - neighbors[i].Z),
+						Distance = current.Distance + 1,
 						Parent = current
 					};
 					open.Add(startNode);

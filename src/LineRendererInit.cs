@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LineRendererInit : MonoBehaviour
+{
+    public Color Color;
+    public bool Inited;
+}
