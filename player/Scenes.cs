@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Caldanor.Klattersynth;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
@@ -112,6 +114,81 @@ public static class Scenes
     {
         MainCamera();
         Add<EventSystem>("EventSystem");
+        Add<EventBus>("EventBus");
+        Add<Ticker>("Ticker");
+        BlockPrefabs = Node("BlockPrefabs", null, false).transform;
+    }
+
+    // Block prefabs as blank placeholders: a half-metre cube and the components (with their links) that the type's scripts
+    // look up; kept under an inactive holder, so that only their copies run.
+    public static Transform BlockPrefabs;
+
+    public static GameObject BlockPrefab(BlockType type)
+    {
+        Transform found = BlockPrefabs.Find(type.ToString());
+        if (found) return found.gameObject;
+        var mb = Add<MultiBlock>(type.ToString(), BlockPrefabs);
+        mb.ItemType = type;
+        var renderer = Add<MeshRenderer>("Cube", mb.transform);
+        renderer.sharedMaterial = new Material(Shader.Find("Standard"));
+        renderer.gameObject.AddComponent<MeshFilter>().sharedMesh = Cube();
+        mb.Blocks = new List<Block> { renderer.gameObject.AddComponent<Block>() };
+        mb.Blocks[0].BlockedNormals = new List<Vector3>();
+        mb.MeshRenderers.Add(renderer);
+        mb.MaterialTypes.Add(MaterialKind.Standard);
+        var go = mb.gameObject;
+        if (type == BlockType.Switch)
+        {
+            var sw = go.AddComponent<Switcher>();
+            sw.SignalSender = go.AddComponent<SignalSender>();
+            sw.OnLamp = Add<MeshRenderer>("OnLamp", go.transform);
+            sw.OffLamp = Add<MeshRenderer>("OffLamp", go.transform);
+            sw.OnLampOn = new Material(Shader.Find("Standard")) { color = Color.green };
+            sw.OnLampOff = sw.OffLampOff = new Material(Shader.Find("Standard")) { color = Color.black };
+            sw.OffLampOn = new Material(Shader.Find("Standard")) { color = Color.red };
+            sw.IndexText = Add<TextMesh>("Index", go.transform);
+        }
+        else if (type.ToString().StartsWith("Logic"))
+        {
+            var logic = go.AddComponent<Logic>();
+            logic.Type = (Logic.GateKind)Enum.Parse(typeof(Logic.GateKind), type.ToString().Substring(5));
+            logic.SignalReceiverInput = go.AddComponent<MultiSignalReceiver>();
+            logic.SignalSender = go.AddComponent<SignalSender>();
+            logic.MeshRenderer = renderer;
+            logic.OnColor = Color.green;
+        }
+        else if (type == BlockType.Timer)
+        {
+            var timer = go.AddComponent<Timer>();
+            timer.SignalReceiverInput = go.AddComponent<MultiSignalReceiver>();
+            timer.SignalSender = go.AddComponent<SignalSender>();
+            timer.MeshRenderer = renderer;
+        }
+        else if (type == BlockType.Pixel)
+        {
+            var pixel = go.AddComponent<Pixel>();
+            pixel.SignalReceiver = go.AddComponent<MultiSignalReceiver>();
+            pixel.MeshRenderer = renderer;
+            pixel.OnColor = Color.white;
+        }
+        else if (type == BlockType.SpeechBlock)
+        {
+            var speech = go.AddComponent<SpeechBlock>();
+            speech.SignalReceiver = go.AddComponent<MultiSignalReceiver>();
+            speech.Speech = go.AddComponent<Speech>();
+            speech.Text = "hello";
+        }
+        return go;
+    }
+
+    static Mesh Cube()
+    {
+        var mesh = new Mesh { name = "Cube" };
+        var corners = new Vector3[8];
+        for (int i = 0; i < 8; i++) corners[i] = new Vector3(i & 1, (i >> 1) & 1, i >> 2) * 0.5f;
+        mesh.vertices = corners;
+        mesh.triangles = new[] { 0, 2, 1, 1, 2, 3, 4, 5, 6, 5, 7, 6, 0, 1, 4, 1, 5, 4, 2, 6, 3, 3, 6, 7, 0, 4, 2, 2, 4, 6, 1, 3, 5, 3, 7, 5 };
+        return mesh;
     }
 
     static void World()
