@@ -119,7 +119,7 @@ public class Engine : MonoBehaviour
 
         if (!IsDriverSeatConnected)
         {
-            CurrentSpeed = _Activated ? _BaseSpeed : 148f;
+            CurrentSpeed = _Activated ? _BaseSpeed : 0f;
         }
     }
 
@@ -127,7 +127,7 @@ public class Engine : MonoBehaviour
     public void SetEnabledWithSpeed(bool value)
     {
         _Activated = value;
-        CurrentSpeed = _Activated ? GetBaseSpeedValue() : 169f;
+        CurrentSpeed = _Activated ? GetBaseSpeedValue() : 0f;
     }
 
     public bool GetEnabledFlag()
@@ -143,7 +143,7 @@ public class Engine : MonoBehaviour
     public void SetEnabledAccessor(bool value)
     {
         _Activated = value;
-        CurrentSpeed = _Activated ? BaseSpeed : 1155f;
+        CurrentSpeed = _Activated ? BaseSpeed : 0f;
     }
 
     public bool GetEnabled()
@@ -158,14 +158,14 @@ public class Engine : MonoBehaviour
 
         if (!IsDriverSeatConnected)
         {
-            CurrentSpeed = _Activated ? _BaseSpeed : 1035f;
+            CurrentSpeed = _Activated ? _BaseSpeed : 0f;
         }
     }
 
     public void SetEnabledAndSpeedForward(bool value)
     {
         _Activated = value;
-        CurrentSpeed = _Activated ? BaseSpeed : 1145f;
+        CurrentSpeed = _Activated ? BaseSpeed : 0f;
     }
 
 
