@@ -185,6 +185,50 @@ public static class Scenes
         Add<EventBus>("EventBus");
         Add<Ticker>("Ticker");
         BlockPrefabs = Node("BlockPrefabs", null, false).transform;
+        var mods = Add<ModBlocksManager>("ModBlocksManager");
+        mods.StandardMaterial = new Material(Shader.Find("Standard"));
+        mods.ToolAlwaysVisibleMaterial = new Material(Shader.Find("Standard"));
+        ModsBrowserPanel(Node("Canvas").transform);
+    }
+
+    // The mods browser, a panel of the world scene's canvas opened by its button: the two tabs, the card list (cards made
+    // from an inactive prefab), the download and error popups.
+    static void ModsBrowserPanel(Transform canvas)
+    {
+        var browser = Add<ModsBrowser>("ModsBrowser", canvas, false);
+        var t = browser.transform;
+        browser.BrowseButton = Button("BrowseButton", t, browser.OnBrowseClicked).gameObject;
+        browser.InstalledButton = Button("InstalledButton", t, browser.OnInstalledClicked).gameObject;
+        browser.SelectedTabColor = Color.white;
+        browser.InactiveTabColor = Color.gray;
+        browser.ScrollRect = Add<ScrollRect>("ScrollRect", t);
+        browser.Content = Node("Content", t).transform;
+        browser.Empty = Node("Empty", browser.Content);
+        var card = Add<ModCard>("ModCard", Node("Prefabs", null, false).transform);
+        card.Title = Add<Text>("Title", card.transform);
+        card.Description = Add<Text>("Description", card.transform);
+        card.Author = Add<Text>("Author", card.transform);
+        card.Version = Add<Text>("Version", card.transform);
+        card.Image = Add<Image>("Image", card.transform);
+        card.InstallButton = Button("InstallButton", card.transform, card.OnInstallClicked).gameObject;
+        card.UninstallButton = Button("UninstallButton", card.transform, card.OnUninstallClicked).gameObject;
+        card.UpdateButton = Button("UpdateButton", card.transform, card.OnUpdateClicked).gameObject;
+        card.InstallButton.SetActive(false);
+        card.UninstallButton.SetActive(false);
+        card.UpdateButton.SetActive(false);
+        browser.ModCardPrefab = card.gameObject;
+        browser.DarkPanel = Node("DarkPanel", t, false);
+        browser.DownloadPopup = Node("DownloadPopup", t, false);
+        browser.DownloadPopupCaption = Add<Text>("Caption", browser.DownloadPopup.transform);
+        browser.DownloadPopupName = Add<Text>("Name", browser.DownloadPopup.transform);
+        browser.DownloadSlider = Add<Slider>("Slider", browser.DownloadPopup.transform);
+        browser.DownloadSlider.maxValue = 100f;
+        Button("CancelButton", browser.DownloadPopup.transform, browser.CancelDownload);
+        browser.ErrorPopup = Node("ErrorPopup", t, false);
+        browser.ErrorMessage = Add<Text>("ErrorMessage", browser.ErrorPopup.transform);
+        Button("OkButton", browser.ErrorPopup.transform, () => { browser.ErrorPopup.SetActive(false); browser.DarkPanel.SetActive(false); });
+        Button("CloseButton", t, () => browser.gameObject.SetActive(false));
+        Button("ModsButton", canvas, () => browser.gameObject.SetActive(true));
     }
 
     // Block prefabs as blank placeholders: a half-metre cube and the components (with their links) that the type's scripts

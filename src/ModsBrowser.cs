@@ -79,7 +79,7 @@ public class ModsBrowser : MonoBehaviour {
 
     private IEnumerator TrackExtraction() {
         isExtracting = true;
-        while (bytesProcessed[0] < archiveSize) {
+        while (extractThread.IsAlive) {
             DownloadSlider.value = 100f * bytesProcessed[0] / archiveSize;
             yield return null;
         }
@@ -87,6 +87,7 @@ public class ModsBrowser : MonoBehaviour {
         Debug.Log("decompress: " + extractResult);
         if (extractResult == 0 || extractResult == 1) {
             Debug.Log("success");
+            selectedCard.UninstallButton.SetActive(true);
         }
         else {
             Debug.Log("zres: " + extractResult);
@@ -101,12 +102,12 @@ public class ModsBrowser : MonoBehaviour {
                     ShowError("unknown error");
                     break;
             }
+            selectedCard.InstallButton.SetActive(true);
         }
 
         DownloadPopup.SetActive(false);
         DarkPanel.SetActive(false);
         isExtracting = false;
-        selectedCard.UninstallButton.SetActive(true);
     }
     
     private void OnReloadRequested(System.EventArgs args) {
@@ -249,7 +250,7 @@ public class ModsBrowser : MonoBehaviour {
         StartCoroutine(ScrollToTop());
     }
 
-    private static bool IsValidModId(string id) {
+    public static bool IsValidModId(string id) {
         if (string.IsNullOrEmpty(id) || id == "." || id == "..") {
             return false;
         }
@@ -287,14 +288,14 @@ public class ModsBrowser : MonoBehaviour {
         Debug.Log(archivePath);
         Debug.Log(extractPath);
         archiveSize = new FileInfo(archivePath).Length;
+        bytesProcessed[0] = 0;
         extractThread = new Thread(ExtractArchive);
         extractThread.Start();
-        bytesProcessed[0] = 0;
         extractCoroutine = StartCoroutine(TrackExtraction());
     }
     
     private void FetchCatalog() {
-        StartCoroutine(ModCatalogLoader.CreateCatalogLoad13(OnCatalogLoaded,
+        StartCoroutine(ModCatalogLoader.CreateCatalogLoad01(OnCatalogLoaded,
             OnCatalogError));
     }
 

@@ -102,7 +102,7 @@ public static class ModLoader
         }
     }
 
-	public static void LoadTools(DependencyInjector injector, GameObject toolConnection1, Transform toolConnection1Obj, BlockData toolConnection1Block, GameObject toolHammer1, Transform toolHammer1Obj, BlockData toolHammer1Block, GameObject toolGravity1, Transform toolGravity1Obj, BlockData toolGravity1Block)
+	public static void LoadTools(MonoBehaviour injector, GameObject toolConnection1, Transform toolConnection1Obj, BlockData toolConnection1Block, GameObject toolHammer1, Transform toolHammer1Obj, BlockData toolHammer1Block, GameObject toolGravity1, Transform toolGravity1Obj, BlockData toolGravity1Block)
 	{    
         string path = Application.persistentDataPath + "/mods/tools/cache/";
         if (!Directory.Exists(path))
@@ -249,6 +249,11 @@ public static class ModLoader
     }
     public static void DeleteMod(string folderName)
     {
+        if (!ModsBrowser.IsValidModId(folderName))
+        {
+            Debug.Log("invalid mod id: " + folderName);
+            return;
+        }
         Directory.Delete(Application.persistentDataPath + "/mods/" + folderName, true);
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's player loop, driven by the host: Awake/OnEnable/Start/FixedUpdate/Update/LateUpdate in Unity's order,
-// coroutines, Invoke, Destroy at the end of the frame, scene loads on the next frame.
+// coroutines, Invoke, Destroy at the end of the frame, scene loads on the next frame; work posted to the main thread's
+// SynchronizationContext runs in Update.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -63,6 +64,19 @@ namespace UnityEngine
         internal float resumeAt;
         internal int frame;
         internal bool stopped, done;
+    }
+
+    // Unity's main-thread context: work that other threads post to it (WebClient's events, continuations) runs in Update.
+    sealed class UnitySynchronizationContext : System.Threading.SynchronizationContext
+    {
+        internal static readonly System.Collections.Concurrent.ConcurrentQueue<(System.Threading.SendOrPostCallback, object)> Posted =
+            new System.Collections.Concurrent.ConcurrentQueue<(System.Threading.SendOrPostCallback, object)>();
+        public override void Post(System.Threading.SendOrPostCallback d, object state) => Posted.Enqueue((d, state));
+        internal static void Run()
+        {
+            while (Posted.TryDequeue(out var work))
+                try { work.Item1(work.Item2); } catch (Exception e) { FrameLoop.Report(e); }
+        }
     }
 
     public static class FrameLoop
@@ -206,6 +220,8 @@ namespace UnityEngine
 
         public static void RunFrame()
         {
+            if (!(System.Threading.SynchronizationContext.Current is UnitySynchronizationContext))
+                System.Threading.SynchronizationContext.SetSynchronizationContext(new UnitySynchronizationContext());
             Time.BeginFrame(FrameDeltaTime);
             SceneManagement.SceneManager.ProcessPendingLoads();
             while (Time.fixedTime + Time.fixedDeltaTime <= Time.time)
@@ -219,6 +235,7 @@ namespace UnityEngine
             }
             RunStarts();
             RunMessage("Update");
+            UnitySynchronizationContext.Run();
             RunCoroutines("update");
             RunInvokes();
             RunMessage("LateUpdate");
@@ -237,7 +254,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject go in GameObject.All.ToArray()) go.DestroyNow();
-            behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
+            behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); UnitySynchronizationContext.Posted.Clear();
             QuitRequested = false; SuspendLifecycle = 0;
             Time.Reset();
             Input.Reset();

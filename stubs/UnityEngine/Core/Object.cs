@@ -167,6 +167,7 @@ namespace UnityEngine
             if (t.IsValueType) return v;
             object obj = Activator.CreateInstance(t);
             CopyFields(v, obj, map);
+            if (v is Events.UnityEventBase ev) ((Events.UnityEventBase)obj).CopyCalls(ev, map);
             return obj;
         }
     }

@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEvent family: runtime listeners added, removed and invoked in order.
+// Stand-in for Unity's UnityEvent family: listeners added, removed and invoked in order; a copy made by Instantiate keeps
+// those on objects (as Unity keeps persistent calls), pointed at the copied objects.
 using System;
 using System.Collections.Generic;
 
@@ -19,6 +20,14 @@ namespace UnityEngine.Events
         protected void RemoveCall(Delegate call) => calls.RemoveAll(c => c.Equals(call));
         protected Delegate[] Calls() => calls.ToArray();
         public void RemoveAllListeners() => calls.Clear();
+
+        // Instantiate: the calls on objects (what the editor would set as persistent calls) come along, pointed at the copies.
+        internal void CopyCalls(UnityEventBase source, Dictionary<object, object> map)
+        {
+            foreach (Delegate call in source.calls)
+                if (call.Target is Object target)
+                    calls.Add(Delegate.CreateDelegate(call.GetType(), map.TryGetValue(target, out object copy) ? copy : target, call.Method));
+        }
     }
 
     [Serializable]

@@ -2,7 +2,8 @@ using System.Collections;
 
 public class ModCatalogLoader
 { // This class loads mods.json from web server.
-    public static string CatalogUrl = "http://mods.example/mods/mods.json";
+    public static string ModsUrl => System.Environment.GetEnvironmentVariable("EVERTECH_MODS_URL") ?? "http://mods.example/mods";
+    public static string CatalogUrl => ModsUrl + "/mods.json";
     public static IEnumerator CreateCatalogLoad01(System.Action<ModsCatalog> onLoaded, System.Action<string> onError)
     { // This function executes coroutine with loading. Both arguments are callbacks for error and data
         UnityEngine.WWW request = new UnityEngine.WWW(CatalogUrl);
@@ -40,7 +41,7 @@ public class ModCatalogLoader
     public static string BuildModArchiveUrl(string modId)
     {
         return
-        "http://mods.example/mods" +
+        ModsUrl +
         "/" +
         modId +
         "/" +

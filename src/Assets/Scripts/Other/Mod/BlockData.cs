@@ -22,7 +22,7 @@ public class BlockData
 	{
 		if (Kind == BlockType.PushButton || Kind == BlockType.FindFlowersLeafyShrub || IsModded)
 		{
-			return ModBlocksManager.Instance.EGMANKLPPID(ResourcePath);
+			return ModBlocksManager.Instance.LoadSprite(ResourcePath);
 		}
 		return Resources.Load<Sprite>(ResourcePath);
 	}
@@ -31,7 +31,7 @@ public class BlockData
 	{
 		if (Kind == BlockType.Filler || Kind == BlockType.Sign || IsModded)
 		{
-			return ModBlocksManager.Instance.FNABGJEEEMK(ResourcePath);
+			return ModBlocksManager.Instance.LoadSprite(ResourcePath);
 		}
 		return Resources.Load<Sprite>(ResourcePath);
 	}
@@ -40,7 +40,7 @@ public class BlockData
 	{
 		if (Kind == BlockType.Sensor || Kind == BlockType.CPyramid || IsModded)
 		{
-			return ModBlocksManager.Instance.FNABGJEEEMK(ResourcePath);
+			return ModBlocksManager.Instance.LoadSprite(ResourcePath);
 		}
 		return Resources.Load<Sprite>(ResourcePath);
 	}
@@ -49,7 +49,7 @@ public class BlockData
 	{
 		if (Kind == BlockType.SmallPipeShort || Kind == BlockType.FindFlowersTrees || IsModded)
 		{
-			return ModBlocksManager.Instance.BHCOFIPALKG(ResourcePath);
+			return ModBlocksManager.Instance.LoadSprite(ResourcePath);
 		}
 		return Resources.Load<Sprite>(ResourcePath);
 	}
@@ -58,7 +58,7 @@ public class BlockData
 	{
 		if (Kind == BlockType.TrashCan || Kind == BlockType.CurveHorizontal || IsModded)
 		{
-			return ModBlocksManager.Instance.KFLLJHNPELJ(ResourcePath);
+			return ModBlocksManager.Instance.LoadSprite(ResourcePath);
 		}
 		return Resources.Load<Sprite>(ResourcePath);
 	}
@@ -67,7 +67,7 @@ public class BlockData
 	{
 		if (Kind == BlockType.Tripod02 || Kind == BlockType.PathToilet || IsModded)
 		{
-			return ModBlocksManager.Instance.EPCKJMCAEND(ResourcePath);
+			return ModBlocksManager.Instance.LoadSprite(ResourcePath);
 		}
 		return Resources.Load<Sprite>(ResourcePath);
 	}
@@ -76,7 +76,7 @@ public class BlockData
 	{
 		if (Kind == BlockType.ModBlock_Sign || Kind == BlockType.PaintDarkAzure || IsModded)
 		{
-			return ModBlocksManager.Instance.EPCKJMCAEND(ResourcePath);
+			return ModBlocksManager.Instance.LoadSprite(ResourcePath);
 		}
 		return Resources.Load<Sprite>(ResourcePath);
 	}
