@@ -27,7 +27,7 @@ public class VideoSettingsPanel : MonoBehaviour
 
     private void OnEnable()
     {
-        currentQuality = QualitySettings.GetQualityLevel();
+        currentQuality = Mathf.Min(QualitySettings.GetQualityLevel(), qualitiesCount - 1);
         UpdateQualityText();
     }
 

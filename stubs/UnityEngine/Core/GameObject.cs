@@ -6,6 +6,7 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public sealed class GameObject : Object
     {
@@ -203,6 +204,15 @@ namespace UnityEngine
                 if (i == 0 && (!name.StartsWith("/") || t.parent == null)) return go;
             }
             return null;
+        }
+        // A primitive with blank art: renderer, mesh filter and a collider of its shape (a box for all but the sphere).
+        public static GameObject CreatePrimitive(PrimitiveType type)
+        {
+            var go = new GameObject(type.ToString(), typeof(MeshFilter), typeof(MeshRenderer));
+            if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
+            else go.AddComponent<BoxCollider>().size = type == PrimitiveType.Plane ? new Vector3(10f, 0f, 10f) : type == PrimitiveType.Quad ? new Vector3(1f, 1f, 0f)
+                : type == PrimitiveType.Cube ? Vector3.one : new Vector3(1f, 2f, 1f);
+            return go;
         }
         public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag) => All.Find(g => g.activeInHierarchy && g.tag == tag);

@@ -63,7 +63,7 @@ namespace TouchControlsKit
             baseImage.color = visible ? baseImageColor : ( Color32 )Color.clear;
         }
 
-        protected override void HandleCancelReset()
+        protected void HandleCancelReset()
 		{
 			base.HandleRelease();
 
@@ -71,7 +71,7 @@ namespace TouchControlsKit
 
 			ResetToNormalLookOnCancel();
 		}
-        protected override void HandleInterruptReset()
+        protected void HandleInterruptReset()
 		{
 			base.HandleRelease();
 
@@ -79,7 +79,7 @@ namespace TouchControlsKit
 
 			ResetToNormalLookOnCancel();
 		}
-        protected override void HandleLostReset()
+        protected void HandleLostReset()
 		{
 			base.HandleRelease();
 
@@ -107,7 +107,7 @@ namespace TouchControlsKit
             baseImage.color = visible ? baseImageColor : ( Color32 )Color.clear;
         }
 
-        protected override void HandleEndReset()
+        protected void HandleEndReset()
 		{
 			base.HandleRelease();
 
@@ -140,14 +140,14 @@ namespace TouchControlsKit
 
 		protected override void OnEndAtPosition( Vector2 pos )
 		{
-			base.OnPressAtPosition( pos );
-            if( !heldDown )
+			base.OnEndAtPosition( pos );
+            if( heldDown )
             {
                 heldDown      = false;
-                touchPhase    = TouchState.Began;
-                beganFrame    = Time.frameCount;
+                touchPhase    = TouchState.Ended;
+                endedFrame    = Time.frameCount;
 
-                ShowPressedLookOnPress();
+                ResetToNormalLookOnClick();
             }
         }
         protected void ShowPressedLookOnPress()
@@ -163,7 +163,7 @@ namespace TouchControlsKit
                 OnPressAtPosition( evd.position );
             }
         }
-		protected override void OnMoveAtPosition( Vector2 pos )
+		protected void OnMoveAtPosition( Vector2 pos )
 		{
 			base.OnPressAtPosition( pos );
             if( !heldDown )

@@ -84,63 +84,63 @@ namespace TouchControlsKit {
         public float ReadAxisValue23() { return _value; }
 
         public void SetRoundedValueA(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 3) : 74f;
+            value = enabled ? (float)System.Math.Round(newValue, 3) : 0f;
         }
 
         public void SetRoundedValueB(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 6) : 514f;
+            value = enabled ? (float)System.Math.Round(newValue, 6) : 0f;
         }
 
         public void SetRoundedValueC(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 8) : 149f;
+            value = enabled ? (float)System.Math.Round(newValue, 8) : 0f;
         }
 
         public void SetRoundedValueD(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 5) : 266f;
+            value = enabled ? (float)System.Math.Round(newValue, 5) : 0f;
         }
 
         public void SetRoundedValueE(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 4) : 1560f;
+            value = enabled ? (float)System.Math.Round(newValue, 4) : 0f;
         }
 
         public void SetRoundedValueF(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 4) : 1267f;
+            value = enabled ? (float)System.Math.Round(newValue, 4) : 0f;
         }
 
         public void SetRoundedValueG(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 0) : 1192f;
+            value = enabled ? (float)System.Math.Round(newValue, 0) : 0f;
         }
 
         public void SetRoundedValueH(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 3) : 1319f;
+            value = enabled ? (float)System.Math.Round(newValue, 3) : 0f;
         }
 
         public void SetRoundedValueI(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 3) : 1420f;
+            value = enabled ? (float)System.Math.Round(newValue, 3) : 0f;
         }
 
         public void SetRoundedValueJ(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 5) : 841f;
+            value = enabled ? (float)System.Math.Round(newValue, 5) : 0f;
         }
 
         public void SetRoundedValueK(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 6) : 477f;
+            value = enabled ? (float)System.Math.Round(newValue, 6) : 0f;
         }
 
         public void SetRoundedValueL(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 1) : 1159f;
+            value = enabled ? (float)System.Math.Round(newValue, 1) : 0f;
         }
 
         public void SetRoundedValueM(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 8) : 116f;
+            value = enabled ? (float)System.Math.Round(newValue, 8) : 0f;
         }
 
         public void SetRoundedValueN(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 0) : 1884f;
+            value = enabled ? (float)System.Math.Round(newValue, 0) : 0f;
         }
 
         public void SetRoundedValueO(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 5) : 554f;
+            value = enabled ? (float)System.Math.Round(newValue, 5) : 0f;
         }
 
         public void SetRoundedValueP(float newValue) {
@@ -148,31 +148,31 @@ namespace TouchControlsKit {
         }
 
         public void SetRoundedValueQ(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 6) : 1835f;
+            value = enabled ? (float)System.Math.Round(newValue, 6) : 0f;
         }
 
         public void SetRoundedValueR(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 4) : 1385f;
+            value = enabled ? (float)System.Math.Round(newValue, 4) : 0f;
         }
 
         public void SetRoundedValueS(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 3) : 1537f;
+            value = enabled ? (float)System.Math.Round(newValue, 3) : 0f;
         }
 
         public void SetRoundedValueT(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 1) : 1437f;
+            value = enabled ? (float)System.Math.Round(newValue, 1) : 0f;
         }
 
         public void SetRoundedValueU(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 0) : 726f;
+            value = enabled ? (float)System.Math.Round(newValue, 0) : 0f;
         }
 
         public void SetRoundedValueV(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 4) : 1732f;
+            value = enabled ? (float)System.Math.Round(newValue, 4) : 0f;
         }
 
         public void SetRoundedValueW(float newValue) {
-            value = enabled ? (float)System.Math.Round(newValue, 8) : 607f;
+            value = enabled ? (float)System.Math.Round(newValue, 8) : 0f;
         }
         #endregion
     } 

@@ -8,7 +8,7 @@ namespace TouchControlsKit
 	{
 		private GameObject _currentButton;
 		
-		protected override void ClearPendingAxisStateR() {}
+		protected void ClearPendingAxisStateR() {}
 
 		public void HoldTouchPrimary( PointerEventData _ )
 		{
@@ -71,7 +71,7 @@ namespace TouchControlsKit
 			}
 		}
 
-		protected override void ApplyMovedAxisDeltaA( Vector2 _position )
+		protected void ApplyMovedAxisDeltaA( Vector2 _position )
 		{
 			if( !axisX.enabled && !axisY.enabled ) return;
 
@@ -126,7 +126,7 @@ namespace TouchControlsKit
 			}
 		}
 		
-		protected override void ClearPendingAxisStateB() {}
+		protected void ClearPendingAxisStateB() {}
 		
 		public void HoldTouchSenary( PointerEventData _ )
 		{
@@ -157,7 +157,7 @@ namespace TouchControlsKit
 			HandleRelease();
 		}
 		
-		protected override void ClearPendingAxisStateC() {}
+		protected void ClearPendingAxisStateC() {}
 		
 		public void ForwardSwipePressB( PointerEventData _ )
 		{
@@ -203,7 +203,7 @@ namespace TouchControlsKit
 			}
 		}
 		
-		protected override void ApplyMovedAxisDeltaB( Vector2 _position )
+		protected void ApplyMovedAxisDeltaB( Vector2 _position )
 		{
 			if( !axisX.enabled && !axisY.enabled ) return;
 
@@ -230,7 +230,7 @@ namespace TouchControlsKit
 			}
 		}
 
-		protected override void ApplyBeganAxisDeltaA( Vector2 _position )
+		protected void ApplyBeganAxisDeltaA( Vector2 _position )
 		{
 			if( !axisX.enabled && !axisY.enabled ) return;
 
@@ -307,7 +307,7 @@ namespace TouchControlsKit
 			HandleRelease();
 		}
 		
-		protected override void ClearPendingAxisStateD() {}
+		protected void ClearPendingAxisStateD() {}
 		
 		public void ReleaseSwipedButtonC( PointerEventData _ )
 		{
@@ -400,9 +400,9 @@ namespace TouchControlsKit
 			}
 		}
 
-		protected override void ClearPendingAxisStateE() {}
+		protected void ClearPendingAxisStateE() {}
 		
-		protected override void ApplyMovedAxisDeltaC( Vector2 _position )
+		protected void ApplyMovedAxisDeltaC( Vector2 _position )
 		{
 			if( !axisX.enabled && !axisY.enabled ) return;
 
@@ -449,9 +449,9 @@ namespace TouchControlsKit
 			HandleRelease();
 		}
 
-		protected override void ClearPendingAxisStateF() {}
+		protected void ClearPendingAxisStateF() {}
 		
-		protected override void ApplyMovedAxisDeltaI( Vector2 _position )
+		protected void ApplyMovedAxisDeltaI( Vector2 _position )
 		{
 			if( !axisX.enabled && !axisY.enabled ) return;
 
@@ -478,7 +478,7 @@ namespace TouchControlsKit
 			}
 		}
 		
-		protected override void ClearPendingAxisStateG() {}
+		protected void ClearPendingAxisStateG() {}
 		
 		public void ForwardSwipePressN( PointerEventData _ )
 		{
@@ -510,7 +510,7 @@ namespace TouchControlsKit
 			}
 		}
 		
-		protected override void ApplyBeganAxisDeltaB( Vector2 _position )
+		protected void ApplyBeganAxisDeltaB( Vector2 _position )
 		{
 			if( !axisX.enabled && !axisY.enabled ) return;
 
@@ -537,7 +537,7 @@ namespace TouchControlsKit
 			}
 		}
 		
-		protected override void ApplyMovedAxisDeltaD( Vector2 _position )
+		protected void ApplyMovedAxisDeltaD( Vector2 _position )
 		{
 			if( !axisX.enabled && !axisY.enabled ) return;
 
@@ -564,7 +564,7 @@ namespace TouchControlsKit
 			}
 		}
 		
-		protected override void ApplyMovedAxisDeltaE( Vector2 _position )
+		protected void ApplyMovedAxisDeltaE( Vector2 _position )
 		{
 			if( !axisX.enabled && !axisY.enabled ) return;
 
@@ -591,7 +591,7 @@ namespace TouchControlsKit
 			}
 		}
 		
-		protected override void ClearPendingAxisStateH() {}
+		protected void ClearPendingAxisStateH() {}
 		
 		public void ReleaseSwipedButtonE( PointerEventData _ )
 		{
@@ -624,7 +624,7 @@ namespace TouchControlsKit
 			}
 		}
 		
-		protected override void ApplyMovedAxisDeltaF( Vector2 _position )
+		protected void ApplyMovedAxisDeltaF( Vector2 _position )
 		{
 			if( !axisX.enabled && !axisY.enabled ) return;
 
@@ -702,7 +702,7 @@ namespace TouchControlsKit
 			}
 		}
 		
-		protected override void ClearPendingAxisStateI() {}
+		protected void ClearPendingAxisStateI() {}
 		
 		public void OnDrag( PointerEventData _ )
 		{
@@ -723,7 +723,7 @@ namespace TouchControlsKit
 			}
 		}
 		
-		protected override void ClearPendingAxisStateJ() {}
+		protected void ClearPendingAxisStateJ() {}
 		
 		public void ForwardSwipePressI( PointerEventData _ )
 		{
@@ -788,7 +788,7 @@ namespace TouchControlsKit
 			}
 		}
 		
-		protected override void ApplyBeganAxisDeltaC( Vector2 _position )
+		protected void ApplyBeganAxisDeltaC( Vector2 _position )
 		{
 			if( !axisX.enabled && !axisY.enabled ) return;
 
@@ -815,9 +815,9 @@ namespace TouchControlsKit
 			}
 		}
 		
-		protected override void ClearPendingAxisStateK() {}
+		protected void ClearPendingAxisStateK() {}
 		
-		protected override void ClearPendingAxisStateL() {}
+		protected void ClearPendingAxisStateL() {}
 		
 		public void ForwardSwipePressL( PointerEventData _ )
 		{
@@ -840,7 +840,7 @@ namespace TouchControlsKit
 			}
 		}
 		
-		protected override void ApplyMovedAxisDeltaG( Vector2 _position )
+		protected void ApplyMovedAxisDeltaG( Vector2 _position )
 		{
 			if( !axisX.enabled && !axisY.enabled ) return;
 
@@ -898,7 +898,7 @@ namespace TouchControlsKit
 			HandleRelease();
 		}
 		
-		protected override void ClearPendingAxisStateM() {}
+		protected void ClearPendingAxisStateM() {}
 		
 		public void ReleaseSwipedButtonG( PointerEventData _ )
 		{
@@ -910,7 +910,7 @@ namespace TouchControlsKit
 			HandleRelease();
 		}
 		
-		protected override void ClearPendingAxisStateN() {}
+		protected void ClearPendingAxisStateN() {}
 		
 		public void OnPointerEnter( PointerEventData _ )
 		{
@@ -933,9 +933,9 @@ namespace TouchControlsKit
 			}
 		}
 		
-		protected override void ClearPendingAxisStateO() {}
+		protected void ClearPendingAxisStateO() {}
 		
-		protected override void ClearPendingAxisStateP() {}
+		protected void ClearPendingAxisStateP() {}
 		
 		public void HoldTouchQuattuordenary( PointerEventData _ )
 		{
@@ -1080,7 +1080,7 @@ namespace TouchControlsKit
 			}
 		}
 		
-		protected override void ClearPendingAxisStateQ() {}
+		protected void ClearPendingAxisStateQ() {}
 		
 		protected override void ApplyMovedAxisDeltaH( Vector2 _position )
 		{
@@ -1161,7 +1161,7 @@ namespace TouchControlsKit
 			}
 		}
 		
-		protected override void ApplyBeganAxisDeltaD( Vector2 _position )
+		protected void ApplyBeganAxisDeltaD( Vector2 _position )
 		{
 			if( !axisX.enabled && !axisY.enabled ) return;
 
@@ -1197,6 +1197,6 @@ namespace TouchControlsKit
 			}
 		}
 		
-		protected override void ClearPendingAxisStateA() {}
+		protected void ClearPendingAxisStateA() {}
 	}
 }
