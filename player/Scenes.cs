@@ -208,7 +208,7 @@ public static class Scenes
         return presenter;
     }
 
-    // The first-person walk on its own: ground, the player, the touch controls and the pause menu.
+    // The first-person walk on its own: ground, a ladder, the player, the touch controls and the pause menu.
     static void FirstPerson()
     {
         if (!EventBus.Instance) Add<EventBus>("EventBus");
@@ -218,6 +218,10 @@ public static class Scenes
         ground.name = "Ground";
         ground.transform.position = new Vector3(0f, -0.5f, 0f);
         ground.transform.localScale = new Vector3(200f, 1f, 200f);
+        var ladder = Node("Ladder");
+        ladder.transform.position = new Vector3(-5f, 2f, 3f);
+        ladder.AddComponent<BoxCollider>().size = new Vector3(1f, 4f, 0.5f);
+        ladder.AddComponent<Ladder>().footstepSounds = new[] { Clip("Rung1"), Clip("Rung2") };
         var fpc = FirstPersonPlayer(Vector3.zero, true);
         TouchControls();
         PauseMenu(fpc.GetComponentInChildren<Camera>());

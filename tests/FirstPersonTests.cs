@@ -150,4 +150,23 @@ public class FirstPersonTests : GameTest
         Assert.False(TCKInput.GetAction("Jump", InputPhase.Down));
         Assert.False(TCKInput.GetAction("Jump", InputPhase.Press));
     }
+
+    [Fact]
+    public void WalkingIntoALadderClimbsIt()
+    {
+        var fpc = Start();
+        fpc.transform.position = new Vector3(-5f, 0f, 2f);
+        Input.SetKey(KeyCode.W, true);
+        bool climbed = false;
+        float top = 0f;
+        for (int i = 0; i < 60; i++)
+        {
+            Frames();
+            climbed |= fpc.IsClimbing;
+            top = Mathf.Max(top, fpc.transform.position.y);
+        }
+        Assert.True(climbed);
+        Assert.True(top > 1.5f);
+        Assert.False(fpc.IsClimbing);
+    }
 }

@@ -1,6 +1,6 @@
 // Stand-in for Unity's colliders (Collider, BoxCollider, SphereCollider, MeshCollider, TerrainCollider, CharacterController)
 // and collision records: boxes and spheres are met exactly by rays, other shapes by their world bounds; a character
-// controller moves by its motion and stops on the ground below it.
+// controller moves by its motion, stops on the ground below it and tells the triggers it enters and leaves.
 namespace UnityEngine
 {
     public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
@@ -121,7 +121,7 @@ namespace UnityEngine
         public override Bounds bounds => WorldBounds(transform, center, new Vector3(2f * radius, Mathf.Max(height, 2f * radius), 2f * radius));
         public bool isGrounded => Ground(out float gap) && gap <= SkinWidth;
 
-        // Moves by the motion; a downward move stops on the ground below (no other collisions are resolved).
+        // Moves by the motion; a downward move stops on the ground below (no other collisions are resolved); triggers are told.
         public CollisionFlags Move(Vector3 motion)
         {
             Vector3 start = transform.position;
@@ -129,7 +129,24 @@ namespace UnityEngine
             if (motion.y <= 0f && Ground(out float gap) && gap <= -motion.y) { motion.y = -gap; flags = CollisionFlags.Below; }
             transform.position += motion;
             velocity = Time.deltaTime > 0f ? (transform.position - start) / Time.deltaTime : Vector3.zero;
+            Touch();
             return flags;
+        }
+
+        // The triggers this move entered or left get OnTriggerEnter/OnTriggerExit, on this object and on theirs.
+        readonly System.Collections.Generic.HashSet<Collider> inside = new System.Collections.Generic.HashSet<Collider>();
+        void Touch()
+        {
+            Bounds b = bounds;
+            foreach (Collider c in FindObjectsOfType<Collider>())
+            {
+                bool now = c != this && c.isTrigger && c.enabled && c.bounds.Intersects(b);
+                if (now == inside.Contains(c)) continue;
+                if (now) inside.Add(c); else inside.Remove(c);
+                string message = now ? "OnTriggerEnter" : "OnTriggerExit";
+                gameObject.SendMessage(message, c, SendMessageOptions.DontRequireReceiver);
+                c.gameObject.SendMessage(message, this, SendMessageOptions.DontRequireReceiver);
+            }
         }
 
         // The drop from the bottom of the controller to the first other collider straight below its centre.
