@@ -131,19 +131,20 @@ public static class Scenes
     static AudioClip Clip(string name) => AudioClip.Create(name, 4410, 1, 44100, false);
 
     // The first-person player as the world scene holds it (DependencyInjector's FirstPersonController and
-    // SmartInputManager): controller, footsteps, head bob and input on one object, its camera ("Main Camera") a child.
+    // SmartInputManager): input (first, so that it updates first), controller, footsteps, head bob on one object, its
+    // camera ("Main Camera") a child.
     public static FirstPersonController FirstPersonPlayer(Vector3 position, bool enabled)
     {
         var player = Node("Player");
         player.transform.position = player.transform.position + position;
         var cam = Add<Camera>("Main Camera", player.transform);
         cam.tag = "MainCamera";
+        player.AddComponent<SmartInputManager>();
         var fpc = player.AddComponent<FirstPersonController>();
         var footsteps = player.GetComponent<FootstepSFXManager>();
         Serialized(footsteps, "generic", new FootstepSFXManager.SurfaceData { name = SurfaceDetector.UNKNOWN, jumpingSFX = Clip("Jump"), landingSFX = Clip("Land"),
             footstepSounds = new[] { Clip("Step1"), Clip("Step2"), Clip("Step3") } });
         Serialized(footsteps, "surfaces", new FootstepSFXManager.SurfaceData[0]);
-        player.AddComponent<SmartInputManager>();
         fpc.enabled = enabled;
         if (Resources.Load<SurfaceDetector>("SurfaceDetector") == null) Resources.Register("SurfaceDetector", ScriptableObject.CreateInstance<SurfaceDetector>());
         return fpc;

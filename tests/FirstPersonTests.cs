@@ -169,4 +169,22 @@ public class FirstPersonTests : GameTest
         Assert.True(top > 1.5f);
         Assert.False(fpc.IsClimbing);
     }
+
+    [Fact]
+    public void TheMouseAndTheTouchpadTurnThePlayerBySensitivity()
+    {
+        GameSettings.LookSensitivity = 2f;
+        var fpc = Start();
+        float yaw = fpc.transform.eulerAngles.y;
+        Input.SetAxis("Mouse X", 10f);
+        Frames();
+        Assert.Equal(yaw + 20f, fpc.transform.eulerAngles.y, 1);
+        var pad = GameObject.Find("TouchControls/LookTouchpad");
+        var data = new PointerEventData(EventSystem.current) { pointerId = 0, position = pad.transform.position };
+        ExecuteEvents.Execute(pad, data, ExecuteEvents.pointerDownHandler);
+        data.position += new Vector2(-100f, 0f);
+        pad.GetComponent<TCKTouchpad>().OnDrag(data);
+        Frames();
+        Assert.Equal(yaw + 16f, fpc.transform.eulerAngles.y, 1);
+    }
 }

@@ -37,7 +37,7 @@ namespace SmartFPController
 
         FirstPersonController controller;
 
-        void Awake()
+        void Start()
         {
             controller = GetComponent<FirstPersonController>();
         }
