@@ -81,6 +81,7 @@ public static class Scenes
         Button("BuildBattleButton", canvas.transform, menu.OnBuildBattleClicked);
         menu.HouseAdsBanner = Add<Image>("HouseAdsBanner", canvas.transform, false);
         menu.LoadingPanel = Node("LoadingPanel", canvas.transform, false);
+        Add<PlayFabLogin>("PlayFab");
 
         var loadOrNew = Node("LoadOrNewCanvas", null, false);
         menu.LoadOrNewCanvas = loadOrNew;

@@ -397,7 +397,7 @@ public class ItemCatalog
 
 	public string GetItemPrice(string itemId)
 	{
-		string productId = (ShopPopup.PPADLLPLKLC() ? GetDiscountAssetNameAt(itemId) : GetAssetNameKey(itemId));
+		string productId = (ShopPopup.IsDiscount50() ? GetDiscountAssetNameAt(itemId) : GetAssetNameKey(itemId));
 		if (!string.IsNullOrEmpty(productId))
 		{
 			foreach (GoogleSkuInfo item in SkuInfos)
@@ -1065,7 +1065,7 @@ public class ItemCatalog
 
 	public string GetPriceOrFallbackPath(string itemId)
 	{
-		string productId = (ShopPopup.PPADLLPLKLC() ? ReadDiscountAssetName(itemId) : GetAssetNameCopy(itemId));
+		string productId = (ShopPopup.IsDiscount50() ? ReadDiscountAssetName(itemId) : GetAssetNameCopy(itemId));
 		if (!string.IsNullOrEmpty(productId))
 		{
 			foreach (GoogleSkuInfo item in SkuInfos)
@@ -1254,7 +1254,7 @@ public class ItemCatalog
 
 	public string GetPriceOrTouchpad(string itemId)
 	{
-		string productId = (ShopPopup.PPADLLPLKLC() ? GetDiscountAssetNameKey(itemId) : GetAssetNameByKey(itemId));
+		string productId = (ShopPopup.IsDiscount50() ? GetDiscountAssetNameKey(itemId) : GetAssetNameByKey(itemId));
 		if (!string.IsNullOrEmpty(productId))
 		{
 			foreach (GoogleSkuInfo item in SkuInfos)

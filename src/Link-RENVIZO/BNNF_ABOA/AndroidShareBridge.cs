@@ -59,7 +59,7 @@ public class AndroidShareBridge
 			}
 
 			AndroidJavaObject jChooser = gmINtent.CallStatic<AndroidJavaObject>("createChooser", gmINtent, "");
-			jChooser.Call<AndroidJavaObject>("putExtra", "android.intent.extra.EXTRA_INITIAL_INTENTS", gmINtent);
+			jChooser.Call<AndroidJavaObject>("putExtra", "android.intent.extra.INITIAL_INTENTS", gmINtent);
 
 			context.Call("startActivity", jChooser);
 		}

@@ -89,7 +89,6 @@ public class PromoPanel : MonoBehaviour {
                 SuccessDescription.text = final_item.Category;
                 ItemCatalog.SharedCatalog.StoreOptionFlag(name, true);
             }
-            break;
         }
     }
 

@@ -1,0 +1,104 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+
+// The game's services over their stand-ins: rewarded ads, PlayFab log-in, screenshots and the share sheet.
+public class ServicesTests : GameTest
+{
+    // The internet, as far as the game's connection check asks it: while On, plain HTTP requests go to a local server
+    // that answers 200 (set as the default proxy before any request; off, every request goes out as before).
+    internal class LocalInternet : IWebProxy
+    {
+        public static readonly LocalInternet Instance = new LocalInternet();
+        public bool On;
+        readonly Uri server;
+        public ICredentials Credentials { get; set; }
+
+        LocalInternet()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            server = new Uri("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+            Task.Run(async () =>
+            {
+                while (true)
+                {
+                    using var client = await listener.AcceptTcpClientAsync();
+                    var stream = client.GetStream();
+                    await stream.ReadAsync(new byte[8192]);
+                    await stream.WriteAsync("HTTP/1.1 200 OK\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok"u8.ToArray());
+                }
+            });
+        }
+
+        public Uri GetProxy(Uri destination) => server;
+        public bool IsBypassed(Uri host) => !On || host.Scheme != "http";
+
+        [ModuleInitializer]
+        internal static void Install() => HttpClient.DefaultProxy = Instance;
+    }
+
+    [Fact]
+    public void LockedWorldOpensWhenTheCompletedRewardedViewsReachTheCount()
+    {
+        LocalInternet.Instance.On = true;
+        try { OpenLockedWorld(); }
+        finally { LocalInternet.Instance.On = AdinCube.Rewarded.Fill = false; }
+    }
+
+    void OpenLockedWorld()
+    {
+        Program.Start("Menu");
+        var select = UnityEngine.Object.FindObjectOfType<SelectWorldMenu>(true);
+        select.gameObject.SetActive(true);
+        Frames();
+        var world = Find<LockedWorld>("SelectWorldCanvas/SpaceWorldButton");
+        Func<bool> watch = () =>
+        {
+            select.ErrorPopup.SetActive(false);
+            Program.Click("SelectWorldCanvas/SpaceWorldButton");
+            Program.Click("SelectWorldCanvas/RewardedPopup/WatchButton");
+            return FramesUntil(() => !select.LoadingPopup.activeSelf);
+        };
+        Assert.True(watch());
+        Assert.Equal("Ad is not ready yet. Try again later", select.ErrorMessage.text);
+        Assert.Equal(0, world.AdsWatched);
+
+        AdinCube.Rewarded.Fill = true;
+        for (int i = 0; i < 2 * world.AdsToUnlock && world.AdsWatched < world.AdsToUnlock; i++) Assert.True(watch());
+        Assert.Equal(world.AdsToUnlock, world.AdsWatched);
+        Assert.False(select.CreateCanvas.activeSelf);
+        Program.Click("SelectWorldCanvas/SpaceWorldButton");
+        Assert.Equal(SceneLoader.WorldId.SpaceWorld, SceneLoader.CurrentWorld);
+        Assert.True(select.CreateCanvas.activeSelf);
+    }
+
+    [Fact]
+    public void MenuLogsInToPlayFabWithTheDeviceId()
+    {
+        PlayerPrefs.SetInt("logged", 0);
+        Program.Start("Menu");
+        Frames();
+        Assert.Equal(1, PlayerPrefs.GetInt("logged", 0));
+    }
+
+    [Fact]
+    public void ScreenshotIsWrittenUnderScreenshotsAndHandedToTheShareSheet()
+    {
+        NativeShare.LastShared = null;
+        var capture = new GameObject("Share").AddComponent<CaptureAndShareImage>();
+        Frames();
+        capture.Shoot();
+        Assert.True(FramesUntil(() => NativeShare.LastShared != null, 5f));
+        string file = Assert.Single(NativeShare.LastShared.Files);
+        Assert.Equal(Path.Combine(Application.persistentDataPath, "screenshots"), Path.GetDirectoryName(Path.GetFullPath(file)));
+        Assert.Equal(0x89, File.ReadAllBytes(file)[0]);
+        Assert.Equal(GameConfig.StoreShareText, NativeShare.LastShared.Text);
+    }
+}
