@@ -12,12 +12,13 @@ using Xunit;
 public class ServicesTests : GameTest
 {
     // The internet, as far as the game's connection check asks it: while On, plain HTTP requests go to a local server
-    // that answers 200 (set as the default proxy before any request; off, every request goes out as before).
+    // that answers 200 (set as the default proxy before any request; off, requests go the way they went before).
     internal class LocalInternet : IWebProxy
     {
         public static readonly LocalInternet Instance = new LocalInternet();
         public bool On;
         readonly Uri server;
+        IWebProxy before;
         public ICredentials Credentials { get; set; }
 
         LocalInternet()
@@ -37,11 +38,16 @@ public class ServicesTests : GameTest
             });
         }
 
-        public Uri GetProxy(Uri destination) => server;
-        public bool IsBypassed(Uri host) => !On || host.Scheme != "http";
+        bool Local(Uri uri) => On && uri.Scheme == "http";
+        public Uri GetProxy(Uri destination) => Local(destination) ? server : before.GetProxy(destination);
+        public bool IsBypassed(Uri host) => !Local(host) && before.IsBypassed(host);
 
         [ModuleInitializer]
-        internal static void Install() => HttpClient.DefaultProxy = Instance;
+        internal static void Install()
+        {
+            Instance.before = HttpClient.DefaultProxy;
+            HttpClient.DefaultProxy = Instance;
+        }
     }
 
     [Fact]
