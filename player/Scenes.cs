@@ -98,6 +98,7 @@ public static class Scenes
         Button("BackButton", help.transform, help.OnBackClicked);
         Button("NextButton", help.transform, help.OnNextClicked);
         Button("HelpButton", canvas.transform, () => help.gameObject.SetActive(true));
+        Add<PlayFabLogin>("PlayFab");
 
         var loadOrNew = Node("LoadOrNewCanvas", null, false);
         menu.LoadOrNewCanvas = loadOrNew;

@@ -252,7 +252,7 @@ public class ShopPopup : MonoBehaviour {
 		ItemName.text = string.Empty;
 		ButtonWatchAd.SetActive(false);
 		ButtonBuy.SetActive(false);
-		ContentLayout.ClearChildren(Content);
+		ContentLayout.ClearTransform(Content);
 		this.Timer.SetActive(IsDiscount50());
 		if(IsDiscount50())
 		{
