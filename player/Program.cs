@@ -51,6 +51,7 @@ public static class Program
             case "press": case "lift": Touch(w[1], w[0] == "press", Vector2.zero); break;
             case "drag": Touch(w[1], null, new Vector2(F(w[2]), F(w[3]))); break;
             case "where": Debug.Log(w[1] + " at " + GameObject.Find(w[1])?.transform.position); return;
+            case "text": Type(w[1], line.Trim().Substring(6 + w[1].Length)); break;
             case "scene": SceneManager.LoadScene(w[1], w.Length > 2 && w[2] == "additive" ? LoadSceneMode.Additive : LoadSceneMode.Single); break;
             case "quit": Application.Quit(); return;
             default: Debug.LogWarning("player: unknown input '" + line + "'"); return;
@@ -67,6 +68,14 @@ public static class Program
         Camera cam = Camera.main;
         if (cam == null) { Debug.LogWarning("player: no main camera to aim"); return; }
         cam.transform.SetPositionAndRotation(from, Quaternion.LookRotation(direction));
+    }
+
+    // Types into the active input field at that name or path, as the on-screen keyboard would.
+    public static void Type(string path, string text)
+    {
+        GameObject go = GameObject.Find(path);
+        if (go == null || go.GetComponent<UnityEngine.UI.InputField>() == null) { Debug.LogWarning("player: no active input field at '" + path + "'"); return; }
+        go.GetComponent<UnityEngine.UI.InputField>().text = text;
     }
 
     // Clicks the active object at that name or path, as a tap on it through the event system would.

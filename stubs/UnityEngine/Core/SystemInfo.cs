@@ -10,14 +10,3 @@ namespace UnityEngine
         public static int graphicsMemorySize => 0;
     }
 }
-
-namespace UnityEngine.Profiling
-{
-    // Stand-in for Unity's Profiler memory counters: this process's managed heap.
-    public static class Profiler
-    {
-        public static long GetTotalAllocatedMemoryLong() => GC.GetTotalMemory(false);
-        public static long GetTotalReservedMemoryLong() => Math.Max(GC.GetGCMemoryInfo().HeapSizeBytes, GetTotalAllocatedMemoryLong());
-        public static long GetTotalUnusedReservedMemoryLong() => GetTotalReservedMemoryLong() - GetTotalAllocatedMemoryLong();
-    }
-}
