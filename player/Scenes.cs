@@ -8,6 +8,9 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
+using KinematicCharacterController;
+using KinematicCharacterController.Examples;
+using KinematicCharacterController.Walkthrough.NavMeshExample;
 
 // The scenes as the engine would load them: each object in its plainest form (blank art), with the components,
 // child names and field links that the game's scripts look up, and the buttons wired to their handlers.
@@ -18,6 +21,9 @@ public static class Scenes
         SceneManager.Register("Obb", Obb);
         SceneManager.Register("Menu", Menu);
         SceneManager.Register("LevelCore", LevelCore);
+        SceneManager.Register("CharacterExample", CharacterExample);
+        SceneManager.Register("Sea", Sea);
+        SceneManager.Register("BuildBattleLobby", BuildBattleLobby);
         foreach (string world in SceneLoader.WorldScenes.Values) SceneManager.Register(world, World);
     }
 
@@ -83,6 +89,18 @@ public static class Scenes
         Button("BuildBattleButton", canvas.transform, menu.OnBuildBattleClicked);
         menu.HouseAdsBanner = Add<Image>("HouseAdsBanner", canvas.transform, false);
         menu.LoadingPanel = Node("LoadingPanel", canvas.transform, false);
+        Add<RotateUI>("Spinner", menu.LoadingPanel.transform).Speed = 200f;
+        var version = Add<VersionText>("VersionText", canvas.transform);
+        version.Text = version.gameObject.AddComponent<Text>();
+        Button("MoreGamesButton", canvas.transform, canvas.AddComponent<MoreGames>().OnRaftClicked);
+        var help = Add<Slideshow>("HelpPopup", canvas.transform, false);
+        help.Slides = new System.Collections.Generic.List<Sprite> { BlankSprite(), BlankSprite(), BlankSprite() };
+        help.Slide = Add<Image>("Slide", help.transform);
+        help.Page = Add<Text>("Page", help.transform);
+        Button("BackButton", help.transform, help.OnBackClicked);
+        Button("NextButton", help.transform, help.OnNextClicked);
+        Button("HelpButton", canvas.transform, () => help.gameObject.SetActive(true));
+        Add<PlayFabLogin>("PlayFab");
 
         var loadOrNew = Node("LoadOrNewCanvas", null, false);
         menu.LoadOrNewCanvas = loadOrNew;
@@ -110,9 +128,60 @@ public static class Scenes
         }
     }
 
-    static void LevelCore()
+    // The lobby (MainMenu's "BuildBattleLobby"): a screen per connection state, the room list, the create-room popup,
+    // and, while in a room, the leave button and the chat; the EventBus and the PhotonController live beside them.
+    static void BuildBattleLobby()
     {
         MainCamera();
+        Add<EventSystem>("EventSystem");
+        Add<EventBus>("EventBus");
+        var photon = Add<PhotonController>("PhotonController");
+        var canvas = Node("Canvas");
+        var screens = canvas.AddComponent<MP_ScreensManager>();
+        screens.NotConnectedScreen = Node("NotConnectedScreen", canvas.transform);
+        Button("MultiplayerButton", screens.NotConnectedScreen.transform, () => EventBus.DispatchEvent("OnMultiplayerClicked"));
+        screens.ConnectingToServerScreen = Node("ConnectingToServerScreen", canvas.transform, false);
+        screens.ServerScreen = Node("ServerScreen", canvas.transform, false);
+        Button("LobbyButton", screens.ServerScreen.transform, () => EventBus.DispatchEvent("OnGoToLobbyClicked"));
+        screens.ConnectingToLobbyScreen = Node("ConnectingToLobbyScreen", canvas.transform, false);
+        var lobby = Add<LobbyScreen>("LobbyScreen", canvas.transform, false);
+        screens.LobbyScreen = lobby.gameObject;
+        lobby.Content = Node("Content", lobby.transform).transform;
+        var row = Add<RoomRow>("RoomRow", Node("Prefabs", null, false).transform);
+        row.RoomName = Add<Text>("RoomName", row.transform);
+        row.PlayersCount = Add<Text>("PlayersCount", row.transform);
+        row.MapName = Add<Text>("MapName", row.transform);
+        lobby.RowPrefab = row.gameObject;
+        var popup = Add<CreateRoomPopup>("CreateRoomPopup", lobby.transform, false);
+        popup.RoomNameInput = Add<InputField>("RoomNameInput", popup.transform);
+        popup.MapDropDown = Add<Dropdown>("MapDropDown", popup.transform);
+        popup.MapDropDown.captionText = Add<Text>("Label", popup.MapDropDown.transform);
+        popup.MapDropDown.AddOptions(new System.Collections.Generic.List<string>(SceneLoader.WorldScenes.Values));
+        Button("CreateButton", popup.transform, popup.OnCreateClicked);
+        Button("CreateRoomButton", lobby.transform, () => popup.gameObject.SetActive(true));
+        screens.LoadingScreen = Node("LoadingScreen", canvas.transform, false);
+        var room = screens.LoadingScreen.transform;
+        var leave = Add<LeaveButton>("LeaveButton", room);
+        leave.gameObject.AddComponent<Button>().onClick.AddListener(leave.OnButtonClick);
+        var chat = Add<Chat>("Chat", room, false);
+        photon.Chat = chat;
+        Button("ChatButton", room, chat.OnChatButtonClicked);
+        chat.InputField = Add<InputField>("InputField", chat.transform);
+        chat.Messages = Add<Text>("Messages", chat.transform);
+        chat.ScrollRect = Add<ScrollRect>("ScrollRect", chat.transform);
+        Button("SendButton", chat.transform, chat.OnSendClicked);
+    }
+
+    static void LevelCore()
+    {
+        var cam = MainCamera();
+        cam.gameObject.AddComponent<MobileColorGrading>();
+        cam.gameObject.AddComponent<Blur>().enabled = false;
+        cam.gameObject.AddComponent<ColorCorrectionLookup>();
+        cam.gameObject.AddComponent<ColorCorrectionLookup>().enabled = false;
+        cam.gameObject.AddComponent<AudioSource>();
+        cam.gameObject.AddComponent<UnderwaterBlur>();
+        Add<FaceCamera>("Sun").transform.position = new Vector3(0f, 400f, 800f);
         Add<EventSystem>("EventSystem");
         Add<EventBus>("EventBus");
         Add<Ticker>("Ticker");
@@ -191,9 +260,82 @@ public static class Scenes
         return mesh;
     }
 
+
     static void World()
     {
         Node("Terrain").tag = "Terrain";
         Add<Light>("Directional Light");
+        var clouds = Add<CloudsManager>("Clouds");
+        clouds.Velocity = new Vector3(3f, 0f, 0f);
+        clouds.DistanceToDelete = 2000f;
+        clouds.SpawnPoint1 = Node("SpawnPoint1", clouds.transform).transform;
+        clouds.SpawnPoint2 = Node("SpawnPoint2", clouds.transform).transform;
+        clouds.SpawnPoint1.position = new Vector3(-1000f, 150f, -500f);
+        clouds.SpawnPoint2.position = new Vector3(-1000f, 150f, 500f);
+        clouds.ActiveClouds = new System.Collections.Generic.List<GameObject>();
+        clouds.InactiveClouds = new System.Collections.Generic.List<GameObject>();
+        for (int i = 0; i < 8; i++) clouds.InactiveClouds.Add(Node("Cloud", clouds.transform, false));
+    }
+
+    static BoxCollider Box(string name, Vector3 position, Vector3 size, Transform parent = null)
+    {
+        var box = Add<BoxCollider>(name, parent);
+        box.transform.position = position;
+        box.size = size;
+        return box;
+    }
+
+    // A KCC character (feet at its origin, a 1x2x1 body) whose motor links it on Awake.
+    public static T Character<T>(string name, Vector3 position) where T : BaseCharacterController
+    {
+        var body = Node(name, null, false);
+        body.transform.position = position;
+        var box = body.AddComponent<BoxCollider>();
+        box.center = new Vector3(0f, 1f, 0f);
+        box.size = new Vector3(1f, 2f, 1f);
+        var character = body.AddComponent<T>();
+        body.AddComponent<KinematicCharacterMotor>().CharacterController = character;
+        body.SetActive(true);
+        return character;
+    }
+
+    // The KCC walkthrough: MyPlayer drives its character and OrbitCamera; an example character drops into a teleporter.
+    static void CharacterExample()
+    {
+        Box("Ground", new Vector3(0f, -0.5f, 0f), new Vector3(200f, 1f, 200f));
+        Add<Light>("Directional Light");
+        var character = Character<MyCharacterController>("Character", Vector3.zero);
+        var followPoint = Node("CameraFollowPoint", character.transform).transform;
+        followPoint.localPosition = new Vector3(0f, 1.6f, 0f);
+        var player = Add<MyPlayer>("Player");
+        player.OrbitCamera = MainCamera().gameObject.AddComponent<OrbitCamera>();
+        player.CameraFollowPoint = followPoint;
+        player.Character = character;
+        Character<ExampleCharacterController>("ExampleCharacter", new Vector3(20f, 3f, 0f));
+        var from = Box("TeleporterA", new Vector3(20f, 0.5f, 0f), new Vector3(2f, 1f, 2f)).gameObject.AddComponent<KinematicCharacterController.Examples.Teleporter>();
+        var to = Box("TeleporterB", new Vector3(-20f, 0f, -20f), new Vector3(2f, 1f, 2f)).gameObject.AddComponent<KinematicCharacterController.Examples.Teleporter>();
+        from.GetComponent<BoxCollider>().isTrigger = to.GetComponent<BoxCollider>().isTrigger = true;
+        from.TeleportTo = to;
+        to.TeleportTo = from;
+    }
+
+    // The top-down sea view: CameraController on the main camera, added by ProjManager when a SeaUICanvas is there.
+    static void Sea()
+    {
+        var cam = MainCamera();
+        cam.orthographic = true;
+        cam.orthographicSize = 7f;
+        Add<EventSystem>("EventSystem");
+        Node("SeaUICanvas");
+        var manager = Node("SeaManager", null, false);
+        var proj = manager.AddComponent<ProjManager>();
+        proj.cameraRotation = new Vector3(90f, 0f, 0f);
+        proj.dragPlane = Box("DragPlane", Vector3.zero, new Vector3(1000f, 0.01f, 1000f)).transform;
+        proj.dragPlane.gameObject.layer = LayerMask.NameToLayer("CameraDragLayer");
+        manager.AddComponent<SeaLoadManager>().seaObj = Node("SeaTile", null, false);
+        Node("dragPanel", manager.transform);
+        manager.AddComponent<UIEventController>();
+        manager.SetActive(true);
+        cam.gameObject.AddComponent<CameraSeaChecker>().seaMaterial = new Material(Shader.Find("Standard"));
     }
 }
