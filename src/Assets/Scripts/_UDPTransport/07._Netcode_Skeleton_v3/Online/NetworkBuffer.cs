@@ -1,0 +1,103 @@
+using System;
+using System.Buffers.Binary;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// The bytes of one message. Writers append at the cursor, readers read from it, and the begin calls put the cursor
+/// back at the start (to write a new message, or to read the one just received). Every int writer writes what the
+/// int reader reads, and so on for each kind: little-endian ints and floats, one byte per bool, UTF-8 strings after
+/// their length (-1 for null), vectors and quaternions as their floats.
+/// </summary>
+public class NetworkBuffer
+{
+    public byte[] Data = new byte[1024];
+    public int Length;
+    public int Cursor;
+
+    public void IPKACDDIMGM() { Cursor = 0; }
+    public void CBCCEBKLNJJ() { Cursor = 0; }
+    public void PKIBDDNPLBP() { Cursor = 0; }
+
+    private Span<byte> Take(int count)
+    {
+        if (Cursor + count > Data.Length)
+        {
+            Array.Resize(ref Data, Math.Max(Data.Length * 2, Cursor + count));
+        }
+        Span<byte> span = Data.AsSpan(Cursor, count);
+        Cursor += count;
+        Length = Cursor;
+        return span;
+    }
+
+    private ReadOnlySpan<byte> Next(int count)
+    {
+        if (Cursor + count > Length)
+        {
+            throw new IndexOutOfRangeException("NetworkBuffer: read past the end of the message");
+        }
+        Cursor += count;
+        return Data.AsSpan(Cursor - count, count);
+    }
+
+    public void KDELCADJEHB(int value) { BinaryPrimitives.WriteInt32LittleEndian(Take(4), value); }
+    public void ODIIJGLBHHF(int value) { KDELCADJEHB(value); }
+    public void AEIIKPDGPHF(int value) { KDELCADJEHB(value); }
+    public void PLCPKFPCCIH(int value) { KDELCADJEHB(value); }
+    public void APJCDEAHLHN(int value) { KDELCADJEHB(value); }
+    public int IIIOOFEFGJK() { return BinaryPrimitives.ReadInt32LittleEndian(Next(4)); }
+
+    public void WriteFloat(float value) { KDELCADJEHB(BitConverter.SingleToInt32Bits(value)); }
+    public float ReadFloat() { return BitConverter.Int32BitsToSingle(IIIOOFEFGJK()); }
+    public float ReadFloatAlt() { return ReadFloat(); }
+    public float ReadFloatPacked() { return ReadFloat(); }
+    public float ReadFloatCompact() { return ReadFloat(); }
+
+    public void WriteBool(bool value) { Take(1)[0] = value ? (byte)1 : (byte)0; }
+    public void WriteBoolAlt(bool value) { WriteBool(value); }
+    public void KMEGNFHALKP(bool value) { WriteBool(value); }
+    public void BHJOGJIDHBK(bool value) { WriteBool(value); }
+    public bool ReadBool() { return Next(1)[0] != 0; }
+    public bool ReadBoolAlt() { return ReadBool(); }
+    public bool NBAEKOLJKEG() { return ReadBool(); }
+    public bool JLFFCONPNLI() { return ReadBool(); }
+
+    public void GEGLIHBMALO(string value)
+    {
+        if (value == null)
+        {
+            KDELCADJEHB(-1);
+            return;
+        }
+        KDELCADJEHB(Encoding.UTF8.GetByteCount(value));
+        Encoding.UTF8.GetBytes(value, Take(Encoding.UTF8.GetByteCount(value)));
+    }
+    public void KKAGBCIDEFO(string value) { GEGLIHBMALO(value); }
+    public string FAPGKCCBEAB()
+    {
+        int count = IIIOOFEFGJK();
+        return count < 0 ? null : Encoding.UTF8.GetString(Next(count));
+    }
+    public string HJOFPAKEIBG() { return FAPGKCCBEAB(); }
+    public string NELADMBKAID() { return FAPGKCCBEAB(); }
+    public string NNCGAPBANKG() { return FAPGKCCBEAB(); }
+
+    public void JFPOAJHDLJI(Vector3 value) { WriteFloat(value.x); WriteFloat(value.y); WriteFloat(value.z); }
+    public Vector3 LBGKHKFFBEE() { return new Vector3(ReadFloat(), ReadFloat(), ReadFloat()); }
+    public Vector3 JNGOKDJNFGM() { return LBGKHKFFBEE(); }
+    public Vector3 GADHCEOPCPL() { return LBGKHKFFBEE(); }
+
+    public void WriteQuaternion(Quaternion value) { WriteFloat(value.x); WriteFloat(value.y); WriteFloat(value.z); WriteFloat(value.w); }
+    public void WriteQuaternionAlt(Quaternion value) { WriteQuaternion(value); }
+    public void WriteQuaternionPacked(Quaternion value) { WriteQuaternion(value); }
+    public void WriteQuaternionCompact(Quaternion value) { WriteQuaternion(value); }
+    public void OPONIKGIHCC(Quaternion value) { WriteQuaternion(value); }
+    public void MMOCHBBEDMF(Quaternion value) { WriteQuaternion(value); }
+    public void BIJCFNFOCNP(Quaternion value) { WriteQuaternion(value); }
+    public void GPMNFEHPGGL(Quaternion value) { WriteQuaternion(value); }
+    public Quaternion ReadQuaternion() { return new Quaternion(ReadFloat(), ReadFloat(), ReadFloat(), ReadFloat()); }
+    public Quaternion ReadQuaternionAlt() { return ReadQuaternion(); }
+    public Quaternion KGDHBJABJEJ() { return ReadQuaternion(); }
+    public Quaternion DMKMJHGDJHJ() { return ReadQuaternion(); }
+}
