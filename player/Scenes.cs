@@ -6,6 +6,9 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
+using KinematicCharacterController;
+using KinematicCharacterController.Examples;
+using KinematicCharacterController.Walkthrough.NetworkingExample;
 
 // The scenes as the engine would load them: each object in its plainest form (blank art), with the components,
 // child names and field links that the game's scripts look up, and the buttons wired to their handlers.
@@ -17,6 +20,7 @@ public static class Scenes
         SceneManager.Register("Menu", Menu);
         SceneManager.Register("LevelCore", LevelCore);
         foreach (string world in SceneLoader.WorldScenes.Values) SceneManager.Register(world, World);
+        SceneManager.Register("NetworkingExample", NetworkingExample);
     }
 
     public static GameObject Node(string name, Transform parent = null, bool active = true)
@@ -118,5 +122,60 @@ public static class Scenes
     {
         Node("Terrain").tag = "Terrain";
         Add<Light>("Directional Light");
+    }
+
+    // The networking example's role and port: "client" on the command line makes it a client (else the server);
+    // NETCODE_PORT is the server's port on 127.0.0.1 (0 lets a server take any free one).
+    public static NetworkMode NetworkingMode = Array.IndexOf(Environment.GetCommandLineArgs(), "client") >= 0 ? NetworkMode.Client : NetworkMode.Server;
+    public static int NetworkingPort = int.TryParse(Environment.GetEnvironmentVariable("NETCODE_PORT"), out int port) ? port : 7777;
+
+    // A floor, two players' characters and a bot's, under one root; the host starts the session and the simulation.
+    static void NetworkingExample()
+    {
+        var root = Node("NetworkingExample").transform;
+        var floor = Add<BoxCollider>("Floor", root);
+        floor.size = new Vector3(200f, 1f, 200f);
+        floor.center = new Vector3(0f, -0.5f, 0f);
+        var camera = Add<OrbitCamera>("Main Camera", root);
+        camera.tag = "MainCamera";
+        var host = Add<SimulationHost>("Simulation", root);
+        host.Mode = NetworkingMode;
+        host.Port = NetworkingPort;
+        host.Subsystem = host.gameObject.AddComponent<KinematicCharacterSubsystem>();
+        host.Subsystem.MovingPlatforms = new MyMovingPlatform[0];
+        var characters = new MyCharacterController[3];
+        for (int i = 0; i < 3; i++)
+        {
+            var body = Node(i < 2 ? "Player " + (i + 1) : "Bot", root);
+            body.transform.position = new Vector3(4f * i, 0f, 0f);
+            var box = body.AddComponent<BoxCollider>();
+            box.center = new Vector3(0f, 1f, 0f);
+            box.size = new Vector3(1f, 2f, 1f);
+            body.AddComponent<Rigidbody>().isKinematic = true;
+            var motor = body.AddComponent<KinematicCharacterMotor>();
+            var character = characters[i] = body.AddComponent<MyCharacterController>();
+            motor.CharacterController = character;
+            character.Motor = motor;
+            character.MeshRoot = Node("Mesh", body.transform).transform;
+            character.LazerGun = Add<MyLazerGun>("Gun", body.transform);
+            character.LazerGun.transform.localPosition = new Vector3(0f, 1.5f, 0.6f);
+            character.LazerGun.OwningCharacter = character;
+            character.LazerGun.LazerBeamPrefab = Node("LazerBeam", root, false);
+            character.LazerGun.ImpactPrefab = Node("Impact", root, false);
+        }
+        host.Players = new MyPlayerController[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var player = host.Players[i] = Add<MyPlayerController>("Player " + (i + 1) + " Input", root);
+            player.Character = characters[i];
+            player.UsePrediction = true;
+            characters[i].OwningPlayer = player;
+        }
+        var local = host.Players[NetworkingMode == NetworkMode.Client ? 1 : 0];
+        local.OrbitCamera = camera;
+        camera.SetFollowTransform(local.Character.transform);
+        var bot = Add<MyBotController>("Bot Input", root);
+        bot.Characters = new[] { characters[2] };
+        host.Bots = new[] { bot };
     }
 }

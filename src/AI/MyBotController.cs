@@ -10,7 +10,7 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
         public void OnSimulate(float deltaTime)
         {
             BotInput playerInputs = new BotInput();
-            float x = SimulationHost.Instance.SimulationSystem.CurrentTick / ( 1f / Time.fixedDeltaTime );
+            float x = SimulationHost.Instance.SimulationSystem.ReplayTick / ( 1f / Time.fixedDeltaTime );
             playerInputs.MoveAxisForward = Mathf.Sin(x * MovementPeriod) * Vector3.forward;
             playerInputs.CameraRotation = Vector3.Slerp(-Vector3.forward, Vector3.forward, playerInputs.MoveAxisForward.z).normalized;
 

@@ -27,6 +27,15 @@ namespace KinematicCharacterController
         public bool AOAMDIOEAIO => IsStable;
     }
 
+    // What a rollback simulation saves of a motor and puts back.
+    public struct KinematicCharacterMotorState
+    {
+        public Vector3 Position, BaseVelocity;
+        public Quaternion Rotation;
+        public float MustUngroundTime;
+        public CharacterGroundingReport GroundingStatus;
+    }
+
     public class KinematicCharacterMotor : MonoBehaviour
     {
         public BaseCharacterController CharacterController;
@@ -69,6 +78,18 @@ namespace KinematicCharacterController
 
         void OnEnable() { KinematicCharacterSystem.EnsureCreation(); KinematicCharacterSystem.CharacterMotors.Add(this); }
         void OnDisable() => KinematicCharacterSystem.CharacterMotors.Remove(this);
+
+        public void SetBaseVelocity(Vector3 velocity) { BaseVelocity = velocity; }
+        public Vector3 GetVelocity() => BaseVelocity;
+        public KinematicCharacterMotorState GetState() => new KinematicCharacterMotorState { Position = TransientPosition, Rotation = TransientRotation,
+            BaseVelocity = BaseVelocity, MustUngroundTime = _mustUngroundTime, GroundingStatus = GroundingStatus };
+        public void ApplyState(KinematicCharacterMotorState state, bool bypassInterpolation = true)
+        {
+            SetPositionAndRotation(state.Position, state.Rotation, bypassInterpolation);
+            BaseVelocity = state.BaseVelocity;
+            _mustUngroundTime = state.MustUngroundTime;
+            GroundingStatus = LastGroundingStatus = state.GroundingStatus;
+        }
 
         public void SetCapsuleDimensions(float radius, float height, float yOffset) { CapsuleRadius = radius; CapsuleHeight = height; CapsuleYOffset = yOffset; }
         public void ForceUnground(float time = 0.1f) { _mustUngroundTime = time; }

@@ -12,21 +12,21 @@ namespace KinematicCharacterController
         public static InterpolationMode InterpolationMethod = InterpolationMode.None;
         public static readonly List<KinematicCharacterMotor> CharacterMotors = new List<KinematicCharacterMotor>();
         public static readonly List<MonoBehaviour> PhysicsMovers = new List<MonoBehaviour>();
+        public static bool AutoSimulation = true;
         static bool created;
 
         public static void EnsureCreation()
         {
             if (created) return;
             created = true;
-            FrameLoop.PhysicsStep += Simulate;
+            FrameLoop.PhysicsStep += () => { if (AutoSimulation) Simulate(Time.deltaTime); };
         }
 
         public static void RegisterPhysicsMover(MonoBehaviour mover) => PhysicsMovers.Add(mover);
         public static void UnregisterPhysicsMover(MonoBehaviour mover) => PhysicsMovers.Remove(mover);
 
-        static void Simulate()
+        public static void Simulate(float deltaTime)
         {
-            float deltaTime = Time.deltaTime;
             foreach (dynamic mover in PhysicsMovers.ToArray())
             {
                 mover.VelocityUpdate(deltaTime);

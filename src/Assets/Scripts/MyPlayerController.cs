@@ -113,7 +113,7 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
 
                     if (Input.GetMouseButtonDown(1))
                     {
-                        OrbitCamera.OECMFBLNJME = OrbitCamera.OECMFBLNJME == 0f ? OrbitCamera.DefaultDistance : 0f;
+                        OrbitCamera.TargetDistance = OrbitCamera.TargetDistance == 0f ? OrbitCamera.DefaultDistance : 0f;
                     }
                 }
             }
@@ -195,7 +195,7 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
                     _pendingCommands.IsCrouching = shoot;
                 }
 
-                _pendingCommands.Rotation = OrbitCamera.DIPCDABOAAF.rotation;
+                _pendingCommands.Rotation = OrbitCamera.CameraTransform.rotation;
 
                 _inputCaptured = true;
             }
@@ -244,13 +244,13 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
         {
             if (Character)
             {
-                Character.DMDBDEDABGI(ref CurrentCommands);
+                Character.SetCommands(ref CurrentCommands);
 
                 if (force_apply)
                 {
                     if (CurrentCommands.IsCrouching)
                     {
-                        Character.LazerGun.MJJEKAMKCFE(CurrentCommands.Rotation);
+                        Character.LazerGun.Fire(CurrentCommands.Rotation);
                     }
                 }
             }
@@ -260,13 +260,13 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
         {
             if (Character)
             {
-                Character.DMDBDEDABGI(ref CurrentCommands);
+                Character.SetCommands(ref CurrentCommands);
 
                 if (force_apply)
                 {
                     if (CurrentCommands.IsCrouching)
                     {
-                        Character.LazerGun.HNGOKEAJJAP(CurrentCommands.Rotation);
+                        Character.LazerGun.Fire(CurrentCommands.Rotation);
                     }
                 }
             }
@@ -334,13 +334,13 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
         {
             if (Character)
             {
-                Character.MIMAHOLNMOE(ref CurrentCommands);
+                Character.SetCommands(ref CurrentCommands);
 
                 if (force_apply)
                 {
                     if (CurrentCommands.IsCrouching)
                     {
-                        Character.LazerGun.KJBIHGOGCHM(CurrentCommands.Rotation);
+                        Character.LazerGun.Fire(CurrentCommands.Rotation);
                     }
                 }
             }
@@ -360,13 +360,13 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
         {
             if (Character)
             {
-                Character.DMDBDEDABGI(ref CurrentCommands);
+                Character.SetCommands(ref CurrentCommands);
 
                 if (force_apply)
                 {
                     if (CurrentCommands.IsCrouching)
                     {
-                        Character.LazerGun.KBHNHPEEDGP(CurrentCommands.Rotation);
+                        Character.LazerGun.Fire(CurrentCommands.Rotation);
                     }
                 }
             }
@@ -409,7 +409,7 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
                     _pendingCommands.IsCrouching = shoot;
                 }
 
-                _pendingCommands.Rotation = OrbitCamera.DIPCDABOAAF.rotation;
+                _pendingCommands.Rotation = OrbitCamera.CameraTransform.rotation;
 
                 _inputCaptured = false;
             }
@@ -550,7 +550,7 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
                     _pendingCommands.IsCrouching = shoot;
                 }
 
-                _pendingCommands.Rotation = OrbitCamera.DIPCDABOAAF.rotation;
+                _pendingCommands.Rotation = OrbitCamera.CameraTransform.rotation;
 
                 _inputCaptured = true;
             }
@@ -595,13 +595,13 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
         {
             if (Character)
             {
-                Character.ECOIMJDOHNM(ref CurrentCommands);
+                Character.SetCommands(ref CurrentCommands);
 
                 if (force_apply)
                 {
                     if (CurrentCommands.IsCrouching)
                     {
-                        Character.LazerGun.MIDCKBFBEHP(CurrentCommands.Rotation);
+                        Character.LazerGun.Fire(CurrentCommands.Rotation);
                     }
                 }
             }
@@ -633,7 +633,7 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
                     _pendingCommands.IsCrouching = shoot;
                 }
 
-                _pendingCommands.Rotation = OrbitCamera.DIPCDABOAAF.rotation;
+                _pendingCommands.Rotation = OrbitCamera.CameraTransform.rotation;
 
                 _inputCaptured = true;
             }
@@ -708,7 +708,7 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
                 {
                     if (CurrentCommands.IsCrouching)
                     {
-                        Character.LazerGun.HAEFGNGNNBK(CurrentCommands.Rotation);
+                        Character.LazerGun.Fire(CurrentCommands.Rotation);
                     }
                 }
             }

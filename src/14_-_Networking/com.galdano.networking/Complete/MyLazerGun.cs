@@ -25,7 +25,7 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
                         if (hitPlayer)
                         {
                             hitPlayer.OnHitFX();
-                            SessionContext.ActiveGameManager.SimulationSystem.AddEvent(new StunEffect(hitPlayer), SessionContext.ActiveGameManager.SimulationSystem.timeTick);
+                            SessionContext.ActiveGameManager.SimulationSystem.AddTickCallback(new StunEffect(hitPlayer), SessionContext.ActiveGameManager.SimulationSystem.CurrentTick);
                         }
                     }
                 }
@@ -33,7 +33,7 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
             if (SessionContext.CurrentSession.IsServer())
             {
                 SyncSnapshot bufferA = new SyncSnapshot();
-                bufferA.Id = SessionContext.ActiveGameManager.SimulationSystem.timeTick;
+                bufferA.Id = SessionContext.ActiveGameManager.SimulationSystem.CurrentTick;
                 bufferA.Slot = OwningCharacter.OwningPlayer.GetId();
                 bufferA.Rotation = rotation;
                 bufferA.Flags = hitPlayer == null ? -1 : hitPlayer.GetId();

@@ -99,7 +99,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
     /// </summary>
     private Dictionary<int, int> requestList = new Dictionary<int, int>();
 
-    public void OnData(int connectionId, int channelId, int receivedSize)
+    public override void OnData(int connectionId, int channelId, int receivedSize)
     {
       SessionContext.CurrentSession.NetBuffer.IPKACDDIMGM();
 
@@ -135,7 +135,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
                     };
 
                     missingRequest.WritePositionBatched(SessionContext.CurrentSession.NetBuffer);
-                    SessionContext.CurrentSession.SendBufferToServer(0);
+                    SessionContext.CurrentSession.SendBufferToConnection(connectionId, 0);
                   }
                 }
               }
@@ -187,7 +187,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
           {
             break;
           }
-          var usList = TickSlots[requestSlot].ANKJCGAHABL.CDMENMJAHMD;
+          var usList = TickSlots[requestSlot].ANKJCGAHABL.Entries;
           foreach (var us in usList)
           {
             if (us.Index == request.X)
@@ -196,7 +196,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
               Session.NetBuffer.KDELCADJEHB(PlayerCommandsMessageId);
               Session.NetBuffer.KDELCADJEHB(request.Y);
               Session.NetBuffer.KDELCADJEHB(us.Index);
-              us.Value.CCICAHCPLIJ(Session.NetBuffer, true);
+              us.Value.WriteSnapshotBaseline(Session.NetBuffer, true);
               Session.SendBufferToServer(2);
               break;
             }
@@ -225,12 +225,12 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
       return -1;
     }
 
-    public void OnConnect(int connectionId)
+    public override void OnConnect(int connectionId)
     {
       _State.OnConnect(connectionId);
     }
 
-    public void OnDisconnect(int connectionId)
+    public override void OnDisconnect(int connectionId)
     {
       _State.OnDisconnect(connectionId);
     }
@@ -251,7 +251,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
       for (int i = 0; i < HistorySize; i++)
       {
         TickSlots[i].IACLABDFGIP = new List<IStunnable>();
-        TickSlots[i].ANKJCGAHABL.DOMKELFPBAI(playerInputCommandQueueCount);
+        TickSlots[i].ANKJCGAHABL.ReserveEntries01(playerInputCommandQueueCount);
         _State.InitializeSnapshot(ref TickSlots[i].AKFJKJGLOPG);
       }
 
@@ -348,7 +348,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
       List<IStunnable> usList = TickSlots[GetSlotIndex(CurrentTick)].IACLABDFGIP;
       for (int i = 0; i < usList.Count; i++)
       {
-        usList[i].HGMGHOHDOLO();
+        usList[i].StunApplyStoredVelocity1();
       }
       
       SaveSlotStateForTick(CurrentTick);
@@ -387,6 +387,11 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
       {
         updateSimulatedPlayersList.Clear();
         processedTickPerConnection.Clear();
+        // Inputs older than the history can no longer be applied: drop them so that they don't hold up the queue.
+        while (PendingInputs.Count > 0 && !IsTickInHistoryWindow(PendingInputs[0].Key) && PendingInputs[0].Key < CurrentTick)
+        {
+          PendingInputs.RemoveAt(0);
+        }
         if (PendingInputs.Count > 0)
         {
           ReplayTick = PendingInputs[0].Key;
@@ -429,7 +434,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
                 List<IStunnable> stateList = TickSlots[GetSlotIndex(ReplayTick)].IACLABDFGIP;
                 for (int i = 0; i < stateList.Count; i++)
                 {
-                  stateList[i].HGMGHOHDOLO();
+                  stateList[i].StunApplyStoredVelocity1();
                 }
 
                 // Cache updated commands...
@@ -489,7 +494,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
               List<IStunnable> stateList = TickSlots[GetSlotIndex(ReplayTick)].IACLABDFGIP;
               for (int i = 0; i < stateList.Count; i++)
               {
-                stateList[i].HGMGHOHDOLO();
+                stateList[i].StunApplyStoredVelocity1();
               }
 
               // Cache updated commands...
@@ -531,7 +536,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
       int timeIndex = GetSlotIndex(tick);
       if (timeIndex >= 0)
       {
-        foreach (var uc in TickSlots[timeIndex].ANKJCGAHABL.CDMENMJAHMD)
+        foreach (var uc in TickSlots[timeIndex].ANKJCGAHABL.Entries)
         {
           if (uc.Index == playerId)
           {
@@ -552,11 +557,11 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
       int timeIndex = GetSlotIndex(tick);
       if (timeIndex >= 0)
       {
-        TickSlots[timeIndex].ANKJCGAHABL.CDMENMJAHMD.Clear();
+        TickSlots[timeIndex].ANKJCGAHABL.Entries.Clear();
         foreach (var player in Players.Values)
         {
           IndexedValue<CMD> clientCommand = new IndexedValue<CMD>(player.GetId(), player.GetCommands());
-          TickSlots[timeIndex].ANKJCGAHABL.CDMENMJAHMD.Add(clientCommand);
+          TickSlots[timeIndex].ANKJCGAHABL.Entries.Add(clientCommand);
         }
         _State.SaveStateToSnapshot(ref TickSlots[timeIndex].AKFJKJGLOPG);
         return true;
@@ -569,7 +574,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
     /// </summary>
     public void ApplySlotCommands(int timeIndex)
     {
-      foreach (var clientCommand in TickSlots[timeIndex].ANKJCGAHABL.CDMENMJAHMD)
+      foreach (var clientCommand in TickSlots[timeIndex].ANKJCGAHABL.Entries)
       {
         PC prs = GetPlayer(clientCommand.Index);
         if (prs != null)
@@ -621,7 +626,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
       buffer.KDELCADJEHB(PlayerCommandsMessageId);
       buffer.KDELCADJEHB(commandTick);
       buffer.KDELCADJEHB(playerCommand.GetId());
-      playerCommand.GetCommands().CCICAHCPLIJ(buffer, sendToServer);
+      playerCommand.GetCommands().WriteSnapshotBaseline(buffer, sendToServer);
     }
 
     private static void PackData(NetworkBuffer buffer, ref TickSlot<CMD, WS> frame, int commandTick, bool sendToServer)
@@ -630,16 +635,16 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
       buffer.IPKACDDIMGM();
       buffer.KDELCADJEHB(msgId);
       buffer.KDELCADJEHB(commandTick);
-      int iciCount = frame.ANKJCGAHABL.CDMENMJAHMD.Count;
+      int iciCount = frame.ANKJCGAHABL.Entries.Count;
       buffer.KDELCADJEHB(iciCount);
       for (int i = 0; i < iciCount; i++)
       {
-        buffer.KDELCADJEHB(frame.ANKJCGAHABL.CDMENMJAHMD[i].Index);
-        IndexedValue<CMD> cc = frame.ANKJCGAHABL.CDMENMJAHMD[i];
-        cc.Value.CCICAHCPLIJ(buffer, sendToServer);
+        buffer.KDELCADJEHB(frame.ANKJCGAHABL.Entries[i].Index);
+        IndexedValue<CMD> cc = frame.ANKJCGAHABL.Entries[i];
+        cc.Value.WriteSnapshotBaseline(buffer, sendToServer);
       }
 
-      frame.AKFJKJGLOPG.CCICAHCPLIJ(buffer, sendToServer);
+      frame.AKFJKJGLOPG.WriteFlagged(buffer, sendToServer);
     }
 
     private void OnGlobalStateReceived(NetworkBuffer reader, out int tick)
@@ -658,8 +663,8 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
         int eIndex = reader.IIIOOFEFGJK();
         IndexedValue<CMD> cc = new IndexedValue<CMD>();
         cc.Index = eIndex;
-        cc.Value.ODMJPALEOCM(reader);
-        List<IndexedValue<CMD>> list = TickSlots[index].ANKJCGAHABL.CDMENMJAHMD;
+        cc.Value.ReadSnapshotBaseline(reader);
+        List<IndexedValue<CMD>> list = TickSlots[index].ANKJCGAHABL.Entries;
         for (int j = 0; j < list.Count; j++)
         {
           if (list[j].Index == eIndex)
@@ -670,14 +675,14 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
         }
       }
 
-      TickSlots[index].AKFJKJGLOPG.ODMJPALEOCM(reader);
+      TickSlots[index].AKFJKJGLOPG.ReadHeader(reader);
     }
     
     private void OnCommandsReceived(NetworkBuffer reader, ref CMD commands, out int tick, out int playerId)
     {
       tick = reader.IIIOOFEFGJK();
       playerId = reader.IIIOOFEFGJK();
-      commands.ODMJPALEOCM(reader);
+      commands.ReadSnapshotBaseline(reader);
     }
 
     public PC GetPlayer(int playerId)

@@ -68,8 +68,8 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
 
                 foreach (MyMovingPlatform platform in MovingPlatforms)
                 {
-                    platform.Motor.Transform.SetPositionAndRotation(platform.ToInterpolationPoint.Position, platform.ToInterpolationPoint.Rotation);
-                    platform.FromInterpolationPoint = new InterpolationPoint(Time.time, platform.Motor.Transform.position, platform.Motor.Transform.rotation);
+                    platform.Motor.MoverTransform.SetPositionAndRotation(platform.ToInterpolationPoint.Position, platform.ToInterpolationPoint.Rotation);
+                    platform.FromInterpolationPoint = new InterpolationPoint(Time.time, platform.Motor.MoverTransform.position, platform.Motor.MoverTransform.rotation);
                 }
             }
         }
@@ -87,7 +87,7 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
 
                 foreach (MyMovingPlatform platform in MovingPlatforms)
                 {
-                    platform.ToInterpolationPoint = new InterpolationPoint(Time.time + Time.fixedDeltaTime, platform.Motor.TransientPosition, platform.Motor.TransientRotation);
+                    platform.ToInterpolationPoint = new InterpolationPoint(Time.time + Time.fixedDeltaTime, platform.Motor.TargetPosition, platform.Motor.TargetRotation);
                 }
             }
         }
@@ -156,7 +156,7 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
                         Vector3 interpPosition = Vector3.Lerp(platform.FromInterpolationPoint.Position, platform.ToInterpolationPoint.Position, t);
                         Quaternion interpRotation = Quaternion.Slerp(platform.FromInterpolationPoint.Rotation, platform.ToInterpolationPoint.Rotation, t);
 
-                        platform.Motor.Transform.SetPositionAndRotation(interpPosition, interpRotation);
+                        platform.Motor.MoverTransform.SetPositionAndRotation(interpPosition, interpRotation);
                     }
                 }
             }

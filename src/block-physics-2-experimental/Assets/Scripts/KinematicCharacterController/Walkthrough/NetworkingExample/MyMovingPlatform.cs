@@ -8,6 +8,7 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
     public class MyMovingPlatform : BaseMoverController
     { 
         public PlayableDirector Director;
+        public PhysicsMover Motor;
 
         [NonSerialized]
         public InterpolationPoint FromInterpolationPoint = new InterpolationPoint();
@@ -26,8 +27,8 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
         void Start()
         {
             _transform = transform;
-            FromInterpolationPoint = new InterpolationPoint(Time.time, PoseSource.CDCIDJLHEIG, PoseSource.FACFHAPFIMD);
-            ToInterpolationPoint = new InterpolationPoint(Time.time, PoseSource.CDCIDJLHEIG, PoseSource.FACFHAPFIMD);
+            FromInterpolationPoint = new InterpolationPoint(Time.time, Motor.TargetPosition, Motor.TargetRotation);
+            ToInterpolationPoint = new InterpolationPoint(Time.time, Motor.TargetPosition, Motor.TargetRotation);
         }
 
         public void SetNestedInputTimes(Playable playable, float sceneTime)
@@ -68,11 +69,11 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
             Director.Evaluate();
         }
 
-        public override void SamplePoseFast(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
+        public void SamplePoseFast(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
         {
             Vector3 positionBeforeAnim = _transform.position;
             Quaternion rotationBeforeAnim = _transform.rotation;
-            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.PNAIDBEBINO / (1223f / Time.fixedDeltaTime);
+            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.ReplayTick / (1223f / Time.fixedDeltaTime);
             EvaluateAtTime(simulationTime);
             goalPosition = _transform.position;
             goalRotation = _transform.rotation;
@@ -87,11 +88,11 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
                 SetSkipFirstChainTimes(playable.GetInput(i), sceneTime);
         }
 
-        public override void SamplePoseRough(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
+        public void SamplePoseRough(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
         {
             Vector3 positionBeforeAnim = _transform.position;
             Quaternion rotationBeforeAnim = _transform.rotation;
-            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.PNAIDBEBINO / (1834f / Time.fixedDeltaTime);
+            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.ReplayTick / (1834f / Time.fixedDeltaTime);
             SeekDirectorToSample(simulationTime);
             goalPosition = _transform.position;
             goalRotation = _transform.rotation;
@@ -122,7 +123,7 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
         {
             Vector3 positionBeforeAnim = _transform.position;
             Quaternion rotationBeforeAnim = _transform.rotation;
-            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.PNAIDBEBINO / (1f / Time.fixedDeltaTime);
+            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.ReplayTick / (1f / Time.fixedDeltaTime);
             EvaluateAtTime(simulationTime);
             goalPosition = _transform.position;
             goalRotation = _transform.rotation;
@@ -137,11 +138,11 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
                 SetTreeTimes(playable.GetInput(i), sceneTime);
         }
 
-        public override void SamplePoseSlow(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
+        public void SamplePoseSlow(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
         {
             Vector3 positionBeforeAnim = _transform.position;
             Quaternion rotationBeforeAnim = _transform.rotation;
-            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.PNAIDBEBINO / (1038f / Time.fixedDeltaTime);
+            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.ReplayTick / (1038f / Time.fixedDeltaTime);
             SeekDirectorToStep(simulationTime);
             goalPosition = _transform.position;
             goalRotation = _transform.rotation;
@@ -155,11 +156,11 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
             Director.Evaluate();
         }
 
-        public override void SamplePoseSlowest(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
+        public void SamplePoseSlowest(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
         {
             Vector3 positionBeforeAnim = _transform.position;
             Quaternion rotationBeforeAnim = _transform.rotation;
-            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.PNAIDBEBINO / (69f / Time.fixedDeltaTime);
+            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.ReplayTick / (69f / Time.fixedDeltaTime);
             SeekDirectorToStep(simulationTime);
             goalPosition = _transform.position;
             goalRotation = _transform.rotation;
@@ -174,11 +175,11 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
                 SetLeafTimes(playable.GetInput(i), sceneTime);
         }
 
-        public override void SamplePoseLatest(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
+        public void SamplePoseLatest(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
         {
             Vector3 positionBeforeAnim = _transform.position;
             Quaternion rotationBeforeAnim = _transform.rotation;
-            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.PNAIDBEBINO / (1988f / Time.fixedDeltaTime);
+            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.ReplayTick / (1988f / Time.fixedDeltaTime);
             SeekDirectorToElapsed(simulationTime);
             goalPosition = _transform.position;
             goalRotation = _transform.rotation;
@@ -206,11 +207,11 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
                 SetLeafTimes(playable.GetInput(i), sceneTime);
         }
 
-        public override void SamplePoseNearest(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
+        public void SamplePoseNearest(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
         {
             Vector3 positionBeforeAnim = _transform.position;
             Quaternion rotationBeforeAnim = _transform.rotation;
-            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.PNAIDBEBINO / (713f / Time.fixedDeltaTime);
+            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.ReplayTick / (713f / Time.fixedDeltaTime);
             SeekDirectorToSample(simulationTime);
             goalPosition = _transform.position;
             goalRotation = _transform.rotation;
@@ -218,11 +219,11 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
             _transform.rotation = rotationBeforeAnim;
         }
 
-        public override void SamplePoseBlend(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
+        public void SamplePoseBlend(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
         {
             Vector3 positionBeforeAnim = _transform.position;
             Quaternion rotationBeforeAnim = _transform.rotation;
-            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.PNAIDBEBINO / (1003f / Time.fixedDeltaTime);
+            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.ReplayTick / (1003f / Time.fixedDeltaTime);
             SeekDirectorToPosition(simulationTime);
             goalPosition = _transform.position;
             goalRotation = _transform.rotation;
@@ -230,11 +231,11 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
             _transform.rotation = rotationBeforeAnim;
         }
 
-        public override void SamplePoseCoarse(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
+        public void SamplePoseCoarse(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
         {
             Vector3 positionBeforeAnim = _transform.position;
             Quaternion rotationBeforeAnim = _transform.rotation;
-            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.PNAIDBEBINO / (1081f / Time.fixedDeltaTime);
+            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.ReplayTick / (1081f / Time.fixedDeltaTime);
             SeekDirectorToSample(simulationTime);
             goalPosition = _transform.position;
             goalRotation = _transform.rotation;
@@ -242,11 +243,11 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
             _transform.rotation = rotationBeforeAnim;
         }
 
-        public override void SamplePoseFine(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
+        public void SamplePoseFine(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
         {
             Vector3 positionBeforeAnim = _transform.position;
             Quaternion rotationBeforeAnim = _transform.rotation;
-            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.PNAIDBEBINO / (1556f / Time.fixedDeltaTime);
+            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.ReplayTick / (1556f / Time.fixedDeltaTime);
             SeekDirectorToElapsed(simulationTime);
             goalPosition = _transform.position;
             goalRotation = _transform.rotation;
@@ -254,11 +255,11 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
             _transform.rotation = rotationBeforeAnim;
         }
 
-        public override void SamplePoseFinest(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
+        public void SamplePoseFinest(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
         {
             Vector3 positionBeforeAnim = _transform.position;
             Quaternion rotationBeforeAnim = _transform.rotation;
-            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.PNAIDBEBINO / (415f / Time.fixedDeltaTime);
+            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.ReplayTick / (415f / Time.fixedDeltaTime);
             SeekDirectorToOffset(simulationTime);
             goalPosition = _transform.position;
             goalRotation = _transform.rotation;
@@ -266,11 +267,11 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
             _transform.rotation = rotationBeforeAnim;
         }
 
-        public override void SamplePoseMedium(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
+        public void SamplePoseMedium(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime)
         {
             Vector3 positionBeforeAnim = _transform.position;
             Quaternion rotationBeforeAnim = _transform.rotation;
-            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.PNAIDBEBINO / (703f / Time.fixedDeltaTime);
+            var simulationTime = SessionContext.ActiveGameManager.SimulationSystem.ReplayTick / (703f / Time.fixedDeltaTime);
             EvaluateAtTime(simulationTime);
             goalPosition = _transform.position;
             goalRotation = _transform.rotation;
