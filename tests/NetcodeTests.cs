@@ -177,4 +177,23 @@ public class NetcodeTests : GameTest, System.IDisposable
         Assert.Empty(server.SimulationSystem.PendingInputs);
         Assert.True(At(server, 2).z > before.z, "the later input was applied: " + At(server, 2));
     }
+
+    // The server's player fires along its camera at player 2, put in front of it: the hit is stunned for its StunDuration, then free again.
+    [Fact]
+    public void ALaserHitStunsTheHitCharacterForItsDuration()
+    {
+        SimulationHost server = Start(NetworkMode.Server, 0);
+        MyCharacterController hit = server.Subsystem.Characters[2];
+        hit.Motor.SetPositionAndRotation(new Vector3(0f, 0f, 4f), Quaternion.identity);
+        Input.SetKey(KeyCode.Mouse0, true);
+        Frames(1);
+        Input.SetKey(KeyCode.Mouse0, false);
+        Frames(1);
+        Assert.True(hit.IsStunned);
+        Assert.False(server.Subsystem.Characters[3].IsStunned);
+        Frames((int)(hit.StunDuration / Time.fixedDeltaTime) - 5);
+        Assert.True(hit.IsStunned);
+        Frames(10);
+        Assert.False(hit.IsStunned);
+    }
 }
