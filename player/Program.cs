@@ -48,6 +48,9 @@ public static class Program
             case "axis": Input.SetAxis(w[1].Replace('_', ' '), F(w[2])); break;
             case "aim": Aim(new Vector3(F(w[1]), F(w[2]), F(w[3])), new Vector3(F(w[4]), F(w[5]), F(w[6]))); break;
             case "click": Click(line.Trim().Substring(6)); break;
+            case "press": case "lift": Touch(w[1], w[0] == "press", Vector2.zero); break;
+            case "drag": Touch(w[1], null, new Vector2(F(w[2]), F(w[3]))); break;
+            case "where": Debug.Log(w[1] + " at " + GameObject.Find(w[1])?.transform.position); return;
             case "text": Type(w[1], line.Trim().Substring(6 + w[1].Length)); break;
             case "scene": SceneManager.LoadScene(w[1], w.Length > 2 && w[2] == "additive" ? LoadSceneMode.Additive : LoadSceneMode.Single); break;
             case "quit": Application.Quit(); return;
@@ -82,6 +85,19 @@ public static class Program
         if (go == null) { Debug.LogWarning("player: nothing active to click at '" + path + "'"); return false; }
         foreach (IPointerClickHandler h in go.GetComponents<IPointerClickHandler>())
             h.OnPointerClick(new PointerEventData(EventSystem.current));
+        return true;
+    }
+
+    // Puts a finger down on (true), lifts it from (false) or drags it over (null, to an offset from its centre) the
+    // active object at that path, as a touch on a touch control would.
+    public static bool Touch(string path, bool? down, Vector2 offset)
+    {
+        GameObject go = GameObject.Find(path);
+        if (go == null) { Debug.LogWarning("player: nothing active to touch at '" + path + "'"); return false; }
+        var data = new PointerEventData(EventSystem.current) { position = (Vector2)go.transform.position + offset };
+        if (down == true) ExecuteEvents.Execute(go, data, ExecuteEvents.pointerDownHandler);
+        else if (down == false) ExecuteEvents.Execute(go, data, ExecuteEvents.pointerUpHandler);
+        else foreach (IDragHandler h in go.GetComponents<IDragHandler>()) h.OnDrag(data);
         return true;
     }
 }

@@ -1,4 +1,8 @@
 using System;
+using System.Reflection;
+using Assets.MobileOptimizedWater.Scripts;
+using SmartFPController;
+using TouchControlsKit;
 using System.Collections.Generic;
 using Caldanor.Klattersynth;
 using UnityEngine;
@@ -11,6 +15,7 @@ using UnityStandardAssets.ImageEffects;
 using KinematicCharacterController;
 using KinematicCharacterController.Examples;
 using KinematicCharacterController.Walkthrough.NavMeshExample;
+using KinematicCharacterController.Walkthrough.NetworkingExample;
 
 // The scenes as the engine would load them: each object in its plainest form (blank art), with the components,
 // child names and field links that the game's scripts look up, and the buttons wired to their handlers.
@@ -21,10 +26,12 @@ public static class Scenes
         SceneManager.Register("Obb", Obb);
         SceneManager.Register("Menu", Menu);
         SceneManager.Register("LevelCore", LevelCore);
+        SceneManager.Register("FirstPerson", FirstPerson);
         SceneManager.Register("CharacterExample", CharacterExample);
         SceneManager.Register("Sea", Sea);
         SceneManager.Register("BuildBattleLobby", BuildBattleLobby);
         foreach (string world in SceneLoader.WorldScenes.Values) SceneManager.Register(world, World);
+        SceneManager.Register("NetworkingExample", NetworkingExample);
     }
 
     public static GameObject Node(string name, Transform parent = null, bool active = true)
@@ -100,6 +107,7 @@ public static class Scenes
         Button("BackButton", help.transform, help.OnBackClicked);
         Button("NextButton", help.transform, help.OnNextClicked);
         Button("HelpButton", canvas.transform, () => help.gameObject.SetActive(true));
+        Add<PlayFabLogin>("PlayFab");
 
         var loadOrNew = Node("LoadOrNewCanvas", null, false);
         menu.LoadOrNewCanvas = loadOrNew;
@@ -303,6 +311,7 @@ public static class Scenes
         return mesh;
     }
 
+
     static void World()
     {
         Node("Terrain").tag = "Terrain";
@@ -346,7 +355,7 @@ public static class Scenes
     {
         Box("Ground", new Vector3(0f, -0.5f, 0f), new Vector3(200f, 1f, 200f));
         Add<Light>("Directional Light");
-        var character = Character<MyCharacterController>("Character", Vector3.zero);
+        var character = Character<KinematicCharacterController.Walkthrough.NavMeshExample.MyCharacterController>("Character", Vector3.zero);
         var followPoint = Node("CameraFollowPoint", character.transform).transform;
         followPoint.localPosition = new Vector3(0f, 1.6f, 0f);
         var player = Add<MyPlayer>("Player");
@@ -379,5 +388,163 @@ public static class Scenes
         manager.AddComponent<UIEventController>();
         manager.SetActive(true);
         cam.gameObject.AddComponent<CameraSeaChecker>().seaMaterial = new Material(Shader.Find("Standard"));
+    }
+    // A private serialized field, set as the engine sets it when it loads the object.
+    static void Serialized(object target, string field, object value) =>
+        target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+
+    static AudioClip Clip(string name) => AudioClip.Create(name, 4410, 1, 44100, false);
+
+    // The first-person player as the world scene holds it (DependencyInjector's FirstPersonController and
+    // SmartInputManager): input (first, so that it updates first), controller, footsteps, head bob on one object, its
+    // camera ("Main Camera") a child.
+    public static FirstPersonController FirstPersonPlayer(Vector3 position, bool enabled)
+    {
+        var player = Node("Player");
+        player.transform.position = player.transform.position + position;
+        var cam = Add<Camera>("Main Camera", player.transform);
+        cam.tag = "MainCamera";
+        player.AddComponent<SmartInputManager>();
+        var fpc = player.AddComponent<FirstPersonController>();
+        var footsteps = player.GetComponent<FootstepSFXManager>();
+        Serialized(footsteps, "generic", new FootstepSFXManager.SurfaceData { name = SurfaceDetector.UNKNOWN, jumpingSFX = Clip("Jump"), landingSFX = Clip("Land"),
+            footstepSounds = new[] { Clip("Step1"), Clip("Step2"), Clip("Step3") } });
+        Serialized(footsteps, "surfaces", new FootstepSFXManager.SurfaceData[0]);
+        fpc.enabled = enabled;
+        if (Resources.Load<SurfaceDetector>("SurfaceDetector") == null) Resources.Register("SurfaceDetector", ScriptableObject.CreateInstance<SurfaceDetector>());
+        return fpc;
+    }
+
+    static RectTransform Rect(string name, Transform parent, Vector2 position, Vector2 size)
+    {
+        var rt = Node(name, parent).AddComponent<RectTransform>();
+        rt.position = position;
+        rt.sizeDelta = size;
+        rt.gameObject.AddComponent<Image>();
+        return rt;
+    }
+
+    // The touch controls, named as SmartInputManager's Axes and Actions read them: a move joystick (background and knob
+    // children), a look touchpad and buttons, on a canvas whose GUI camera maps screen pixels to its world 1:1.
+    public static Transform TouchControls()
+    {
+        var gui = Add<Camera>("GuiCamera");
+        gui.orthographic = true;
+        gui.orthographicSize = Screen.height / 2f;
+        gui.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+        gui.gameObject.AddComponent<GuiCamera>();
+        var canvas = Node("TouchControls").transform;
+        var axes = new SmartInputManager.Axes();
+        var actions = new SmartInputManager.Actions();
+        var joystick = Rect(axes.moveJoystick, canvas, new Vector2(200f, 200f), new Vector2(300f, 300f));
+        Rect("Knob", Rect("Background", joystick, new Vector2(200f, 200f), new Vector2(200f, 200f)), new Vector2(200f, 200f), new Vector2(80f, 80f));
+        joystick.gameObject.AddComponent<TCKJoystick>();
+        Rect(axes.lookTouchpad, canvas, new Vector2(Screen.width * 0.75f, Screen.height / 2f), new Vector2(Screen.width / 2f, Screen.height)).gameObject.AddComponent<TCKTouchpad>();
+        float x = Screen.width - 100f;
+        foreach (string action in new[] { actions.jump, actions.run, actions.crouch, actions.pause })
+        {
+            var button = Rect(action, canvas, new Vector2(x, 100f), new Vector2(90f, 90f)).gameObject.AddComponent<TCKButton>();
+            button.normalSprite = BlankSprite();
+            button.pressedSprite = BlankSprite();
+            x -= 100f;
+        }
+        return canvas;
+    }
+
+    // The pause menu (MenuPresenter) with the settings panels that are in the build: video, colour correction, FPS.
+    public static MenuPresenter PauseMenu(Camera cam)
+    {
+        var presenter = Add<MenuPresenter>("MenuPresenter");
+        var menu = Node("Menu", presenter.transform, false);
+        presenter.Menu = menu;
+        var grading = Add<ColorCorrectionManager>("ColorCorrectionManager");
+        grading.MobileColorGradings.Add(cam.gameObject.AddComponent<MobileColorGrading>());
+        var video = Node("VideoPanel", menu.transform).AddComponent<VideoSettingsPanel>();
+        video.QualityText = Add<Text>("QualityText", video.transform);
+        video.ColorCorrectionText = Add<Text>("ColorCorrectionText", video.transform);
+        Button("QualityButton", video.transform, video.OnQualityNext);
+        Button("ColorCorrectionButton", video.transform, video.OnColorCorrectionToggle);
+        Button("ResumeButton", menu.transform, presenter.OnHideMenu);
+        var ui = Add<GameUI>("GameUI");
+        ui.HideUIButton = Node("HideUIButton", ui.transform);
+        ui.DebugInfo = ui.gameObject.AddComponent<StatsMan>();
+        ui.DebugInfo.enabled = false;
+        var fps = Add<Text>("FpsText", ui.transform);
+        Serialized(ui.gameObject.AddComponent<FPSUI>(), "fpsText", fps);
+        return presenter;
+    }
+
+    // The first-person walk on its own: ground, a ladder, the player, the touch controls and the pause menu.
+    static void FirstPerson()
+    {
+        if (!EventBus.Instance) Add<EventBus>("EventBus");
+        Add<EventSystem>("EventSystem");
+        Add<Light>("Directional Light");
+        var ground = GameObject.CreatePrimitive(PrimitiveType.Cube);
+        ground.name = "Ground";
+        ground.transform.position = new Vector3(0f, -0.5f, 0f);
+        ground.transform.localScale = new Vector3(200f, 1f, 200f);
+        var ladder = Node("Ladder");
+        ladder.transform.position = new Vector3(-5f, 2f, 3f);
+        ladder.AddComponent<BoxCollider>().size = new Vector3(1f, 4f, 0.5f);
+        ladder.AddComponent<Ladder>().footstepSounds = new[] { Clip("Rung1"), Clip("Rung2") };
+        var fpc = FirstPersonPlayer(Vector3.zero, true);
+        TouchControls();
+        PauseMenu(fpc.GetComponentInChildren<Camera>());
+    }
+
+    // The networking example's role and port: "client" on the command line makes it a client (else the server);
+    // NETCODE_PORT is the server's port on 127.0.0.1 (0 lets a server take any free one).
+    public static NetworkMode NetworkingMode = Array.IndexOf(Environment.GetCommandLineArgs(), "client") >= 0 ? NetworkMode.Client : NetworkMode.Server;
+    public static int NetworkingPort = int.TryParse(Environment.GetEnvironmentVariable("NETCODE_PORT"), out int port) ? port : 7777;
+
+    // A floor, two players' characters and a bot's, under one root; the host starts the session and the simulation.
+    static void NetworkingExample()
+    {
+        var root = Node("NetworkingExample").transform;
+        var floor = Add<BoxCollider>("Floor", root);
+        floor.size = new Vector3(200f, 1f, 200f);
+        floor.center = new Vector3(0f, -0.5f, 0f);
+        var camera = Add<OrbitCamera>("Main Camera", root);
+        camera.tag = "MainCamera";
+        var host = Add<SimulationHost>("Simulation", root);
+        host.Mode = NetworkingMode;
+        host.Port = NetworkingPort;
+        host.Subsystem = host.gameObject.AddComponent<KinematicCharacterSubsystem>();
+        host.Subsystem.MovingPlatforms = new MyMovingPlatform[0];
+        var characters = new KinematicCharacterController.Walkthrough.NetworkingExample.MyCharacterController[3];
+        for (int i = 0; i < 3; i++)
+        {
+            var body = Node(i < 2 ? "Player " + (i + 1) : "Bot", root);
+            body.transform.position = new Vector3(4f * i, 0f, 0f);
+            var box = body.AddComponent<BoxCollider>();
+            box.center = new Vector3(0f, 1f, 0f);
+            box.size = new Vector3(1f, 2f, 1f);
+            body.AddComponent<Rigidbody>().isKinematic = true;
+            var motor = body.AddComponent<KinematicCharacterMotor>();
+            var character = characters[i] = body.AddComponent<KinematicCharacterController.Walkthrough.NetworkingExample.MyCharacterController>();
+            motor.CharacterController = character;
+            character.Motor = motor;
+            character.MeshRoot = Node("Mesh", body.transform).transform;
+            character.LazerGun = Add<MyLazerGun>("Gun", body.transform);
+            character.LazerGun.transform.localPosition = new Vector3(0f, 1.5f, 0.6f);
+            character.LazerGun.OwningCharacter = character;
+            character.LazerGun.LazerBeamPrefab = Node("LazerBeam", root, false);
+            character.LazerGun.ImpactPrefab = Node("Impact", root, false);
+        }
+        host.Players = new MyPlayerController[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var player = host.Players[i] = Add<MyPlayerController>("Player " + (i + 1) + " Input", root);
+            player.Character = characters[i];
+            player.UsePrediction = true;
+            characters[i].OwningPlayer = player;
+        }
+        var local = host.Players[NetworkingMode == NetworkMode.Client ? 1 : 0];
+        local.OrbitCamera = camera;
+        camera.SetFollowTransform(local.Character.transform);
+        var bot = Add<MyBotController>("Bot Input", root);
+        bot.Characters = new[] { characters[2] };
+        host.Bots = new[] { bot };
     }
 }

@@ -130,7 +130,7 @@ public class MatchMakingPanel : MonoBehaviourPunCallbacks {
     }
 
     private void FillLobbyPlayers() {
-        ContentLayout.DestroyChildren(LobbyPlayersParent);
+        ContentLayout.ClearTransform(LobbyPlayersParent);
 
         foreach (var pair in PhotonNetwork.CurrentRoom.Players) {
             var obj = Instantiate(LobbyPlayerPrefab, LobbyPlayersParent);
