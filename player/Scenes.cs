@@ -298,6 +298,17 @@ public static class Scenes
             speech.Speech = go.AddComponent<Speech>();
             speech.Text = "hello";
         }
+        else if (type == BlockType.Sign)
+        {
+            var sign = go.AddComponent<Sign>();
+            sign.TextUI = Add<Text>("Text", go.transform);
+            sign.BackgroundRenderer = renderer;
+            sign.BackgroundColor = Color.white;
+        }
+        else if (type == BlockType.SimpleModBlock || type == BlockType.WheelModBlock)
+        {
+            go.AddComponent<SimpleModBlock>().PlaceHolderCube = Add<MeshRenderer>("PlaceHolderCube", go.transform).gameObject;
+        }
         return go;
     }
 

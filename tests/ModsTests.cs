@@ -106,4 +106,108 @@ public class ModsTests : GameTest
         Assert.False(Directory.Exists(Path.Combine(ModsPath, "crate")));
         Assert.True(Card("crate").InstallButton.activeSelf && !Card("crate").UninstallButton.activeSelf);
     }
+
+    // A mod as a player unpacks it into mods/: info.json, an icon, an OBJ quad, a Lua script and a module it requires.
+    void WriteMod(string script)
+    {
+        string dir = Path.Combine(ModsPath, "crate");
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "info.json"), Info.Replace("]}", ",{\"uuid\":\"wheel-1\",\"name\":\"Wheel\",\"collider\":\"wheel\",\"icon\":\"icon.png\"}]}"));
+        File.WriteAllBytes(Path.Combine(dir, "icon.png"), new Texture2D(16, 8).EncodeToPNG());
+        File.WriteAllText(Path.Combine(dir, "crate.obj"), "o Crate\nv 0 0 0\nv 1 0 0\nv 1 1 0\nv 0 1 0\nvt 0 0\nvt 1 0\nvt 1 1\nvt 0 1\nvn 0 0 1\nf 1/1/1 2/2/1 3/3/1 4/4/1\n");
+        File.WriteAllText(Path.Combine(dir, "crate.lua"), script);
+        File.WriteAllText(Path.Combine(dir, "lib.lua"), "return { greeting = 'from lib' }");
+        Directory.CreateDirectory(Path.Combine(ModsPath, "other"));
+        File.WriteAllText(Path.Combine(ModsPath, "other", "secret.lua"), "print('secret read')");
+    }
+
+    readonly List<string> lua = new List<string>();
+
+    Root StartWorld()
+    {
+        Program.Start(null);
+        EventBus.AddListener("OnLuaConsoleMessage", e => lua.Add(((TextArgs)e).Text));
+        var root = new GameObject("object").AddComponent<Root>();
+        root.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+        Frames();
+        return root;
+    }
+
+    // As the placers do: a copy of the prefab under the root, put into it; a mod block then gets its uuid, Init and onPlace.
+    static MultiBlock Place(Root root, BlockType type, float x, string uuid = null)
+    {
+        var go = UnityEngine.Object.Instantiate(Scenes.BlockPrefab(type), root.transform.TransformPoint(new Vector3(x, 0f, 0f)), root.transform.rotation, root.transform);
+        var mb = go.GetComponent<MultiBlock>();
+        mb.SetRoot(root);
+        root.PutAndRecalculateMass(mb, true);
+        if (uuid != null)
+        {
+            var mod = go.GetComponent<SimpleModBlock>();
+            mod.UUID = uuid;
+            mod.Init();
+            go.GetComponent<LuaScriptHolder>()?.OnPlace();
+        }
+        return mb;
+    }
+
+    [Fact]
+    public void ModFolderLoadsIntoTheInventoryAndPlacingItBuildsItsModelAndRunsOnPlace()
+    {
+        WriteMod("local lib = require('lib')\nfunction onPlace() print('placed ' .. es.MultiBlock.Type .. ' ' .. lib.greeting) end\nfunction start() print('started') end");
+        var root = StartWorld();
+        var registry = new BlockRegistry();
+        ModLoader.LoadMods(registry);
+        Assert.Equal(new[] { BlockType.SimpleModBlock, BlockType.WheelModBlock }, registry.Blocks.Select(b => b.Kind));
+        BlockData crate = registry.Blocks[0];
+        Assert.Equal(("Crate", "crate-1", "MOD: Crate version: 1.0"), (crate.Label, crate.Alias, crate.Description));
+        Assert.Equal(16, crate.LoadModBlockSprite().texture.width);
+
+        var mb = Place(root, BlockType.SimpleModBlock, 0f, "crate-1");
+        Assert.False(mb.GetComponent<SimpleModBlock>().PlaceHolderCube.activeSelf);
+        MeshFilter filter = mb.GetComponentsInChildren<MeshFilter>().Single(f => f.sharedMesh.name == "Crate");
+        Mesh mesh = filter.sharedMesh;
+        Assert.Equal(4, mesh.vertexCount);
+        Assert.Equal(new[] { 0, 1, 2, 0, 2, 3 }, mesh.triangles);
+        Assert.Equal(new Vector2(1f, 1f), mesh.uv[2]);
+        Assert.Equal(new Vector3(0f, 0f, 1f), mesh.normals[3]);
+        Assert.Equal(Vector3.one * 0.5f, filter.transform.parent.localScale);
+        Assert.Equal(new[] { "LUA: placed SimpleModBlock from lib" }, lua);
+        Frames();
+        Assert.Equal("LUA: started", lua.Last());
+    }
+
+    [Fact]
+    public void ScriptCanReadNoFileOutsideItsModFolder()
+    {
+        WriteMod("function onPlace()\n print(pcall(dofile, '../other/secret.lua'))\n print(pcall(require, '../other/secret'))\nend");
+        var root = StartWorld();
+        ModLoader.LoadMods(new BlockRegistry());
+        Place(root, BlockType.SimpleModBlock, 0f, "crate-1");
+        Assert.Equal(2, lua.Count);
+        Assert.DoesNotContain(lua, line => line.Contains("secret read"));
+        Assert.All(lua, line => Assert.StartsWith("LUA: false", line));
+    }
+
+    [Fact]
+    public void EsSetsASignsTextAndASwitchsState()
+    {
+        WriteMod("function onPlace()\n local p = es.MultiBlock.Position\n print(p[1] .. ' ' .. p[2])\n" +
+            " es.Root.GetBlock(sign[1], sign[2], sign[3]).MultiBlock.Sign.Text = 'from lua'\n" +
+            " local sw = es.Root.GetBlock(switch[1], switch[2], switch[3]).MultiBlock.Switch\n sw.IsOn = not sw.IsOn\nend");
+        var root = StartWorld();
+        ModLoader.LoadMods(new BlockRegistry());
+        var sign = Place(root, BlockType.Sign, 1f);
+        var sw = Place(root, BlockType.Switch, 2f);
+        var mod = Place(root, BlockType.SimpleModBlock, 0f, "crate-1");
+        Point at(MultiBlock m) => m.Blocks[0].PointInRoot;
+        var script = mod.GetComponent<LuaScriptHolder>()._script;
+        script.Globals["sign"] = new[] { at(sign).X, at(sign).Y, at(sign).Z };
+        script.Globals["switch"] = new[] { at(sw).X, at(sw).Y, at(sw).Z };
+        mod.GetComponent<LuaScriptHolder>().OnPlace();
+        Assert.Equal("LUA: " + mod.transform.position.x + " " + mod.transform.position.y, lua.Last());
+        Assert.Equal("from lua", sign.GetComponent<Sign>().Text);
+        Assert.Equal("from lua", sign.GetComponent<Sign>().TextUI.text);
+        Assert.True(sw.GetComponent<Switcher>().IsOn);
+        Assert.True(sw.GetComponent<SignalSender>().IsSignalActive);
+    }
 }

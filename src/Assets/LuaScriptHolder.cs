@@ -35,6 +35,9 @@ public class LuaScriptHolder : MonoBehaviour
     {
         LuaScriptPath = path;
         ModInfo = modInfo;
+        UnityScriptConverters.RegisterConverters();
+        foreach (var type in new[] { typeof(ESAPI), typeof(RootAPI), typeof(RigidbodyAPI), typeof(MultiBlockAPI), typeof(TransformAPI), typeof(BlockAPI), typeof(PointAPI), typeof(SignAPI), typeof(SwitchAPI) })
+            UserData.RegisterType(type);
         _script = new Script(CoreModules.Preset_SoftSandbox | CoreModules.LoadMethods);
         _script.Options.ScriptLoader = new ModScriptLoader(modInfo);
         _script.Options.DebugPrint = SendDebugMessage;

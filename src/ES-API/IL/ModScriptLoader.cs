@@ -9,6 +9,7 @@ public class ModScriptLoader : ScriptLoaderBase
     public ModScriptLoader(ModInfoJson modInfo)
     {
         _modInfo = modInfo;
+        ModulePaths = new[] { "?", "?.lua" };
     }
     public override object LoadFile(string file, MoonSharp.Interpreter.Table globalContext)
     {
@@ -22,7 +23,7 @@ public class ModScriptLoader : ScriptLoaderBase
             return text;
         }
         Debug.Log("lua file not found: " + file);
-        return null;
+        throw new MoonSharp.Interpreter.ScriptRuntimeException("lua file not found: " + file);
     }
     private static bool IsInsideFolder(string folder, string path)
     {
@@ -39,7 +40,8 @@ public class ModScriptLoader : ScriptLoaderBase
     }
     public override bool ScriptFileExists(string name)
     {
-        string path = _modInfo._dirname + name;
-        return File.Exists(path);
+        string modDir = Application.persistentDataPath + "/mods/" + _modInfo._dirname;
+        string path = modDir + Path.DirectorySeparatorChar + name;
+        return IsInsideFolder(modDir, path) && File.Exists(path);
     }
 }
