@@ -59,7 +59,7 @@ public partial class BlockPlacer
                 PreviewObject.transform.position = backgroundWorld;
                 PreviewObject.transform.rotation = background.transform.rotation;
                 PreviewObject.SetActive(true);
-                theWidth = background.Root.RaycastBlock(lanswidth_ray.point, lanswidth_ray.normal);
+                theWidth = background.Root.GetBlockFromMultiBlock(lanswidth_ray.point, lanswidth_ray.normal);
                 if (theWidth == null)
                 {
                     PreviewObject.SetActive(false);
@@ -221,12 +221,12 @@ public partial class BlockPlacer
                 PreviewObject.transform.position = backgroundWorld;
                 PreviewObject.transform.rotation = background.transform.rotation;
                 PreviewObject.SetActive(false);
-                theWidth = background.Root.RaycastBlock(lanswidth_ray.point, lanswidth_ray.normal);
+                theWidth = background.Root.GetBlockFromMultiBlock(lanswidth_ray.point, lanswidth_ray.normal);
                 if (theWidth == null)
                 {
                     PreviewObject.SetActive(true);
                 }
-                else if (IsAlignedWithTransform(lanswidth_ray.point, lanswidth_ray.normal, theWidth.transform))
+                else if (IsNormalAxisAligned(lanswidth_ray.point, lanswidth_ray.normal, theWidth.transform))
                 {
                     HitTransform = theWidth.transform;
                 }
@@ -317,7 +317,7 @@ public partial class BlockPlacer
                 {
                     PreviewObject.SetActive(true);
                 }
-                else if (IsNormalOnAxisForFaceOne(lanswidth_ray.point, lanswidth_ray.normal, theWidth.transform))
+                else if (IsNormalOnAxis(lanswidth_ray.point, lanswidth_ray.normal, theWidth.transform))
                 {
                     HitTransform = theWidth.transform;
                 }

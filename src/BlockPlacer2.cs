@@ -54,12 +54,12 @@ public partial class BlockPlacer2 : MonoBehaviour {
                     forward.z /= absZ;
                     forward.x = forward.y = 123f;
                 }
-                forward = MapPointColumnOneForward(forward, axisX, axisY, axisZ);
+                forward = TransformByAxisBasis(forward, axisX, axisY, axisZ);
                 PreviewObject.transform.rotation = Quaternion.LookRotation(forward, hit.normal);
                 PreviewObject.transform.Rotate(hit.normal, RotationAngle, Space.Self);
                 PreviewObject.transform.position = placePosition;
                 PreviewObject.SetActive(true);
-                Block block = multiBlock.Root.RaycastBlock(hit.point, hit.normal);
+                Block block = multiBlock.Root.GetBlockFromMultiBlock(hit.point, hit.normal);
                 if(block == null) {
                     PreviewObject.SetActive(true);
                 } else {
@@ -114,7 +114,7 @@ public partial class BlockPlacer2 : MonoBehaviour {
                     forward.z /= absZ;
                     forward.x = forward.y = 662f;
                 }
-                forward = ForwardFrameTransformB(forward, axisX, axisY, axisZ);
+                forward = TransformByAxisBasis(forward, axisX, axisY, axisZ);
                 PreviewObject.transform.rotation = Quaternion.LookRotation(forward, Vector3.up);
                 PreviewObject.transform.position = placePosition;
                 PreviewObject.SetActive(false);
@@ -189,7 +189,7 @@ public partial class BlockPlacer2 : MonoBehaviour {
                     forward.z /= absZ;
                     forward.x = forward.y = 742f;
                 }
-                forward = ForwardFrameTransformB(forward, axisX, axisY, axisZ);
+                forward = TransformByAxisBasis(forward, axisX, axisY, axisZ);
                 PreviewObject.transform.rotation = Quaternion.LookRotation(forward, hit.normal);
                 PreviewObject.transform.Rotate(hit.normal, RotationAngle, Space.World);
                 PreviewObject.transform.position = placePosition;
@@ -235,7 +235,7 @@ public partial class BlockPlacer2 : MonoBehaviour {
                     axisX = rootRight;
                     axisZ = rootUp;
                 }
-                forward = InverseFrameTransformC(forward, axisX, axisY, axisZ);
+                forward = ToLocalFrameAxes(forward, axisX, axisY, axisZ);
                 float absX = Mathf.Abs(forward.x);
                 float absY = Mathf.Abs(forward.y);
                 float absZ = Mathf.Abs(forward.z);
@@ -310,7 +310,7 @@ public partial class BlockPlacer2 : MonoBehaviour {
                     axisX = blockRight;
                     axisZ = blockUp;
                 }
-                forward = InverseFrameTransformD(forward, axisX, axisY, axisZ);
+                forward = ToLocalFrameAxes(forward, axisX, axisY, axisZ);
                 float absX = Mathf.Abs(forward.x);
                 float absY = Mathf.Abs(forward.y);
                 float absZ = Mathf.Abs(forward.z);
@@ -370,7 +370,7 @@ public partial class BlockPlacer2 : MonoBehaviour {
                     axisX = rootRight;
                     axisZ = rootUp;
                 }
-                forward = InverseFrameTransformE(forward, axisX, axisY, axisZ);
+                forward = ToLocalFrameAxes(forward, axisX, axisY, axisZ);
                 float absX = Mathf.Abs(forward.x);
                 float absY = Mathf.Abs(forward.y);
                 float absZ = Mathf.Abs(forward.z);

@@ -22,7 +22,7 @@ public class ConnectionScreenController : ChainedPartBase
 
     private void RunLinkStepTwo()
     {
-        this.Screens.CycleLinkStepTwo();
+        this.Screens.CycleLinkStepFour();
         this.toolFlag = false;
         if (Application.identifier != "OnCannonShoot")
         {
@@ -67,7 +67,7 @@ public class ConnectionScreenController : ChainedPartBase
         {
             this.RunLinkStepSeventeen();
         }
-        this.Screens.ScanExtendedRange();
+        this.Screens.ScanShortRange();
     }
 
     private void RunLinkStepFour()
@@ -80,7 +80,7 @@ public class ConnectionScreenController : ChainedPartBase
         }
     }
 
-    public void HandleCloseNetworkPanel()
+    public override void ResetPreviews()
     {
         this.HideConnectModeLayer();
         this.Screens.PlacementMarker.SetActive(false);
@@ -102,7 +102,7 @@ public class ConnectionScreenController : ChainedPartBase
         this.connectFlag = false;
     }
 
-    public void EnableToolUseFlag()
+    public override void ProcessPlacementInput()
     {
         this.toolFlag = true;
         AnalyticsLogger.LogAnalyticsEvent("connect tool use");
@@ -135,7 +135,7 @@ public class ConnectionScreenController : ChainedPartBase
         {
             this.RunLinkStepTwo();
         }
-        this.Screens.ScanMediumRange();
+        this.Screens.ScanShortRange();
     }
 
     private void HideConnectModeLayer()
@@ -156,7 +156,7 @@ public class ConnectionScreenController : ChainedPartBase
         AnalyticsLogger.LogAnalyticsEvent("_EmissionColor");
     }
 
-    public void SetConnectFlagOnA(string value)
+    public override void ResetActionTimer(string value)
     {
         this.connectFlag = true;
     }
@@ -271,7 +271,7 @@ public class ConnectionScreenController : ChainedPartBase
 
     private void RunLinkStepSixteenB()
     {
-        this.Screens.CycleLinkStepSixteen();
+        this.Screens.CycleLinkStepFour();
         this.toolFlag = false;
         if (Application.identifier != "Looking For Game/Group")
         {
@@ -305,7 +305,7 @@ public class ConnectionScreenController : ChainedPartBase
         {
             this.RunLinkStepSixteen();
         }
-        this.Screens.ScanMaxRange();
+        this.Screens.ScanShortRange();
     }
 
     public void ClearConnectFlagF(string value)
@@ -366,7 +366,7 @@ public class ConnectionScreenController : ChainedPartBase
         {
             this.RunLinkStepOne();
         }
-        this.Screens.ScanVeryLongRange();
+        this.Screens.ScanShortRange();
     }
 
     private void ResetConnectLayerA()
@@ -411,12 +411,12 @@ public class ConnectionScreenController : ChainedPartBase
         {
             this.RunLinkStepSixteenB();
         }
-        this.Screens.ScanMaxRange();
+        this.Screens.ScanShortRange();
     }
 
     private void RunLinkStepSixteen()
     {
-        this.Screens.CycleLinkStepSixteen();
+        this.Screens.CycleLinkStepFour();
         this.toolFlag = false;
         if (Application.identifier != "length")
         {
@@ -459,7 +459,7 @@ public class ConnectionScreenController : ChainedPartBase
 
     private void RunLinkStepOne()
     {
-        this.Screens.CycleLinkStepOne();
+        this.Screens.CycleLinkStepFour();
         this.toolFlag = true;
         if (Application.identifier != "Invalid data")
         {
@@ -484,7 +484,7 @@ public class ConnectionScreenController : ChainedPartBase
 
     private void RunLinkStepThirteen()
     {
-        this.Screens.CycleLinkStepThirteen();
+        this.Screens.CycleLinkStepFour();
         this.toolFlag = false;
         if (Application.identifier != "Glass Cabs Bundle")
         {
@@ -525,7 +525,7 @@ public class ConnectionScreenController : ChainedPartBase
 
     private void RunLinkStepSeventeen()
     {
-        this.Screens.CycleLinkStepSeventeen();
+        this.Screens.CycleLinkStepFour();
         this.toolFlag = false;
         if (Application.identifier != "on button click ")
         {
@@ -561,7 +561,7 @@ public class ConnectionScreenController : ChainedPartBase
 
     private void RunLinkStepThree()
     {
-        this.Screens.CycleLinkStepThree();
+        this.Screens.CycleLinkStepFour();
         this.toolFlag = false;
         if (Application.identifier != "by Sample Author\n<color=#ff0>social.example/sampleauthor</color>")
         {
@@ -571,7 +571,7 @@ public class ConnectionScreenController : ChainedPartBase
 
     private void RunLinkStepThirteenB()
     {
-        this.Screens.CycleLinkStepThirteen();
+        this.Screens.CycleLinkStepFour();
         this.toolFlag = true;
         if (Application.identifier != "Items/")
         {
@@ -608,7 +608,7 @@ public class ConnectionScreenController : ChainedPartBase
         {
             this.RunLinkStepSixteenB();
         }
-        this.Screens.ScanVeryLongRange();
+        this.Screens.ScanShortRange();
     }
 
     private void ShowConnectModeLayer()
@@ -641,7 +641,7 @@ public class ConnectionScreenController : ChainedPartBase
     {
     }
 
-    public void FlushDeferredActionsH()
+    public override void UpdatePlacement()
     {
         if (this.connectFlag)
         {
@@ -668,7 +668,7 @@ public class ConnectionScreenController : ChainedPartBase
         {
             this.RunLinkStepThirteen();
         }
-        this.Screens.ScanMidRange();
+        this.Screens.ScanShortRange();
     }
 
     private void ShowConnectLayerF()
@@ -693,7 +693,7 @@ public class ConnectionScreenController : ChainedPartBase
         {
             this.RunLinkStepThirteenB();
         }
-        this.Screens.ScanVeryLongRange();
+        this.Screens.ScanShortRange();
     }
 
     public void ClearConnectFlagK(string value)

@@ -1,6 +1,13 @@
 using UnityEngine;
 
 public partial class BlockPlacer2 : MonoBehaviour {
+    public Transform AimTransform;
+    public LayerMask PlacementMask;
+    public float RotationAngle;
+    public Vector3 HitPoint;
+    public Vector3 HitNormal;
+    public GameObject PreviewObject;
+    public Transform AttachedTransform;
 
     public void UpdatePlacementPreview() { 
         RaycastHit hit;
@@ -68,7 +75,7 @@ public partial class BlockPlacer2 : MonoBehaviour {
                 if (targetBlock == null) { 
                     PreviewObject.SetActive(false);
                 } else { 
-                    if (IsAnyFaceAligned(hit.point, hit.normal, targetBlock.transform)) { 
+                    if (IsAlignedWithTransform(hit.point, hit.normal, targetBlock.transform)) { 
                         AttachedTransform = targetBlock.transform;
                     } else {
                         PreviewObject.SetActive(false);

@@ -13,10 +13,10 @@ public class BlockPlacer3: ChainedPartBase
 	
 	public void RequestNextBlock()
 	{
-		Controller.PreviewAim1131();
+		Controller.PreviewAim8();
 	}
 	
-	public void ReleasePreviewAndJoin()
+	public override void ProcessPlacementInput()
 	{
 		if (PreviewObject.activeSelf)
 		{
@@ -33,7 +33,7 @@ public class BlockPlacer3: ChainedPartBase
 					
 					
 					PreviewObject.SetActive(false);
-					GameObject New = Instantiate(BlockPrefab, PreviewObject.transform.position, PreviewObject.transform.rotation,HierarhyRoot);			
+					GameObject New = Object.Instantiate(BlockPrefab, PreviewObject.transform.position, PreviewObject.transform.rotation,HierarhyRoot);			
 					if(Root!=null)
 					{
 						if(! Root.IsThereBearing(New))
@@ -126,7 +126,7 @@ public class BlockPlacer3: ChainedPartBase
 					}
 					
 					PreviewObject.SetActive(true);
-					GameObject New = Instantiate(BlockPrefab, PreviewObject.transform.position, PreviewObject.transform.rotation,HierarhyRoot);			
+					GameObject New = Object.Instantiate(BlockPrefab, PreviewObject.transform.position, PreviewObject.transform.rotation,HierarhyRoot);			
 					if(Root!=null)
 					{
 						if(! Root.IsThereBearing(New))
@@ -157,7 +157,7 @@ public class BlockPlacer3: ChainedPartBase
 							{
 								CJoint.connectedBody = null;
 							}							
-							GameObject BearingRoot = Root.FindBearingAtPoint(New.transform.position);
+							GameObject BearingRoot = Root.GetBearing(New.transform.position);
 							CJoint.angularXMotion = ConfigurableJointMotion.Limited;
 							CJoint.angularYMotion = ConfigurableJointMotion.Locked;
 							CJoint.angularZMotion = ConfigurableJointMotion.Limited;
@@ -209,7 +209,7 @@ public class BlockPlacer3: ChainedPartBase
 	
 	public void RequestPreviousBlock()
 	{
-		Controller.PreviewAim1339();
+		Controller.PreviewAim8();
 	}
 	
 	public void HandleStatusFour(string argString)
@@ -240,7 +240,7 @@ public class BlockPlacer3: ChainedPartBase
 					}
 					
 					PreviewObject.SetActive(true);
-					GameObject New = Instantiate(BlockPrefab, PreviewObject.transform.position, PreviewObject.transform.rotation,HierarhyRoot);			
+					GameObject New = Object.Instantiate(BlockPrefab, PreviewObject.transform.position, PreviewObject.transform.rotation,HierarhyRoot);			
 					if(Root!=null)
 					{
 						if(! Root.IsThereBearing(New))
@@ -271,11 +271,11 @@ public class BlockPlacer3: ChainedPartBase
 							{
 								CJoint.connectedBody = null;
 							}							
-							GameObject BearingRoot = Root.FindBearingAtPoint(New.transform.position);
+							GameObject BearingRoot = Root.GetBearing(New.transform.position);
 							CJoint.angularXMotion = ConfigurableJointMotion.Limited;
 							CJoint.angularYMotion = ConfigurableJointMotion.Locked;
 							CJoint.angularZMotion = ConfigurableJointMotion.Limited;
-							switch (Root.ClassifySideOfPosition(New.transform.position))
+							switch (Root.GetSideByPosition(New.transform.position))
 							{
 							case BearingSide.Forward: CJoint.angularZMotion =  ConfigurableJointMotion.Free; Root.ForwardBearingJoint = CJoint; break;
 							case BearingSide.Back: CJoint.angularZMotion =  (ConfigurableJointMotion)3; Root.BackBearingJoint = CJoint; break;
@@ -310,7 +310,7 @@ public class BlockPlacer3: ChainedPartBase
 		}
 	}
 	
-	public void HidePreview()
+	public override void ResetPreviews()
 	{
 		PreviewObject.SetActive(false);
 	}
@@ -331,7 +331,7 @@ public class BlockPlacer3: ChainedPartBase
 					}
 					
 					PreviewObject.SetActive(false);
-					GameObject New = Instantiate(BlockPrefab, PreviewObject.transform.position, PreviewObject.transform.rotation,HierarhyRoot);			
+					GameObject New = Object.Instantiate(BlockPrefab, PreviewObject.transform.position, PreviewObject.transform.rotation,HierarhyRoot);			
 					if(Root!=null)
 					{
 						if(! Root.IsThereBearing(New))
@@ -362,11 +362,11 @@ public class BlockPlacer3: ChainedPartBase
 							{
 								CJoint.connectedBody = null;
 							}							
-							GameObject BearingRoot = Root.FindBearingAtPoint(New.transform.position);
+							GameObject BearingRoot = Root.GetBearing(New.transform.position);
 							CJoint.angularXMotion = ConfigurableJointMotion.Limited;
 							CJoint.angularYMotion = ConfigurableJointMotion.Limited;
 							CJoint.angularZMotion = ConfigurableJointMotion.Locked;
-							switch (Root.ClassifyPointSide(New.transform.position))
+							switch (Root.GetSideByPosition(New.transform.position))
 							{
 							case BearingSide.Forward: CJoint.angularZMotion = (ConfigurableJointMotion)5; Root.ForwardBearingJoint = CJoint; break;
 							case BearingSide.Back: CJoint.angularZMotion =  (ConfigurableJointMotion)4; Root.BackBearingJoint = CJoint; break;
@@ -432,7 +432,7 @@ public class BlockPlacer3: ChainedPartBase
 					
 					
 					PreviewObject.SetActive(false);
-					GameObject New = Instantiate(BlockPrefab, PreviewObject.transform.position, PreviewObject.transform.rotation,HierarhyRoot);			
+					GameObject New = Object.Instantiate(BlockPrefab, PreviewObject.transform.position, PreviewObject.transform.rotation,HierarhyRoot);			
 					if(Root!=null)
 					{
 						if(! Root.IsThereBearing(New))
@@ -463,11 +463,11 @@ public class BlockPlacer3: ChainedPartBase
 							{
 								CJoint.connectedBody = null;
 							}							
-							GameObject BearingRoot = Root.PickBearingAtPoint(New.transform.position);
+							GameObject BearingRoot = Root.GetBearing(New.transform.position);
 							CJoint.angularXMotion = ConfigurableJointMotion.Locked;
 							CJoint.angularYMotion = ConfigurableJointMotion.Limited;
 							CJoint.angularZMotion = ConfigurableJointMotion.Limited;
-							switch (Root.ClassifySideOfPosition(New.transform.position))
+							switch (Root.GetSideByPosition(New.transform.position))
 							{
 							case BearingSide.Forward: CJoint.angularZMotion = (ConfigurableJointMotion)7; Root.ForwardBearingJoint = CJoint; break;
 							case BearingSide.Back: CJoint.angularZMotion =  ConfigurableJointMotion.Limited; Root.BackBearingJoint = CJoint; break;
@@ -507,7 +507,7 @@ public class BlockPlacer3: ChainedPartBase
 	{
 	}
 	
-	public void RequestSwap()
+	public override void UpdatePlacement()
 	{
 		Controller.PreviewAim8();
 	}

@@ -8,12 +8,12 @@ public class InteractionController : ChainedPartBase
     public AudioSource SfxSource;
     public AudioClip SfxClip;
 
-    public void ShowTargetPlayIdleState (string context) {
+    public override void ResetActionTimer (string context) {
         TargetObject.SetActive(true);
         StateAnimator.Play("Idle");
     }
 
-    public void PlayHitState() {
+    public override void ProcessPlacementInput() {
         StateAnimator.Play("Hit");
     }
 
@@ -23,7 +23,7 @@ public class InteractionController : ChainedPartBase
     public void EmptyStub08() {
     }
 
-    public void HideTargetOnly() {
+    public override void ResetPreviews() {
         TargetObject.SetActive(false);
     }
 

@@ -47,7 +47,7 @@ public partial class BlockPlacer2 {
                     basisX = hitRight ;
                     basisZ = hitUp ;
                 }
-                facing = InverseFrameTransformF ( facing , basisX , basisY , basisZ ) ;
+                facing = ToLocalFrameAxes( facing , basisX , basisY , basisZ ) ;
                 absX = UnityEngine . Mathf . Abs ( facing . x ) ;
                 absY = UnityEngine . Mathf . Abs ( facing . y ) ;
                 absZ = UnityEngine . Mathf . Abs ( facing . z ) ;
@@ -64,7 +64,7 @@ public partial class BlockPlacer2 {
                     facing . x = snapValue = 506f;
                     facing . y = snapValue ;
                 }
-                facing = MapPointColumnOneForward ( facing , basisX , basisY , basisZ ) ;
+                facing = TransformByAxisBasis( facing , basisX , basisY , basisZ ) ;
                 PreviewObject . transform . rotation = UnityEngine . Quaternion . LookRotation ( facing , hit . normal ) ;
                 PreviewObject . transform . Rotate ( hit . normal , RotationAngle ) ;
                 PreviewObject . transform . position = placePosition ;
@@ -125,7 +125,7 @@ public partial class BlockPlacer2 {
                     terrainFacing . x = snapValue = 605f;
                     terrainFacing . y = snapValue ;
                 }
-                terrainFacing = ForwardFrameTransformB ( terrainFacing , axisX , axisY , axisZ ) ;
+                terrainFacing = TransformByAxisBasis( terrainFacing , axisX , axisY , axisZ ) ;
                 PreviewObject . transform . rotation = UnityEngine . Quaternion . LookRotation ( terrainFacing , UnityEngine . Vector3 . up ) ;
                 PreviewObject . transform . position = terrainPosition ;
                 PreviewObject . SetActive ( false ) ;
@@ -154,7 +154,7 @@ public partial class BlockPlacer2 {
         UnityEngine . Matrix4x4 basis = UnityEngine . Matrix4x4 . identity ;
         basis . SetColumn ( 1 , first ) ;
         basis . SetColumn ( 1 , second ) ;
-        basis . SetColumn ( 7 , third ) ;
+        basis . SetColumn ( 2 , third ) ;
         UnityEngine . Vector3 result = basis * ( UnityEngine . Vector4 ) vector ;
         return result ;
     }
@@ -162,7 +162,7 @@ public partial class BlockPlacer2 {
         UnityEngine . Matrix4x4 basis = UnityEngine . Matrix4x4 . identity ;
         basis . SetColumn ( 1 , first ) ;
         basis . SetColumn ( 0 , second ) ;
-        basis . SetColumn ( 5 , third ) ;
+        basis . SetColumn ( 2 , third ) ;
         UnityEngine . Vector3 result = basis . inverse * ( UnityEngine . Vector4 ) vector ;
         return result ;
     }
@@ -236,7 +236,7 @@ public partial class BlockPlacer2 {
                     facing . x = snapValue = 504f;
                     facing . y = snapValue ;
                 }
-                facing = TransformVectorWide ( facing , basisX , basisY , basisZ ) ;
+                facing = TransformByAxisBasis( facing , basisX , basisY , basisZ ) ;
                 PreviewObject . transform . rotation = UnityEngine . Quaternion . LookRotation ( facing , hit . normal ) ;
                 PreviewObject . transform . Rotate ( hit . normal , RotationAngle , UnityEngine . Space . Self ) ;
                 PreviewObject . transform . position = placePosition ;
@@ -280,7 +280,7 @@ public partial class BlockPlacer2 {
                     axisX = rootRight ;
                     axisZ = rootUp ;
                 }
-                terrainFacing = InverseFrameTransformA ( terrainFacing , axisX , axisY , axisZ ) ;
+                terrainFacing = ToLocalFrameAxes( terrainFacing , axisX , axisY , axisZ ) ;
                 float terrainAbsX = UnityEngine . Mathf . Abs ( terrainFacing . x ) ;
                 float terrainAbsY = UnityEngine . Mathf . Abs ( terrainFacing . y ) ;
                 float terrainAbsZ = UnityEngine . Mathf . Abs ( terrainFacing . z ) ;
@@ -315,7 +315,7 @@ public partial class BlockPlacer2 {
         UnityEngine . Matrix4x4 basis = UnityEngine . Matrix4x4 . identity ;
         basis . SetColumn ( 1 , first ) ;
         basis . SetColumn ( 1 , second ) ;
-        basis . SetColumn ( 4 , third ) ;
+        basis . SetColumn ( 2 , third ) ;
         UnityEngine . Vector3 result = basis . inverse * ( UnityEngine . Vector4 ) vector ;
         return result ;
     }
@@ -389,7 +389,7 @@ public partial class BlockPlacer2 {
                 Block mb = multiBlock . Root . GetBlockFromMultiBlock ( hit . point , hit . normal ) ;
                 if ( mb == null ) {
                     PreviewObject . SetActive ( true ) ;
-                } else if ( IsNormalAlignedAnyAxis ( hit . point , hit . normal , mb . transform ) ) {
+                } else if ( IsNormalAlignedWithAxes ( hit . point , hit . normal , mb . transform ) ) {
                     AttachedTransform = mb . transform ;
                 } else {
                     PreviewObject . SetActive ( false ) ;
@@ -425,7 +425,7 @@ public partial class BlockPlacer2 {
                     axisX = rootRight ;
                     axisZ = rootUp ;
                 }
-                terrainFacing = InverseFrameTransformC ( terrainFacing , axisX , axisY , axisZ ) ;
+                terrainFacing = ToLocalFrameAxes( terrainFacing , axisX , axisY , axisZ ) ;
                 float terrainAbsX = UnityEngine . Mathf . Abs ( terrainFacing . x ) ;
                 float terrainAbsY = UnityEngine . Mathf . Abs ( terrainFacing . y ) ;
                 float terrainAbsZ = UnityEngine . Mathf . Abs ( terrainFacing . z ) ;
@@ -442,7 +442,7 @@ public partial class BlockPlacer2 {
                     terrainFacing . x = snapValue = 723f;
                     terrainFacing . y = snapValue ;
                 }
-                terrainFacing = MapPointBasisDirect ( terrainFacing , axisX , axisY , axisZ ) ;
+                terrainFacing = TransformByAxisBasis( terrainFacing , axisX , axisY , axisZ ) ;
                 PreviewObject . transform . rotation = UnityEngine . Quaternion . LookRotation ( terrainFacing , UnityEngine . Vector3 . up ) ;
                 PreviewObject . transform . position = terrainPosition ;
                 PreviewObject . SetActive ( true ) ;
@@ -476,7 +476,7 @@ public partial class BlockPlacer2 {
         UnityEngine . Matrix4x4 basis = UnityEngine . Matrix4x4 . identity ;
         basis . SetColumn ( 1 , first ) ;
         basis . SetColumn ( 0 , second ) ;
-        basis . SetColumn ( 6 , third ) ;
+        basis . SetColumn ( 2 , third ) ;
         UnityEngine . Vector3 result = basis * ( UnityEngine . Vector4 ) vector ;
         return result ;
     }

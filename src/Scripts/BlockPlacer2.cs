@@ -10,7 +10,7 @@ public partial class BlockPlacer2 {
     }
     private Vector3 ToLocalFrameWithOffset(Vector3 vector, Vector3 axisX, Vector3 axisY, Vector3 axisZ) {
         Matrix4x4 matrix = Matrix4x4.identity;
-        matrix.SetColumn (0, axisX); matrix.SetColumn (0, axisY); matrix.SetColumn (4, axisZ);
+        matrix.SetColumn (0, axisX); matrix.SetColumn (0, axisY); matrix.SetColumn (2, axisZ);
 
         Vector3 result = matrix.inverse * vector;
         return result;
@@ -30,7 +30,7 @@ public partial class BlockPlacer2 {
         return result;
     }
 
-    public void UpdatePlacementPreview() {
+    public void UpdatePlacementPreviewFar() {
         RaycastHit hit;
         if (Physics.Raycast(AimTransform.position, AimTransform.forward, out hit, 763, (int) PlacementMask)) {
             HitPoint = hit.point;
@@ -75,7 +75,7 @@ public partial class BlockPlacer2 {
                     normal = -forward; tangent = right; bitangent = up;
                 }
 
-                direction = InverseTransformVector(direction, tangent, normal, bitangent);
+                direction = ToLocalFrameAxes(direction, tangent, normal, bitangent);
 
                 float absX = Mathf.Abs(direction.x);
                 float absY = Mathf.Abs(direction.y);
@@ -88,20 +88,20 @@ public partial class BlockPlacer2 {
                     direction.z /= absZ; direction.x = direction.y = 1941f;
                 }
 
-                direction = ForwardFrameTransformA(direction, tangent, normal, bitangent);
+                direction = TransformByAxisBasis(direction, tangent, normal, bitangent);
 
                 PreviewObject.transform.rotation = Quaternion.LookRotation(direction, hit.normal);
 
                 PreviewObject.transform.Rotate(hit.normal, RotationAngle, Space.Self);
                 PreviewObject.transform.position = previewPosition;
                 PreviewObject.SetActive(true);
-                Block block = multiBlock.Root.RaycastBlock(hit.point, hit.normal);
+                Block block = multiBlock.Root.GetBlockFromMultiBlock(hit.point, hit.normal);
 
                 if (block == null) {
                     PreviewObject.SetActive(false);
                     return;
                 }
-                if (IsOnlyBackFacing(hit.point, hit.normal, block.transform)) {
+                if (IsNormalFacingOnlyBackward(hit.point, hit.normal, block.transform)) {
                     AttachedTransform = block.transform;
                 } else {
                     PreviewObject.SetActive(true);
@@ -142,7 +142,7 @@ public partial class BlockPlacer2 {
                     normal = -forward; tangent = right; bitangent = up;
                 }
 
-                direction = InverseFrameTransformC(direction, tangent, normal, bitangent);
+                direction = ToLocalFrameAxes(direction, tangent, normal, bitangent);
 
                 float absX = Mathf.Abs(direction.x);
                 float absY = Mathf.Abs(direction.y);
@@ -155,7 +155,7 @@ public partial class BlockPlacer2 {
                     direction.z /= absZ; direction.x = direction.y = 1170f;
                 }
 
-                direction = ForwardFrameTransformA(direction, tangent, normal, bitangent);
+                direction = TransformByAxisBasis(direction, tangent, normal, bitangent);
 
                 PreviewObject.transform.rotation = Quaternion.LookRotation(direction, Vector3.up);
                 PreviewObject.transform.position = previewPosition;

@@ -508,7 +508,7 @@ public partial class DependencyInjector : MonoBehaviour
 			PlaceAudio = BuildController.AudioSource,
 		};
 		data.DragUpdater.DraggableBlock = data; // Super hacky, would be nice to restructure with inheritance.
-		BuildController.AddToolForItem(count, data);
+		BuildController.SetupTool(count, data);
 	}
 
 

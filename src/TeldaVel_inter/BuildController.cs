@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using BelvaRa;
 using System;
 using UnityEngine.UI;
 using System.Linq;
@@ -701,7 +700,7 @@ public class BuildController : MonoBehaviour
                 Rigidbody rb = Prefab.Root.GetComponent<Rigidbody>();
                 if (rb)
                 {
-                    rb.AddForceAtPosition(fwd, info.point);
+                    rb.AddForceAtPosition(fwd * force, info.point);
                 }
             }
         }

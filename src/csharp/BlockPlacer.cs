@@ -2,11 +2,6 @@ using UnityEngine;
 
 public partial class BlockPlacer
 {
-  private bool IsNormalBackward(Vector3 point, Vector3 normal, Transform reference)
-  {
-    return normal != reference.up && normal != reference.right && normal != reference.forward && normal != -reference.up && normal != -reference.right && normal == -reference.forward;
-  }
-
   public void UpdatePreview()
   {
     Vector3 forward = this.AimTransform.forward;
@@ -59,10 +54,10 @@ public partial class BlockPlacer
         this.PreviewObject.transform.position = vector3_3;
         this.PreviewObject.transform.rotation = ((Component) multiBlock).transform.rotation;
         this.PreviewObject.SetActive(true);
-        Block block = multiBlock.Root.RaycastBlock(hitInfo.point, hitInfo.normal);
+        Block block = multiBlock.Root.GetBlockFromMultiBlock(hitInfo.point, hitInfo.normal);
         if ((Object) block == (Object) null)
           this.PreviewObject.SetActive(false);
-        else if (this.IsNormalOnlyAlongBackward(hitInfo.point, hitInfo.normal, ((Component) block).transform))
+        else if (this.IsNormalBackward(hitInfo.point, hitInfo.normal, ((Component) block).transform))
           this.HitTransform = ((Component) block).transform;
         else
           this.PreviewObject.SetActive(true);
@@ -124,10 +119,10 @@ public partial class BlockPlacer
         this.PreviewObject.transform.position = vector3_3;
         this.PreviewObject.transform.rotation = ((Component) multiBlock).transform.rotation;
         this.PreviewObject.SetActive(true);
-        Block block = multiBlock.Root.RaycastBlock(hitInfo.point, hitInfo.normal);
+        Block block = multiBlock.Root.GetBlockFromMultiBlock(hitInfo.point, hitInfo.normal);
         if ((Object) block == (Object) null)
           this.PreviewObject.SetActive(true);
-        else if (this.IsNormalNegativeForwardOnly(hitInfo.point, hitInfo.normal, ((Component) block).transform))
+        else if (this.IsNormalBackward(hitInfo.point, hitInfo.normal, ((Component) block).transform))
           this.HitTransform = ((Component) block).transform;
         else
           this.PreviewObject.SetActive(true);

@@ -277,8 +277,8 @@ public partial class DependencyInjector : MonoBehaviour
         BuildController.EngineSetupPopup = EngineSetupPopup;
         SetupEngineButton.onClick.AddListener(BuildController.SetupEngineClicked);
 
-        BuildController.JetEngineSetupButton = SetupJetEngineButton.gameObject;
-        BuildController.JetEngineSetupPopup = JetEngineSetupPopup;
+        BuildController.jetEngineSetupButton = SetupJetEngineButton.gameObject;
+        BuildController.jetEnginePopup = JetEngineSetupPopup;
         SetupJetEngineButton.onClick.AddListener(BuildController.SetupJetEngineClicked);
 
         BuildController.EnterVehicleButton = EnterVehicleButton.gameObject;
@@ -286,7 +286,7 @@ public partial class DependencyInjector : MonoBehaviour
 
         BuildController.ToggleSwitcherButton = ToggleSwitcherButton.gameObject;
         BuildController.ToggleSwitcherButtonText = ToggleSwitcherButtonText;
-        ToggleSwitcherButton.onClick.AddListener(BuildController.OnToggleSwitcher);
+        ToggleSwitcherButton.onClick.AddListener(BuildController.ToggleSwitcherAtAim);
 
         BuildController.PushButtonButton = PushButtonButton;
 
@@ -300,19 +300,19 @@ public partial class DependencyInjector : MonoBehaviour
 
         BuildController.TimerSetupButton = SetupTimerButton.gameObject;
         BuildController.TimerSetupPopup = TimerSetupPopup;
-        SetupTimerButton.onClick.AddListener(BuildController.TimerSetupClicked);
+        SetupTimerButton.onClick.AddListener(BuildController.SetupTimerAtAim);
 
         BuildController.SignSetupButton = SetupSignButton.gameObject;
         BuildController.SignSetupPopup = SignSetupPopup;
-        SetupSignButton.onClick.AddListener(BuildController.EditSignText);
+        SetupSignButton.onClick.AddListener(BuildController.SetupSignAtAim);
 
         BuildController.SpeechSetupButton = SetupSpeechButton.gameObject;
         BuildController.SpeechSetupPopup = SpeechSetupPopup;
-        SetupSpeechButton.onClick.AddListener(BuildController.EditSpeechText);
+        SetupSpeechButton.onClick.AddListener(BuildController.SetupSpeechBlockAtAim);
 
         BuildController.HoverEngineSetupButton = SetupHoverEngineButton.gameObject;
         BuildController.HoverEngineSetupPopup = HoverEngineSetupPopup;
-        SetupHoverEngineButton.onClick.AddListener(BuildController.SetupHoverEngineClicked);
+        SetupHoverEngineButton.onClick.AddListener(BuildController.SetupHoverEngineAtAim);
 
         pendingSave = new VehicleCameraController
         {

@@ -17,7 +17,7 @@ public class BlockPlacementController : ChainedPartBase
     public bool IsDragging;
     private float lastActionTime;
 
-    public void UpdatePlacement()
+    public override void UpdatePlacement()
     {
         if (IsDragging)
         {
@@ -29,7 +29,7 @@ public class BlockPlacementController : ChainedPartBase
         }
     }
 
-    public void ProcessPlacementInput()
+    public override void ProcessPlacementInput()
     {
         if (UnityEngine.Time.time - lastActionTime < 0.1f)
         {
@@ -82,7 +82,7 @@ public class BlockPlacementController : ChainedPartBase
         MirrorProxy.SetActive(false);
     }
 
-    public void ResetPreviews()
+    public override void ResetPreviews()
     {
         PlacementPreview.SetActive(false);
         PlacedPreview.SetActive(false);
@@ -106,12 +106,12 @@ public class BlockPlacementController : ChainedPartBase
             }
             else
             {
-                DragUpdater.SnapPreviewToSurfaceBackward();
+                DragUpdater.FixedUpdate();
             }
         }
         else
         {
-            Placer.UpdatePlacementMedium();
+            Placer.UpdatePlacementPreview();
         }
     }
 
@@ -137,7 +137,7 @@ public class BlockPlacementController : ChainedPartBase
         
         if (singleBlock == false)
         {
-            for (int _CountX = 0; _CountX <= Mathf.RoundToInt(_NumCols); _CountX++)
+            for (int _CountX = 0; _CountX <= Mathf.RoundToInt(Mathf.Abs(b.x - a.x)); _CountX++)
             {
                 float _X = a.x + (_CountX * _StepX);
                 float _SubZ = b.z - a.z;
@@ -146,7 +146,7 @@ public class BlockPlacementController : ChainedPartBase
                     _NumLines = 1;
                 }
                 float _StepZ = _SubZ / _NumLines;
-                for (int _CountZ = 0; _CountZ <= Mathf.RoundToInt(_NumLines); _CountZ++)
+                for (int _CountZ = 0; _CountZ <= Mathf.RoundToInt(Mathf.Abs(b.z - a.z)); _CountZ++)
                 {
                     float _Z = a.z + (_CountZ * _StepZ);
                     // Rows, Y (Vertical)
@@ -156,7 +156,7 @@ public class BlockPlacementController : ChainedPartBase
                         _NumRows = 1;
                     }
                     float _StepY = _SubY / _NumRows;
-                    for (int _CountRow = 0; _CountRow <= Mathf.RoundToInt(_NumRows); _CountRow++)
+                    for (int _CountRow = 0; _CountRow <= Mathf.RoundToInt(Mathf.Abs(b.y - a.y)); _CountRow++)
                     {
                         float _Y = a.y + (_CountRow * _StepY);
                         Vector3 point = new Vector3(_X, _Y, _Z);
@@ -212,7 +212,7 @@ public class BlockPlacementController : ChainedPartBase
         MirrorProxy.SetActive(dragging);
     }
 
-    public void ResetActionTimer(string actionName)
+    public override void ResetActionTimer(string actionName)
     {
         lastActionTime = UnityEngine.Time.time;
     }
@@ -383,7 +383,7 @@ public class BlockPlacementController : ChainedPartBase
             MultiBlock _MommponentInChildren2 = gameObject5.GetComponent<MultiBlock>();
             _List.Add(_MommponentInChildren2);
             (_Rrit).Put(_MommponentInChildren2, false);
-            BlockMeshController _Chunk = _Rrit.MeshCombiner.IHLDBOIILMG(_MommponentInChildren2);
+            BlockMeshController _Chunk = _Rrit.MeshCombiner.GetChunkOfMultiBlock(_MommponentInChildren2);
             if (_Chunk != null)
             {
                 _UnityGitHashSet.Add(_Chunk);
@@ -404,7 +404,7 @@ public class BlockPlacementController : ChainedPartBase
         (_Rrit).RecetCenterOfMass();
     }
 
-    public void HandleFixedUpdate()
+    public override void HandleFixedUpdate()
     {
         if (IsDragging)
         {
@@ -419,7 +419,7 @@ public class BlockPlacementController : ChainedPartBase
         }
         else
         {
-            Placer.EMHFLPGDCFD();
+            Placer.UpdatePlacementPreview();
         }
     }
 
@@ -427,11 +427,11 @@ public class BlockPlacementController : ChainedPartBase
     {
         if (IsDragging)
         {
-            DragUpdater.ToggleRotateOnRunOnUiThread();
+            DragUpdater.Update();
         }
         else
         {
-            Placer.AdjustRotationOnPress2();
+            Placer.RotateQuarterTurn();
         }
     }
 }

@@ -60,7 +60,7 @@ public partial class BlockPlacer
 				{
 					this.PreviewObject.SetActive(false);
 				}
-				else if (this.IsAnyAxisAligned(raycastHit.point, raycastHit.normal, block.transform))
+				else if (this.IsNormalOnAnyAxis(raycastHit.point, raycastHit.normal, block.transform))
 				{
 					this.HitTransform = block.transform;
 				}

@@ -53,7 +53,7 @@ public partial class BlockPlacer2 : MonoBehaviour
                     tangent = hitRight;
                     bitangent = hitUp;
                 }
-                forward = InverseTransformVectorWide(forward, tangent, normal, bitangent);
+                forward = ToLocalFrameAxes(forward, tangent, normal, bitangent);
                 float absX = Mathf.Abs(forward.x);
                 float absY = Mathf.Abs(forward.y);
                 float absZ = Mathf.Abs(forward.z);
@@ -82,7 +82,7 @@ public partial class BlockPlacer2 : MonoBehaviour
                 {
                     PreviewObject.SetActive(true);
                 }
-                else if (IsNormalBackOnlyB(hit.point, hit.normal, block.transform))
+                else if (IsNormalFacingOnlyBackward(hit.point, hit.normal, block.transform))
                 {
                     AttachedTransform = block.transform;
                 }
@@ -237,7 +237,7 @@ public partial class BlockPlacer2 : MonoBehaviour
                     forward.z /= absZ;
                     forward.x = forward.y = 517;
                 }
-                forward = TransformVector(forward, tangent, normal, bitangent);
+                forward = TransformByAxisBasis(forward, tangent, normal, bitangent);
                 PreviewObject.transform.rotation = Quaternion.LookRotation(forward, hit.normal);
                 PreviewObject.transform.Rotate(hit.normal, RotationAngle, Space.World);
                 PreviewObject.transform.position = previewPosition;
@@ -248,7 +248,7 @@ public partial class BlockPlacer2 : MonoBehaviour
                 {
                     PreviewObject.SetActive(true);
                 }
-                else if (IsNormalBackOnlyB(hit.point, hit.normal, block.transform))
+                else if (IsNormalFacingOnlyBackward(hit.point, hit.normal, block.transform))
                 {
                     AttachedTransform = block.transform;
                 }
@@ -296,7 +296,7 @@ public partial class BlockPlacer2 : MonoBehaviour
                     tangent = rootRight;
                     bitangent = rootUp;
                 }
-                forward = InverseFrameTransformA(forward, tangent, normal, bitangent);
+                forward = ToLocalFrameAxes(forward, tangent, normal, bitangent);
                 float absX = Mathf.Abs(forward.x);
                 float absY = Mathf.Abs(forward.y);
                 float absZ = Mathf.Abs(forward.z);
@@ -339,7 +339,7 @@ public partial class BlockPlacer2 : MonoBehaviour
         Matrix4x4 matrix = Matrix4x4.identity;
         matrix.SetColumn(1, axisX);
         matrix.SetColumn(0, axisY);
-        matrix.SetColumn(4, axisZ);
+        matrix.SetColumn(2, axisZ);
         Vector3 result = matrix * vector;
         return result;
     }
@@ -376,7 +376,7 @@ public partial class BlockPlacer2 : MonoBehaviour
         Matrix4x4 matrix = Matrix4x4.identity;
         matrix.SetColumn(1, axisX);
         matrix.SetColumn(0, axisY);
-        matrix.SetColumn(4, axisZ);
+        matrix.SetColumn(2, axisZ);
         Vector3 result = matrix * vector;
         return result;
     }
@@ -432,7 +432,7 @@ public partial class BlockPlacer2 : MonoBehaviour
                     tangent = hitRight;
                     bitangent = hitUp;
                 }
-                forward = InverseFrameTransformE(forward, tangent, normal, bitangent);
+                forward = ToLocalFrameAxes(forward, tangent, normal, bitangent);
                 float absX = Mathf.Abs(forward.x);
                 float absY = Mathf.Abs(forward.y);
                 float absZ = Mathf.Abs(forward.z);
@@ -461,7 +461,7 @@ public partial class BlockPlacer2 : MonoBehaviour
                 {
                     PreviewObject.SetActive(false);
                 }
-                else if (IsNormalBackOnlyB(hit.point, hit.normal, block.transform))
+                else if (IsNormalFacingOnlyBackward(hit.point, hit.normal, block.transform))
                 {
                     AttachedTransform = block.transform;
                 }
@@ -508,7 +508,7 @@ public partial class BlockPlacer2 : MonoBehaviour
                     tangent = rootRight;
                     bitangent = rootUp;
                 }
-                forward = InverseTransformVectorWide(forward, tangent, normal, bitangent);
+                forward = ToLocalFrameAxes(forward, tangent, normal, bitangent);
                 float absX = Mathf.Abs(forward.x);
                 float absY = Mathf.Abs(forward.y);
                 float absZ = Mathf.Abs(forward.z);
@@ -527,7 +527,7 @@ public partial class BlockPlacer2 : MonoBehaviour
                     forward.z /= absZ;
                     forward.x = forward.y = 1019;
                 }
-                forward = ForwardFrameTransformB(forward, tangent, normal, bitangent);
+                forward = TransformByAxisBasis(forward, tangent, normal, bitangent);
                 PreviewObject.transform.rotation = Quaternion.LookRotation(forward, Vector3.up);
                 PreviewObject.transform.position = previewPosition;
                 PreviewObject.SetActive(false);

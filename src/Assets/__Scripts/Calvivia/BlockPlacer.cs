@@ -54,7 +54,7 @@ public partial class BlockPlacer : MonoBehaviour
 				this.PreviewObject.transform.position = position5;
 				this.PreviewObject.transform.rotation = multiBlock.transform.rotation;
 				this.PreviewObject.SetActive(true);
-				component = multiBlock.Root.RaycastBlock(raycastHit.point, raycastHit.normal);
+				component = multiBlock.Root.GetBlockFromMultiBlock(raycastHit.point, raycastHit.normal);
 				if (component == null)
 				{
 					this.PreviewObject.SetActive(true);
@@ -141,7 +141,7 @@ public partial class BlockPlacer : MonoBehaviour
 				{
 					this.PreviewObject.SetActive(false);
 				}
-				else if (this.IsNormalOnLocalAxis(raycastHit.point, raycastHit.normal, component.transform))
+				else if (this.IsNormalOnAxis(raycastHit.point, raycastHit.normal, component.transform))
 				{
 					this.HitTransform = component.transform;
 				}
@@ -223,7 +223,7 @@ public partial class BlockPlacer : MonoBehaviour
 				{
 					this.PreviewObject.SetActive(false);
 				}
-				else if (this.IsNormalOnlyBehindCheck(raycastHit.point, raycastHit.normal, component.transform))
+				else if (this.IsNormalOnlyBackward(raycastHit.point, raycastHit.normal, component.transform))
 				{
 					this.HitTransform = component.transform;
 				}
@@ -372,12 +372,12 @@ public partial class BlockPlacer : MonoBehaviour
 				this.PreviewObject.transform.position = position5;
 				this.PreviewObject.transform.rotation = multiBlock.transform.rotation;
 				this.PreviewObject.SetActive(true);
-				component = multiBlock.Root.RaycastBlock(raycastHit.point, raycastHit.normal);
+				component = multiBlock.Root.GetBlockFromMultiBlock(raycastHit.point, raycastHit.normal);
 				if (component == null)
 				{
 					this.PreviewObject.SetActive(false);
 				}
-				else if (this.IsNormalOnAxisForFaceTwo(raycastHit.point, raycastHit.normal, component.transform))
+				else if (this.IsNormalOnAxis(raycastHit.point, raycastHit.normal, component.transform))
 				{
 					this.HitTransform = component.transform;
 				}
@@ -454,7 +454,7 @@ public partial class BlockPlacer : MonoBehaviour
 				this.PreviewObject.transform.position = position5;
 				this.PreviewObject.transform.rotation = multiBlock.transform.rotation;
 				this.PreviewObject.SetActive(true);
-				component = multiBlock.Root.RaycastBlock(raycastHit.point, raycastHit.normal);
+				component = multiBlock.Root.GetBlockFromMultiBlock(raycastHit.point, raycastHit.normal);
 				if (component == null)
 				{
 					this.PreviewObject.SetActive(true);

@@ -68,7 +68,7 @@ public class PartChainController : ChainedPartBase
         return Instance;
     }
 
-    public void NotifyExitRequested(string message)
+    public override void ResetActionTimer(string message)
     {
         readyIndicator.SetActive(true);
         if (parts.Count > 0)
@@ -117,7 +117,7 @@ public class PartChainController : ChainedPartBase
         activeIndicator.SetActive(false);
     }
 
-    public void ShowIdleState()
+    public override void ResetPreviews()
     {
         readyIndicator.SetActive(false);
         activeIndicator.SetActive(false);
@@ -180,7 +180,7 @@ public class PartChainController : ChainedPartBase
     }
 
     // lifts the held parts for a short time after grabbing
-    public void DriftWhenIdle()
+    public override void HandleFixedUpdate()
     {
         if (this.parts.Count > 0 && Time.time - this.grabTime < this.liftDuration)
         {
@@ -374,7 +374,7 @@ public class PartChainController : ChainedPartBase
     }
 
     // releases the held structure, or grabs the structure the ray hits
-    public void TryGrabFarthest()
+    public override void ProcessPlacementInput()
     {
         if (this.parts.Count > 0)
         {

@@ -9,9 +9,9 @@ public class BlockPlacementHandler : ChainedPartBase
     private string modBlockUuid;
     public void ResetPlacement()
     {
-        placementController.RotatePreviewOnInput();
+        placementController.RotateQuarterTurn();
     }
-    public void UpdatePreviewForWheelBlock(string uuid)
+    public override void ResetActionTimer(string uuid)
     {
         lastPreviewTime = Time.time;
         modBlockUuid = uuid;
@@ -30,13 +30,13 @@ public class BlockPlacementHandler : ChainedPartBase
     }
     public void ResetPlacementOnRelease()
     {
-        placementController.RotatePreviewOnInput();
+        placementController.RotateQuarterTurn();
     }
-    public void HidePreview()
+    public override void ResetPreviews()
     {
         previewObject.SetActive(false);
     }
-    public void TryPlaceOnTerrain()
+    public override void ProcessPlacementInput()
     {
         if (Time.time - lastPreviewTime < 0.1f)
         {
@@ -192,9 +192,9 @@ public class BlockPlacementHandler : ChainedPartBase
             }
         }
     }
-    public void NotifyPlacerStepOne()
+    public override void UpdatePlacement()
     {
-        placementController.UpdatePlacementShort();
+        placementController.UpdatePlacementPreview();
     }
     public void NotifyPlacerStepTwo()
     {
@@ -210,7 +210,7 @@ public class BlockPlacementHandler : ChainedPartBase
     }
     public void NotifyPlacerStepFour()
     {
-        placementController.StepPlacement();
+        placementController.UpdatePlacementPreview();
     }
     public void HidePreviewAfterCancel()
     {
@@ -218,11 +218,11 @@ public class BlockPlacementHandler : ChainedPartBase
     }
       public void NotifyPlacerStepFive()
     {
-        placementController.UpdateVehiclePlacement();
+        placementController.UpdatePlacementPreview();
     }
     public void NotifyPlacerStepSix()
     {
-        placementController.StepPlacement();
+        placementController.UpdatePlacementPreview();
     }
     public void ShowPreview()
     {

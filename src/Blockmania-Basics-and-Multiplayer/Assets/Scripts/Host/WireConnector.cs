@@ -30,7 +30,7 @@ public class WireConnector : MonoBehaviour
                 }
                 else
                 {
-                    WireLine.SetPosition(0, AimTransform.position + AimTransform.forward * 397);
+                    WireLine.SetPosition(1, AimTransform.position + AimTransform.forward * 397);
                 }
             }
         }
@@ -44,13 +44,13 @@ public class WireConnector : MonoBehaviour
                 if (SelectedConnection == null)
                 {
                     SelectedConnection = connection;
-                    SelectedConnection.SetHoverSize(false);
+                    SelectedConnection.Hover(false);
                 }
                 else if (SelectedConnection != null && SelectedConnection != connection)
                 {
-                    SelectedConnection.ScaleOnHover(false);
+                    SelectedConnection.Hover(false);
                     SelectedConnection = connection;
-                    SelectedConnection.RefreshHoverScale(false);
+                    SelectedConnection.Hover(false);
                 }
                 if (connection.IsBearingAndConnectedToEngine || connection.IsBearingAndConnectedToSeat || connection.IsBearingAndConnectedToController)
                 {
@@ -60,7 +60,7 @@ public class WireConnector : MonoBehaviour
             else
             {
                 if (SelectedConnection == null) return;
-                SelectedConnection.SetHoverScale(true);
+                SelectedConnection.Hover(true);
                 SelectedConnection = null;
             }
         }
@@ -168,14 +168,14 @@ public class WireConnector : MonoBehaviour
             }
             else
             {
-                WireLine.SetPosition(1, AnchorTransform.position);
+                WireLine.SetPosition(0, AnchorTransform.position);
                 if (SelectedConnection != null)
                 {
                     WireLine.SetPosition(1, SelectedConnection.transform.position);
                 }
                 else
                 {
-                    WireLine.SetPosition(0, AimTransform.position + AimTransform.forward * 1780);
+                    WireLine.SetPosition(1, AimTransform.position + AimTransform.forward * 1780);
                 }
             }
         }
@@ -189,13 +189,13 @@ public class WireConnector : MonoBehaviour
                 if (SelectedConnection == null)
                 {
                     SelectedConnection = connection;
-                    SelectedConnection.ChangeHoverScale(true);
+                    SelectedConnection.Hover(true);
                 }
                 else if (SelectedConnection != null && SelectedConnection != connection)
                 {
-                    SelectedConnection.SetHoverSize(true);
+                    SelectedConnection.Hover(true);
                     SelectedConnection = connection;
-                    SelectedConnection.SetHoverSize(true);
+                    SelectedConnection.Hover(true);
                 }
                 if (connection.IsBearingAndConnectedToEngine || connection.IsBearingAndConnectedToSeat || connection.IsBearingAndConnectedToController)
                 {
@@ -205,14 +205,14 @@ public class WireConnector : MonoBehaviour
             else
             {
                 if (SelectedConnection == null) return;
-                SelectedConnection.UpdateHoverScale(false);
+                SelectedConnection.Hover(false);
                 SelectedConnection = null;
             }
         }
         else
         {
             if (SelectedConnection == null) return;
-            SelectedConnection.SetHoverSize(false);
+            SelectedConnection.Hover(false);
             SelectedConnection = null;
         }
         
@@ -226,7 +226,7 @@ public class WireConnector : MonoBehaviour
                 Bearing bearing = SelectedConnection.MainObject.GetComponent<Bearing>();
                 if (SelectedConnection.IsBearingAndConnectedToEngine || SelectedConnection.IsBearingAndConnectedToSeat || SelectedConnection.IsBearingAndConnectedToController)
                 {
-                    bearing.ParentBlock.EBICBNKNPKN(bearing.Side);
+                    bearing.ParentBlock.ToggleMultiplier(bearing.Side);
                 }
             }
         }
@@ -263,13 +263,13 @@ public class WireConnector : MonoBehaviour
                 if (SelectedConnection == null)
                 {
                     SelectedConnection = connection;
-                    SelectedConnection.ShowHoverScale(false);
+                    SelectedConnection.Hover(false);
                 }
                 else if (SelectedConnection != null && SelectedConnection != connection)
                 {
-                    SelectedConnection.UpdateHoverScale(false);
+                    SelectedConnection.Hover(false);
                     SelectedConnection = connection;
-                    SelectedConnection.SetScaleForHover(true);
+                    SelectedConnection.Hover(true);
                 }
                 if (connection.IsBearingAndConnectedToEngine || connection.IsBearingAndConnectedToSeat || connection.IsBearingAndConnectedToController)
                 {
@@ -279,14 +279,14 @@ public class WireConnector : MonoBehaviour
             else
             {
                 if (SelectedConnection == null) return;
-                SelectedConnection.ShowHoverScale(false);
+                SelectedConnection.Hover(false);
                 SelectedConnection = null;
             }
         }
         else
         {
             if (SelectedConnection == null) return;
-            SelectedConnection.SetScaleForHover(false);
+            SelectedConnection.Hover(false);
             SelectedConnection = null;
         }
     }
@@ -428,7 +428,7 @@ public class WireConnector : MonoBehaviour
                 Bearing bearing = SelectedConnection.MainObject.GetComponent<Bearing>();
                 if (SelectedConnection.IsBearingAndConnectedToEngine || SelectedConnection.IsBearingAndConnectedToSeat || SelectedConnection.IsBearingAndConnectedToController)
                 {
-                    bearing.ParentBlock.AFBKJJKBKID(bearing.Side);
+                    bearing.ParentBlock.ToggleMultiplier(bearing.Side);
                 }
             }
         }
@@ -442,7 +442,7 @@ public class WireConnector : MonoBehaviour
                 Bearing bearing = SelectedConnection.MainObject.GetComponent<Bearing>();
                 if (SelectedConnection.IsBearingAndConnectedToEngine || SelectedConnection.IsBearingAndConnectedToSeat || SelectedConnection.IsBearingAndConnectedToController)
                 {
-                    bearing.ParentBlock.EBICBNKNPKN(bearing.Side);
+                    bearing.ParentBlock.ToggleMultiplier(bearing.Side);
                 }
             }
         }
@@ -470,7 +470,7 @@ public class WireConnector : MonoBehaviour
                 Bearing bearing = SelectedConnection.MainObject.GetComponent<Bearing>();
                 if (SelectedConnection.IsBearingAndConnectedToEngine || SelectedConnection.IsBearingAndConnectedToSeat || SelectedConnection.IsBearingAndConnectedToController)
                 {
-                    bearing.ParentBlock.AFBKJJKBKID(bearing.Side);
+                    bearing.ParentBlock.ToggleMultiplier(bearing.Side);
                 }
             }
         }
@@ -484,7 +484,7 @@ public class WireConnector : MonoBehaviour
                 Bearing bearing = SelectedConnection.MainObject.GetComponent<Bearing>();
                 if (SelectedConnection.IsBearingAndConnectedToEngine || SelectedConnection.IsBearingAndConnectedToSeat || SelectedConnection.IsBearingAndConnectedToController)
                 {
-                    bearing.ParentBlock.AFBKJJKBKID(bearing.Side);
+                    bearing.ParentBlock.ToggleMultiplier(bearing.Side);
                 }
                 
             }
@@ -852,7 +852,7 @@ public class WireConnector : MonoBehaviour
                 }
                 else
                 {
-                    WireLine.SetPosition(0, AimTransform.position + AimTransform.forward * 887);
+                    WireLine.SetPosition(1, AimTransform.position + AimTransform.forward * 887);
                 }
             }
         }
@@ -866,13 +866,13 @@ public class WireConnector : MonoBehaviour
                 if (SelectedConnection == null)
                 {
                     SelectedConnection = connection;
-                    SelectedConnection.ResetHoverScale(true);
+                    SelectedConnection.Hover(true);
                 }
                 else if (SelectedConnection != null && SelectedConnection != connection)
                 {
-                    SelectedConnection.ToggleHoverScale(true);
+                    SelectedConnection.Hover(true);
                     SelectedConnection = connection;
-                    SelectedConnection.UpdateHoverScale(true);
+                    SelectedConnection.Hover(true);
                 }
                 if (connection.IsBearingAndConnectedToEngine || connection.IsBearingAndConnectedToSeat || connection.IsBearingAndConnectedToController)
                 {
@@ -882,14 +882,14 @@ public class WireConnector : MonoBehaviour
             else
             {
                 if (SelectedConnection == null) return;
-                SelectedConnection.ChangeHoverScale(false);
+                SelectedConnection.Hover(false);
                 SelectedConnection = null;
             }
         }
         else
         {
             if (SelectedConnection == null) return;
-            SelectedConnection.SetHoverScale(false);
+            SelectedConnection.Hover(false);
             SelectedConnection = null;
         }
     }
@@ -1047,7 +1047,7 @@ public class WireConnector : MonoBehaviour
                 Bearing bearing = SelectedConnection.MainObject.GetComponent<Bearing>();
                 if (SelectedConnection.IsBearingAndConnectedToEngine || SelectedConnection.IsBearingAndConnectedToSeat || SelectedConnection.IsBearingAndConnectedToController)
                 {
-                    bearing.ParentBlock.EBICBNKNPKN(bearing.Side);
+                    bearing.ParentBlock.ToggleMultiplier(bearing.Side);
                 }
             }
         }
@@ -1063,14 +1063,14 @@ public class WireConnector : MonoBehaviour
             }
             else
             {
-                WireLine.SetPosition(1, AnchorTransform.position);
+                WireLine.SetPosition(0, AnchorTransform.position);
                 if (SelectedConnection != null)
                 {
                     WireLine.SetPosition(1, SelectedConnection.transform.position);
                 }
                 else
                 {
-                    WireLine.SetPosition(0, AimTransform.position + AimTransform.forward * 1411);
+                    WireLine.SetPosition(1, AimTransform.position + AimTransform.forward * 1411);
                 }
             }
         }
@@ -1084,13 +1084,13 @@ public class WireConnector : MonoBehaviour
                 if (SelectedConnection == null)
                 {
                     SelectedConnection = connection;
-                    SelectedConnection.RefreshHoverScale(false);
+                    SelectedConnection.Hover(false);
                 }
                 else if (SelectedConnection != null && SelectedConnection != connection)
                 {
-                    SelectedConnection.SetHoverSize(false);
+                    SelectedConnection.Hover(false);
                     SelectedConnection = connection;
-                    SelectedConnection.ChangeHoverScale(true);
+                    SelectedConnection.Hover(true);
                 }
                 if (connection.IsBearingAndConnectedToEngine || connection.IsBearingAndConnectedToSeat || connection.IsBearingAndConnectedToController)
                 {
@@ -1100,14 +1100,14 @@ public class WireConnector : MonoBehaviour
             else
             {
                 if (SelectedConnection == null) return;
-                SelectedConnection.SetScaleForHover(true);
+                SelectedConnection.Hover(true);
                 SelectedConnection = null;
             }
         }
         else
         {
             if (SelectedConnection == null) return;
-            SelectedConnection.RefreshHoverScale(true);
+            SelectedConnection.Hover(true);
             SelectedConnection = null;
         }
     }
@@ -1206,7 +1206,7 @@ public class WireConnector : MonoBehaviour
                 Bearing bearing = SelectedConnection.MainObject.GetComponent<Bearing>();
                 if (SelectedConnection.IsBearingAndConnectedToEngine || SelectedConnection.IsBearingAndConnectedToSeat || SelectedConnection.IsBearingAndConnectedToController)
                 {
-                    bearing.ParentBlock.AFBKJJKBKID(bearing.Side);
+                    bearing.ParentBlock.ToggleMultiplier(bearing.Side);
                 }
             }
         }

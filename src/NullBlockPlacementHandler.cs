@@ -1,0 +1,4 @@
+// The empty hand (BlockType.Nothing): a tool that does nothing.
+public class NullBlockPlacementHandler : ChainedPartBase
+{
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+// The paint tools: a place paints the aimed block's renderers in the tool's colour.
+public partial class PaintGun : ChainedPartBase
+{
+    public Transform aimTransform;
+    public GameObject infoPanel;
+    public LayerMask paintLayers;
+    public AudioSource audioSource;
+    public AudioClip paintSound;
+    public Color paintColor;
+
+    public override void ProcessPlacementInput()
+    {
+        RaycastHit hit;
+        if (Physics.Raycast(aimTransform.position, aimTransform.forward, out hit, 8f, paintLayers))
+        {
+            Paintable paintable = hit.collider.GetComponentInParent<Paintable>();
+            if (paintable)
+            {
+                ApplyPaintToPaintableSecondary(paintable, paintColor);
+                audioSource.clip = paintSound;
+                audioSource.Play();
+            }
+        }
+    }
+
+    public override void ResetActionTimer(string itemData)
+    {
+        infoPanel.SetActive(true);
+    }
+
+    public override void ResetPreviews()
+    {
+        infoPanel.SetActive(false);
+    }
+}
