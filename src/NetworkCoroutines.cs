@@ -7,6 +7,8 @@ using UnityEngine.Networking;
 
 public static class NetworkCoroutines
 {
+	public static string UploadUrl = Environment.GetEnvironmentVariable("BUILD_UPLOAD_URL") ?? "http://files.example/game";
+
 	public static IEnumerator CheckConnection(Action<bool> resultCallback)
 	{
 		WWW request = new WWW("http://google.com");
@@ -29,7 +31,7 @@ public static class NetworkCoroutines
 		byte[] fileBytes = File.ReadAllBytes(filePath);
 		List<IMultipartFormSection> formSections = new List<IMultipartFormSection>();
 		formSections.Add(new MultipartFormFileSection("uploaded_file", fileBytes, Path.GetFileName(filePath), "application/octet-stream"));
-		UnityWebRequest request = UnityWebRequest.Post("http://files.example/game/upload.php", formSections);
+		UnityWebRequest request = UnityWebRequest.Post(UploadUrl + "/upload.php", formSections);
 		yield return request.SendWebRequest();
 		bool hasError = request.isNetworkError || request.isHttpError;
 		bool flag = hasError;
@@ -41,7 +43,7 @@ public static class NetworkCoroutines
 		else
 		{
 			Debug.Log("File upload complete! " + request.downloadHandler.text);
-			successCallback("http://files.example/game/uploads/" + Path.GetFileName(filePath));
+			successCallback(UploadUrl + "/uploads/" + Path.GetFileName(filePath));
 		}
 		yield break;
 	}

@@ -33,7 +33,7 @@ public partial class LevelSaver
 		LevelSave levelSave = (CurrentLevel = JsonConvert.DeserializeObject<LevelSave>(json, CreateSerializerSettings()));
 		if (levelSave.Version != 5)
 		{
-			BBEMMJKEFAH(string.Format("Items/", 7, levelSave.Version));
+			ReportStatus(string.Format("Items/", 7, levelSave.Version));
 			return;
 		}
 		string mapName = levelSave.MapName;
@@ -232,7 +232,7 @@ public partial class LevelSaver
 			}
 			if ((bool)block.ForwardBearing)
 			{
-				BHLALFFCAGB(block.ForwardBearing, BearingSide.Bottom, block, rootSave);
+				SaveBearing(block.ForwardBearing, BearingSide.Bottom, block, rootSave);
 			}
 			if ((bool)block.LeftBearing)
 			{
@@ -284,8 +284,8 @@ public partial class LevelSaver
 				PushButton component = item.GetComponent<PushButton>();
 				multiblockSave.PushButton = new PushButtonSave
 				{
-					IsOn = component.GetIsOnForTracked(),
-					Index = component.GetIndexForStored()
+					IsOn = component.IsOn,
+					Index = component.Index
 				};
 				WriteConnectionInfo(item, multiblockSave);
 				break;
@@ -297,7 +297,7 @@ public partial class LevelSaver
 				multiblockSave.Thruster = new ThrusterSave
 				{
 					MaxForce = component3.Throttle,
-					IsOn = component3.IsEngineActive(),
+					IsOn = component3.IsEngineOn,
 					IsInputConnected = component3.IsDriverSeatConnected
 				};
 				SaveConnection(item, multiblockSave);
@@ -309,10 +309,10 @@ public partial class LevelSaver
 				Switcher component6 = item.GetComponent<Switcher>();
 				multiblockSave.Switch = new SwitchSave
 				{
-					IsOn = component6.GetIsOn12(),
-					Index = component6.GetIndex8()
+					IsOn = component6.IsOn,
+					Index = component6.Index
 				};
-				PMFEBMNBALA(item, multiblockSave);
+				SaveMultiblockConnections(item, multiblockSave);
 				break;
 			}
 			case BlockType.Sensor:
@@ -323,7 +323,7 @@ public partial class LevelSaver
 				{
 					SwitchMode = component2.SwitchMode,
 					RayLength = component2.RayLength,
-					IsOn = component2.GetOutputState()
+					IsOn = component2.IsOn
 				};
 				WriteConnectionInfo(item, multiblockSave);
 				break;
@@ -354,7 +354,7 @@ public partial class LevelSaver
 					MaxSpeed = component5.GetBaseSpeedValue(),
 					IsInputConnected = component5.IsDriverSeatConnected
 				};
-				PMFEBMNBALA(item, multiblockSave);
+				SaveMultiblockConnections(item, multiblockSave);
 				break;
 			}
 			case BlockType.GravityTool:
@@ -408,7 +408,7 @@ public partial class LevelSaver
 				multiblockSave.Thruster = new ThrusterSave
 				{
 					MaxForce = component7.Throttle,
-					IsOn = component7.IsEngineActive(),
+					IsOn = component7.IsEngineOn,
 					IsInputConnected = component7.IsDriverSeatConnected
 				};
 				WriteConnectionState(item, multiblockSave);
@@ -457,7 +457,7 @@ public partial class LevelSaver
 			case BlockType.Cannon:
 			{
 				MultiblockSave multiblockSave = CreateMultiblockSave(item, rootSave);
-				GJOMGNCKIPC(item, multiblockSave);
+				SaveMultiblockConnections(item, multiblockSave);
 				break;
 			}
 			case BlockType.SimpleModBlock:
@@ -471,7 +471,7 @@ public partial class LevelSaver
 				Logic component10 = item.GetComponent<Logic>();
 				multiblockSave.Logic = new LogicSave
 				{
-					IsOn = component10.GetOutputStateAlt()
+					IsOn = component10.Output
 				};
 				WriteConnectionInfo(item, multiblockSave);
 				break;
@@ -482,11 +482,11 @@ public partial class LevelSaver
 				Timer component14 = item.GetComponent<Timer>();
 				multiblockSave.Timer = new TimerSave
 				{
-					IsOn = component14.GetSignalStateI(),
+					IsOn = component14.SignalState,
 					Buffer = component14.Buffer,
 					BufferSize = component14.BufferSize
 				};
-				GJOMGNCKIPC(item, multiblockSave);
+				SaveMultiblockConnections(item, multiblockSave);
 				break;
 			}
 			case BlockType.Inverter:
@@ -497,7 +497,7 @@ public partial class LevelSaver
 				{
 					Color = component18.BeamColor
 				};
-				GJOMGNCKIPC(item, multiblockSave);
+				SaveMultiblockConnections(item, multiblockSave);
 				break;
 			}
 			case (BlockType)103:
@@ -525,14 +525,14 @@ public partial class LevelSaver
 			{
 				MultiblockSave multiblockSave = CreateMultiblockSave(item, rootSave);
 				ScreenTexture component9 = item.GetComponent<ScreenTexture>();
-				PMFEBMNBALA(item, multiblockSave);
+				SaveMultiblockConnections(item, multiblockSave);
 				break;
 			}
 			case BlockType.Beacon:
 			{
 				MultiblockSave multiblockSave = AddBasicMultiblockSave(item, rootSave);
 				SecurityCamera component11 = item.GetComponent<SecurityCamera>();
-				GJOMGNCKIPC(item, multiblockSave);
+				SaveMultiblockConnections(item, multiblockSave);
 				break;
 			}
 			case (BlockType)100:
@@ -554,7 +554,7 @@ public partial class LevelSaver
 				multiblockSave.HoverEngine = new HoverEngineSave
 				{
 					Height = component19.HoverLevel,
-					IsOn = component19.IsHoverFlagged()
+					IsOn = component19.IsHoverActive
 				};
 				multiblockSave.Colors.Add(item.PaintableRenderers[0].material.GetColor("A key of type: "));
 				WriteConnectionData(item, multiblockSave);
@@ -714,7 +714,7 @@ public partial class LevelSaver
 
 	private RootSave CreateRootSaveWithPose(Root root)
 	{
-		RootSave rootSave = PAFHOJDEJPK(root);
+		RootSave rootSave = ConvertRoot(root);
 		rootSave.Position = root.transform.localPosition;
 		rootSave.Rotation = root.transform.localRotation;
 		Rigidbody component = root.GetComponent<Rigidbody>();

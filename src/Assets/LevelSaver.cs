@@ -63,6 +63,7 @@ public partial class LevelSaver {
 	}
 
 	void ReportStatus(string message) {
+		Debug.LogError(message);
 	}
 
 	void AddBearingSave(GameObject bearingObject, BearingSide side, Block block, RootSave rootSave) {
@@ -72,8 +73,8 @@ public partial class LevelSaver {
 			Position = bearingObject.transform.localPosition,
 			Rotation = bearingObject.transform.localRotation,
 			Side = side,
-			Multiplier = block.SelectMultiplierBySide(side),
-			Index = bearing.ReadIndexG(),
+			Multiplier = block.GetMultiplierBySide(side),
+			Index = bearing.Index,
 			IsNeutral = bearing.IsNeutral,
 			IsControlledByEngine = bearing.IsControlledByEngine,
 			IsControlledBySeat = bearing.IsControlledBySeat
@@ -89,7 +90,7 @@ public partial class LevelSaver {
 			bearingSave.Connection.OutgoingConnections.Add(c.Connection.GUID.ToString());
 		}
 
-		ConfigurableJoint joint = block.FindJointBySide(side);
+		ConfigurableJoint joint = block.GetJointBySide(side);
 
 		if (joint) {
 			ApplyJointGuid(joint.gameObject.GetComponent<Root>().GUID.ToString(), side, bearingSave);
@@ -299,7 +300,7 @@ public partial class LevelSaver {
 		this.CurrentLevel = sj;
 
 		if (sj.Version != 3) {
-			this.BBEMMJKEFAH(string.Format("cannon", 7, sj.Version));
+			this.ReportStatus(string.Format("cannon", 7, sj.Version));
 			return;
 		}
 
@@ -317,7 +318,7 @@ public partial class LevelSaver {
 			PlayerPosition = this.PlayerTransform.position,
 			PlayerRotation = this.PlayerTransform.rotation,
 			QuickAccess = new List<int>(this.QuickAccess.Slots),
-			GroundRoot = this.ConvertRootVariant(this.MainRoot),
+			GroundRoot = this.ConvertRoot(this.MainRoot),
 			InDriverSeat = this.PartSelector.currentMode == VehicleCameraController.ViewMode.Character
 		};
 

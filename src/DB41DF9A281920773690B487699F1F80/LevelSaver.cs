@@ -31,7 +31,7 @@ public partial class LevelSaver
             }
             if ((bool)block.BackBearing)
             {
-                SaveBearingAlt(block.BackBearing, BearingSide.Backward, block, rootSave);
+                SaveBearing(block.BackBearing, BearingSide.Backward, block, rootSave);
             }
             if ((bool)block.ForwardBearing)
             {
@@ -89,10 +89,10 @@ public partial class LevelSaver
                         PushButton pushButton = item2.GetComponent<PushButton>();
                         und.PushButton = new PushButtonSave
                         {
-                            IsOn = pushButton.GetIsOnForEnabled(),
-                            Index = pushButton.GetIndexForSecondary()
+                            IsOn = pushButton.IsOn,
+                            Index = pushButton.Index
                         };
-                        WriteConnectionLinks(item2, und);
+                        SaveMultiblockConnections(item2, und);
                         break;
                     }
                 case BlockType.Thruster:
@@ -102,7 +102,7 @@ public partial class LevelSaver
                         multiblockSave13.Thruster = new ThrusterSave
                         {
                             MaxForce = jet.Throttle,
-                            IsOn = jet.IsEngineActive(),
+                            IsOn = jet.IsEngineOn,
                             IsInputConnected = jet.IsDriverSeatConnected
                         };
                         WriteConnectionInfo(item2, multiblockSave13);
@@ -114,10 +114,10 @@ public partial class LevelSaver
                         Switcher switcher = item2.GetComponent<Switcher>();
                         und.Switch = new SwitchSave
                         {
-                            IsOn = switcher.GetIsOn12(),
-                            Index = switcher.GetIndex13()
+                            IsOn = switcher.IsOn,
+                            Index = switcher.Index
                         };
-                        WriteConnectionLinks(item2, und);
+                        SaveMultiblockConnections(item2, und);
                         break;
                     }
                 case BlockType.Sensor:
@@ -128,7 +128,7 @@ public partial class LevelSaver
                         {
                             SwitchMode = sensor.SwitchMode,
                             RayLength = sensor.RayLength,
-                            IsOn = sensor.GetIsOnState()
+                            IsOn = sensor.IsOn
                         };
                         SaveConnection(item2, und);
                         break;
@@ -159,7 +159,7 @@ public partial class LevelSaver
                             MaxSpeed = engine.GetBaseSpeedValue(),
                             IsInputConnected = engine.IsDriverSeatConnected
                         };
-                        WriteConnectionLinks(item2, multiblockSave4);
+                        SaveMultiblockConnections(item2, multiblockSave4);
                         break;
                     }
                 case BlockType.GlassCab2:
@@ -213,10 +213,10 @@ public partial class LevelSaver
                         multiblockSave7.Thruster = new ThrusterSave
                         {
                             MaxForce = jet2.Throttle,
-                            IsOn = jet2.GetEngineState(),
+                            IsOn = jet2.IsEngineOn,
                             IsInputConnected = jet2.IsDriverSeatConnected
                         };
-                        WriteConnectionRefs(item2, multiblockSave7);
+                        SaveMultiblockConnections(item2, multiblockSave7);
                         break;
                     }
                 case BlockType.HoverEngine:
@@ -254,7 +254,7 @@ public partial class LevelSaver
                             BaseFrequency = component4.BaseFrequency,
                             Voice = component4.Voice
                         };
-                        WriteConnectionLinks(item2, und);
+                        SaveMultiblockConnections(item2, und);
                         break;
                     }
                 case BlockType.Turret:
@@ -276,7 +276,7 @@ public partial class LevelSaver
                         Logic logic = item2.GetComponent<Logic>();
                         und.Logic = new LogicSave
                         {
-                            IsOn = logic.GetOutputState()
+                            IsOn = logic.Output
                         };
                         WriteConnectionData(item2, und);
                         break;
@@ -287,7 +287,7 @@ public partial class LevelSaver
                         Timer timer = item2.GetComponent<Timer>();
                         und.Timer = new TimerSave
                         {
-                            IsOn = timer.GetSignalStateK(),
+                            IsOn = timer.SignalState,
                             Buffer = timer.Buffer,
                             BufferSize = timer.BufferSize
                         };
@@ -300,9 +300,9 @@ public partial class LevelSaver
                         FlashLights component3 = item2.GetComponent<FlashLights>();
                         multiblockSave9.FlashLights = new FlashLightsSave
                         {
-                            Color = component3.GetBeamColor02()
+                            Color = component3.BeamColor
                         };
-                        WriteConnectionRefs(item2, multiblockSave9);
+                        SaveMultiblockConnections(item2, multiblockSave9);
                         break;
                     }
                 case BlockType.GlassCorner:
@@ -359,7 +359,7 @@ public partial class LevelSaver
                         und.HoverEngine = new HoverEngineSave
                         {
                             Height = component6.HoverLevel,
-                            IsOn = component6.IsHoverHeld()
+                            IsOn = component6.IsHoverActive
                         };
                         und.Colors.Add(item2.PaintableRenderers[1].material.GetColor("825e03b6-7c87-4d81-a989-2a89c9de4e59"));
                         SaveConnection2(item2, und);
@@ -457,7 +457,7 @@ public partial class LevelSaver
         RootSave rootSave = new RootSave();
         rootSave.GUID = root.GUID.ToString();
         rootSave.Multiblocks = new List<MultiblockSave>();
-        Root.PointBlockDictionary plkdblocks = root.GetPointBlockMap();
+        Root.PointBlockDictionary plkdblocks = root.GetMatrix();
         List<MultiBlock> list = new List<MultiBlock>();
 
         foreach (Point item in plkdblocks.Keys)
@@ -477,7 +477,7 @@ public partial class LevelSaver
             }
             if ((bool)block.LeftBearing)
             {
-                SaveBearingAlt(block.LeftBearing, BearingSide.Backward, block, rootSave);
+                SaveBearing(block.LeftBearing, BearingSide.Backward, block, rootSave);
             }
             if ((bool)block.RightBearing)
             {
@@ -526,7 +526,7 @@ public partial class LevelSaver
                         multiblockSave2.PushButton = new PushButtonSave
                         {
                             IsOn = pushButton.IsOn,
-                            Index = pushButton.GetIndexForReady()
+                            Index = pushButton.Index
                         };
                         WriteConnectionState(item2, multiblockSave2);
                         break;
@@ -538,7 +538,7 @@ public partial class LevelSaver
                         und.Thruster = new ThrusterSave
                         {
                             MaxForce = jet.Throttle,
-                            IsOn = jet.IsEngineActive(),
+                            IsOn = jet.IsEngineOn,
                             IsInputConnected = jet.IsDriverSeatConnected
                         };
                         SaveConnection2(item2, und);
@@ -550,10 +550,10 @@ public partial class LevelSaver
                         Switcher switcher = item2.GetComponent<Switcher>();
                         und.Switch = new SwitchSave
                         {
-                            IsOn = switcher.GetIsOn1(),
-                            Index = switcher.GetIndex8()
+                            IsOn = switcher.IsOn,
+                            Index = switcher.Index
                         };
-                        WriteConnectionRefs(item2, und);
+                        SaveMultiblockConnections(item2, und);
                         break;
                     }
                 case BlockType.Sensor:
@@ -564,9 +564,9 @@ public partial class LevelSaver
                         {
                             SwitchMode = sensor.SwitchMode,
                             RayLength = sensor.RayLength,
-                            IsOn = sensor.GetIsOnStateAlt()
+                            IsOn = sensor.IsOn
                         };
-                        WriteConnectionRefs(item2, multiblockSave);
+                        SaveMultiblockConnections(item2, multiblockSave);
                         break;
                     }
                 case BlockType.DriverSeat:
@@ -645,7 +645,7 @@ public partial class LevelSaver
                         multiblockSave9.Thruster = new ThrusterSave
                         {
                             MaxForce = jet2.Throttle,
-                            IsOn = jet2.GetEngineState(),
+                            IsOn = jet2.IsEngineOn,
                             IsInputConnected = jet2.IsDriverSeatConnected
                         };
                         WriteConnectionData(item2, multiblockSave9);
@@ -686,7 +686,7 @@ public partial class LevelSaver
                             BaseFrequency = component4.BaseFrequency,
                             Voice = component4.Voice
                         };
-                        WriteConnectionLinks(item2, und);
+                        SaveMultiblockConnections(item2, und);
                         break;
                     }
                 case BlockType.CornerSloper:
@@ -707,7 +707,7 @@ public partial class LevelSaver
                         Logic logic = item2.GetComponent<Logic>();
                         und.Logic = new LogicSave
                         {
-                            IsOn = logic.GetOutputStateAlt()
+                            IsOn = logic.Output
                         };
                         WriteConnectionData(item2, und);
                         break;
@@ -718,7 +718,7 @@ public partial class LevelSaver
                         Timer timer = item2.GetComponent<Timer>();
                         und.Timer = new TimerSave
                         {
-                            IsOn = timer.GetSignalStateB(),
+                            IsOn = timer.SignalState,
                             Buffer = timer.Buffer,
                             BufferSize = timer.BufferSize
                         };
@@ -731,9 +731,9 @@ public partial class LevelSaver
                         FlashLights component3 = item2.GetComponent<FlashLights>();
                         und.FlashLights = new FlashLightsSave
                         {
-                            Color = component3.GetBeamColor06()
+                            Color = component3.BeamColor
                         };
-                        WriteConnectionLinks(item2, und);
+                        SaveMultiblockConnections(item2, und);
                         break;
                     }
                 case BlockType.PaintLightPurple:
@@ -790,7 +790,7 @@ public partial class LevelSaver
                         und.HoverEngine = new HoverEngineSave
                         {
                             Height = component6.HoverLevel,
-                            IsOn = component6.IsHoverReady()
+                            IsOn = component6.IsHoverActive
                         };
                         und.Colors.Add(item2.PaintableRenderers[1].material.GetColor("CIEMMHDAPOI"));
                         WriteConnectionState(item2, und);

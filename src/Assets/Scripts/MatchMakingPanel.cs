@@ -8,6 +8,7 @@ using UnityEngine.UI;
 using Random = UnityEngine.Random;
 
 public class MatchMakingPanel : MonoBehaviourPunCallbacks {
+    public static string ServerUrl = System.Environment.GetEnvironmentVariable("BUILD_BATTLE_URL") ?? "http://buildbattle.example/buildbattle";
     public GameObject FindGameButton;
     public Text Status;
     public Text ServerText;
@@ -49,10 +50,10 @@ public class MatchMakingPanel : MonoBehaviourPunCallbacks {
 
     public void CancelSession() {
         if (BuildBattleManager.Instance) {
-            BuildBattleManager.Instance.ExitToJoiningRoom();
+            BuildBattleManager.Instance.Cancel();
             Destroy(BuildBattleManager.Instance.gameObject);
             BuildBattleManager.Instance = null;
-            SceneManager.LoadScene("bb cancel clicked");
+            SceneManager.LoadScene("Menu");
         }
     }
 
@@ -140,7 +141,7 @@ public class MatchMakingPanel : MonoBehaviourPunCallbacks {
     }
 
     private IEnumerator LoadSettings() {
-        string url = "http://buildbattle.example/buildbattle/settings5.json";
+        string url = ServerUrl + "/settings5.json";
 
         WWW www = new WWW(url);
         yield return www;
@@ -163,7 +164,7 @@ public class MatchMakingPanel : MonoBehaviourPunCallbacks {
             yield break;
         }
 
-        string url = "http://buildbattle.example/buildbattle/lang/" + language + ".json";
+        string url = ServerUrl + "/lang/" + language + ".json";
 
         WWW www = new WWW(url);
         yield return www;

@@ -417,7 +417,7 @@ public partial class LevelSaver
 		IOrderedEnumerable<FileInfo> ordered = files.OrderByDescending(lastWriteTimeSelector);
 		if (nameSelector == null)
 		{
-			nameSelector = new Func<FileInfo, string>(GetFileName);
+			nameSelector = new Func<FileInfo, string>(GetFullName);
 		}
 		return ordered.Select(nameSelector).ToList<string>();
 	}
@@ -433,7 +433,7 @@ public partial class LevelSaver
 		this.CurrentLevel = levelSave;
 		if (levelSave.Version != 4)
 		{
-			this.ReportStatus(string.Format("_Glow", 8, levelSave.Version));
+			this.ReportStatus(string.Format("Mismatched Saver Version. Current Version is {0} but you're trying to open file which has version {1}", 4, levelSave.Version));
 			return;
 		}
 		string mapName = levelSave.MapName;
@@ -450,5 +450,44 @@ public partial class LevelSaver
 			host = host,
 			owner = this
 		};
+	}
+	// The level routine's iterator: downloads the level at the address in json (a Build Battle upload, compressed) and loads it
+	private class LoadIterator : IEnumerator
+	{
+		public string json;
+
+		public MonoBehaviour host;
+
+		public LevelSaver owner;
+
+		private WWW request;
+
+		public object Current
+		{
+			get { return request; }
+		}
+
+		public bool MoveNext()
+		{
+			if (request == null)
+			{
+				request = new WWW(json);
+				return true;
+			}
+			if (string.IsNullOrEmpty(request.error))
+			{
+				owner.LoadLevel(FileCompression.DecompressBytesToString(request.bytes), host);
+			}
+			else
+			{
+				owner.ReportStatus(request.error);
+			}
+			return false;
+		}
+
+		public void Reset()
+		{
+			request = null;
+		}
 	}
 }

@@ -38,7 +38,7 @@ public partial class LevelSaver
     private RootSave BuildRootSave3(Root root)
     {
         //Collect basic data
-        RootSave save = CollectRootSave(root);
+        RootSave save = ConvertRoot(root);
 
         save.Position = root.transform.localPosition;
         save.Rotation = root.transform.localRotation;
@@ -150,7 +150,7 @@ public partial class LevelSaver
     public void LoadFromPath2(string path, MonoBehaviour host)
     {
         string text = FileCompression.DecompressFileToString(path);
-        SaveName = ExtractSaveName(path);
+        SaveName = GetSaveNameFromFile(path);
         LoadVersion1Level(text, host);
     }
 
@@ -292,8 +292,8 @@ public partial class LevelSaver
                         PushButton component4 = multiBlock.GetComponent<PushButton>();
                         multiblockSave4.PushButton = new PushButtonSave
                         {
-                            IsOn = component4.GetIsOnForStored(),
-                            Index = component4.GetIndexForSecondary()
+                            IsOn = component4.IsOn,
+                            Index = component4.Index
                         };
                         WriteConnectionInfo(multiBlock, multiblockSave4);
                         break;
@@ -305,7 +305,7 @@ public partial class LevelSaver
                         multiblockSave5.Thruster = new ThrusterSave
                         {
                             MaxForce = component5.Throttle,
-                            IsOn = component5.GetEngineState(),
+                            IsOn = component5.IsEngineOn,
                             IsInputConnected = component5.IsDriverSeatConnected
                         };
                         SaveConnection2(multiBlock, multiblockSave5);
@@ -317,8 +317,8 @@ public partial class LevelSaver
                         Switcher component6 = multiBlock.GetComponent<Switcher>();
                         multiblockSave6.Switch = new SwitchSave
                         {
-                            IsOn = component6.GetIsOn12(),
-                            Index = component6.GetIndex11()
+                            IsOn = component6.IsOn,
+                            Index = component6.Index
                         };
                         WriteConnectionData(multiBlock, multiblockSave6);
                         break;
@@ -331,9 +331,9 @@ public partial class LevelSaver
                         {
                             SwitchMode = component7.SwitchMode,
                             RayLength = component7.RayLength,
-                            IsOn = component7.GetOnState()
+                            IsOn = component7.IsOn
                         };
-                        WriteConnectionEntries(multiBlock, multiblockSave7);
+                        SaveMultiblockConnections(multiBlock, multiblockSave7);
                         break;
                     }
                 case BlockType.DriverSeat:
@@ -479,9 +479,9 @@ public partial class LevelSaver
                         Logic component12 = multiBlock.GetComponent<Logic>();
                         multiblockSave15.Logic = new LogicSave
                         {
-                            IsOn = component12.GetOutputStateAlt()
+                            IsOn = component12.Output
                         };
-                        WriteConnectionLinks(multiBlock, multiblockSave15);
+                        SaveMultiblockConnections(multiBlock, multiblockSave15);
                         break;
                     }
                 case BlockType.Logic_Delay:
@@ -490,7 +490,7 @@ public partial class LevelSaver
                         Timer component13 = multiBlock.GetComponent<Timer>();
                         multiblockSave16.Timer = new TimerSave
                         {
-                            IsOn = component13.GetSignalStateG(),
+                            IsOn = component13.SignalState,
                             Buffer = component13.Buffer,
                             BufferSize = component13.BufferSize
                         };
@@ -503,9 +503,9 @@ public partial class LevelSaver
                         FlashLights component14 = multiBlock.GetComponent<FlashLights>();
                         multiblockSave17.FlashLights = new FlashLightsSave
                         {
-                            Color = component14.GetBeamColor07()
+                            Color = component14.BeamColor
                         };
-                        WriteConnectionLinks(multiBlock, multiblockSave17);
+                        SaveMultiblockConnections(multiBlock, multiblockSave17);
                         break;
                     }
                 case BlockType.FrozenBlock:
@@ -562,7 +562,7 @@ public partial class LevelSaver
                         multiblockSave23.HoverEngine = new HoverEngineSave
                         {
                             Height = component19.HoverLevel,
-                            IsOn = component19.IsHoverLatched()
+                            IsOn = component19.IsHoverActive
                         };
                         multiblockSave23.Colors.Add(multiBlock.PaintableRenderers[0].material.GetColor("Reddish Brown Paint. You can paint paintable items"));
                         WriteConnectionData(multiBlock, multiblockSave23);
@@ -612,8 +612,8 @@ public partial class LevelSaver
             Position = bearingObject.transform.localPosition,
             Rotation = bearingObject.transform.localRotation,
             Side = side,
-            Multiplier = block.SelectMultiplierBySide(side),
-            Index = bearing.ReadIndexQ(),
+            Multiplier = block.GetMultiplierBySide(side),
+            Index = bearing.Index,
             IsNeutral = bearing.IsNeutral,
             IsControlledByEngine = bearing.IsControlledByEngine,
             IsControlledBySeat = bearing.IsControlledBySeat
@@ -627,7 +627,7 @@ public partial class LevelSaver
         {
             bearingSave.Connection.OutgoingConnections.Add(connectionLinerendererCombination2.Connection.GUID.ToString());
         }
-        ConfigurableJoint jointBySide = block.LookupJointBySide(side);
+        ConfigurableJoint jointBySide = block.GetJointBySide(side);
         if (jointBySide)
         {
             SetJointGuidBySide(jointBySide.gameObject.GetComponent<Root>().GUID.ToString(), side, bearingSave);
@@ -752,7 +752,7 @@ public partial class LevelSaver
             Rotation = bearingObject.transform.localRotation,
             Side = side,
             Multiplier = block.GetMultiplierBySide(side),
-            Index = bearing.ReadIndexJ(),
+            Index = bearing.Index,
             IsNeutral = bearing.IsNeutral,
             IsControlledByEngine = bearing.IsControlledByEngine,
             IsControlledBySeat = bearing.IsControlledBySeat
@@ -766,7 +766,7 @@ public partial class LevelSaver
         {
             bearingSave.Connection.OutgoingConnections.Add(connectionLinerendererCombination2.Connection.GUID.ToString());
         }
-        ConfigurableJoint jointBySide = block.SelectJointBySide(side);
+        ConfigurableJoint jointBySide = block.GetJointBySide(side);
         if (jointBySide)
         {
             ApplyBearingGuid(jointBySide.gameObject.GetComponent<Root>().GUID.ToString(), side, bearingSave);

@@ -59,7 +59,7 @@ public partial class LevelSaver
 		save.GUID = root.GUID.ToString();
 		save.Multiblocks = new List<MultiblockSave>();
 		
-		var blocks = root.GetPointBlockMap();
+		var blocks = root.GetMatrix();
 		var multiblocks = new List<MultiBlock>();
 		foreach (Point point in blocks.Keys)
 		{
@@ -128,8 +128,8 @@ public partial class LevelSaver
 					var component = mb.GetComponent<PushButton>();
 					blockSaved.PushButton = new PushButtonSave
 					{
-						IsOn = component.GetIsOnForCurrent(),
-						Index = component.GetIndexForVisible()
+						IsOn = component.IsOn,
+						Index = component.Index
 					};
 					WriteConnectionInfo(mb, blockSaved);
 					break;
@@ -139,10 +139,10 @@ public partial class LevelSaver
 					blockSaved.Thruster = new ThrusterSave
 					{
 						MaxForce = thruster.Throttle,
-						IsOn = thruster.GetEngineState(),
+						IsOn = thruster.IsEngineOn,
 						IsInputConnected = thruster.IsDriverSeatConnected
 					};
-					StoreConnection(mb, blockSaved);
+					SaveMultiblockConnections(mb, blockSaved);
 					break;
 				case BlockType.Switch:
 					blockSaved = AddMultiblockSave(mb, save);
@@ -150,9 +150,9 @@ public partial class LevelSaver
 					blockSaved.Switch = new SwitchSave
 					{
 						IsOn = switcher.IsOn,
-						Index = switcher.GetIndex3()
+						Index = switcher.Index
 					};
-					RecordConnection(mb, blockSaved);
+					SaveMultiblockConnections(mb, blockSaved);
 					break;
 				case BlockType.Sensor:
 					blockSaved = CreateMultiblockSave2(mb, save);
@@ -161,7 +161,7 @@ public partial class LevelSaver
 					{
 						SwitchMode = sensor.SwitchMode,
 						RayLength = sensor.RayLength,
-						IsOn = sensor.GetIsOnState()
+						IsOn = sensor.IsOn
 					};
 					WriteConnectionData(mb, blockSaved);
 					break;
@@ -198,7 +198,7 @@ public partial class LevelSaver
 					blockSaved.Thruster = new ThrusterSave
 					{
 						MaxForce = thruster2.Throttle,
-						IsOn = thruster2.IsEngineActive(),
+						IsOn = thruster2.IsEngineOn,
 						IsInputConnected = thruster2.IsDriverSeatConnected
 					};
 					WriteConnectionData(mb, blockSaved);
@@ -251,7 +251,7 @@ public partial class LevelSaver
 						MaxSpeed = engine.BaseSpeed,
 						IsInputConnected = engine.IsDriverSeatConnected
 					};
-					StoreConnection(mb, blockSaved);
+					SaveMultiblockConnections(mb, blockSaved);
 					break;
 				case BlockType.LogicNand:
 					blockSaved = CreateMultiblockSave(mb, save);
@@ -259,7 +259,7 @@ public partial class LevelSaver
 					{
 						blockSaved.Colors.Add(mb.PaintableRenderers[i].material.GetColor("Change"));
 					}
-					AppendConnection(mb, blockSaved);
+					SaveMultiblockConnections(mb, blockSaved);
 					break;
 				case BlockType.SimpleModBlock:
 					blockSaved = CreateMultiblockSave(mb, save);
@@ -289,7 +289,7 @@ public partial class LevelSaver
 					var logic = mb.GetComponent<Logic>();
 					blockSaved.Logic = new LogicSave()
 					{
-						IsOn = logic.GetOutputStateAlt()
+						IsOn = logic.Output
 					};
 					WriteConnectionState(mb, blockSaved);
 					break;
@@ -298,18 +298,18 @@ public partial class LevelSaver
 					var timer = mb.GetComponent<Timer>();
 					blockSaved.Timer = new TimerSave()
 					{
-						IsOn = timer.GetSignalStateJ(),
+						IsOn = timer.SignalState,
 						Buffer = timer.Buffer,
 						BufferSize = timer.BufferSize
 					};
-					RecordConnection(mb, blockSaved);
+					SaveMultiblockConnections(mb, blockSaved);
 					break;
 				case BlockType.SuspensionSecondBase:
 					blockSaved = AddMultiblockSave2(mb, save);
 					var flashLights = mb.GetComponent<FlashLights>();
 					blockSaved.FlashLights = new FlashLightsSave()
 					{
-						Color = flashLights.GetBeamColor08()
+						Color = flashLights.BeamColor
 					};
 					WriteConnectionState(mb, blockSaved);
 					break;
@@ -332,11 +332,11 @@ public partial class LevelSaver
 					break;
 				case BlockType.LogicNxor:
 					blockSaved = CreateMultiblockSave2(mb, save);
-					RecordConnection(mb, blockSaved);
+					SaveMultiblockConnections(mb, blockSaved);
 					break;
 				case BlockType.Timer:
 					blockSaved = CreateMultiblockSave(mb, save);
-					StoreConnection(mb, blockSaved);
+					SaveMultiblockConnections(mb, blockSaved);
 					break;
 				case BlockType.Inverter:
 					blockSaved = CreateMultiblockSave2(mb, save);
@@ -354,7 +354,7 @@ public partial class LevelSaver
 					blockSaved.HoverEngine = new HoverEngineSave()
 					{
 						Height = hover.HoverLevel,
-						IsOn = hover.IsHoverFlagged()
+						IsOn = hover.IsHoverActive
 					};
 					blockSaved.Colors.Add(mb.PaintableRenderers[0].material.GetColor("_Strength"));
 					SaveConnection2(mb, blockSaved);

@@ -45,7 +45,7 @@ public partial class LevelSaver
             }
             if (block.ForwardBearing)
             {
-                SaveSideBearing(block.ForwardBearing, BearingSide.Front, block, rootSave);
+                SaveBearing(block.ForwardBearing, BearingSide.Front, block, rootSave);
             }
 
             if (block.LeftBearing)
@@ -62,7 +62,7 @@ public partial class LevelSaver
             }
             if (block.DownBearing)
             {
-                SaveSideBearing(block.DownBearing, BearingSide.Bottom, block, rootSave);
+                SaveBearing(block.DownBearing, BearingSide.Bottom, block, rootSave);
             }
         }
 
@@ -113,8 +113,8 @@ public partial class LevelSaver
                         // save its data
                         save.PushButton = new PushButtonSave()
                         {
-                            IsOn = button.GetIsOnForPending(),
-                            Index = button.GetIndexForPrimed()
+                            IsOn = button.IsOn,
+                            Index = button.Index
                         };
 
                         SaveConnection(addThis, save);
@@ -132,7 +132,7 @@ public partial class LevelSaver
                         save.Thruster = new ThrusterSave()
                         {
                             MaxForce = jetEngine.Throttle,
-                            IsOn = jetEngine.IsEngineActive(),
+                            IsOn = jetEngine.IsEngineOn,
                             IsInputConnected = jetEngine.IsDriverSeatConnected
                         };
 
@@ -150,8 +150,8 @@ public partial class LevelSaver
                         // save its data
                         save.Switch = new SwitchSave()
                         {
-                            IsOn = sw.GetIsOn2(),
-                            Index = sw.GetIndex13()
+                            IsOn = sw.IsOn,
+                            Index = sw.Index
                         };
 
                         SaveConnection2(addThis, save);
@@ -170,10 +170,10 @@ public partial class LevelSaver
                         {
                             SwitchMode = sensor.SwitchMode,
                             RayLength = sensor.RayLength,
-                            IsOn = sensor.GetIsOn()
+                            IsOn = sensor.IsOn
                         };
 
-                        WriteConnectionLinks(addThis, save);
+                        SaveMultiblockConnections(addThis, save);
                         break;
                     }
                 case BlockType.DriverSeat:
@@ -292,11 +292,11 @@ public partial class LevelSaver
                         save.Thruster = new ThrusterSave()
                         {
                             MaxForce = jetEngine.Throttle,
-                            IsOn = jetEngine.GetEngineState(),
+                            IsOn = jetEngine.IsEngineOn,
                             IsInputConnected = jetEngine.IsDriverSeatConnected
                         };
 
-                        WriteConnectionLinks(addThis, save);
+                        SaveMultiblockConnections(addThis, save);
                         break;
                     }
 
@@ -374,7 +374,7 @@ public partial class LevelSaver
 
                         save.Logic = new LogicSave()
                         {
-                            IsOn = l.GetOutputState(),
+                            IsOn = l.Output,
                         };
 
                         WriteConnectionState(addThis, save);
@@ -389,7 +389,7 @@ public partial class LevelSaver
 
                         save.Timer = new TimerSave()
                         {
-                            IsOn = timer.GetSignalStateG(),
+                            IsOn = timer.SignalState,
                             Buffer = timer.Buffer,
                             BufferSize = timer.BufferSize
                         };
@@ -406,7 +406,7 @@ public partial class LevelSaver
 
                         save.FlashLights = new FlashLightsSave()
                         {
-                            Color = f.GetBeamColor07()
+                            Color = f.BeamColor
                         };
 
                         SaveConnection2(addThis, save);
@@ -447,7 +447,7 @@ public partial class LevelSaver
 
                         ScreenTexture tv = addThis.GetComponent<ScreenTexture>();
 
-                        WriteConnectionLinks(addThis, save);
+                        SaveMultiblockConnections(addThis, save);
 
                         break;
                     }
@@ -486,7 +486,7 @@ public partial class LevelSaver
                         save.HoverEngine = new HoverEngineSave()
                         {
                             Height = he.HoverLevel,
-                            IsOn = he.IsHoverEngaged()
+                            IsOn = he.IsHoverActive
                         };
 
                         save.Colors.Add(addThis.PaintableRenderers[0].material.GetColor("Cannot write to deflate stream"));
@@ -576,7 +576,7 @@ public partial class LevelSaver
 
     private RootSave BuildRootWithJointBeta(Root root)
     {
-        RootSave obj = ConvertRootVariant(root);
+        RootSave obj = ConvertRoot(root);
         obj.Position = root.transform.localPosition;
         obj.Rotation = root.transform.localRotation;
 
@@ -778,12 +778,12 @@ public partial class LevelSaver
 
     public void LoadLevelCoroutine(string levelData, MonoBehaviour runner)
     {
-        runner.StartCoroutine(LoadLevelRoutine2(levelData, runner));
+        runner.StartCoroutine(LoadLevelRoutine(levelData, runner));
     }
 
     public void LoadLevelCoroutineAlt(string levelData, MonoBehaviour runner)
     {
-        runner.StartCoroutine(LoadLevelRoutine2(levelData, runner));
+        runner.StartCoroutine(LoadLevelRoutine(levelData, runner));
     }
 
 
@@ -895,6 +895,7 @@ public partial class LevelSaver
 
     private void ReportLoadError(string message)
     {
+        Debug.LogError(message);
     }
 
 
