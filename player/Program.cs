@@ -70,12 +70,15 @@ public static class Program
         cam.transform.SetPositionAndRotation(from, Quaternion.LookRotation(direction));
     }
 
-    // Types into the active input field at that name or path, as the on-screen keyboard would.
+    // Types into the active input field at that name or path and ends the edit, as the on-screen keyboard would.
     public static void Type(string path, string text)
     {
         GameObject go = GameObject.Find(path);
         if (go == null || go.GetComponent<UnityEngine.UI.InputField>() == null) { Debug.LogWarning("player: no active input field at '" + path + "'"); return; }
-        go.GetComponent<UnityEngine.UI.InputField>().text = text;
+        var field = go.GetComponent<UnityEngine.UI.InputField>();
+        field.ActivateInputField();
+        field.text = text;
+        field.DeactivateInputField();
     }
 
     // Clicks the active object at that name or path, as a tap on it through the event system would.

@@ -19,7 +19,7 @@ using KinematicCharacterController.Walkthrough.NetworkingExample;
 
 // The scenes as the engine would load them: each object in its plainest form (blank art), with the components,
 // child names and field links that the game's scripts look up, and the buttons wired to their handlers.
-public static class Scenes
+public static partial class Scenes
 {
     public static void RegisterAll()
     {

@@ -38,7 +38,7 @@ public class JetEngineSetupPopup : MonoBehaviour
 
     public void PushThrustToEngine()
     {
-        Engine.SetThrottleLevel(Slider.value);
+        Engine.Throttle = Slider.value;
         ThrustValueText.text = Slider.value.ToString();
     }
 
@@ -76,7 +76,7 @@ public class JetEngineSetupPopup : MonoBehaviour
 
     public void ApplyThrustToEngine()
     {
-        Engine.SetThrottleLevel(Slider.value);
+        Engine.Throttle = Slider.value;
         ThrustValueText.text = Slider.value.ToString();
     }
 
@@ -156,7 +156,7 @@ public class JetEngineSetupPopup : MonoBehaviour
 
     public void SyncThrustToEngine()
     {
-        Engine.SetThrottleLevel(Slider.value);
+        Engine.Throttle = Slider.value;
         ThrustValueText.text = Slider.value.ToString();
     }
 

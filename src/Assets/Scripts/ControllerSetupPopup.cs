@@ -45,7 +45,7 @@ public class ControllerSetupPopup : MonoBehaviour
 
 		for (int i = 0; i < Controller.Bearings.Count; ++i)
 		{
-			var rot = Controller.Bearings[i].Rotations;
+			var rot = Controller.Bearings[i].Values;
 			GameObject go = Instantiate(RowPrefab, Items);
 			ControllerRow cr = go.GetComponent<ControllerRow>();
 			rows[i] = cr;
@@ -67,7 +67,7 @@ public class ControllerSetupPopup : MonoBehaviour
 	{
 		for (int i = 0; i < Controller.Bearings.Count; ++i)
 		{
-			Controller.Bearings[i].Rotations = rows[i].GetRotations();
+			Controller.Bearings[i].Values = rows[i].GetRotations();
 		}
 
 		Controller.ApplySettings();

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SixThreeZero.UI;
+using CyraVia.UI;
 
 public class SignSetupPopup : MonoBehaviour{
     
@@ -34,7 +34,7 @@ public class SignSetupPopup : MonoBehaviour{
     }
     public void OnBackgroundColorButton(){
       Color32 CurrentColor = TheText.color;
-      UI_ColorPicker.Display(TheText.color, true, false, OnBackgroundColorPicked);
+      UI_ColorPicker.Display(CurrentSign.BackgroundColor, true, false, OnBackgroundColorPicked);
     }
     public void OnEditEnd(string text){
       CurrentSign.Text = text;

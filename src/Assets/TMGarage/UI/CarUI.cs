@@ -198,25 +198,25 @@ public class CarUI : MonoBehaviour
         if (flag)
         {
             Vector3 a = this.DriverSeat.FirstPersonCamera.localRotation.eulerAngles;
-            a.y = 448f;
+            a.y = 0f;
             this.DriverSeat.FirstPersonCamera.localEulerAngles = a;
             this.turningRight = (this.turningLeft = false);
             this.TurnHeadButtons.SetActive(true);
-            this.ZoomButtons.SetActive(true);
-            this.CameraController.enabled = true;
+            this.ZoomButtons.SetActive(false);
+            this.CameraController.enabled = false;
             Transform transform = this.CameraController.transform;
             transform.parent = this.DriverSeat.FirstPersonCamera;
             transform.localRotation = Quaternion.identity;
             transform.localPosition = Vector3.zero;
-            this.CurrentCameraMode = CameraMode.SmoothFollow;
+            this.CurrentCameraMode = CameraMode.FirstPerson;
         }
         else
         {
             bool flag2 = this.CurrentCameraMode == CameraMode.FirstPerson;
             if (flag2)
             {
-                this.TurnHeadButtons.SetActive(true);
-                this.ZoomButtons.SetActive(false);
+                this.TurnHeadButtons.SetActive(false);
+                this.ZoomButtons.SetActive(true);
                 this.CameraController.enabled = true;
                 Transform transform2 = this.CameraController.transform;
                 transform2.parent = null;
@@ -251,7 +251,7 @@ public class CarUI : MonoBehaviour
                 GameObject gameObject2 = Instantiate(this.SwitcherButtonPrefab, this.ButtonsRoot);
                 SwitcherCarUIButton component2 = gameObject2.GetComponent<SwitcherCarUIButton>();
                 component2.Switcher = component;
-                component2.RefreshStatusColor05();
+                component2.UpdateStatus();
             }
 
             PushButton component3 = gameObject.GetComponent<PushButton>();
