@@ -9,16 +9,16 @@ public partial class DependencyInjector : MonoBehaviour
         switch (BLOCK.ItemType)
         {
             case BlockType.EngineBlock:
-                KIAHAMABCAK(BLOCK.GetComponentInChildren<Engine>(), mSave.Engine);
+                ApplyEngineSave(BLOCK.GetComponentInChildren<Engine>(), mSave.Engine);
                 break;
 
             case BlockType.JetEngine:
             case BlockType.Switcher:
-                FGHKIODJILK(BLOCK.GetComponentInChildren<JetEngine>(), mSave.Thruster);
+                ApplyThrusterSave(BLOCK.GetComponentInChildren<JetEngine>(), mSave.Thruster);
                 break;
 
             case BlockType.Button:
-                KIAHAMABCAK(BLOCK.GetComponentInChildren<PushButton>(), mSave.PushButton);
+                ApplyPushButtonSave(BLOCK.GetComponentInChildren<PushButton>(), mSave.PushButton);
                 break;
 
             case BlockType.Seat:
@@ -26,7 +26,7 @@ public partial class DependencyInjector : MonoBehaviour
                 break;
 
             case BlockType.Gamepad:
-                KIAHAMABCAK(BLOCK.GetComponentInChildren<Controller>(), mSave.Controller);
+                ApplyControllerSave(BLOCK.GetComponentInChildren<Controller>(), mSave.Controller);
                 break;
 
             case BlockType.CCone:
@@ -344,7 +344,7 @@ public partial class DependencyInjector : MonoBehaviour
             block.transform.localPosition = mblock.Position;
             block.transform.localRotation = mblock.Rotation;
             var multiblock = block.GetComponent<MultiBlock>();
-            multiblock.SetGroundedOnRestBlocks(mblock.IsGrounded);
+            multiblock.SetGrounded(mblock.IsGrounded);
             multiblock.GUID = new System.Guid(mblock.GUID);
             if (data.MultiblockAttachedToBearingGUID == mblock.GUID)
             {
@@ -352,19 +352,19 @@ public partial class DependencyInjector : MonoBehaviour
             }
 
             multiblock.SetRoot(oldRoot);
-            oldRoot.PutAndRecalculateMassBig(multiblock, true);
+            oldRoot.PutAndRecalculateMass(multiblock, true);
             switch (mblock.ItemType)
             {
                 case BlockType.SmallPipeFourWay:
-                    block.GetComponent<Pixel>().ResetSubscriptionToDispatch();
-                    GBAABEHMIKP(connectables, multiblock, mblock);
+                    block.GetComponent<Pixel>().Init();
+                    QueueConnection(connectables, multiblock, mblock);
                     break;
 
                 case BlockType.SmallPipeFourWayTee:
                     var color = block.GetComponent<FlashLights>();
                     color.Init();
-                    color.ApplyBeamColor03(mblock.FlashLights.Color);
-                    GBAABEHMIKP(connectables, multiblock, mblock);
+                    color.BeamColor = mblock.FlashLights.Color;
+                    QueueConnection(connectables, multiblock, mblock);
                     break;
 
                 case BlockType.SmallPipeFiveWay:
@@ -374,18 +374,18 @@ public partial class DependencyInjector : MonoBehaviour
                 case BlockType.Sensor:
                 case BlockType.Duck:
                     var logic = block.GetComponent<Logic>();
-                    logic.WireReceiver();
-                    logic.SetOutputStateB(mblock.Logic.IsOn);
-                    GBAABEHMIKP(connectables, multiblock, mblock);
+                    logic.Init();
+                    logic.Output = mblock.Logic.IsOn;
+                    QueueConnection(connectables, multiblock, mblock);
                     break;
 
                 case BlockType.Flank:
                     var timer = block.GetComponent<Timer>();
-                    timer.BindReceiverHandlersA();
-                    timer.SetSignalSenderFive(mblock.Timer.IsOn);
+                    timer.Init();
+                    timer.SignalState = mblock.Timer.IsOn;
                     timer.BufferSize = mblock.Timer.BufferSize;
                     timer.Buffer = mblock.Timer.Buffer;
-                    GBAABEHMIKP(connectables, multiblock, mblock);
+                    QueueConnection(connectables, multiblock, mblock);
                     break;
 
                 case BlockType.Cannon:
@@ -411,12 +411,12 @@ public partial class DependencyInjector : MonoBehaviour
 
                 case BlockType.AntiCone:
                     var tv = block.GetComponent<ScreenTexture>();
-                    tv.DisableTextureSquare();
-                    GBAABEHMIKP(connectables, multiblock, mblock);
+                    tv.Init();
+                    QueueConnection(connectables, multiblock, mblock);
                     break;
 
                 case BlockType.AntiPyramid:
-                    GBAABEHMIKP(connectables, multiblock, mblock);
+                    QueueConnection(connectables, multiblock, mblock);
                     break;
 
                 case BlockType.AntiSpade:
@@ -434,7 +434,7 @@ public partial class DependencyInjector : MonoBehaviour
                     speech.Voice = mblock.SpeechBlock.Voice;
                     speech.BaseFrequency = mblock.SpeechBlock.BaseFrequency;
                     speech.ApplyFrequencyVoicingMixB();
-                    GBAABEHMIKP(connectables, multiblock, mblock);
+                    QueueConnection(connectables, multiblock, mblock);
                     break;
 
                 case BlockType.CSpade:
@@ -442,7 +442,7 @@ public partial class DependencyInjector : MonoBehaviour
                 case BlockType.CornerRound:
                     if (mblock.Colors != null && mblock.Colors.Count > 0)
                     {
-                        block.GetComponent<StandardPainter>().RecolorStandardRenderers16(mblock.Colors[0]);
+                        block.GetComponent<StandardPainter>().Paint(mblock.Colors[0]);
                     }
                     break;
 
@@ -451,18 +451,18 @@ public partial class DependencyInjector : MonoBehaviour
                     ApplyPaintColor(multiblock.PaintableRenderers[0], mblock.Colors[1]);
                     PaintRenderer(multiblock.PaintableRenderers[0], mblock.Colors[0]);
                     PaintRenderer(multiblock.PaintableRenderers[7], mblock.Colors[1]);
-                    hover.UnbindSignalPlain();
+                    hover.Init();
                     if (mblock.Connection.ConnectionsCount == 0)
                     {
                         ApplyHoverEngineState(hover, mblock.HoverEngine);
                     }
-                    GBAABEHMIKP(connectables, multiblock, mblock);
+                    QueueConnection(connectables, multiblock, mblock);
                     break;
 
                 case BlockType.Cube:
                     Beacon beacon = block.GetComponent<Beacon>();
-                    beacon.LockBindStoreSignal();
-                    GBAABEHMIKP(connectables, multiblock, mblock);
+                    beacon.Init();
+                    QueueConnection(connectables, multiblock, mblock);
                     break;
 
                 case BlockType.Wheel:
@@ -485,9 +485,9 @@ public partial class DependencyInjector : MonoBehaviour
                     engine.HookSignalsOff();
                     if (mblock.Connection.ConnectionsCount == 0)
                     {
-                        KIAHAMABCAK(engine, mblock.Engine);
+                        ApplyEngineSave(engine, mblock.Engine);
                     }
-                    GBAABEHMIKP(connectables, multiblock, mblock);
+                    QueueConnection(connectables, multiblock, mblock);
                     break;
 
                 case BlockType.WheelThin:
@@ -495,9 +495,9 @@ public partial class DependencyInjector : MonoBehaviour
                     jetEngine.Init();
                     if (mblock.Connection.ConnectionsCount == 0)
                     {
-                        FGHKIODJILK(jetEngine, mblock.Thruster);
+                        ApplyThrusterSave(jetEngine, mblock.Thruster);
                     }
-                    GBAABEHMIKP(connectables, multiblock, mblock);
+                    QueueConnection(connectables, multiblock, mblock);
                     break;
 
                 case BlockType.Thruster:
@@ -518,7 +518,7 @@ public partial class DependencyInjector : MonoBehaviour
                             seatColorIndex++;
                         }
                     }
-                    GBAABEHMIKP(connectables, multiblock, mblock);
+                    QueueConnection(connectables, multiblock, mblock);
                     seatDict[multiblock.GUID.ToString()] = seat;
                     break;
 
@@ -528,16 +528,16 @@ public partial class DependencyInjector : MonoBehaviour
                     {
                         ApplyPushButtonState(button, mblock.PushButton);
                     }
-                    GBAABEHMIKP(connectables, multiblock, mblock);
+                    QueueConnection(connectables, multiblock, mblock);
                     break;
 
                 case BlockType.Switcher:
                     var switcher = block.GetComponent<Switcher>();
                     if (mblock.Connection.ConnectionsCount == 0)
                     {
-                        KIAHAMABCAK(switcher, mblock.Switch);
+                        ApplySwitchSave(switcher, mblock.Switch);
                     }
-                    GBAABEHMIKP(connectables, multiblock, mblock);
+                    QueueConnection(connectables, multiblock, mblock);
                     break;
 
                 case BlockType.ProximitySensor:
@@ -546,7 +546,7 @@ public partial class DependencyInjector : MonoBehaviour
                     {
                         ApplySensorSave(sensor, mblock.Sensor);
                     }
-                    GBAABEHMIKP(connectables, multiblock, mblock);
+                    QueueConnection(connectables, multiblock, mblock);
                     break;
 
                 case BlockType.SmallPipeTee:
@@ -556,13 +556,13 @@ public partial class DependencyInjector : MonoBehaviour
                     {
                         ApplyControllerSave(controller, mblock.Controller);
                     }
-                    GBAABEHMIKP(connectables, multiblock, mblock);
+                    QueueConnection(connectables, multiblock, mblock);
                     break;
 
                 case BlockType.Gun:
                     var cannon = block.GetComponent<Cannon>();
-                    cannon.FLEKPKDILHE();
-                    GBAABEHMIKP(connectables, multiblock, mblock);
+                    cannon.Init();
+                    QueueConnection(connectables, multiblock, mblock);
                     break;
 
                 default:
@@ -602,7 +602,7 @@ public partial class DependencyInjector : MonoBehaviour
         }
         else if (node.BearingPart != null)
         {
-            KIAHAMABCAK(node.BearingPart, node.BearingSaveData, node.BlockPart);
+            ApplyBearingSave(node.BearingPart, node.BearingSaveData, node.BlockPart);
         }
     }
 }

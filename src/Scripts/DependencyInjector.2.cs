@@ -18,9 +18,9 @@ public partial class DependencyInjector : MonoBehaviour
         FirstPersonController.transform.position = levelSave.PlayerPosition;
         FirstPersonController.transform.rotation = levelSave.PlayerRotation;
         FirstPersonController.enabled = true;
-        QuickAccessPanel.QuickAccess.LDAGFDPILGP = levelSave.QuickAccess.ToArray();
-        QuickAccessPanel.HKBJCPJJHIE();
-        QuickAccessInventoryPanel.BJGDOPBNNDB();
+        QuickAccessPanel.QuickAccess.Slots = levelSave.QuickAccess.ToArray();
+        QuickAccessPanel.Init();
+        QuickAccessInventoryPanel.Init();
         Root groundRoot = LevelSaver.GetInstance().MainRoot;
         BuildMultiblocks(groundRoot, levelSave.GroundRoot, createdAttachmentBases, createdAttachments, createdMotorGearboxes, drivers);
         foreach (var rootSave in levelSave.DynamicRoots)
@@ -34,7 +34,7 @@ public partial class DependencyInjector : MonoBehaviour
             Transform replacementRootTransform = go.transform;
             replacementRootTransform.localPosition = rootSave.Position;
             replacementRootTransform.localRotation = rootSave.Rotation;
-            SpawnSavedBlocks(replacementRootFromSave, rootSave, createdAttachmentBases, createdAttachments, createdMotorGearboxes, drivers);
+            BuildMultiblocks(replacementRootFromSave, rootSave, createdAttachmentBases, createdAttachments, createdMotorGearboxes, drivers);
             rigidbody.mass = rootSave.Mass;
         }
         for (int i = 0; i < createdAttachmentBases.Count; i++)
@@ -48,8 +48,8 @@ public partial class DependencyInjector : MonoBehaviour
                     var otherCreatedAttachmentBase = createdAttachmentBases[k];
                     if (otherCreatedAttachmentBase.SaveData.GUID == outgoingConnection)
                     {
-                        if (pendingLoad.IHAFIPACAOF(createdAttachmentBase.JointConnection, otherCreatedAttachmentBase.JointConnection))
-                            pendingLoad.CMNHJPPNDIN(createdAttachmentBase.JointConnection, otherCreatedAttachmentBase.JointConnection);
+                        if (pendingLoad.HasHandler(createdAttachmentBase.JointConnection, otherCreatedAttachmentBase.JointConnection))
+                            pendingLoad.RaiseConnect(createdAttachmentBase.JointConnection, otherCreatedAttachmentBase.JointConnection);
                         break;
                     }
                 }
@@ -142,8 +142,8 @@ public partial class DependencyInjector : MonoBehaviour
         if (levelSave.InDriverSeat && drivers.ContainsKey(levelSave.DriverSeatGUID))
         {
             var driverSeat = drivers[levelSave.DriverSeatGUID];
-            CarController.EHEGEJMHJKM(driverSeat);
-            pendingSave.KDOLDOGMEOI(driverSeat.transform);
+            CarController.Init(driverSeat);
+            pendingSave.AttachCarWithInitFollowAllOff(driverSeat.transform);
             if (levelSave.DriverSeatCameraMode == global::CarUI.CameraMode.FirstPerson)
                 CarUI.GetComponent<global::CarUI>().OnCameraClicked();
         }

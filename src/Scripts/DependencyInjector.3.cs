@@ -25,7 +25,7 @@ public partial class DependencyInjector : MonoBehaviour {
         FirstPersonController.transform.rotation = levelSave_.PlayerRotation;
         FirstPersonController.enabled = true; // stops player rotation
 
-        QuickAccessPanel.QuickAccess.LDAGFDPILGP = levelSave_.QuickAccess.ToArray();
+        QuickAccessPanel.QuickAccess.Slots = levelSave_.QuickAccess.ToArray();
         QuickAccessPanel.Init();
         QuickAccessInventoryPanel.Init();
 
@@ -56,8 +56,8 @@ public partial class DependencyInjector : MonoBehaviour {
                 for (int k = 0; k < danglingNodes_.Count; k++) {
                     var tailNodeCandidate_ = danglingNodes_[k];
                     if (tailNodeCandidate_.SaveData.GUID == tailGuidMaybe_) {
-                        if (pendingLoad.IHAFIPACAOF(headNode_.JointConnection, tailNodeCandidate_.JointConnection)) {
-                            pendingLoad.HOIIJPPOCND(headNode_.JointConnection, tailNodeCandidate_.JointConnection);
+                        if (pendingLoad.HasHandler(headNode_.JointConnection, tailNodeCandidate_.JointConnection)) {
+                            pendingLoad.RaiseConnect(headNode_.JointConnection, tailNodeCandidate_.JointConnection);
                         }
                         break;
                     }
@@ -166,7 +166,7 @@ public partial class DependencyInjector : MonoBehaviour {
             if (allDriverSeats_.ContainsKey(levelSave_.DriverSeatGUID)) {
                 var driverSeat = allDriverSeats_[levelSave_.DriverSeatGUID];
                 CarController.Init(driverSeat);
-                pendingSave.OMCEFAIFMNJ(driverSeat.transform);
+                pendingSave.AttachCarWithInitFollowAllOff(driverSeat.transform);
 
                 // there.. would be a more unity-like way of managing messages to connected objects
                 // than this, although this is on the assumption the CarController will stay attached

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using QFSW.QC;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -248,9 +247,9 @@ public partial class DependencyInjector : MonoBehaviour
 					//Enact if you didnt connect to it
 					if (draggable.Connection.ConnectionsCount == 0)
 					{
-						UpdateGeneralProgress(pushbutton, draggable.PushButton);
+						ApplyPushButtonSave(pushbutton, draggable.PushButton);
 					}
-					LoadMultiblock(dLoaders, multiblock, draggable);
+					QueueConnection(dLoaders, multiblock, draggable);
 					break;
 				case BlockType.Thruster:
 					var thruster = multiblock.GetComponent<JetEngine>();
@@ -259,15 +258,15 @@ public partial class DependencyInjector : MonoBehaviour
 					{
 						ApplyThrusterSave(thruster, draggable.Thruster);
 					}
-					LoadMultiblock(dLoaders, multiblock, draggable);
+					QueueConnection(dLoaders, multiblock, draggable);
 					break;
 				case BlockType.Switch:
 					var _switch = multiblock.GetComponent<Switcher>();
 					if (draggable.Connection.ConnectionsCount == 0)
 					{
-						UpdateGeneralProgress(_switch, draggable.Switch);
+						ApplySwitchSave(_switch, draggable.Switch);
 					}
-					LoadMultiblock(dLoaders, multiblock, draggable);
+					QueueConnection(dLoaders, multiblock, draggable);
 					break;
 				case BlockType.Sensor:
 					var sensor = multiblock.GetComponent<Sensor>();
@@ -275,7 +274,7 @@ public partial class DependencyInjector : MonoBehaviour
 					{
 						ApplySensorSave(sensor, draggable.Sensor);
 					}
-					LoadMultiblock(dLoaders, multiblock, draggable);
+					QueueConnection(dLoaders, multiblock, draggable);
 					break;
 				case BlockType.DriverSeat:
 					var seat = multiblock.GetComponent<DriverSeat>();
@@ -293,7 +292,7 @@ public partial class DependencyInjector : MonoBehaviour
 							colorindex2++;
 						}
 					}
-					LoadMultiblock(dLoaders, multiblock, draggable);
+					QueueConnection(dLoaders, multiblock, draggable);
 					idToSeat[multiblock.GUID.ToString()] = seat;
 					break;
 				case BlockType.Engine:
@@ -301,18 +300,18 @@ public partial class DependencyInjector : MonoBehaviour
 					engine.Init();
 					if (draggable.Connection.ConnectionsCount == 0)
 					{
-						UpdateGeneralProgress(engine, draggable.Engine);
+						ApplyEngineSave(engine, draggable.Engine);
 					}
-					LoadMultiblock(dLoaders, multiblock, draggable);
+					QueueConnection(dLoaders, multiblock, draggable);
 					break;
 				case BlockType.Controller:
 					var controller = multiblock.GetComponentInChildren<Controller>();
 					controller.Init();
 					if (draggable.Connection.ConnectionsCount == 0)
 					{
-						UpdateGeneralProgress(controller, draggable.Controller);
+						ApplyControllerSave(controller, draggable.Controller);
 					}
-					LoadMultiblock(dLoaders, multiblock, draggable);
+					QueueConnection(dLoaders, multiblock, draggable);
 					break;
 				case BlockType.WheelMilitary:
 				case BlockType.Corner:
@@ -346,7 +345,7 @@ public partial class DependencyInjector : MonoBehaviour
 					{
 						ApplyThrusterSave(thruster, draggable.Thruster);
 					}
-					LoadMultiblock(dLoaders, multiblock, draggable);
+					QueueConnection(dLoaders, multiblock, draggable);
 					break;
 				case BlockType.SciFiCab:
 					ApplyPaintColor(multiblock.PaintableRenderers[0], draggable.Colors[0]);
@@ -380,23 +379,23 @@ public partial class DependencyInjector : MonoBehaviour
 					speechBlock.Voice = draggable.SpeechBlock.Voice;
 					speechBlock.BaseFrequency = draggable.SpeechBlock.BaseFrequency;
 					speechBlock.Apply();
-					LoadMultiblock(dLoaders, multiblock, draggable);
+					QueueConnection(dLoaders, multiblock, draggable);
 					break;
 				case BlockType.Pixel:
 					var pixel = multiblock.GetComponent<Pixel>();
 					pixel.Init();
-					LoadMultiblock(dLoaders, multiblock, draggable);
+					QueueConnection(dLoaders, multiblock, draggable);
 					break;
 				case BlockType.Cannon:
 					var cannon = multiblock.GetComponent<Cannon>();
 					cannon.Init();
-					LoadMultiblock(dLoaders, multiblock, draggable);
+					QueueConnection(dLoaders, multiblock, draggable);
 					break;
 				case BlockType.FlashLights:
 					var fllight = multiblock.GetComponent<FlashLights>();
 					fllight.Init();
 					fllight.BeamColor = draggable.FlashLights.Color;
-					LoadMultiblock(dLoaders, multiblock, draggable);
+					QueueConnection(dLoaders, multiblock, draggable);
 					break;
 				case BlockType.LogicAnd:
 				case BlockType.LogicOr:
@@ -407,7 +406,7 @@ public partial class DependencyInjector : MonoBehaviour
 					var logic = multiblock.GetComponent<Logic>();
 					logic.Init();
 					logic.Output = draggable.Logic.IsOn;
-					LoadMultiblock(dLoaders, multiblock, draggable);
+					QueueConnection(dLoaders, multiblock, draggable);
 					break;
 				case BlockType.Timer:
 					var timer = multiblock.GetComponent<Timer>();
@@ -415,7 +414,7 @@ public partial class DependencyInjector : MonoBehaviour
 					timer.SignalState = draggable.Timer.IsOn;
 					timer.BufferSize = draggable.Timer.BufferSize;
 					timer.Buffer = draggable.Timer.Buffer;
-					LoadMultiblock(dLoaders, multiblock, draggable);
+					QueueConnection(dLoaders, multiblock, draggable);
 					break;
 				case BlockType.GlassCab1:
 				case BlockType.GlassCab2:
@@ -436,10 +435,10 @@ public partial class DependencyInjector : MonoBehaviour
 				case BlockType.TV:
 					var tv = multiblock.GetComponent<ScreenTexture>();
 					tv.Init();
-					LoadMultiblock(dLoaders, multiblock, draggable);
+					QueueConnection(dLoaders, multiblock, draggable);
 					break;
 				case BlockType.Camera:
-					LoadMultiblock(dLoaders, multiblock, draggable);
+					QueueConnection(dLoaders, multiblock, draggable);
 					break;
 				case BlockType.Sign:
 					var sign = multiblock.GetComponent<Sign>();
@@ -457,12 +456,12 @@ public partial class DependencyInjector : MonoBehaviour
 					{
 						ApplyHoverEngineState(hover, draggable.HoverEngine);
 					}
-					LoadMultiblock(dLoaders, multiblock, draggable);
+					QueueConnection(dLoaders, multiblock, draggable);
 					break;
 				case BlockType.Beacon:
 					var beacon = multiblock.GetComponent<Beacon>();
 					beacon.Init();
-					LoadMultiblock(dLoaders, multiblock, draggable);
+					QueueConnection(dLoaders, multiblock, draggable);
 					break;
 			}
 		}
@@ -482,10 +481,10 @@ public partial class DependencyInjector : MonoBehaviour
 
 			if (bs.Connection.ConnectionsCount == 0)
 			{
-				UpdateGeneralProgress(cachedBearing, bs, block);
+				ApplyBearingSave(cachedBearing, bs, block);
 			}
 			QueueConnection(dLoaders, cachedBearing, bs, block);
-			LoadColorsBearing(bearingLoaders, block, bs);
+			QueueArticulatedPart(bearingLoaders, block, bs);
 		}
 	}
 
@@ -543,8 +542,8 @@ public partial class DependencyInjector : MonoBehaviour
 	// Take Save Data and Build from it.
 	private void ApplyPushButtonState(PushButton pushButton, PushButtonSave loaded)
 	{
-		pushButton.SetIsOnAndCommit(loaded.IsOn);
-		pushButton.SetIndexAndToggle(loaded.Index);
+		pushButton.IsOn = loaded.IsOn;
+		pushButton.Index = loaded.Index;
 	}
 
 	private void ApplySavedState(MultiBlock multiBlock, MultiblockSave loaded)
@@ -562,16 +561,16 @@ public partial class DependencyInjector : MonoBehaviour
 				ApplySensorSave(multiBlock.GetComponentInChildren<Sensor>(), loaded.Sensor);
 				break;
 			case BlockType.Bearing:
-				UpdateGeneralProgress(multiBlock.GetComponentInChildren<Switcher>(), loaded.Switch);
+				ApplySwitchSave(multiBlock.GetComponentInChildren<Switcher>(), loaded.Switch);
 				break;
 			case BlockType.PaintBrightYellow:
 				ApplyDriverSeatSave(multiBlock.GetComponentInChildren<DriverSeat>(), loaded.DriverSeat);
 				break;
 			case BlockType.PaintBrickYellow:
-				UpdateGeneralProgress(multiBlock.GetComponentInChildren<Engine>(), loaded.Engine);
+				ApplyEngineSave(multiBlock.GetComponentInChildren<Engine>(), loaded.Engine);
 				break;
 			case BlockType.LogicAnd:
-				UpdateGeneralProgress(multiBlock.GetComponentInChildren<Controller>(), loaded.Controller);
+				ApplyControllerSave(multiBlock.GetComponentInChildren<Controller>(), loaded.Controller);
 				break;
 			case BlockType.HoverEngine:
 				ApplyHoverEngineState(multiBlock.GetComponentInChildren<HoverEngine>(), loaded.HoverEngine);

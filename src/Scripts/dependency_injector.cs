@@ -431,7 +431,7 @@ public partial class DependencyInjector : MonoBehaviour
 
     public GameObject GravityTool;
 
-    public GravityToolController GravityToolControlObject;
+    public PartChainController GravityToolControlObject;
 
     public Transform CenterOfMassOfStoppedObjects;
 
@@ -461,13 +461,13 @@ public partial class DependencyInjector : MonoBehaviour
 
     public Transform GravityToolParent;
 
-    private SaveLoader pendingLoad;
+    private ConnectionRules pendingLoad;
 
-    private SaveWriter pendingSave;
+    private VehicleCameraController pendingSave;
 
     private IEnumerator LoadLevel()
     {
-        return new LevelLoadRoutine { Owner = this };
+        return LoadLevelRoutine();
     }
 
     void Awake()
@@ -480,7 +480,7 @@ public partial class DependencyInjector : MonoBehaviour
 
     public void Start()
     {
-        if (LevelSaver.Current2.IsLoadingGame)
+        if (LevelSaver.Instance.CurrentLevel != null)
         {
             LoadingPanel.SetActive(true);
 

@@ -969,7 +969,7 @@ public partial class DependencyInjector : MonoBehaviour
         quickAccess.SlotChanged += QuickAccessPanel.OnItemAdded;
         quickAccess.SlotReleased += QuickAccessPanel.OnItemRemoved;
         QuickAccessPanel.Init();
-        FirstPersonController.OnCrouchedChanged += HandleCrouchedChanged;
+        FirstPersonController.OnCrouchedChanged += UpdateCrouchIcon;
         LevelSaver.Instance.MapName = SceneLoader.CurrentWorld.ToString("g");
         LevelSaver.Instance.PlayerTransform = FirstPersonController.transform;
         LevelSaver.Instance.ContainerTransform = DynamicParent;

@@ -17,11 +17,11 @@ public partial class DependencyInjector : MonoBehaviour
         FirstPersonController.transform.position = Save.PlayerPosition;
         FirstPersonController.transform.rotation = Save.PlayerRotation;
         FirstPersonController.enabled = true;
-        QuickAccessPanel.QuickAccess.Items = Save.QuickAccess.ToArray();
-        QuickAccessPanel.InitInRoomKeyShortcut();
+        QuickAccessPanel.QuickAccess.Slots = Save.QuickAccess.ToArray();
+        QuickAccessPanel.Init();
         QuickAccessInventoryPanel.Init();
         Root groundRoot = LevelSaver.GetInstance().MainRoot;
-        SpawnSavedBlocks(groundRoot, Save.GroundRoot, parts, jointEntries, blocks, driverSeats);
+        BuildMultiblocks(groundRoot, Save.GroundRoot, parts, jointEntries, blocks, driverSeats);
         foreach (var rootsSave in Save.DynamicRoots)
         {
             var root = new GameObject("fireBtn");
@@ -31,7 +31,7 @@ public partial class DependencyInjector : MonoBehaviour
             networkRoot.gameObject.GetComponent<Rigidbody>().detectCollisions = true;
             networkRoot.transform.localPosition = rootsSave.Position;
             networkRoot.transform.localRotation = rootsSave.Rotation;
-            SpawnSavedBlocks(networkRoot, rootsSave, parts, jointEntries, blocks, driverSeats);
+            BuildMultiblocks(networkRoot, rootsSave, parts, jointEntries, blocks, driverSeats);
             var rb = networkRoot.gameObject.GetComponent<Rigidbody>();
             rb.mass = rootsSave.Mass;
         }
@@ -45,9 +45,9 @@ public partial class DependencyInjector : MonoBehaviour
                     PartNode otherItem = parts[j];
                     if (otherItem.SaveData.GUID == outgoingGUID)
                     {
-                        if (pendingLoad.HasEdge(rootNode.JointConnection, otherItem.JointConnection))
+                        if (pendingLoad.HasHandler(rootNode.JointConnection, otherItem.JointConnection))
                         {
-                            pendingLoad.Disconnect(rootNode.JointConnection, otherItem.JointConnection);
+                            pendingLoad.RaiseDisconnect(rootNode.JointConnection, otherItem.JointConnection);
                         }
                         break;
                     }
@@ -57,12 +57,12 @@ public partial class DependencyInjector : MonoBehaviour
         for (int i = 0; i < parts.Count; i++)
         {
             PartNode partNode = parts[i];
-            RootNetworkInit(partNode);
+            ApplyPendingConnection(partNode);
         }
         for (int i = 1; i < parts.Count; i++)
         {
             PartNode rootNode = parts[i];
-            RootNetworkInit(rootNode);
+            ApplyPendingConnection(rootNode);
         }
 
 
@@ -145,11 +145,11 @@ public partial class DependencyInjector : MonoBehaviour
         if (Save.InDriverSeat && driverSeats.ContainsKey(Save.DriverSeatGUID))
         {
             var driverSeat = driverSeats[Save.DriverSeatGUID];
-            CarController.SitInDriverSeat(driverSeat);
-            pendingSave.AddDestination(driverSeat.transform);
+            CarController.Init(driverSeat);
+            pendingSave.AttachCarWithInitFollowAllOff(driverSeat.transform);
             if (Save.DriverSeatCameraMode == global::CarUI.CameraMode.FirstPerson)
             {
-                CarUI.GetComponent<CarUI>().ToggleCameraModeReset();
+                CarUI.GetComponent<CarUI>().OnCameraClicked();
             }
         }
         EventBus.PostEvent("GLOWEFFECT_USE_MAINTEX", null);

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public partial class DependencyInjector : MonoBehaviour
 {
-    private int[] GetBearingTasks(ControllerSave controllerSave, string connectionGuid)
+    private int[] GetBearingTasks2(ControllerSave controllerSave, string connectionGuid)
     {
         foreach (var item in controllerSave.Bearings)
         {
@@ -37,7 +37,7 @@ public partial class DependencyInjector : MonoBehaviour
 
     private void OnDestroy()
     {
-        EventBus.RemoveListener("OnLocalPlayerCreated", HMJCIMDIJOC);
+        EventBus.RemoveListener("OnLocalPlayerCreated", OnLocalPlayerCreated);
     }
 
     private class PartNode
@@ -73,7 +73,7 @@ public partial class DependencyInjector : MonoBehaviour
         public Block BlockHolder;
     }
 
-    private sealed partial class LevelLoadRoutine : IEnumerator, IDisposable, IEnumerator<object>
+    private sealed partial class LevelLoadState
     {
         internal List<PartNode> parts;
         internal List<JointLink2> jointEntries;

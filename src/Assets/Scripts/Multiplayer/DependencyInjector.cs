@@ -4,7 +4,7 @@ using UnityEngine;
 
 public partial class DependencyInjector : MonoBehaviour
 {
-	private IEnumerator Start()
+	private IEnumerator LevelLoadRoutine2()
 	{
 		yield return new WaitForEndOfFrame();
 		
@@ -22,9 +22,9 @@ public partial class DependencyInjector : MonoBehaviour
 		FirstPersonController.transform.rotation = levelToLoad.PlayerRotation;
 		FirstPersonController.enabled = true;
 		
-		QuickAccessPanel.QuickAccess.Items = new List<string>(levelToLoad.QuickAccess).ToArray();
-		QuickAccessPanel.UpdateItems();
-		QuickAccessInventoryPanel.UpdateItem();
+		QuickAccessPanel.QuickAccess.Slots = levelToLoad.QuickAccess.ToArray();
+		QuickAccessPanel.Init();
+		QuickAccessInventoryPanel.Init();
 		
 		Root levelRoot = LevelSaver.GetInstance().MainRoot;
 		
@@ -75,9 +75,9 @@ public partial class DependencyInjector : MonoBehaviour
 					
 					if (other.SaveData.GUID == guid)
 					{
-						if (pendingLoad.CanConnect(currentData.JointConnection, other.JointConnection))
+						if (pendingLoad.HasHandler(currentData.JointConnection, other.JointConnection))
 						{
-							pendingLoad.Connect(currentData.JointConnection, other.JointConnection);
+							pendingLoad.RaiseConnect(currentData.JointConnection, other.JointConnection);
 						}
 						break;
 					}
@@ -94,7 +94,7 @@ public partial class DependencyInjector : MonoBehaviour
 		for (int i = 0; i < genericJointsToCreate.Count; i++)
 		{
 			PartNode currentData = genericJointsToCreate[i];
-			InitializeGenericJointWithJoints(currentData);
+			ApplyPendingConnection(currentData);
 		}
 		
 		List<ConfigurableJoint> createdJoints = new List<ConfigurableJoint>();
@@ -231,8 +231,8 @@ public partial class DependencyInjector : MonoBehaviour
 		if (levelToLoad.InDriverSeat && guidsToSeats.ContainsKey(levelToLoad.DriverSeatGUID))
 		{
 			DriverSeat seat = guidsToSeats[levelToLoad.DriverSeatGUID];
-			CarController.PlayerGetInCar(seat);
-			pendingSave.ForceCameraAt(seat.transform);
+			CarController.Init(seat);
+			pendingSave.AttachCarWithInitFollowAllOff(seat.transform);
 			
 			if (levelToLoad.DriverSeatCameraMode == global::CarUI.CameraMode.FirstPerson)
 			{

@@ -16,11 +16,11 @@ public partial class DependencyInjector : MonoBehaviour
         FirstPersonController.transform.position = Save.PlayerPosition;
         FirstPersonController.transform.rotation = Save.PlayerRotation;
         FirstPersonController.enabled = false;
-        QuickAccessPanel.QuickAccess.quickAccess = Save.QuickAccess.ToArray();
-        QuickAccessPanel.UpdateQuickAccess();
-        QuickAccessInventoryPanel.UpdateQuickAccess();
-        Root groundRoot = LevelSaver.GetActive().MainRoot;
-        SpawnSavedBlocks(groundRoot, Save.GroundRoot, parts, jointEntries, blocks, driverSeats);
+        QuickAccessPanel.QuickAccess.Slots = Save.QuickAccess.ToArray();
+        QuickAccessPanel.Init();
+        QuickAccessInventoryPanel.Init();
+        Root groundRoot = LevelSaver.GetInstance().MainRoot;
+        BuildMultiblocks(groundRoot, Save.GroundRoot, parts, jointEntries, blocks, driverSeats);
         foreach (RootSave rootSave in Save.DynamicRoots)
         {
             GameObject rootGameObject = new GameObject("vn");
@@ -32,7 +32,7 @@ public partial class DependencyInjector : MonoBehaviour
             Transform t = rootGameObject.transform;
             t.localPosition = rootSave.Position;
             t.localRotation = rootSave.Rotation;
-            SpawnSavedBlocks(root, rootSave, parts, jointEntries, blocks, driverSeats);
+            BuildMultiblocks(root, rootSave, parts, jointEntries, blocks, driverSeats);
             rb.mass = rootSave.Mass;
         }
         for (int j = 0; j < parts.Count; j++)
@@ -46,9 +46,9 @@ public partial class DependencyInjector : MonoBehaviour
                     PartNode n2 = parts[z];
                     if (n2.SaveData.GUID == guid)
                     {
-                        if (pendingLoad.CanConnect(n.JointConnection, n2.JointConnection))
+                        if (pendingLoad.HasHandler(n.JointConnection, n2.JointConnection))
                         {
-                            pendingLoad.Connect(n.JointConnection, n2.JointConnection);
+                            pendingLoad.RaiseConnect(n.JointConnection, n2.JointConnection);
                         }
                         break;
                     }
@@ -58,12 +58,12 @@ public partial class DependencyInjector : MonoBehaviour
         for (int i = 0; i < parts.Count; i++)
         {
             PartNode n = parts[i];
-            ApplyNodeSave(n);
+            ApplyPendingConnection(n);
         }
         for (int i = 1; i < parts.Count; i++)
         {
             PartNode n = parts[i];
-            ApplyNodeSave(n);
+            ApplyPendingConnection(n);
         }
         List<ConfigurableJoint> CreatedJoints = new List<ConfigurableJoint>();
         for (int JointIndex = 0; JointIndex < jointEntries.Count; JointIndex++)
@@ -144,11 +144,11 @@ public partial class DependencyInjector : MonoBehaviour
         if (Save.InDriverSeat && driverSeats.ContainsKey(Save.DriverSeatGUID))
         {
             DriverSeat driverSeat = driverSeats[Save.DriverSeatGUID];
-            CarController.PushToDriverSeat(driverSeat);
-            pendingSave.SetDriver(driverSeat.transform);
+            CarController.Init(driverSeat);
+            pendingSave.AttachCarWithInitFollowAllOff(driverSeat.transform);
             if (Save.DriverSeatCameraMode == global::CarUI.CameraMode.FirstPerson)
             {
-                CarUI.GetComponent<CarUI>().ToggleCameraModeReset();
+                CarUI.GetComponent<CarUI>().OnCameraClicked();
             }
         }
         EventBus.DispatchEvent("_BlurSpread", null);

@@ -4,12 +4,14 @@ using UnityEngine;
 
 public partial class DependencyInjector : MonoBehaviour
 {
+    private System.Func<GameObject, int> blockIndexSelector;
+
     private static int GetBearingSortKey(Controller.BearingEntry entry)
     {
         return entry.Target.Index;
     }
 
-    private void ApplyControllerSave(Controller controller, ControllerSave save)
+    private void ApplyControllerSave2(Controller controller, ControllerSave save)
     {
         controller.Speed = save.Speed;
         controller.SetSignalActiveAlt(save.IsOn);
@@ -61,7 +63,7 @@ public partial class DependencyInjector : MonoBehaviour
         seat.WheelRotation = save.WheelRotation;
         if (blockIndexSelector == null)
         {
-            blockIndexSelector = FHOPIMPEAFE;
+            blockIndexSelector = GetButtonSortKey;
         }
 
         seat.Buttons =
@@ -86,27 +88,27 @@ public partial class DependencyInjector : MonoBehaviour
             appliable);
     }
 
-    private void ApplyBearingSave(Bearing bearing, BearingSave save, Block block)
+    private void ApplyBearingSave2(Bearing bearing, BearingSave save, Block block)
     {
         bearing.IsControlledByEngine = save.IsControlledByEngine;
         bearing.IsControlledBySeat = save.IsControlledBySeat;
         bearing.IsNeutral = save.IsNeutral;
-        block.ApplySideMultiplier(save.Side, save.Multiplier);
+        block.SetMultiplierBySide(save.Side, save.Multiplier);
     }
 
     private static int GetBearingPriority(Controller.BearingEntry entry)
     {
-        return entry.Target.ReadIndexO();
+        return entry.Target.Index;
     }
 
     private static int GetButtonSortKey(GameObject button)
     {
         if (button.GetComponent<PushButton>())
         {
-            return button.GetComponent<PushButton>().GetIndexForEngaged();
+            return button.GetComponent<PushButton>().Index;
         }
 
-        return button.GetComponent<Switcher>().GetIndex8();
+        return button.GetComponent<Switcher>().Index;
     }
 
     private void ApplyDriverSeatSaveState(DriverSeat seat, DriverSeatSave save)
@@ -114,7 +116,7 @@ public partial class DependencyInjector : MonoBehaviour
         seat.WheelRotation = save.WheelRotation;
         if (blockIndexSelector == null)
         {
-            blockIndexSelector = FHOPIMPEAFE;
+            blockIndexSelector = GetButtonSortKey;
         }
 
         seat.Buttons =

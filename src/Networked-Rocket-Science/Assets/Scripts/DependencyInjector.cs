@@ -8,8 +8,8 @@ public partial class DependencyInjector : MonoBehaviour
 {
     private void ApplyPushButtonState2(PushButton push, PushButtonSave pushSave)
     {
-        push.SetIsOnAndRefresh(pushSave.IsOn);
-        push.SetIndexAndBroadcast(pushSave.Index);
+        push.IsOn = pushSave.IsOn;
+        push.Index = pushSave.Index;
     }
     private void EnsureMultiplayerManager()
     {
@@ -69,7 +69,7 @@ public partial class DependencyInjector : MonoBehaviour
                 ApplySensorSave(obj.GetComponentInChildren<Sensor>(), multiblockSave.Sensor);
                 break;
             case BlockType.Switch:
-                ApplySwitcherSave(obj.GetComponentInChildren<Switcher>(), multiblockSave.Switch);
+                ApplySwitchSave(obj.GetComponentInChildren<Switcher>(), multiblockSave.Switch);
                 break;
             case BlockType.DriverSeat:
                 ApplyDriverSeatSaveState(obj.GetComponentInChildren<DriverSeat>(), multiblockSave.DriverSeat);
@@ -87,7 +87,7 @@ public partial class DependencyInjector : MonoBehaviour
     }
     private int[] FindBearingTasks(ControllerSave controllerSave, string connectionGUID)
     {
-        BearingInfoSave[] bearings = controllerSave.Bearings;
+        var bearings = controllerSave.Bearings;
         foreach (BearingInfoSave bearingInfoSave in bearings)
         {
             if (bearingInfoSave.connectionGUID == connectionGUID)

@@ -37,14 +37,14 @@ public class InventoryPopup : MonoBehaviour
 
 	private void RefreshSlots()
 	{
-		for (int i = 0; i < this._totalCount; i++)
+		for (int i = 0; i < this._instances.Count; i++)
 		{
 			int index = i;
 
 			GameObject obj = this._instances[i];
 			Button button = obj.GetComponent<Button>();
 			Image image = obj.GetComponent<Image>();
-			image.sprite = i < this.Inventory.Blocks.Count ? this.Inventory.Blocks[i].GetMagicVector() : null;
+			image.sprite = i < this.Inventory.Blocks.Count ? this.Inventory.Blocks[i].LoadModBlockSprite() : null;
 			image.color = image.sprite != null ? this.ItemColor : this.EmptyColor;
 			button.onClick.RemoveAllListeners();
 			button.onClick.AddListener(() => this.OnItemClick(index));
@@ -107,7 +107,7 @@ public class InventoryPopup : MonoBehaviour
 			GameObject obj = this._instances[i];
 			Button button = obj.GetComponent<Button>();
 			Image image = obj.GetComponent<Image>();
-			image.sprite = i < this.Inventory.Blocks.Count ? this.Inventory.Blocks[i].GetMagicVector() : null;
+			image.sprite = i < this.Inventory.Blocks.Count ? this.Inventory.Blocks[i].LoadModBlockSprite() : null;
 			image.color = image.sprite != null ? this.ItemColor : this.EmptyColor;
 			int id = index;
 			button.onClick.AddListener(() => this.OnItemClick(id));
@@ -138,7 +138,7 @@ public class InventoryPopup : MonoBehaviour
 
 	public void OnItemClick(int id)
 	{
-		if (this._lastItemClickTime + GameConfig.DefaultDrag > Time.time)
+		if (this._lastID == id && this._lastItemClickTime + GameConfig.DefaultDrag > Time.time)
 		{
 			this.OnAddToQuickAccessClick();
 		}
@@ -155,10 +155,10 @@ public class InventoryPopup : MonoBehaviour
 			this.Selection.gameObject.SetActive(true);
 			this.Selection.position = obj.transform.position;
 			this._clickedID = id;
-			this.ItemName.text = this.Inventory.Blocks[id].Title;
-			this.ItemDescription.text = this.Inventory.Blocks[id].Author;
-			this.Credit.text = this.Inventory.Blocks[id].Credits;
-			this._clickURL = this.Inventory.Blocks[id].FormalLink;
+			this.ItemName.text = this.Inventory.Blocks[id].Label;
+			this.ItemDescription.text = this.Inventory.Blocks[id].Category;
+			this.Credit.text = this.Inventory.Blocks[id].Description;
+			this._clickURL = this.Inventory.Blocks[id].Tooltip;
 			this._lastItemClickTime = Time.time;
 			this._lastID = id;
 		}
