@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using QFSW.QC;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
