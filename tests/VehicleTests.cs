@@ -243,6 +243,8 @@ public class VehicleTests : GameTest
         speechPopup.BaseFrequencySlider.value = 300f;
         speechPopup.VoiceDropDown.value = 2;
         Assert.Equal(("good morning", 300, 2), (speech.Text, speech.BaseFrequency, speech.Voice));
+        speech.SignalReceiver.InvokeSignalReceived(true, System.Guid.NewGuid());
+        Assert.Equal("good morning", Caldanor.Klattersynth.SpeechSynth.Spoken.Last());
 
         var sign = Place(BlockType.Sign, 2f, go =>
         {
