@@ -393,7 +393,7 @@ public partial class DependencyInjector : MonoBehaviour
                     var comp = block.GetComponent<SimpleModBlock>();
                     comp.UUID = mblock.SimpleModBlock.uuid;
                     comp.ModName = mblock.SimpleModBlock.modname;
-                    comp.ApplyPlaceholderOnModelOffVariant09();
+                    comp.Init();
                     break;
 
                 case BlockType.RailsBend:
