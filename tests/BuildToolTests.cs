@@ -273,4 +273,235 @@ public class BuildToolTests : GameTest
         Assert.False(root.GetComponent<Rigidbody>().isKinematic);
         Assert.DoesNotContain(tool.parts, p => p.Item1 == loose);
     }
+
+    // BuildController on the camera with the tools, buttons and connection rules DependencyInjector gives it.
+    BuildController Controller()
+    {
+        var bc = cam.gameObject.AddComponent<BuildController>();
+        foreach (var field in typeof(BuildController).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance))
+            if (field.FieldType == typeof(GameObject) && field.Name.EndsWith("Button")) field.SetValue(bc, new GameObject(field.Name));
+        bc.ToggleSwitcherButtonText = new GameObject("Text").AddComponent<UnityEngine.UI.Text>();
+        bc.AudioSource = cam.gameObject.AddComponent<AudioSource>();
+        bc.PreviewLayerMask = LayerMask.GetMask("Default");
+        bc.ItemsConnector = new ConnectionRules { LinePrefab = new GameObject("Line") };
+        bc.ItemsConnector.LinePrefab.AddComponent<LineRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
+        bc.ItemsConnector.LinePrefab.AddComponent<LineRendererInit>();
+        bc.SetupTool(BlockType.Nothing, new NullBlockPlacementHandler());
+        new GameObject("DelayedDeleteRequests").AddComponent<DelayedDeleteRequests>().BuildController = bc;
+        Frames(20);
+        return bc;
+    }
+
+    // A block of the given type with its wiring point (Connection) on the block.
+    MultiBlock Wired(BlockType type, Vector3 cell, System.Action<GameObject> parts)
+    {
+        var prefab = Prefab(type);
+        if (!prefab.GetComponent<Connection>())
+        {
+            var connection = prefab.AddComponent<Connection>();
+            connection.Type = type;
+            connection.MainObject = prefab;
+            connection.OtherConnections = new System.Collections.Generic.List<Connection>();
+            parts(prefab);
+        }
+        var mb = Object.Instantiate(prefab, root.transform.TransformPoint(cell * 0.5f + Vector3.one * 0.25f), root.transform.rotation, root.transform).GetComponent<MultiBlock>();
+        mb.SetRoot(root);
+        root.PutAndRecalculateMass(mb, true);
+        return mb;
+    }
+
+    MultiBlock Switch(Vector3 cell) => Wired(BlockType.Switch, cell, go => { });
+    MultiBlock Pixel(Vector3 cell) => Wired(BlockType.Pixel, cell, go => { });
+    MultiBlock Engine(Vector3 cell) => Wired(BlockType.Engine, cell, go => go.AddComponent<Engine>().SignalReceiver = go.AddComponent<MultiSignalReceiver>());
+
+    // The bearing prefab: its root object holds the bearing (on the Bearing layer) and its wiring point.
+    static GameObject BearingPrefab()
+    {
+        var prefab = new GameObject("BearingRoot");
+        var part = new GameObject("Bearing") { layer = LayerMask.NameToLayer("Bearing") };
+        part.transform.SetParent(prefab.transform, false);
+        var bearing = part.AddComponent<Bearing>();
+        bearing.RootObject = prefab;
+        bearing.RotationIcon = new GameObject("RotationIcon");
+        bearing.RotationIcon.transform.SetParent(part.transform, false);
+        part.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.8f, 0.8f);
+        var connection = new GameObject("BearingConnection").AddComponent<Connection>();
+        connection.transform.SetParent(prefab.transform, false);
+        connection.Type = BlockType.Bearing;
+        connection.MainObject = part;
+        connection.OtherConnections = new System.Collections.Generic.List<Connection>();
+        prefab.transform.SetParent(Scenes.BlockPrefabs, false);
+        return prefab;
+    }
+
+    static Connection Point(Component c) => c.GetComponentInChildren<Connection>();
+
+    [Fact]
+    public void ChangeCyclesTheToolsAndAnnouncesTheSelectedOne()
+    {
+        StartWorld();
+        var bc = Controller();
+        ChainedPartBase announced = null;
+        EventBus.AddListener("OnControlSelected", e => announced = ((PanelArgs)e).Panel);
+        PaintGun Paint(BlockType type)
+        {
+            var paint = new PaintGun { infoPanel = new GameObject(type.ToString()) };
+            paint.infoPanel.SetActive(false);
+            bc.SetupTool(type, paint);
+            return paint;
+        }
+        var first = Paint((BlockType)1);
+        var second = Paint((BlockType)2);
+        var last = Paint((BlockType)(System.Enum.GetValues(typeof(BlockType)).Length - 1));
+        bc.Change();
+        Assert.Equal((BlockType)1, bc.SelectedItemType);
+        Assert.Same(first, announced);
+        Assert.True(first.infoPanel.activeSelf);
+        bc.Change();
+        Assert.Equal((BlockType)2, bc.SelectedItemType);
+        Assert.False(first.infoPanel.activeSelf);
+        Assert.True(second.infoPanel.activeSelf);
+        bc.ChangeReverse();
+        bc.ChangeReverse();
+        Assert.Equal(BlockType.Nothing, bc.SelectedItemType);
+        bc.ChangeReverse();
+        Assert.Same(last, announced);
+        bc.Change();
+        Assert.Equal(BlockType.Nothing, bc.SelectedItemType);
+        Assert.False(last.infoPanel.activeSelf);
+        bc.Change((BlockType)2);
+        Assert.Same(second, announced);
+        Frames(5);
+    }
+
+    // Place and delete through BuildController's own inputs: the bearing tool, a block on the bearing, then deletes at aim.
+    [Fact]
+    public void DeleteAtAimTakesTheBearingWithItsJointAndWireAndTheBlockWithItsWires()
+    {
+        StartWorld();
+        var bc = Controller();
+        var block = Put(Vector3.zero).Blocks[0];
+        var ghost = new GameObject("BearingPreview");
+        bc.SetupTool(BlockType.Bearing, new ToolSetupInfo
+        {
+            Prefab = BearingPrefab(),
+            PreviewObject = ghost,
+            Placement = new PlacementPreview { aimTransform = cam, ghostObject = ghost, placementLayerMask = bc.PreviewLayerMask },
+        });
+        var handler = Handler(BlockType.WoodBlock);
+        handler.placementController.PlacementMask = bc.PreviewLayerMask;
+        bc.SetupTool(BlockType.WoodBlock, handler);
+        new PartChainController();
+        Aim(new Vector3(0.5f, 0.25f, 0.25f), Vector3.right);
+        bc.Change(BlockType.Bearing);
+        Frames();
+        bc.Place();
+        Frames(2);
+        var bearing = block.GetComponentInChildren<Bearing>();
+        Assert.Equal(BearingSide.Right, bearing.Side);
+        bc.Change(BlockType.WoodBlock);
+        Frames(10);
+        bc.Place();
+        Frames(2);
+        var joint = block.GetJointBySide(BearingSide.Right);
+        Assert.NotNull(joint);
+        Assert.Single(joint.GetComponent<Root>().GetMatrix());
+
+        var engine = Engine(new Vector3(0f, 2f, 0f));
+        bc.ItemsConnector.RaiseConnect(Point(engine), bearing.RootObject.GetComponentInChildren<Connection>());
+        Assert.False(bearing.IsNeutral);
+        var sw = Switch(new Vector3(0f, 0f, 2f));
+        var pixel = Pixel(new Vector3(0f, 0f, 4f));
+        bc.ItemsConnector.RaiseConnect(Point(sw), Point(pixel));
+        Assert.Single(Point(pixel).OtherConnections);
+
+        bc.Change(BlockType.Nothing);
+        cam.position = bearing.transform.position + new Vector3(0f, 1f, 0f);
+        cam.rotation = Quaternion.LookRotation(Vector3.down);
+        bc.Delete();
+        Frames(2);
+        Assert.True(bearing == null);
+        Assert.True(joint == null);
+        Assert.Empty(root.BearingJoints);
+        Assert.Empty(Point(engine).OtherConnections);
+        Assert.Empty(engine.GetComponent<Engine>().Bearings);
+
+        Aim(new Vector3(0.25f, 0.25f, 1.25f), Vector3.up);
+        bc.Delete();
+        Assert.True(FramesUntil(() => !root.GetMatrix().ContainsKey(new Point(0, 0, 2)), 5f));
+        Assert.True(sw == null);
+        Assert.Empty(Point(pixel).OtherConnections);
+        Assert.Empty(Point(pixel).IncomingConnections);
+        Assert.Equal(3, root.GetMatrix().Count);
+    }
+
+    [Fact]
+    public void CannonShotDeletesTheHitBlockAndPushesTheStructureWithItsForce()
+    {
+        StartWorld();
+        var bc = Controller();
+        Put(Vector3.zero);
+        var hit = Put(Vector3.right);
+        var body = root.GetComponent<Rigidbody>();
+        body.isKinematic = false;
+        float mass = body.mass;
+        var barrel = new GameObject("Barrel").transform;
+        barrel.position = root.transform.TransformPoint(new Vector3(3f, 0.25f, 0.25f));
+        barrel.rotation = Quaternion.LookRotation(Vector3.left);
+        EventBus.DispatchEvent("OnCannonShoot", new DragArgs { Anchor = barrel, Speed = 8f, Offset = 300f });
+        Assert.Equal(-300f / mass * Time.fixedDeltaTime, body.velocity.x, 3);
+        Assert.True(FramesUntil(() => root.GetMatrix().Count == 1, 5f));
+        Assert.True(hit == null);
+        Assert.Equal(new[] { new Point(0, 0, 0) }, root.GetMatrix().Keys);
+    }
+
+    // The connection tool: selecting it shows the connect layer; its scan hovers the aimed wiring point and its link step
+    // anchors, then links or unlinks through ConnectionRules (run here past the package check that a click runs).
+    [Fact]
+    public void ConnectionToolWiresTwoBlocksAndUnwiresThem()
+    {
+        StartWorld();
+        var bc = Controller();
+        var sw = Switch(Vector3.zero);
+        var pixel = Pixel(new Vector3(4f, 0f, 0f));
+        var line = new GameObject("LinePreview").AddComponent<LineRenderer>();
+        var tool = new ConnectionScreenController
+        {
+            MainCamera = cam.gameObject.AddComponent<Camera>(),
+            ConnectRoot = new GameObject("ConnectionTool"),
+            Screens = new WireConnector { WireLine = line, AimTransform = cam, ConnectionMask = ~0, Graph = bc.ItemsConnector, PlacementMarker = new GameObject("ToggleRotation") },
+        };
+        bc.SetupTool(BlockType.ConnectionTool, tool);
+        bc.Change(BlockType.ConnectionTool);
+        Point(sw).DefaultScale = Point(pixel).DefaultScale = Vector3.one;
+        Aim(new Vector3(0.25f, 0.5f, 0.25f), Vector3.up);
+        Frames();
+        Assert.True(Connection.Active);
+        Assert.True(tool.ConnectRoot.activeSelf);
+        Assert.Same(Point(sw), tool.Screens.SelectedConnection);
+        Assert.Equal(Vector3.one * Point(sw).HoverScale, sw.transform.localScale);
+        tool.Screens.CycleLinkStepFour();
+        Assert.True(tool.Screens.IsLinking);
+        Aim(new Vector3(2.25f, 0.5f, 0.25f), Vector3.up);
+        Frames(2);
+        Assert.Equal(Vector3.one, sw.transform.localScale);
+        Assert.Equal(sw.transform.position, line.GetPosition(0));
+        Assert.Equal(pixel.transform.position, line.GetPosition(1));
+        tool.Screens.CycleLinkStepFour();
+        Assert.False(tool.Screens.IsLinking);
+        Assert.Contains(pixel.GetComponent<MultiSignalReceiver>(), sw.GetComponent<SignalSender>().SignalReceivers);
+        Assert.Same(Point(pixel), Point(sw).OtherConnections.Single());
+
+        Aim(new Vector3(0.25f, 0.5f, 0.25f), Vector3.up);
+        Frames();
+        tool.Screens.CycleLinkStepFour();
+        Aim(new Vector3(2.25f, 0.5f, 0.25f), Vector3.up);
+        Frames();
+        tool.Screens.CycleLinkStepFour();
+        Assert.Empty(Point(sw).OtherConnections);
+        Assert.Empty(sw.GetComponent<SignalSender>().SignalReceivers);
+        bc.Change(BlockType.Nothing);
+        Assert.False(tool.ConnectRoot.activeSelf);
+        Assert.False(Connection.Active);
+    }
 }
