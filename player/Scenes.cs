@@ -109,14 +109,18 @@ public static partial class Scenes
         Button("HelpButton", canvas.transform, () => help.gameObject.SetActive(true));
         Add<PlayFabLogin>("PlayFab");
 
-        var loadOrNew = Node("LoadOrNewCanvas", null, false);
-        menu.LoadOrNewCanvas = loadOrNew;
-        var slots = Node("SlotsCanvas", null, false);
-        var create = Node("CreateCanvas", null, false);
-
+        var loadOrNew = Add<LoadOrNewMenu>("LoadOrNewCanvas", null, false);
+        menu.LoadOrNewCanvas = loadOrNew.gameObject;
+        var slots = SlotsCanvas(loadOrNew.gameObject);
         var select = Add<SelectWorldMenu>("SelectWorldCanvas", null, false);
-        select.LoadOrNew = loadOrNew;
-        select.CreateCanvas = create;
+        var create = CreateCanvas(select.gameObject);
+        loadOrNew.SelectWorldCanvas = select.gameObject;
+        loadOrNew.SlotsCanvas = slots.gameObject;
+        Button("LoadButton", loadOrNew.transform, loadOrNew.LoadGame);
+        Button("NewButton", loadOrNew.transform, loadOrNew.NewGame);
+        Button("BackButton", loadOrNew.transform, loadOrNew.OnBackClicked);
+        select.LoadOrNew = loadOrNew.gameObject;
+        select.CreateCanvas = create.gameObject;
         select.DarkBack = Node("DarkBack", select.transform, false);
         select.LoadingPopup = Node("LoadingPopup", select.transform, false);
         select.RewardedPopup = Node("RewardedPopup", select.transform, false);
@@ -133,6 +137,122 @@ public static partial class Scenes
             world.Progress = Add<Slider>("Progress", world.transform);
             world.gameObject.AddComponent<Button>().onClick.AddListener(world.OnClicked);
         }
+    }
+
+    // The save slots: rows copied from a SlotUI row kept under an inactive node, the loading screen, and the shared levels' catalogue.
+    static SlotsMenu SlotsCanvas(GameObject loadOrNew)
+    {
+        var slots = Add<SlotsMenu>("SlotsCanvas", null, false);
+        slots.LoadOrNewCanvas = loadOrNew;
+        slots.Content = Node("Content", slots.transform).transform;
+        slots.LoadingScreen = Node("LoadingScreen", slots.transform, false);
+        var prefabs = Node("Prefabs", slots.transform, false).transform;
+        var row = Add<SlotUI>("SlotRow", prefabs);
+        slots.SlotPrefab = row.gameObject;
+        row.SaveNameText = Add<Text>("SaveName", row.transform);
+        row.SizeText = Add<Text>("Size", row.transform);
+        row.DateText = Add<Text>("Date", row.transform);
+        row.Background = row.gameObject.AddComponent<Image>();
+        row.OldVersion = Node("OldVersion", row.transform, false);
+        Add<Text>("Text", row.OldVersion.transform).text = "Old version";
+        row.gameObject.AddComponent<Button>().onClick.AddListener(row.OnSlotClicked);
+        Button("DeleteButton", row.transform, row.OnDeleteClicked);
+        Button("ShareButton", row.transform, row.OnShareClicked);
+        var catalog = Add<CatalogMenu>("CatalogCanvas", null, false);
+        catalog.SlotsMenu = slots.gameObject;
+        catalog.ScrollRect = catalog.gameObject.AddComponent<ScrollRect>();
+        catalog.Content = Node("Content", catalog.transform).transform;
+        catalog.EmptyRow = Node("Empty", catalog.Content);
+        Add<Text>("Text", catalog.EmptyRow.transform);
+        var entry = Add<CatalogRow>("CatalogRow", prefabs);
+        catalog.EntryPrefab = entry.gameObject;
+        entry.NameText = Add<Text>("Name", entry.transform);
+        entry.DescriptionText = Add<Text>("Description", entry.transform);
+        entry.AuthorText = Add<Text>("Author", entry.transform);
+        entry.SizeText = Add<Text>("Size", entry.transform);
+        entry.Icon = Add<Image>("Icon", entry.transform);
+        entry.ErrorSprite = BlankSprite();
+        Button("DownloadButton", entry.transform, entry.OnDownloadClick);
+        catalog.DownloadPopup = Node("DownloadPopup", catalog.transform, false);
+        catalog.DownloadPopupName = Add<Text>("Name", catalog.DownloadPopup.transform);
+        catalog.DownloadSlider = Add<Slider>("Progress", catalog.DownloadPopup.transform);
+        Button("CancelButton", catalog.DownloadPopup.transform, catalog.CancelDownload);
+        catalog.DarkPanel = Node("DarkPanel", catalog.transform, false);
+        catalog.ErrorPopup = Node("ErrorPopup", catalog.transform, false);
+        catalog.ErrorMessage = Add<Text>("ErrorMessage", catalog.ErrorPopup.transform);
+        catalog.LoadingPanel = Node("LoadingPanel", catalog.transform, false);
+        Button("BackButton", catalog.transform, catalog.OnBackClicked);
+        Button("SharedLevelsButton", slots.transform, () => { slots.gameObject.SetActive(false); catalog.gameObject.SetActive(true); });
+        return slots;
+    }
+
+    // The new-world screen: the name field (its text shown in GameName, as an InputField's text component), the error popup.
+    static CreateMenu CreateCanvas(GameObject selectWorld)
+    {
+        var create = Add<CreateMenu>("CreateCanvas", null, false);
+        create.SelectWorldCanvas = selectWorld;
+        create.GameNameInput = Add<InputField>("GameNameInput", create.transform);
+        create.GameName = Add<Text>("Text", create.GameNameInput.transform);
+        create.GameNameInput.onValueChanged.AddListener(text => create.GameName.text = text);
+        create.LoadingScreen = Node("LoadingScreen", create.transform, false);
+        create.DarkPanel = Node("DarkPanel", create.transform, false);
+        create.ErrorPopup = Node("ErrorPopup", create.transform, false);
+        create.ErrorMessage = Add<Text>("ErrorMessage", create.ErrorPopup.transform);
+        Button("OkButton", create.ErrorPopup.transform, create.CloseError);
+        Button("CreateButton", create.transform, create.OnCreateClicked);
+        return create;
+    }
+
+    // Build Battle: the match-making panel (nickname, find game, the room's players) and the manager that outlives scene
+    // loads with the battle's canvas (theme, timers, votes, results, chat).
+    public static MatchMakingPanel BuildBattlePanel(Transform canvas)
+    {
+        var panel = Add<MatchMakingPanel>("MatchMakingPanel", canvas);
+        var t = panel.transform;
+        panel.FindGameButton = Button("FindGameButton", t, panel.FindGame).gameObject;
+        panel.Status = Add<Text>("Status", t);
+        panel.ServerText = Add<Text>("ServerText", t);
+        panel.OnlinePlayers = Add<Text>("OnlinePlayers", t);
+        panel.NicknameField = Add<InputField>("NicknameField", t);
+        panel.CancelButton = Button("CancelButton", t, panel.Cancel).gameObject;
+        panel.ExitButton = Button("ExitButton", t, panel.OnExitClicked).gameObject;
+        panel.UpdateButton = Button("UpdateButton", t, panel.OnUpdateClicked).gameObject;
+        panel.LoadingScreen = Node("LoadingScreen", t, false);
+        panel.LobbyPlayersParent = Node("LobbyPlayers", t, false).transform;
+        panel.LobbyPlayerPrefab = Add<Text>("LobbyPlayer", Node("Prefabs", null, false).transform).gameObject;
+        var manager = Add<BuildBattleManager>("BuildBattleManager");
+        var ui = manager.BattleUI = Node("BattleUI", manager.transform, false);
+        manager.ThemeText = Add<Text>("ThemeText", ui.transform);
+        manager.TimerText = Add<Text>("TimerText", ui.transform);
+        manager.PlayersCountText = Add<Text>("PlayersCountText", ui.transform);
+        manager.BigTimerText = Add<Text>("BigTimerText", ui.transform);
+        manager.WinnerText = Add<Text>("WinnerText", ui.transform);
+        manager.BuiltByPlayer = Add<Text>("BuiltByPlayer", ui.transform);
+        manager.ResultsText = Add<Text>("ResultsText", ui.transform);
+        manager.VoteButtons = Node("VoteButtons", ui.transform, false);
+        for (int i = 0; i < 5; i++)
+        {
+            int vote = i;
+            manager.Buttons.Add(Button("Vote" + (i + 1), manager.VoteButtons.transform, () => manager.OnVoteButtonClicked(vote)).GetComponent<Image>());
+        }
+        manager.DisconnectedPanel = Node("DisconnectedPanel", ui.transform, false);
+        Button("OkButton", manager.DisconnectedPanel.transform, manager.OnDisconnectedOkay);
+        manager.ExitButton = Button("ExitButton", ui.transform, manager.OnExitClicked).gameObject;
+        manager.Chat = Add<Chat>("Chat", ui.transform, false);
+        manager.Chat.InputField = Add<InputField>("InputField", manager.Chat.transform);
+        manager.Chat.Messages = Add<Text>("Messages", manager.Chat.transform);
+        manager.Chat.ScrollRect = Add<ScrollRect>("ScrollRect", manager.Chat.transform);
+        Button("SendButton", manager.Chat.transform, manager.Chat.OnSendClicked);
+        Button("ChatButton", ui.transform, manager.Chat.OnChatButtonClicked);
+        manager.AudioSource = manager.gameObject.AddComponent<AudioSource>();
+        return panel;
+    }
+
+    // The world scene's LevelSaver: the plain singleton given the scene's ground root, as the scene's reference gives it.
+    public static LevelSaver LevelSaverObject(Root groundRoot)
+    {
+        LevelSaver.Instance.MainRoot = groundRoot;
+        return LevelSaver.Instance;
     }
 
     // The lobby (MainMenu's "BuildBattleLobby"): a screen per connection state, the room list, the create-room popup,

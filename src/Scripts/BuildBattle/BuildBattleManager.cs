@@ -641,7 +641,10 @@ public class BuildBattleManager : MonoBehaviourPunCallbacks, IOnEventCallback
 
             case GameState.Viewing:
                 StopAllCoroutines();
-                NextOrResults();
+                if (PhotonNetwork.IsMasterClient)
+                {
+                    NextOrResults();
+                }
                 break;
         }
     }

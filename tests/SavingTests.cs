@@ -1,0 +1,338 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// Save and load (jobs 14, 15, 16, 2): LevelSaver's file, the slot list, the shared levels, the new-world screen.
+public class SavingTests : GameTest
+{
+    // As BuildController places a block: a copy of the prefab under the root, then Root.PutAndRecalculateMass.
+    static MultiBlock Place(Root root, BlockType type, float x)
+    {
+        var go = UnityEngine.Object.Instantiate(Scenes.BlockPrefab(type), root.transform.TransformPoint(new Vector3(x, 0f, 0f)), root.transform.rotation, root.transform);
+        var mb = go.GetComponent<MultiBlock>();
+        mb.SetRoot(root);
+        root.PutAndRecalculateMass(mb, true);
+        return mb;
+    }
+
+    static Connection Plug(MultiBlock mb)
+    {
+        var c = Scenes.Add<Connection>("Connection", mb.transform);
+        c.GUID = Guid.NewGuid();
+        c.Type = mb.ItemType;
+        c.OtherConnections = new System.Collections.Generic.List<Connection>();
+        mb.Connections.Add(c);
+        return c;
+    }
+
+    static Root NewRoot(string name, Vector3 position)
+    {
+        var root = new GameObject(name).AddComponent<Root>();
+        root.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+        root.transform.position = position;
+        return root;
+    }
+
+    // A world with a ground root (a painted cube, a set-up switch wired to a timer, a bearing on the switch) and a dynamic
+    // root jointed to that bearing; the player, the quick-access bar and the camera as the injector hands them over.
+    LevelSaver BuildLevel(out Root ground, out Root car)
+    {
+        Program.Start(null);
+        ground = NewRoot("Ground", Vector3.zero);
+        car = NewRoot("object", new Vector3(0f, 2f, 0f));
+        Frames();
+        var saver = Scenes.LevelSaverObject(ground);
+        saver.SaveName = "MyWorld";
+        saver.MapName = "BigWorld";
+        saver.PlayerTransform = new GameObject("Player").transform;
+        saver.PlayerTransform.position = new Vector3(1f, 2f, 3f);
+        saver.QuickAccess = new SlotAllocator();
+        saver.QuickAccess.Slots = new[] { 31, 0, 1, 2, 5 };
+        saver.PartSelector = new GameObject("PartSelector").AddComponent<VehicleCameraController>();
+
+        var cube = Place(ground, BlockType.Cube, 0f);
+        cube.PaintableRenderers.Add(cube.MeshRenderers[0]);
+        cube.MeshRenderers[0].material.SetColor("_SecondaryColor", Color.red);
+        var sw = Place(ground, BlockType.Switch, 0.5f);
+        sw.GetComponent<Switcher>().IsOn = true;
+        sw.GetComponent<Switcher>().Index = 3;
+        var timer = Place(ground, BlockType.Timer, 1f);
+        var wire = Plug(sw);
+        wire.OutgoingConnections.Add(new ConnectionLinerendererCombination(Plug(timer), null));
+
+        var block = sw.Blocks[0];
+        block.UpBearing = Scenes.Node("UpBearing", block.transform);
+        var bearing = Scenes.Add<Bearing>("Bearing", block.UpBearing.transform);
+        bearing.RootObject = block.UpBearing;
+        var axle = Scenes.Add<Connection>("Connection", block.UpBearing.transform);
+        axle.GUID = Guid.NewGuid();
+        axle.OtherConnections = new System.Collections.Generic.List<Connection>();
+
+        var seat = Place(car, BlockType.Cube, 0f);
+        var joint = car.gameObject.AddComponent<ConfigurableJoint>();
+        joint.connectedBody = ground.GetComponent<Rigidbody>();
+        joint.anchor = new Vector3(0f, -0.5f, 0f);
+        car.gameObject.AddComponent<InitialRotation>().Position = new Vector3(0f, 2f, 0f);
+        car.MultiblockAttachedToBearing = seat;
+        block.UpBearingJoint = joint;
+        return saver;
+    }
+
+    static string SavePath(string name, int version, string suffix) => Path.Combine(Application.persistentDataPath, name + "_" + version + suffix);
+
+    [Fact]
+    public void SavedLevelLoadsBackWithItsRootsBlocksStatesColoursWiresAndJoints()
+    {
+        var saver = BuildLevel(out Root ground, out Root car);
+        File.WriteAllText(SavePath("MyWorld", 4, "_sss.txt"), "old");
+        string path = saver.SaveLegacyLevel();
+
+        Assert.Equal(SavePath("MyWorld", 4, "_ets.txt"), path);
+        Assert.False(File.Exists(SavePath("MyWorld", 4, "_sss.txt")));
+
+        saver.CurrentLevel = null;
+        var host = new GameObject("Host").AddComponent<LoadOrNewMenu>();
+        saver.SaveName = null;
+        saver.LoadLevelFromFile(path, host);
+        Frames(3);
+        var level = saver.CurrentLevel;
+
+        Assert.Equal("MyWorld", saver.SaveName);
+        Assert.Equal(4, level.Version);
+        Assert.Equal(SceneLoader.WorldId.BigWorld, SceneLoader.CurrentWorld);
+        Assert.Equal(new Vector3(1f, 2f, 3f), level.PlayerPosition);
+        Assert.Equal(new[] { 31, 0, 1, 2, 5 }, level.QuickAccess);
+        Assert.False(level.InDriverSeat);
+        Assert.Equal(ground.GUID.ToString(), level.GroundRoot.GUID);
+        Assert.Equal(3, level.GroundRoot.Multiblocks.Count);
+        var cube = level.GroundRoot.Multiblocks.Single(m => m.ItemType == BlockType.Cube);
+        Assert.Equal(Color.red, cube.Colors.Single());
+        var sw = level.GroundRoot.Multiblocks.Single(m => m.ItemType == BlockType.Switch);
+        Assert.True(sw.Switch.IsOn);
+        Assert.Equal(3, sw.Switch.Index);
+        var timer = level.GroundRoot.Multiblocks.Single(m => m.ItemType == BlockType.Timer);
+        Assert.NotNull(timer.Timer);
+        Assert.Equal(timer.Connections.Single().GUID, sw.Connections.Single().OutgoingConnections.Single());
+        var bearing = level.GroundRoot.Bearings.Single();
+        Assert.Equal(BearingSide.Up, bearing.Side);
+        Assert.Equal(car.GUID.ToString(), bearing.UpJointGUID);
+        Assert.Null(bearing.DownJointGUID);
+
+        var dynamic = level.DynamicRoots.Single();
+        Assert.Equal(car.GUID.ToString(), dynamic.GUID);
+        Assert.Equal(new Vector3(0f, 2f, 0f), dynamic.Position);
+        Assert.Single(dynamic.Multiblocks);
+        Assert.Equal(ground.GUID.ToString(), dynamic.Joint.ConnectedBodyGUID);
+        Assert.Equal(new Vector3(0f, -0.5f, 0f), dynamic.Joint.Anchor);
+        Assert.Equal(dynamic.Multiblocks[0].GUID, dynamic.MultiblockAttachedToBearingGUID);
+    }
+
+    [Fact]
+    public void SaveOfAnotherVersionIsRefusedWithItsMessage()
+    {
+        string error = null;
+        Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Error) error = text; };
+        var host = new GameObject("Host").AddComponent<LoadOrNewMenu>();
+        SceneLoader.CurrentWorld = SceneLoader.WorldId.SpaceWorld;
+        LevelSaver.Instance.LoadVersion4Level(JsonConvert.SerializeObject(new { Version = 3, MapName = "BigWorld" }), host);
+        Assert.Equal("Mismatched Saver Version. Current Version is 4 but you're trying to open file which has version 3", error);
+        Assert.Equal(SceneLoader.WorldId.SpaceWorld, SceneLoader.CurrentWorld);
+    }
+
+    [Fact]
+    public void MissingSaveFileLoadsNothing()
+    {
+        var host = new GameObject("Host").AddComponent<LoadOrNewMenu>();
+        LevelSaver.Instance.CurrentLevel = null;
+        Directory.CreateDirectory(Application.persistentDataPath);
+        Assert.Throws<FileNotFoundException>(() => LevelSaver.Instance.LoadLevelFromFile(SavePath("Gone", 4, "_ets.txt"), host));
+        Assert.Null(LevelSaver.Instance.CurrentLevel);
+    }
+
+    static void WriteSave(string name, int version, string suffix, int minutesAgo)
+    {
+        string path = SavePath(name, version, suffix);
+        FileCompression.CompressTextToFile(JsonConvert.SerializeObject(new { Version = version, MapName = "BigWorld" }), path);
+        File.SetLastWriteTime(path, DateTime.Now.AddMinutes(-minutesAgo));
+    }
+
+    [Fact]
+    public void SlotListShowsSavesNewestFirstAndOpensOnlyVersionFour()
+    {
+        Directory.CreateDirectory(Application.persistentDataPath);
+        WriteSave("Older", 4, "_ets.txt", 30);
+        WriteSave("Newest", 4, "_ets.txt", 1);
+        WriteSave("Ancient", 3, "_sss.txt", 10);
+        Program.Start("Menu");
+        UnityEngine.Object.FindObjectOfType<LoadOrNewMenu>(true).gameObject.SetActive(true);
+        Assert.True(Program.Click("LoadOrNewCanvas/LoadButton"));
+        Frames();
+
+        var rows = GameObject.Find("SlotsCanvas/Content").GetComponentsInChildren<SlotUI>();
+        Assert.Equal(new[] { "Newest", "Ancient", "Older" }, rows.Select(r => r.SaveNameText.text));
+        Assert.Equal(new[] { 4, 3, 4 }, rows.Select(r => r.SaverVersion));
+        Assert.True(rows[1].OldVersion.activeSelf);
+        Assert.False(rows[0].OldVersion.activeSelf);
+        Assert.EndsWith(" KB", rows[0].SizeText.text);
+
+        LevelSaver.Instance.CurrentLevel = null;
+        rows[1].OnSlotClicked();
+        Assert.Null(LevelSaver.Instance.CurrentLevel);
+        rows[0].OnSlotClicked();
+        Assert.Equal("Newest", LevelSaver.Instance.SaveName);
+        Assert.Equal(4, LevelSaver.Instance.CurrentLevel.Version);
+
+        rows[2].OnDeleteClicked();
+        Assert.False(File.Exists(SavePath("Older", 4, "_ets.txt")));
+        rows[0].OnShareClicked();
+        Assert.Equal(SavePath("Newest", 4, "_ets.txt"), NativeShare.LastShared.Files.Single());
+    }
+
+    [Fact]
+    public void CreateMenuRefusesAnExistingNameAndNamesTheNewWorld()
+    {
+        Directory.CreateDirectory(Application.persistentDataPath);
+        WriteSave("World0", 4, "_ets.txt", 1);
+        Program.Start("Menu");
+        var create = UnityEngine.Object.FindObjectOfType<CreateMenu>(true);
+        create.gameObject.SetActive(true);
+        Assert.Equal("World1", create.GameName.text);
+
+        create.GameNameInput.text = "World0";
+        Program.Click("CreateCanvas/CreateButton");
+        Assert.True(create.ErrorPopup.activeSelf);
+        Assert.StartsWith("Game with such name already exists", create.ErrorMessage.text);
+        Program.Click("CreateCanvas/ErrorPopup/OkButton");
+
+        create.GameNameInput.text = "Castle";
+        Program.Click("CreateCanvas/CreateButton");
+        Assert.False(create.ErrorPopup.activeSelf);
+        Assert.Equal("Castle", LevelSaver.Instance.SaveName);
+        Assert.True(create.LoadingScreen.activeSelf);
+    }
+
+    // A tiny HTTP server on this machine's loopback answering each path with its registered bytes.
+    static HttpListener Serve(out string prefix, Func<HttpListenerRequest, byte[]> answer)
+    {
+        var random = new System.Random();
+        for (int tries = 0; ; tries++)
+        {
+            prefix = "http://127.0.0.1:" + random.Next(20000, 60000) + "/";
+            var listener = new HttpListener();
+            listener.Prefixes.Add(prefix);
+            try { listener.Start(); }
+            catch (HttpListenerException) when (tries < 10) { continue; }
+            new Thread(() =>
+            {
+                while (listener.IsListening)
+                {
+                    try
+                    {
+                        var context = listener.GetContext();
+                        byte[] body = answer(context.Request);
+                        context.Response.StatusCode = body == null ? 404 : 200;
+                        if (body != null) context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
+                    catch (Exception) { }
+                }
+            }) { IsBackground = true }.Start();
+            return listener;
+        }
+    }
+
+    [Fact]
+    public void CatalogueLevelServedFromThisMachineLoads()
+    {
+        string level = JsonConvert.SerializeObject(new { Version = 4, MapName = "BigWorld", DynamicRoots = new object[0] });
+        string catalog = null;
+        using var server = Serve(out string prefix, request => request.Url.AbsolutePath switch
+        {
+            "/catalog.json" => Encoding.UTF8.GetBytes(catalog),
+            "/levels/Tower_4_sss.txt" => Encoding.UTF8.GetBytes(level),
+            _ => null
+        });
+        catalog = JsonConvert.SerializeObject(new Catalog { Entries = new() { new CatalogEntry { name = "Tower", author = "me", size = "1 KB", description = "tall", icon = prefix + "icon.png", download = prefix + "levels/Tower_4_sss.txt" } } });
+        CatalogLoader.CatalogUrl = prefix + "catalog.json";
+        Program.Start("Menu");
+        var menu = UnityEngine.Object.FindObjectOfType<CatalogMenu>(true);
+        menu.gameObject.SetActive(true);
+        Assert.True(FramesUntil(() => menu.Content.GetComponentsInChildren<CatalogRow>().Length == 1));
+        var row = menu.Content.GetComponentInChildren<CatalogRow>();
+        Assert.Equal("Tower", row.NameText.text);
+        Assert.Equal("me", row.AuthorText.text);
+
+        LevelSaver.Instance.CurrentLevel = null;
+        row.OnDownloadClick();
+        Assert.True(FramesUntil(() => LevelSaver.Instance.CurrentLevel != null));
+        Assert.Equal("Tower", LevelSaver.Instance.SaveName);
+        Assert.Equal(4, LevelSaver.Instance.CurrentLevel.Version);
+        Assert.True(menu.LoadingPanel.activeSelf);
+    }
+
+    [Fact]
+    public void BuildBattleRoundWithOnePlayerRunsFromBuildToResultsWithItsUploadSentHere()
+    {
+        var uploads = new System.Collections.Concurrent.ConcurrentDictionary<string, byte[]>();
+        string settings = "{\"buildtime\":2,\"reviewtime\":1,\"uploadtime\":30,\"players\":1,\"actualVersion\":\"\",\"themes\":[\"House\"]}";
+        using var server = Serve(out string prefix, request =>
+        {
+            string path = request.Url.AbsolutePath;
+            if (path == "/settings5.json") return Encoding.UTF8.GetBytes(settings);
+            if (path == "/upload.php")
+            {
+                var body = new MemoryStream();
+                request.InputStream.CopyTo(body);
+                byte[] all = body.ToArray();
+                string text = Encoding.Latin1.GetString(all);
+                string name = System.Text.RegularExpressions.Regex.Match(text, "filename=\"?([^\"\\r;]+)").Groups[1].Value;
+                int start = text.IndexOf("\r\n\r\n") + 4;
+                int end = text.IndexOf("\r\n--", start);
+                uploads[name] = all.Skip(start).Take(end - start).ToArray();
+                return Encoding.UTF8.GetBytes("ok");
+            }
+            return uploads.TryGetValue(path.Replace("/uploads/", ""), out byte[] file) ? file : null;
+        });
+        MatchMakingPanel.ServerUrl = prefix.TrimEnd('/');
+        NetworkCoroutines.UploadUrl = prefix.TrimEnd('/');
+        SceneManager.Register("BattleLobbyTest", () => Scenes.BuildBattlePanel(Scenes.Node("Canvas").transform));
+        Program.Start("BattleLobbyTest");
+        var manager = BuildBattleManager.Instance;
+        Assert.True(FramesUntil(() => manager.BuildTime == 2 && manager.Themes[0] == "House"));
+
+        var panel = UnityEngine.Object.FindObjectOfType<MatchMakingPanel>();
+        panel.NicknameField.text = "Builder";
+        Program.Click("Canvas/MatchMakingPanel/FindGameButton");
+        Assert.Equal("Builder", PlayerPrefs.GetString("nickname"));
+        Assert.True(FramesUntil(() => SceneManager.GetActiveScene().name == "LevelCore" && manager.BattleUI.activeSelf));
+        Frames();
+        var saver = LevelSaver.Instance;
+        var ground = NewRoot("Ground", Vector3.zero);
+        Scenes.LevelSaverObject(ground);
+        saver.MapName = "BattleWorld";
+        saver.CurrentLevel = null;
+        saver.PlayerTransform = new GameObject("Player").transform;
+        saver.QuickAccess = new SlotAllocator();
+        saver.PartSelector = new GameObject("PartSelector").AddComponent<VehicleCameraController>();
+        Frames();
+        Place(ground, BlockType.Switch, 0f);
+        Assert.Equal("theme: House", manager.ThemeText.text);
+
+        Assert.True(FramesUntil(() => manager.WinnerText.gameObject.activeSelf, 30f));
+        Assert.Equal("winner is Builder", manager.WinnerText.text);
+        Assert.Equal("Builder - 0\n", manager.ResultsText.text);
+        var upload = uploads.Single();
+        Assert.StartsWith(saver.SaveName, upload.Key);
+        var level = JsonConvert.DeserializeObject<LevelSave>(FileCompression.DecompressBytesToString(upload.Value));
+        Assert.Equal(BlockType.Switch, level.GroundRoot.Multiblocks.Single().ItemType);
+        Assert.True(FramesUntil(() => saver.CurrentLevel != null && saver.CurrentLevel.GroundRoot.Multiblocks.Count == 1));
+    }
+}
