@@ -136,6 +136,28 @@ public class SavingTests : GameTest
     }
 
     [Fact]
+    public void PauseMenuSavesTheLevelAndWorldSettingsKeepTheMapQuality()
+    {
+        var saver = BuildLevel(out Root ground, out Root car);
+        var menu = Scenes.Add<SmartFPController.MenuElements>("PauseMenu", null, false);
+        menu.Toast = Scenes.Button("Toast", menu.transform, menu.CloseSaveToast).gameObject;
+        menu.ToastMessage = Scenes.Add<Text>("ToastMessage", menu.Toast.transform);
+        menu.SaveGame();
+        Assert.Equal("MyWorld Saved successfully", menu.ToastMessage.text);
+        Assert.True(File.Exists(SavePath("MyWorld", 4, "_ets.txt")));
+
+        var panel = Scenes.Add<WorldSettingsPanel>("WorldPanel", null, false);
+        panel.BetterTexturesToggle = Scenes.Add<Toggle>("BetterTextures", panel.transform);
+        panel.BetterTexturesToggle.isOn = true;
+        panel.BetterTexturesChanged();
+        PlayerPrefs.Save();
+        PlayerPrefs.Reload();
+        panel.BetterTexturesToggle.isOn = false;
+        panel.gameObject.SetActive(true);
+        Assert.True(panel.BetterTexturesToggle.isOn);
+    }
+
+    [Fact]
     public void SaveOfAnotherVersionIsRefusedWithItsMessage()
     {
         string error = null;
