@@ -210,4 +210,30 @@ public class ModsTests : GameTest
         Assert.True(sw.GetComponent<Switcher>().IsOn);
         Assert.True(sw.GetComponent<SignalSender>().IsSignalActive);
     }
+
+    [Fact]
+    public void ToolZipReplacesTheHammersModel()
+    {
+        StartWorld();
+        Directory.CreateDirectory(Path.Combine(ModsPath, "tools"));
+        File.WriteAllBytes(Path.Combine(ModsPath, "tools", "hammertool.zip"), Zip(new Dictionary<string, string>
+        {
+            ["tool.json"] = "{\"icon\":\"icon.png\",\"mesh\":\"hammer.obj\",\"name\":\"Mallet\",\"author\":\"me\",\"version\":\"2\",\"scale\":2,\"smoothness\":0.3}",
+            ["hammer.obj"] = "v 0 0 0\nv 1 0 0\nv 0 1 0\nf 1 2 3\n",
+        }));
+        GameObject Tool(string name) => new GameObject(name);
+        var hammer = Tool("Hammer");
+        var hammerParent = Tool("HammerParent").transform;
+        var hammerItem = new BlockData { Kind = BlockType.Hammer, Label = "Hammer" };
+        var connectionItem = new BlockData { Label = "Connection" };
+        ModLoader.LoadTools(null, Tool("Connection"), Tool("ConnectionParent").transform, connectionItem, hammer, hammerParent, hammerItem, Tool("Gravity"), Tool("GravityParent").transform, new BlockData());
+        Assert.False(hammer.activeSelf);
+        Transform model = hammerParent.GetChild(0);
+        Assert.Equal(Vector3.one * 2f, model.localScale);
+        Assert.Equal(3, model.GetComponent<MeshFilter>().sharedMesh.vertexCount);
+        Assert.Equal(0.3f, model.GetComponent<MeshRenderer>().material.GetFloat("_Glossiness"));
+        Assert.Equal(("Mallet", "by me ver: 2", true), (hammerItem.Label, hammerItem.Description, hammerItem.IsModded));
+        Assert.EndsWith("mods/tools/cache/hammertool/icon.png", hammerItem.ResourcePath);
+        Assert.Equal(("Connection", false), (connectionItem.Label, connectionItem.IsModded));
+    }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's immediate-mode GUI (GUI, GUIStyle, GUISkin): styles keep their settings; nothing is drawn, and no
+// Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin): styles keep their settings; nothing is drawn, and no
 // button is ever pressed, since there is no screen to press it on.
 namespace UnityEngine
 {
@@ -20,5 +20,17 @@ namespace UnityEngine
         public static bool enabled = true;
         public static void Label(Rect position, string text, GUIStyle style) { }
         public static bool Button(Rect position, string text, GUIStyle style) => false;
+    }
+
+    public sealed class GUILayoutOption { }
+
+    public static class GUILayout
+    {
+        public static void BeginArea(Rect screenRect) { }
+        public static void EndArea() { }
+        public static GUILayoutOption Width(float width) => new GUILayoutOption();
+        public static string TextField(string text, params GUILayoutOption[] options) => text;
+        public static void Label(string text, params GUILayoutOption[] options) { }
+        public static bool Button(string text, params GUILayoutOption[] options) => false;
     }
 }
