@@ -133,10 +133,11 @@ public class ModsTests : GameTest
         return root;
     }
 
-    // As the placers do: a copy of the prefab under the root, put into it; a mod block then gets its uuid, Init and onPlace.
+    // As the placers do: a copy of the prefab under the root (in the middle of grid cell x), put into it; a mod block then
+    // gets its uuid, Init and onPlace.
     static MultiBlock Place(Root root, BlockType type, float x, string uuid = null)
     {
-        var go = UnityEngine.Object.Instantiate(Scenes.BlockPrefab(type), root.transform.TransformPoint(new Vector3(x, 0f, 0f)), root.transform.rotation, root.transform);
+        var go = UnityEngine.Object.Instantiate(Scenes.BlockPrefab(type), root.transform.TransformPoint(new Vector3(x + 0.25f, 0.25f, 0.25f)), root.transform.rotation, root.transform);
         var mb = go.GetComponent<MultiBlock>();
         mb.SetRoot(root);
         root.PutAndRecalculateMass(mb, true);
@@ -191,12 +192,14 @@ public class ModsTests : GameTest
     [Fact]
     public void EsSetsASignsTextAndASwitchsState()
     {
-        WriteMod("function onPlace()\n local p = es.MultiBlock.Position\n print(p[1] .. ' ' .. p[2])\n" +
+        WriteMod("function onPlace()\n local p = es.MultiBlock.Position\n print(string.format('%.3f %.3f', p[1], p[3]))\n" +
             " es.Root.GetBlock(sign[1], sign[2], sign[3]).MultiBlock.Sign.Text = 'from lua'\n" +
-            " local sw = es.Root.GetBlock(switch[1], switch[2], switch[3]).MultiBlock.Switch\n sw.IsOn = not sw.IsOn\nend");
+            " local sw = es.Root.GetBlock(switch[1], switch[2], switch[3]).MultiBlock.Switch\n sw.IsOn = not sw.IsOn\n" +
+            " print(es.MultiBlock.Blocks[1].RightBlock.Type)\nend");
         var root = StartWorld();
+        root.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
         ModLoader.LoadMods(new BlockRegistry());
-        var sign = Place(root, BlockType.Sign, 1f);
+        var sign = Place(root, BlockType.Sign, 0.5f);
         var sw = Place(root, BlockType.Switch, 2f);
         var mod = Place(root, BlockType.SimpleModBlock, 0f, "crate-1");
         Point at(MultiBlock m) => m.Blocks[0].PointInRoot;
@@ -204,7 +207,8 @@ public class ModsTests : GameTest
         script.Globals["sign"] = new[] { at(sign).X, at(sign).Y, at(sign).Z };
         script.Globals["switch"] = new[] { at(sw).X, at(sw).Y, at(sw).Z };
         mod.GetComponent<LuaScriptHolder>().OnPlace();
-        Assert.Equal("LUA: " + mod.transform.position.x + " " + mod.transform.position.y, lua.Last());
+        Assert.Equal(string.Format(System.Globalization.CultureInfo.InvariantCulture, "LUA: {0:F3} {1:F3}", mod.transform.position.x, mod.transform.position.z), lua[lua.Count - 2]);
+        Assert.Equal("LUA: Sign", lua.Last());
         Assert.Equal("from lua", sign.GetComponent<Sign>().Text);
         Assert.Equal("from lua", sign.GetComponent<Sign>().TextUI.text);
         Assert.True(sw.GetComponent<Switcher>().IsOn);

@@ -121,7 +121,7 @@ public class BlockAPI
     {
         Vector3 dirLocal = _block.Root.transform.InverseTransformVector(dir);
         Point point = _block.PointInRoot;
-        Point point2 = new Point(Mathf.FloorToInt(point.X + dirLocal.x), Mathf.FloorToInt(point.Y + dirLocal.y), Mathf.FloorToInt(point.Z + dirLocal.z));
+        Point point2 = new Point(Mathf.RoundToInt(point.X + dirLocal.x), Mathf.RoundToInt(point.Y + dirLocal.y), Mathf.RoundToInt(point.Z + dirLocal.z));
         if (_block.Root.GetMatrix().ContainsKey(point2))
         {
             return new BlockAPI(_block.Root.GetMatrix()[point2]);
