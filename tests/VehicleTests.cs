@@ -273,5 +273,15 @@ public class VehicleTests : GameTest
         Assert.Equal(new[] { 0, 30, 0, 0, 0, 0, 0 }, controller.Bearings[0].Values);
         Assert.True(controller.IsLooped);
         Assert.False(controllerPopup.gameObject.activeSelf);
+
+        var hover = Place(BlockType.HoverEngine, 3.5f, go => Part<HoverEngine>(go).SignalReceiver = Part<MultiSignalReceiver>(go)).GetComponent<HoverEngine>();
+        Popup<HoverEngineSetupPopup>().ShowPopup(hover);
+        Popup<HoverEngineSetupPopup>().Slider.value = 5f;
+        Assert.Equal(2.5f, hover.HoverLevel);
+        var sensor = Place(BlockType.Sensor, 4f, go => Part<Sensor>(go).SignalSender = Part<SignalSender>(go)).GetComponent<Sensor>();
+        Popup<SensorSetupPopup>().ShowPopup(sensor);
+        Popup<SensorSetupPopup>().Slider.value = 8f;
+        Program.Click("Canvas/SensorSetupPopup/ModeButton");
+        Assert.Equal((8, true), (sensor.RayLength, sensor.SwitchMode));
     }
 }
