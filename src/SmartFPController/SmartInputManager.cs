@@ -30,7 +30,7 @@ namespace SmartFPController
 
         public Axes axes = new Axes();
         public Actions actions = new Actions();
-        public static BuildController m_BuildController;
+        public BuildController m_BuildController;
 
         // Look X/Y, move X/Y (sideways, forward) and run, as FirstPersonController reads them.
         internal float EEOFGPKGEMN, FPCDPEDHDPO, CCDHGLICKGN, COFELGDMPFC;
