@@ -301,7 +301,7 @@ public static partial class Scenes
 
     static void LevelCore()
     {
-        var cam = MainCamera();
+        var cam = FirstPersonPlayer(new Vector3(0f, 1f, 0f), false).GetComponentInChildren<Camera>();
         cam.gameObject.AddComponent<MobileColorGrading>();
         cam.gameObject.AddComponent<Blur>().enabled = false;
         cam.gameObject.AddComponent<ColorCorrectionLookup>();
@@ -316,7 +316,10 @@ public static partial class Scenes
         var mods = Add<ModBlocksManager>("ModBlocksManager");
         mods.StandardMaterial = new Material(Shader.Find("Standard"));
         mods.ToolAlwaysVisibleMaterial = new Material(Shader.Find("Standard"));
-        ModsBrowserPanel(Node("Canvas").transform);
+        var canvas = Node("Canvas").transform;
+        ModsBrowserPanel(canvas);
+        LevelSaverObject(Add<Root>("MainRoot"));
+        Injector(cam, canvas);
     }
 
     // The mods browser, a panel of the world scene's canvas opened by its button: the two tabs, the card list (cards made
@@ -445,7 +448,9 @@ public static partial class Scenes
 
     static void World()
     {
-        Node("Terrain").tag = "Terrain";
+        var terrain = Box("Terrain", new Vector3(0f, -0.5f, 0f), new Vector3(2000f, 1f, 2000f));
+        terrain.tag = "Terrain";
+        terrain.gameObject.AddComponent<TerrainRootProxy>().Root = GameObject.Find("MainRoot");
         Add<Light>("Directional Light");
         var clouds = Add<CloudsManager>("Clouds");
         clouds.Velocity = new Vector3(3f, 0f, 0f);

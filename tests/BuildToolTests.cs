@@ -11,6 +11,8 @@ public class BuildToolTests : GameTest
     void StartWorld()
     {
         Program.Start(null);
+        GameObject.Find("Terrain").SetActive(false);
+        Object.Destroy(Object.FindObjectOfType<BuildController>().gameObject);
         root = new GameObject("object").AddComponent<Root>();
         root.gameObject.AddComponent<Rigidbody>().isKinematic = true;
         root.transform.position = new Vector3(10f, 0f, 0f);

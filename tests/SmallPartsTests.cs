@@ -27,11 +27,11 @@ public class SmallPartsTests : GameTest
         Program.Start(null);
         Frames(2);
         Transform cam = Camera.main.transform, sun = GameObject.Find("Sun").transform;
-        cam.position = new Vector3(30f, -5f, -20f);
+        cam.parent.position = new Vector3(30f, -5f, -20f);
         Frames();
         Assert.True(Vector3.Angle(sun.forward, cam.position - sun.position) < 0.01f);
         Assert.True(cam.GetComponent<Blur>().enabled && cam.GetComponents<ColorCorrectionLookup>()[1].enabled);
-        cam.position = new Vector3(0f, 10f, 0f);
+        cam.parent.position = new Vector3(0f, 10f, 0f);
         Frames();
         Assert.True(Vector3.Angle(sun.forward, cam.position - sun.position) < 0.01f);
         Assert.False(cam.GetComponent<Blur>().enabled);

@@ -1,0 +1,160 @@
+using System;
+using SmartFPController;
+using TouchControlsKit;
+using UnityEngine;
+using UnityEngine.UI;
+
+// The world scene's composition root (LevelCore's DependencyInjector) with every field it reads: the first-person player
+// and its camera, the build controller and the tools' objects, the panels, popups and buttons it wires, the icons and
+// sounds, and each block type's prefab and preview as blank placeholders. It is built inactive and woken last, so that
+// its Awake (SetupBuildTools) finds the scene complete.
+public static partial class Scenes
+{
+    // Prefab fields by block type: "Type" when the field is TypePrefab, else "Type:FieldStem".
+    static readonly string[] PrefabFields = ("WoodBlock StoneBlock Engine DriverSeat:Seat Wheel Bearing WheelBig:BigWheel GlassBlock:Glass " +
+        "Thruster:JetEngine SmallPipeShort:PipeDirect SmallPipeBend SmallPipeCorner SmallPipeTee Switch:Switcher PushButton:Button Duck " +
+        "Sensor Flank MetalBlock Ladder Cannon WheelMilitary:WheelBTR WheelThin RailsLine RailsCross Cube:PaintableCube Edge:PaintableEdge " +
+        "Corner:PaintableCorner Inner:PaintableInner Controller DuckPond WheelPlane SciFiCab VK1_A_Jet:VK1Jet SmallPipeCross " +
+        "SmallPipeSixWay:SmallPipe6Ways StrutArcMetal StrutLineMetal Pixel FlashLights LogicAnd LogicOr LogicXor LogicNand LogicNor " +
+        "LogicNxor SimpleModBlock WheelModBlock:WheelMod Timer StrobeLights TV Camera Sign SpeechBlock Barrel GlassCab1 GlassCab2 " +
+        "GlassCab3 HoverEngine Beacon").Split(' ');
+
+    static void Injector(Camera cam, Transform canvas)
+    {
+        var di = Add<DependencyInjector>("DependencyInjector", null, false);
+        Transform player = cam.transform.parent;
+        di.Camera = cam;
+        di.FirstPersonController = player.GetComponent<FirstPersonController>();
+        di.SmartInputManager = player.GetComponent<SmartInputManager>();
+        di.BuildController = Add<BuildController>("BuildController", null, false);
+        di.BuildController.AudioSource = di.BuildController.gameObject.AddComponent<AudioSource>();
+        foreach (string entry in PrefabFields)
+        {
+            string[] pair = entry.Split(':');
+            var type = (BlockType)Enum.Parse(typeof(BlockType), pair[0]);
+            typeof(DependencyInjector).GetField(pair[pair.Length - 1] + "Prefab").SetValue(di, BlockPrefab(type));
+        }
+        var previews = Node("Previews").transform;
+        foreach (var field in typeof(DependencyInjector).GetFields())
+        {
+            if (field.FieldType == typeof(GameObject) && (field.Name.EndsWith("Preview") || field.Name == "BeaconPrevew" || field.Name == "DragArrow"))
+            {
+                var preview = Node(field.Name, previews, false);
+                preview.AddComponent<Preview>().Models = Node("Models", preview.transform).transform;
+                preview.AddComponent<MirrorPositionRotation>();
+                field.SetValue(di, preview);
+            }
+            else if (field.FieldType == typeof(Sprite)) field.SetValue(di, Icon(field.Name));
+            else if (field.FieldType == typeof(AudioClip)) field.SetValue(di, Clip(field.Name));
+            else if (field.FieldType == typeof(Button)) field.SetValue(di, Rect(field.Name, canvas, Vector2.zero, new Vector2(90f, 90f)).gameObject.AddComponent<Button>());
+        }
+        di.PreviewLayerMask = di.GravityToolLayerMask = LayerMask.GetMask("Default", "Bearing");
+        di.ConnectionToolLayerMask = LayerMask.GetMask("ConnectMode");
+        di.PaintToolLayerMask = LayerMask.GetMask("Default", "PaintTrigger");
+        di.ToggleSwitcherButtonText = Add<Text>("Text", di.ToggleSwitcherButton.transform);
+        di.PushButtonButton = Node("PushButtonButton", canvas);
+        di.LineRendererPreview = Add<LineRenderer>("LineRendererPreview");
+        di.LinePrefab = Add<LineRenderer>("Line", Node("Prefabs", null, false).transform).gameObject;
+        Tool("ConnectionTool", cam, out di.ConnectionTool, out di.DefaultConnectionTool, out di.ConnectionToolParent);
+        Tool("HammerTool", cam, out di.HammerTool, out di.DefaultHammerTool, out di.HammerToolParent);
+        Tool("GravityTool", cam, out di.GravityTool, out di.DefaultGravityTool, out di.GravityToolParent);
+        di.HammerTool.AddComponent<Animator>();
+        di.HammerTool.AddComponent<HammerToolEventListener>();
+        di.PaintTool = Node("PaintTool", cam.transform, false);
+        di.CenterOfMassOfStoppedObjects = Node("CenterOfMassOfStoppedObjects", cam.transform).transform;
+        di.DynamicParent = Node("DynamicParent").transform;
+        di.LoadingPanel = Node("LoadingPanel", canvas, false);
+        SetupPopups(canvas);
+        foreach (var field in typeof(DependencyInjector).GetFields())
+            if (field.FieldType.Name.EndsWith("SetupPopup")) field.SetValue(di, canvas.Find(field.FieldType.Name).GetComponent(field.FieldType));
+        di.CarCamera = CarCamera();
+        di.CarController = Add<CarController>("CarController", null, false);
+        di.CarUI = CarUIObject(canvas);
+        di.CharacterUI = TouchControls().gameObject;
+        di.CrouchButton = di.CharacterUI.transform.Find(new SmartInputManager.Actions().crouch).GetComponent<TCKButton>();
+        di.GravityToolGUI = Add<GravityToolGUI>("GravityToolGUI", canvas, false);
+        di.GravityToolGUI.Camera = cam.transform;
+        di.QuickAccessPanel = QuickAccessBar<QuickAccessPanel>("QuickAccessPanel", canvas);
+        di.QuickAccessPanel.Selection = Node("Selection", di.QuickAccessPanel.transform).transform;
+        di.QuickAccessInventoryPanel = QuickAccessBar<QuickAccessInventoryPanel>("QuickAccessInventoryPanel", canvas);
+        di.InventoryPopup = Inventory(canvas);
+        di.ShopPopup = Shop(canvas);
+        di.PromoPanel = Panel<PromoPanel>("PromoPanel", canvas);
+        di.gameObject.SetActive(true);
+    }
+
+    static Sprite Icon(string name)
+    {
+        var sprite = BlankSprite();
+        sprite.name = name;
+        return sprite;
+    }
+
+    // A tool held before the camera (inactive until chosen), with its default model and the parent mods' models go under.
+    static void Tool(string name, Camera cam, out GameObject tool, out GameObject model, out Transform parent)
+    {
+        tool = Node(name, cam.transform, false);
+        parent = tool.transform;
+        model = Node("Model", parent);
+    }
+
+    // Five slot buttons (Image) in a row; both bars set the Buttons, Inventory and QuickAccess fields, the injector the rest.
+    static T QuickAccessBar<T>(string name, Transform canvas) where T : Component
+    {
+        var bar = Add<T>(name, canvas);
+        var buttons = new GameObject[5];
+        for (int i = 0; i < 5; i++)
+        {
+            int slot = i;
+            buttons[i] = Rect("Slot" + i, bar.transform, new Vector2(100f * i, 50f), new Vector2(90f, 90f)).gameObject;
+            if (bar is QuickAccessPanel panel) buttons[i].AddComponent<Button>().onClick.AddListener(() => panel.OnButtonClicked(slot));
+        }
+        typeof(T).GetField("Buttons").SetValue(bar, buttons);
+        typeof(T).GetField("EmptyColor").SetValue(bar, Color.clear);
+        typeof(T).GetField("ItemColor").SetValue(bar, Color.white);
+        return bar;
+    }
+
+    // A panel with a child per GameObject, Text, Image, InputField, Transform field it names (inactive, as the game opens it).
+    static T Panel<T>(string name, Transform canvas) where T : Component
+    {
+        var panel = Add<T>(name, canvas, false);
+        foreach (var field in typeof(T).GetFields())
+        {
+            if (field.FieldType == typeof(GameObject)) field.SetValue(panel, Node(field.Name, panel.transform, false));
+            else if (field.FieldType == typeof(Transform) || field.FieldType == typeof(RectTransform)) field.SetValue(panel, Rect(field.Name, panel.transform, Vector2.zero, Vector2.zero).GetComponent(field.FieldType));
+            else if (field.FieldType == typeof(Text) || field.FieldType == typeof(Image) || field.FieldType == typeof(InputField))
+                field.SetValue(panel, Node(field.Name, panel.transform).AddComponent(field.FieldType));
+        }
+        return panel;
+    }
+
+    static InventoryPopup Inventory(Transform canvas)
+    {
+        var inventory = Panel<InventoryPopup>("InventoryPopup", canvas);
+        inventory.FirstButton = Rect("Item", inventory.Content, Vector2.zero, new Vector2(90f, 90f)).gameObject;
+        inventory.FirstButton.AddComponent<Button>();
+        inventory.EmptyColor = Color.clear;
+        inventory.ItemColor = Color.white;
+        Button("AddButton", inventory.transform, inventory.OnAddToQuickAccessClick);
+        Button("CloseButton", inventory.transform, inventory.Close);
+        Button("InventoryButton", canvas, inventory.ShowPopup);
+        return inventory;
+    }
+
+    static ShopPopup Shop(Transform canvas)
+    {
+        var shop = Panel<ShopPopup>("ShopPopup", canvas);
+        var product = Add<ProductButton>("ProductButton", Node("Prefabs", shop.transform, false).transform);
+        product.gameObject.AddComponent<Button>();
+        product.PriceText = Add<Text>("Price", product.transform);
+        product.Picture = Add<Image>("Picture", product.transform);
+        product.Lamp = Node("Lamp", product.transform);
+        product.Discount50 = Node("Discount50", product.transform);
+        shop.ButtonPrefab = product.gameObject;
+        Button("BuyButton", shop.transform, shop.OnBuyClicked);
+        Button("CloseButton", shop.transform, shop.Close);
+        Button("ShopButton", canvas, shop.ShowPopup);
+        return shop;
+    }
+}

@@ -1,0 +1,77 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The world scene as player starts it with no argument ("LevelCore" with "BigWorld"): DependencyInjector composes it.
+public class WorldTests : GameTest
+{
+    static readonly BlockType[] Premium = { BlockType.StrutArcMetal, BlockType.StrutLineMetal, BlockType.Cannon, BlockType.FlashLights,
+        BlockType.Camera, BlockType.TV, BlockType.Sign, BlockType.Barrel, BlockType.HoverEngine, BlockType.SciFiCab, BlockType.VK1_A_Jet,
+        BlockType.StrobeLights, BlockType.SpeechBlock, BlockType.GlassCab1, BlockType.GlassCab2, BlockType.GlassCab3, BlockType.Beacon };
+
+    [Fact]
+    public void WorldSceneRegistersEveryToolFillsTheFreeInventoryAndSetsTheBar()
+    {
+        int exceptions = FrameLoop.ExceptionCount;
+        Program.Start(null);
+        var injector = Object.FindObjectOfType<DependencyInjector>();
+        var build = injector.BuildController;
+        Assert.True(build.gameObject.activeSelf);
+        Assert.Equal(77, build.ToolsControls.Count);
+        Assert.IsType<InteractionController>(build.ToolsControls[BlockType.Hammer]);
+        Assert.IsType<ConnectionScreenController>(build.ToolsControls[BlockType.ConnectionTool]);
+        Assert.IsType<PartChainController>(build.ToolsControls[BlockType.GravityTool]);
+        Assert.IsType<BlockPlacementController>(build.ToolsControls[BlockType.WoodBlock]);
+        Assert.IsType<BlockPlacementHandler>(build.ToolsControls[BlockType.Wheel]);
+        Assert.IsType<PaintGun>(build.ToolsControls[BlockType.PaintOliveGreen]);
+
+        var inventory = injector.QuickAccessPanel.Inventory;
+        Assert.Same(inventory, injector.InventoryPopup.Inventory);
+        Assert.Same(inventory, injector.ShopPopup.Inventory);
+        Assert.Equal(BlockType.Hammer, inventory.Blocks[0].Kind);
+        Assert.Contains(inventory.Blocks, block => block.Kind == BlockType.LogicNxor);
+        Assert.DoesNotContain(inventory.Blocks, block => Premium.Contains(block.Kind));
+
+        var bar = injector.QuickAccessPanel;
+        Assert.Equal(new[] { 31, 0, 1, 2, 5 }.Select(id => id < inventory.Blocks.Count ? id : -1), bar.QuickAccess.Slots);
+        Assert.Equal(bar.QuickAccess.Slots[0] == -1 ? BlockType.Nothing : inventory.Blocks[bar.QuickAccess.Slots[0]].Kind, build.SelectedItemType);
+        Assert.Equal(bar.ItemColor, bar.Buttons[1].GetComponent<Image>().color);
+        Input.SetKey(KeyCode.Alpha2, true);
+        Frames(1);
+        Input.SetKey(KeyCode.Alpha2, false);
+        Assert.Equal(BlockType.Hammer, build.SelectedItemType);
+        Frames(30);
+        Assert.Equal(exceptions, FrameLoop.ExceptionCount);
+    }
+
+    [Fact]
+    public void InventoryDoubleClickPutsThatItemOnTheBar()
+    {
+        Program.Start(null);
+        var injector = Object.FindObjectOfType<DependencyInjector>();
+        var popup = injector.InventoryPopup;
+        var slots = injector.QuickAccessPanel.QuickAccess.Slots;
+        popup.ShowPopup();
+        popup.OnQuickAccessItemRemovedClicked(4);
+        Frames(1);
+        Button Item(int id) => popup.FirstButton.transform.parent.GetChild(id).GetComponent<Button>();
+        Item(7).onClick.Invoke();
+        Item(8).onClick.Invoke();
+        Assert.Equal(-1, slots[4]);
+        Assert.Equal(popup.Inventory.Blocks[8].Label, popup.ItemName.text);
+        Item(8).onClick.Invoke();
+        Assert.Equal(8, slots[4]);
+        Assert.Equal(injector.QuickAccessPanel.ItemColor, injector.QuickAccessPanel.Buttons[4].GetComponent<Image>().color);
+    }
+
+    [Fact]
+    public void AnOwnedPremiumBlockJoinsTheInventory()
+    {
+        ItemCatalog.SharedCatalog.StoreOptionFlag("sci-fi-cab", true);
+        Program.Start(null);
+        var inventory = Object.FindObjectOfType<DependencyInjector>().QuickAccessPanel.Inventory;
+        Assert.Contains(inventory.Blocks, block => block.Kind == BlockType.SciFiCab);
+        Assert.DoesNotContain(inventory.Blocks, block => block.Kind == BlockType.VK1_A_Jet);
+    }
+}
