@@ -144,6 +144,8 @@ public class BuildToolTests : GameTest
         Assert.Equal(ConfigurableJointMotion.Free, free[x != 0 ? 0 : y != 0 ? 1 : 2]);
         Assert.Equal(2, free.Count(m => m == ConfigurableJointMotion.Locked));
         Assert.Equal(ConfigurableJointMotion.Locked, joint.xMotion);
+        // A bearing no engine, seat or controller drives leaves the joint's drive loose.
+        Assert.Equal(GameConfig.LooseJointDrive.positionDamper, joint.angularXDrive.positionDamper);
         var wheelRoot = joint.GetComponent<Root>();
         Assert.Single(wheelRoot.GetMatrix());
         Assert.Single(root.GetMatrix());
@@ -433,6 +435,27 @@ public class BuildToolTests : GameTest
         Assert.Empty(Point(pixel).OtherConnections);
         Assert.Empty(Point(pixel).IncomingConnections);
         Assert.Equal(3, root.GetMatrix().Count);
+    }
+
+    // A delete while one is running waits in the queue; DelayedDeleteRequests runs it in a later physics step.
+    [Fact]
+    public void DeletesDuringADeleteAreQueuedAndRunLater()
+    {
+        StartWorld();
+        var bc = Controller();
+        var blocks = new[] { 0f, 2f, 4f }.Select(x => Put(new Vector3(x, 0f, 0f))).ToArray();
+        Aim(new Vector3(0.25f, 0.5f, 0.25f), Vector3.up);
+        bc.Delete();
+        Frames();
+        Assert.True(bc.IsDeleting);
+        Aim(new Vector3(1.25f, 0.5f, 0.25f), Vector3.up);
+        bc.Delete();
+        Frames();
+        Assert.True(blocks[1] != null);
+        Assert.Single(bc.DeleteByHitInfoRequests);
+        Assert.True(FramesUntil(() => root.GetMatrix().Count == 1 && !bc.IsDeleting, 5f));
+        Assert.Empty(bc.DeleteByHitInfoRequests);
+        Assert.True(blocks[2] != null);
     }
 
     [Fact]
