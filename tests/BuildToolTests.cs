@@ -352,15 +352,16 @@ public class BuildToolTests : GameTest
             bc.SetupTool(type, paint);
             return paint;
         }
-        var first = Paint((BlockType)1);
-        var second = Paint((BlockType)2);
+        // Types without a tool are passed over.
+        var first = Paint((BlockType)5);
+        var second = Paint((BlockType)40);
         var last = Paint((BlockType)(System.Enum.GetValues(typeof(BlockType)).Length - 1));
         bc.Change();
-        Assert.Equal((BlockType)1, bc.SelectedItemType);
+        Assert.Equal((BlockType)5, bc.SelectedItemType);
         Assert.Same(first, announced);
         Assert.True(first.infoPanel.activeSelf);
         bc.Change();
-        Assert.Equal((BlockType)2, bc.SelectedItemType);
+        Assert.Equal((BlockType)40, bc.SelectedItemType);
         Assert.False(first.infoPanel.activeSelf);
         Assert.True(second.infoPanel.activeSelf);
         bc.ChangeReverse();
@@ -371,7 +372,7 @@ public class BuildToolTests : GameTest
         bc.Change();
         Assert.Equal(BlockType.Nothing, bc.SelectedItemType);
         Assert.False(last.infoPanel.activeSelf);
-        bc.Change((BlockType)2);
+        bc.Change((BlockType)40);
         Assert.Same(second, announced);
         Frames(5);
     }

@@ -285,6 +285,7 @@ public class BuildController : MonoBehaviour
     {
         int curId = (int)SelectedItemType;
         int nextId = (curId + 1) % Enum.GetNames(typeof(BlockType)).Length;
+        while (!ToolsControls.ContainsKey((BlockType)nextId)) nextId = (nextId + 1) % Enum.GetNames(typeof(BlockType)).Length;
         GetCurrentTool().ResetPreviews();
         SelectedItemType = (BlockType)nextId;
         GetCurrentTool().ResetActionTimer(ItemData);
@@ -295,6 +296,7 @@ public class BuildController : MonoBehaviour
     {
         int curId = (int)SelectedItemType;
         int nextId = (curId + Enum.GetNames(typeof(BlockType)).Length - 1) % Enum.GetNames(typeof(BlockType)).Length;
+        while (!ToolsControls.ContainsKey((BlockType)nextId)) nextId = (nextId + Enum.GetNames(typeof(BlockType)).Length - 1) % Enum.GetNames(typeof(BlockType)).Length;
         GetCurrentTool().ResetPreviews();
         SelectedItemType = (BlockType)nextId;
         GetCurrentTool().ResetActionTimer(ItemData);
