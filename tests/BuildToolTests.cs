@@ -74,7 +74,7 @@ public class BuildToolTests : GameTest
         {
             // Aim off the face's centre: the preview still snaps to the neighbouring cell.
             Aim(Vector3.one * 0.25f + face * 0.25f + (Vector3.one - new Vector3(Mathf.Abs(face.x), Mathf.Abs(face.y), Mathf.Abs(face.z))) * 0.1f, face);
-            tool.UpdatePlacement();
+            tool.HandleFixedUpdate();
             Assert.True(tool.previewObject.activeSelf);
             Assert.Equal(root.transform.TransformPoint(Vector3.one * 0.25f + face * 0.5f), tool.previewObject.transform.position);
             tool.ProcessPlacementInput();
@@ -98,7 +98,7 @@ public class BuildToolTests : GameTest
         var tool = Handler(BlockType.StoneBlock);
         cam.position = new Vector3(1.1f, 1.7f, 2.3f);
         cam.rotation = Quaternion.LookRotation(Vector3.down);
-        tool.UpdatePlacement();
+        tool.HandleFixedUpdate();
         Assert.Equal(new Vector3(1.25f, 0.25f, 2.25f), tool.previewObject.transform.position);
         tool.ProcessPlacementInput();
         var placed = root.GetComponentInChildren<MultiBlock>();
@@ -134,7 +134,7 @@ public class BuildToolTests : GameTest
 
         var gravityTool = new PartChainController();
         var tool = Handler(BlockType.WoodBlock);
-        tool.UpdatePlacement();
+        tool.HandleFixedUpdate();
         tool.ProcessPlacementInput();
         var joint = block.GetJointBySide(side);
         Assert.NotNull(joint);

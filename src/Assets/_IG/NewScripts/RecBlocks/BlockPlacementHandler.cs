@@ -192,15 +192,15 @@ public class BlockPlacementHandler : ChainedPartBase
             }
         }
     }
-    public override void UpdatePlacement()
+    public override void HandleFixedUpdate()
     {
         placementController.UpdatePlacementPreview();
     }
     public void NotifyPlacerStepTwo()
     {
-        placementController.AdjustRotationUp();
+        placementController.RotateQuarterTurn();
     }
-    public void NotifyPlacerStepThree()
+    public override void UpdatePlacement()
     {
         placementController.RotateQuarterTurn();
     }
@@ -230,6 +230,6 @@ public class BlockPlacementHandler : ChainedPartBase
     }
     public void NotifyPlacerStepSeven()
     {
-        placementController.UpdatePreviewMid();
+        placementController.UpdatePlacementPreview();
     }
 }
