@@ -76,7 +76,7 @@ public class BuildToolTests : GameTest
         {
             // Aim off the face's centre: the preview still snaps to the neighbouring cell.
             Aim(Vector3.one * 0.25f + face * 0.25f + (Vector3.one - new Vector3(Mathf.Abs(face.x), Mathf.Abs(face.y), Mathf.Abs(face.z))) * 0.1f, face);
-            tool.UpdatePlacement();
+            tool.HandleFixedUpdate();
             Assert.True(tool.previewObject.activeSelf);
             Assert.Equal(root.transform.TransformPoint(Vector3.one * 0.25f + face * 0.5f), tool.previewObject.transform.position);
             tool.ProcessPlacementInput();
@@ -100,7 +100,7 @@ public class BuildToolTests : GameTest
         var tool = Handler(BlockType.StoneBlock);
         cam.position = new Vector3(1.1f, 1.7f, 2.3f);
         cam.rotation = Quaternion.LookRotation(Vector3.down);
-        tool.UpdatePlacement();
+        tool.HandleFixedUpdate();
         Assert.Equal(new Vector3(1.25f, 0.25f, 2.25f), tool.previewObject.transform.position);
         tool.ProcessPlacementInput();
         var placed = root.GetComponentInChildren<MultiBlock>();
@@ -136,7 +136,7 @@ public class BuildToolTests : GameTest
 
         var gravityTool = new PartChainController();
         var tool = Handler(BlockType.WoodBlock);
-        tool.UpdatePlacement();
+        tool.HandleFixedUpdate();
         tool.ProcessPlacementInput();
         var joint = block.GetJointBySide(side);
         Assert.NotNull(joint);
@@ -146,6 +146,8 @@ public class BuildToolTests : GameTest
         Assert.Equal(ConfigurableJointMotion.Free, free[x != 0 ? 0 : y != 0 ? 1 : 2]);
         Assert.Equal(2, free.Count(m => m == ConfigurableJointMotion.Locked));
         Assert.Equal(ConfigurableJointMotion.Locked, joint.xMotion);
+        // A bearing no engine, seat or controller drives leaves the joint's drive loose.
+        Assert.Equal(GameConfig.LooseJointDrive.positionDamper, joint.angularXDrive.positionDamper);
         var wheelRoot = joint.GetComponent<Root>();
         Assert.Single(wheelRoot.GetMatrix());
         Assert.Single(root.GetMatrix());
@@ -352,15 +354,16 @@ public class BuildToolTests : GameTest
             bc.SetupTool(type, paint);
             return paint;
         }
-        var first = Paint((BlockType)1);
-        var second = Paint((BlockType)2);
+        // Types without a tool are passed over.
+        var first = Paint((BlockType)5);
+        var second = Paint((BlockType)40);
         var last = Paint((BlockType)(System.Enum.GetValues(typeof(BlockType)).Length - 1));
         bc.Change();
-        Assert.Equal((BlockType)1, bc.SelectedItemType);
+        Assert.Equal((BlockType)5, bc.SelectedItemType);
         Assert.Same(first, announced);
         Assert.True(first.infoPanel.activeSelf);
         bc.Change();
-        Assert.Equal((BlockType)2, bc.SelectedItemType);
+        Assert.Equal((BlockType)40, bc.SelectedItemType);
         Assert.False(first.infoPanel.activeSelf);
         Assert.True(second.infoPanel.activeSelf);
         bc.ChangeReverse();
@@ -371,7 +374,7 @@ public class BuildToolTests : GameTest
         bc.Change();
         Assert.Equal(BlockType.Nothing, bc.SelectedItemType);
         Assert.False(last.infoPanel.activeSelf);
-        bc.Change((BlockType)2);
+        bc.Change((BlockType)40);
         Assert.Same(second, announced);
         Frames(5);
     }
@@ -435,6 +438,27 @@ public class BuildToolTests : GameTest
         Assert.Empty(Point(pixel).OtherConnections);
         Assert.Empty(Point(pixel).IncomingConnections);
         Assert.Equal(3, root.GetMatrix().Count);
+    }
+
+    // A delete while one is running waits in the queue; DelayedDeleteRequests runs it in a later physics step.
+    [Fact]
+    public void DeletesDuringADeleteAreQueuedAndRunLater()
+    {
+        StartWorld();
+        var bc = Controller();
+        var blocks = new[] { 0f, 2f, 4f }.Select(x => Put(new Vector3(x, 0f, 0f))).ToArray();
+        Aim(new Vector3(0.25f, 0.5f, 0.25f), Vector3.up);
+        bc.Delete();
+        Frames();
+        Assert.True(bc.IsDeleting);
+        Aim(new Vector3(1.25f, 0.5f, 0.25f), Vector3.up);
+        bc.Delete();
+        Frames();
+        Assert.True(blocks[1] != null);
+        Assert.Single(bc.DeleteByHitInfoRequests);
+        Assert.True(FramesUntil(() => root.GetMatrix().Count == 1 && !bc.IsDeleting, 5f));
+        Assert.Empty(bc.DeleteByHitInfoRequests);
+        Assert.True(blocks[2] != null);
     }
 
     [Fact]
