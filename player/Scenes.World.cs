@@ -80,6 +80,9 @@ public static partial class Scenes
         di.InventoryPopup = Inventory(canvas);
         di.ShopPopup = Shop(canvas);
         di.PromoPanel = Panel<PromoPanel>("PromoPanel", canvas);
+        Button("ActivateButton", di.PromoPanel.transform, di.PromoPanel.OnActivateClicked);
+        Button("BackButton", di.PromoPanel.transform, di.PromoPanel.OnBackClicked);
+        Button("GiftCodeButton", canvas, () => di.PromoPanel.gameObject.SetActive(true));
         di.gameObject.SetActive(true);
     }
 
