@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using SmartFPController;
 using TouchControlsKit;
 using UnityEngine;
@@ -19,6 +20,60 @@ public static partial class Scenes
         "LogicNxor SimpleModBlock WheelModBlock:WheelMod Timer StrobeLights TV Camera Sign SpeechBlock Barrel GlassCab1 GlassCab2 " +
         "GlassCab3 HoverEngine Beacon").Split(' ');
 
+    // The functional block types' scripts (the controller's on a "Controller" child beside its "ControllerConnection").
+    static readonly Dictionary<BlockType, Type> Scripts = new Dictionary<BlockType, Type>
+    {
+        { BlockType.Engine, typeof(Engine) }, { BlockType.Thruster, typeof(JetEngine) }, { BlockType.VK1_A_Jet, typeof(JetEngine) },
+        { BlockType.DriverSeat, typeof(DriverSeat) }, { BlockType.Sensor, typeof(Sensor) }, { BlockType.PushButton, typeof(PushButton) },
+        { BlockType.Controller, typeof(Controller) }, { BlockType.Cannon, typeof(Cannon) }, { BlockType.FlashLights, typeof(FlashLights) },
+        { BlockType.HoverEngine, typeof(HoverEngine) }, { BlockType.Beacon, typeof(Beacon) }, { BlockType.TV, typeof(ScreenTexture) },
+    };
+
+    // A block prefab's script with the parts its fields name (signal ends, texts, children), and the wiring point
+    // (Connection) of every block that sends or receives signals.
+    static void Functional(MultiBlock mb)
+    {
+        GameObject go = mb.gameObject, part = go;
+        if (Scripts.TryGetValue(mb.ItemType, out Type script))
+        {
+            if (mb.ItemType == BlockType.Controller) part = Node("Controller", go.transform);
+            var component = part.AddComponent(script);
+            foreach (var field in script.GetFields())
+            {
+                if (field.IsStatic || field.GetValue(component) as UnityEngine.Object) continue;
+                if (field.FieldType == typeof(MultiSignalReceiver) || field.FieldType == typeof(SignalSender))
+                    field.SetValue(component, part.GetComponent(field.FieldType) ? part.GetComponent(field.FieldType) : part.AddComponent(field.FieldType));
+                else if (field.FieldType == typeof(TextMesh)) field.SetValue(component, Add<TextMesh>(field.Name, part.transform));
+                else if (field.FieldType == typeof(Transform)) field.SetValue(component, Node(field.Name, part.transform).transform);
+                else if (field.FieldType == typeof(GameObject)) field.SetValue(component, Node(field.Name, part.transform, false));
+            }
+        }
+        if (!go.GetComponentInChildren<MultiSignalReceiver>() && !go.GetComponentInChildren<SignalSender>()) return;
+        var connection = mb.Connection = (part == go ? go : Node("ControllerConnection", go.transform)).AddComponent<Connection>();
+        connection.Type = mb.ItemType;
+        connection.MainObject = part;
+        connection.OtherConnections = new List<Connection>();
+        mb.Connections.Add(connection);
+        if (part.GetComponent<DriverSeat>()) part.GetComponent<DriverSeat>().Connection = connection;
+    }
+
+    // The bearing: its root object holds the bearing (on the Bearing layer, with its rotation icon) and its wiring point.
+    static GameObject BearingPrefab()
+    {
+        var prefab = Node("Bearing", Node("Bearings", null, false).transform);
+        var bearing = Add<Bearing>("Bearing", prefab.transform);
+        bearing.gameObject.layer = LayerMask.NameToLayer("Bearing");
+        bearing.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.8f, 0.8f);
+        bearing.RootObject = prefab;
+        bearing.RotationIcon = Node("RotationIcon", bearing.transform, false);
+        bearing.IndexText = Add<TextMesh>("Index", bearing.transform);
+        var connection = Add<Connection>("BearingConnection", prefab.transform);
+        connection.Type = BlockType.Bearing;
+        connection.MainObject = bearing.gameObject;
+        connection.OtherConnections = new List<Connection>();
+        return prefab;
+    }
+
     static void Injector(Camera cam, Transform canvas)
     {
         var di = Add<DependencyInjector>("DependencyInjector", null, false);
@@ -34,6 +89,7 @@ public static partial class Scenes
             var type = (BlockType)Enum.Parse(typeof(BlockType), pair[0]);
             typeof(DependencyInjector).GetField(pair[pair.Length - 1] + "Prefab").SetValue(di, BlockPrefab(type));
         }
+        di.BearingPrefab = BearingPrefab();
         var previews = Node("Previews").transform;
         foreach (var field in typeof(DependencyInjector).GetFields())
         {

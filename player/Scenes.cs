@@ -432,6 +432,7 @@ public static partial class Scenes
         {
             go.AddComponent<SimpleModBlock>().PlaceHolderCube = Add<MeshRenderer>("PlaceHolderCube", go.transform).gameObject;
         }
+        Functional(mb);
         return go;
     }
 
