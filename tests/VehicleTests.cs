@@ -7,107 +7,87 @@ using Xunit;
 // starts, with the car rig and popups from player's builders and blocks copied from the scene's prefabs.
 public class VehicleTests : GameTest
 {
+    DependencyInjector injector;
     ConnectionRules rules;
     Root root;
 
+    // The world scene as the player starts it; its BuildController's connection rules wire the blocks.
     void StartWorld()
     {
         Program.Start(null);
-        rules = new ConnectionRules { LinePrefab = Scenes.Node("Line", null, false) };
-        rules.LinePrefab.AddComponent<LineRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
-        rules.LinePrefab.AddComponent<LineRendererInit>();
+        injector = Object.FindObjectOfType<DependencyInjector>();
+        rules = injector.BuildController.ItemsConnector;
+        // The scene's line prefab lacks the material and LineRendererInit that ConnectionRules.DrawLine sets.
+        Part<LineRenderer>(rules.LinePrefab).sharedMaterial = new Material(Shader.Find("Standard"));
+        Part<LineRendererInit>(rules.LinePrefab);
         root = new GameObject("object").AddComponent<Root>();
         root.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+        root.transform.position = new Vector3(0f, 50f, 0f);
         Frames();
     }
 
-    // The part of a block prefab the scene holds for its type (kept if the prefab already has it).
     static T Part<T>(GameObject go) where T : Component => go.GetComponent<T>() ? go.GetComponent<T>() : go.AddComponent<T>();
 
-    // As BuildController places a block: a copy of the prefab (with its wiring point) under the root.
-    MultiBlock Place(BlockType type, float x, System.Action<GameObject> prefabParts = null)
+    // As BuildController places a block: a copy of the scene's prefab under the root (the prefab given what its model
+    // carries and the scene's placeholder lacks: a box collider, the parts named).
+    MultiBlock Place(BlockType type, float x, System.Action<GameObject> missingParts = null)
     {
         var prefab = Scenes.BlockPrefab(type);
-        var connection = Part<Connection>(prefab);
-        connection.Type = type;
-        connection.MainObject = prefab;
-        connection.OtherConnections ??= new System.Collections.Generic.List<Connection>();
-        prefabParts?.Invoke(prefab);
+        Part<BoxCollider>(prefab).size = Vector3.one * 0.5f;
+        var block = prefab.GetComponent<MultiBlock>();
+        if (!block.Connection)
+        {
+            // The wiring point the scene's prefab builder means to give (its check skips the seat and the inactive prefab).
+            var part = prefab.transform.Find("Controller") ? prefab.transform.Find("Controller").gameObject : prefab;
+            var connection = block.Connection = (part == prefab ? prefab : Scenes.Node("ControllerConnection", prefab.transform)).AddComponent<Connection>();
+            connection.Type = type;
+            connection.MainObject = part;
+            connection.OtherConnections = new System.Collections.Generic.List<Connection>();
+            if (part.GetComponent<DriverSeat>()) part.GetComponent<DriverSeat>().Connection = connection;
+        }
+        missingParts?.Invoke(prefab);
         var mb = Object.Instantiate(prefab, root.transform.TransformPoint(new Vector3(x, 0f, 0f)), root.transform.rotation, root.transform).GetComponent<MultiBlock>();
         mb.SetRoot(root);
         root.PutAndRecalculateMass(mb, true);
         return mb;
     }
 
-    MultiBlock Seat(float x) => Place(BlockType.DriverSeat, x, go =>
-    {
-        var seat = Part<DriverSeat>(go);
-        seat.Connection = go.GetComponent<Connection>();
-        seat.FirstPersonCamera = go.transform.Find("Head") ?? Scenes.Node("Head", go.transform).transform;
-    });
-
-    MultiBlock Engine(float x) => Place(BlockType.Engine, x, go => Part<Engine>(go).SignalReceiver = Part<MultiSignalReceiver>(go));
-
-    MultiBlock PushButton(float x) => Place(BlockType.PushButton, x, go =>
-    {
-        Part<PushButton>(go).SignalSender = Part<SignalSender>(go);
-        go.GetComponent<PushButton>().IndexText = Part<TextMesh>(go);
-    });
-
-    // A bearing on the block's right side, jointed to a wheel root, with its wiring point.
+    // A bearing on the block's right side, jointed to a wheel, from the scene's bearing prefab.
     Bearing Bearing(MultiBlock on)
     {
-        var bearing = Scenes.Add<Bearing>("Bearing", on.transform);
+        var bearing = Object.Instantiate(injector.BearingPrefab, on.transform).GetComponentInChildren<Bearing>();
         bearing.ParentBlock = on.Blocks[0];
         bearing.Side = BearingSide.Right;
-        bearing.RotationIcon = Scenes.Node("RotationIcon", bearing.transform, false);
-        bearing.IndexText = bearing.gameObject.AddComponent<TextMesh>();
-        var connection = Scenes.Add<Connection>("BearingConnection", bearing.transform);
-        connection.Type = BlockType.Bearing;
-        connection.MainObject = bearing.gameObject;
-        connection.OtherConnections = new System.Collections.Generic.List<Connection>();
         var joint = root.gameObject.AddComponent<ConfigurableJoint>();
         joint.connectedBody = new GameObject("wheel").AddComponent<Rigidbody>();
         on.Blocks[0].SetJointBySide(BearingSide.Right, joint);
         return bearing;
     }
 
-    static Connection Wire(Component c) => c.GetComponentsInChildren<Connection>().First(k => k.MainObject == c.gameObject);
+    static Connection Wire(Component c) => c is Bearing b ? b.RootObject.GetComponentInChildren<Connection>() : c.GetComponentInParent<MultiBlock>().Connection;
 
-    // The rig DependencyInjector joins: the first-person player, the follow camera, the car's HUD and its controller.
-    CarController Rig()
+    // Aims the scene's BuildController at the seat from two metres behind it and presses "enter vehicle".
+    void Enter(DriverSeat seat)
     {
-        var car = Scenes.Add<CarController>("CarController", null, false);
-        car.CamerasManager = new GameObject("Cameras").AddComponent<VehicleCameraController>();
-        car.CamerasManager.AerialCamera = Scenes.Node("Player");
-        car.CamerasManager.CharacterObject = Scenes.Node("CharacterUI");
-        car.CamerasManager.FollowCameraObject = Scenes.CarCamera();
-        car.CamerasManager.CarUIObject = Scenes.CarUIObject();
-        car.CamerasManager.CarObject = car.gameObject;
-        return car;
-    }
-
-    // As BuildController.EnterVehicleClicked does for the seat at aim.
-    static void Enter(CarController car, DriverSeat seat)
-    {
-        car.Init(seat);
-        car.CamerasManager.AttachCarWithInitFollowAllOff(seat.transform);
+        var build = injector.BuildController;
+        build.transform.SetPositionAndRotation(seat.transform.position + new Vector3(0.25f, 0.25f, -2f), Quaternion.identity);
+        build.EnterVehicleClicked();
     }
 
     [Fact]
     public void InTheSeatWDrivesTheWiredEngineAndItsBearingAndQGetsOut()
     {
         StartWorld();
-        var seat = Seat(0f).GetComponent<DriverSeat>();
-        var engine = Engine(0.5f).GetComponent<Engine>();
+        var seat = Place(BlockType.DriverSeat, 0f).GetComponent<DriverSeat>();
+        var engine = Place(BlockType.Engine, 0.5f).GetComponent<Engine>();
         var bearing = Bearing(Place(BlockType.WoodBlock, 1f));
         var steer = Bearing(Place(BlockType.WoodBlock, 2f));
         rules.RaiseConnect(Wire(seat), Wire(engine));
         rules.RaiseConnect(Wire(engine), Wire(bearing));
         rules.RaiseConnect(Wire(seat), Wire(steer));
         engine.BaseSpeed = 10f;
-        var car = Rig();
-        Enter(car, seat);
+        var car = injector.CarController;
+        Enter(seat);
         Assert.True(car.CamerasManager.CarUIObject.activeSelf);
         Assert.False(car.CamerasManager.AerialCamera.activeSelf);
         Assert.Same(seat.transform, car.CamerasManager.FollowCameraObject.GetComponent<SmoothFollow>().target);
@@ -139,33 +119,33 @@ public class VehicleTests : GameTest
     public void CarUIHasAButtonPerWiredSwitchAndPushButtonAndTheCameraButtonCyclesModes()
     {
         StartWorld();
-        var seat = Seat(0f).GetComponent<DriverSeat>();
+        var seat = Place(BlockType.DriverSeat, 0f).GetComponent<DriverSeat>();
         var sw = Place(BlockType.Switch, 0.5f).GetComponent<Switcher>();
-        var push = PushButton(1f).GetComponent<PushButton>();
+        var push = Place(BlockType.PushButton, 1f).GetComponent<PushButton>();
         rules.RaiseConnect(Wire(sw), Wire(seat));
         rules.RaiseConnect(Wire(push), Wire(seat));
-        var car = Rig();
-        Enter(car, seat);
+        var car = injector.CarController;
+        Enter(seat);
         var ui = car.CamerasManager.CarUIObject.GetComponent<CarUI>();
         Assert.Equal(2, ui.ButtonsRoot.childCount);
-        Assert.True(Program.Click("CarUI/Buttons/SwitcherButton(Clone)"));
+        Assert.True(Program.Click("Canvas/CarUI/Buttons/SwitcherButton(Clone)"));
         Assert.True(sw.IsOn);
         Assert.Equal(Color.green, ui.ButtonsRoot.GetChild(0).GetComponent<Image>().color);
-        Assert.True(Program.Touch("CarUI/Buttons/PushButton2", true, Vector2.zero));
+        Assert.True(Program.Touch("Canvas/CarUI/Buttons/PushButton2", true, Vector2.zero));
         Frames(2);
         Assert.True(push.IsOn);
-        Program.Touch("CarUI/Buttons/PushButton2", false, Vector2.zero);
+        Program.Touch("Canvas/CarUI/Buttons/PushButton2", false, Vector2.zero);
         Frames(2);
         Assert.False(push.IsOn);
 
         var follow = car.CamerasManager.FollowCameraObject.GetComponent<SmoothFollow>();
-        Program.Click("CarUI/ZoomButtons/ZoomOut");
+        Program.Click("Canvas/CarUI/ZoomButtons/ZoomOut");
         Assert.Equal(1.1f, follow.ZoomMultiplierSmooth, 3);
-        Program.Click("CarUI/CameraButton");
+        Program.Click("Canvas/CarUI/CameraButton");
         Assert.Equal(CarUI.CameraMode.FirstPerson, ui.CurrentCameraMode);
         Assert.Same(seat.FirstPersonCamera, follow.transform.parent);
         Assert.False(follow.enabled);
-        Program.Click("CarUI/CameraButton");
+        Program.Click("Canvas/CarUI/CameraButton");
         Assert.Equal(CarUI.CameraMode.SmoothFollow, ui.CurrentCameraMode);
         Assert.True(follow.enabled);
         // The reset toggle that a loaded save and the exits use switches the same way.
@@ -181,9 +161,9 @@ public class VehicleTests : GameTest
     public void ConnectionRulesRefusesLinksItHasNoRuleForOrNoRoomFor()
     {
         StartWorld();
-        var seat = Seat(0f).GetComponent<DriverSeat>();
-        var engine = Engine(0.5f).GetComponent<Engine>();
-        var other = Engine(1f).GetComponent<Engine>();
+        var seat = Place(BlockType.DriverSeat, 0f).GetComponent<DriverSeat>();
+        var engine = Place(BlockType.Engine, 0.5f).GetComponent<Engine>();
+        var other = Place(BlockType.Engine, 1f).GetComponent<Engine>();
         var pixel = Place(BlockType.Pixel, 1.5f).GetComponent<Pixel>();
         Assert.False(rules.HasHandler(Wire(seat), Wire(pixel)));
         Assert.True(rules.HasHandler(Wire(engine), Wire(seat)));
@@ -205,11 +185,9 @@ public class VehicleTests : GameTest
     public void EachSetupPopupsChangeReachesItsBlock()
     {
         StartWorld();
-        var canvas = Scenes.Node("Canvas").transform;
-        Scenes.SetupPopups(canvas);
-        T Popup<T>() where T : Component => canvas.Find(typeof(T).Name).GetComponent<T>();
+        T Popup<T>() where T : Component => GameObject.Find("Canvas").transform.Find(typeof(T).Name).GetComponent<T>();
 
-        var engine = Engine(0f).GetComponent<Engine>();
+        var engine = Place(BlockType.Engine, 0f).GetComponent<Engine>();
         Popup<EngineSetupPopup>().ShowPopup(engine);
         Input.SetKey(KeyCode.X, true);
         Frames();
@@ -217,15 +195,7 @@ public class VehicleTests : GameTest
         Assert.Equal(2f, engine.BaseSpeed);
         Assert.Equal(2f, engine.CurrentSpeed);
 
-        var jet = Place(BlockType.Thruster, 0.5f, go =>
-        {
-            var part = Part<JetEngine>(go);
-            part.SignalReceiver = Part<MultiSignalReceiver>(go);
-            part.MultiBlock = go.GetComponent<MultiBlock>();
-            part.FlameEffect = go.transform.Find("Flame")?.gameObject ?? Scenes.Node("Flame", go.transform, false);
-            part.ForceDir = go.transform;
-            part.AudioSource = Part<AudioSource>(go);
-        }).GetComponent<JetEngine>();
+        var jet = Place(BlockType.Thruster, 0.5f, go => go.GetComponent<JetEngine>().AudioSource = Part<AudioSource>(go)).GetComponent<JetEngine>();
         Popup<JetEngineSetupPopup>().ShowPopup(jet);
         Popup<JetEngineSetupPopup>().Slider.value = 7f;
         Assert.Equal(7f, jet.Throttle);
@@ -246,11 +216,7 @@ public class VehicleTests : GameTest
         speech.SignalReceiver.InvokeSignalReceived(true, System.Guid.NewGuid());
         Assert.Equal("good morning", Caldanor.Klattersynth.SpeechSynth.Spoken.Last());
 
-        var sign = Place(BlockType.Sign, 2f, go =>
-        {
-            Part<Sign>(go).TextUI = Part<Text>(go);
-            go.GetComponent<Sign>().BackgroundRenderer = go.GetComponentInChildren<MeshRenderer>(true);
-        }).GetComponent<Sign>();
+        var sign = Place(BlockType.Sign, 2f).GetComponent<Sign>();
         sign.TextColor = Color.black;
         sign.BackgroundColor = Color.yellow;
         Popup<SignSetupPopup>().ShowPopup(sign);
@@ -261,7 +227,7 @@ public class VehicleTests : GameTest
         Assert.Equal(Color.black, sign.TextColor);
 
         var bearing = Bearing(Place(BlockType.WoodBlock, 3f));
-        var controller = Place(BlockType.Controller, 2.5f, go => Part<Controller>(go).SignalReceiver = Part<MultiSignalReceiver>(go)).GetComponent<Controller>();
+        var controller = Place(BlockType.Controller, 2.5f).GetComponentInChildren<Controller>();
         rules.RaiseConnect(Wire(controller), Wire(bearing));
         var controllerPopup = Popup<ControllerSetupPopup>();
         controllerPopup.ShowPopup(controller);
@@ -274,11 +240,11 @@ public class VehicleTests : GameTest
         Assert.True(controller.IsLooped);
         Assert.False(controllerPopup.gameObject.activeSelf);
 
-        var hover = Place(BlockType.HoverEngine, 3.5f, go => Part<HoverEngine>(go).SignalReceiver = Part<MultiSignalReceiver>(go)).GetComponent<HoverEngine>();
+        var hover = Place(BlockType.HoverEngine, 3.5f).GetComponent<HoverEngine>();
         Popup<HoverEngineSetupPopup>().ShowPopup(hover);
         Popup<HoverEngineSetupPopup>().Slider.value = 5f;
         Assert.Equal(2.5f, hover.HoverLevel);
-        var sensor = Place(BlockType.Sensor, 4f, go => Part<Sensor>(go).SignalSender = Part<SignalSender>(go)).GetComponent<Sensor>();
+        var sensor = Place(BlockType.Sensor, 4f).GetComponent<Sensor>();
         Popup<SensorSetupPopup>().ShowPopup(sensor);
         Popup<SensorSetupPopup>().Slider.value = 8f;
         Program.Click("Canvas/SensorSetupPopup/ModeButton");
