@@ -33,7 +33,8 @@ public class VehicleTests : GameTest
     MultiBlock Place(BlockType type, float x, System.Action<GameObject> missingParts = null)
     {
         var prefab = Scenes.BlockPrefab(type);
-        Part<BoxCollider>(prefab).size = Vector3.one * 0.5f;
+        var model = prefab.transform.Find("Controller") ? prefab.transform.Find("Controller").gameObject : prefab;
+        Part<BoxCollider>(model).size = Vector3.one * 0.5f;
         var block = prefab.GetComponent<MultiBlock>();
         if (!block.Connection)
         {
@@ -66,12 +67,18 @@ public class VehicleTests : GameTest
 
     static Connection Wire(Component c) => c is Bearing b ? b.RootObject.GetComponentInChildren<Connection>() : c.GetComponentInParent<MultiBlock>().Connection;
 
-    // Aims the scene's BuildController at the seat from two metres behind it and presses "enter vehicle".
+    // Aims the scene's BuildController at the block from two metres in front of it; a physics step shows its context buttons.
+    void Aim(Component block)
+    {
+        injector.BuildController.transform.SetPositionAndRotation(block.transform.position + new Vector3(0f, 0f, -2f), Quaternion.identity);
+        Frames(3);
+    }
+
+    // Aims at the seat and clicks "enter vehicle".
     void Enter(DriverSeat seat)
     {
-        var build = injector.BuildController;
-        build.transform.SetPositionAndRotation(seat.transform.position + new Vector3(0.25f, 0.25f, -2f), Quaternion.identity);
-        build.EnterVehicleClicked();
+        Aim(seat);
+        Assert.True(Program.Click("Canvas/EnterVehicleButton"));
     }
 
     [Fact]
@@ -186,9 +193,17 @@ public class VehicleTests : GameTest
     {
         StartWorld();
         T Popup<T>() where T : Component => GameObject.Find("Canvas").transform.Find(typeof(T).Name).GetComponent<T>();
+        // Aim at the block, click its context button: its popup opens for it.
+        T Open<T>(Component block, string button) where T : Component
+        {
+            Aim(block);
+            Assert.True(Program.Click("Canvas/" + button));
+            Assert.True(Popup<T>().gameObject.activeSelf);
+            return Popup<T>();
+        }
 
         var engine = Place(BlockType.Engine, 0f).GetComponent<Engine>();
-        Popup<EngineSetupPopup>().ShowPopup(engine);
+        Open<EngineSetupPopup>(engine, "SetupEngineButton");
         Input.SetKey(KeyCode.X, true);
         Frames();
         Input.SetKey(KeyCode.X, false);
@@ -196,19 +211,17 @@ public class VehicleTests : GameTest
         Assert.Equal(2f, engine.CurrentSpeed);
 
         var jet = Place(BlockType.Thruster, 0.5f, go => go.GetComponent<JetEngine>().AudioSource = Part<AudioSource>(go)).GetComponent<JetEngine>();
-        Popup<JetEngineSetupPopup>().ShowPopup(jet);
-        Popup<JetEngineSetupPopup>().Slider.value = 7f;
+        Open<JetEngineSetupPopup>(jet, "SetupJetEngineButton").Slider.value = 7f;
         Assert.Equal(7f, jet.Throttle);
 
         var timer = Place(BlockType.Timer, 1f).GetComponent<Timer>();
-        Popup<TimerSetupPopup>().ShowPopup(timer);
+        Open<TimerSetupPopup>(timer, "SetupTimerButton");
         Popup<TimerSetupPopup>().SecondsSlider.value = 2f;
         Popup<TimerSetupPopup>().TicksSlider.value = 5f;
         Assert.Equal(85, timer.BufferSize);
 
         var speech = Place(BlockType.SpeechBlock, 1.5f).GetComponent<SpeechBlock>();
-        var speechPopup = Popup<SpeechSetupPopup>();
-        speechPopup.ShowPopup(speech);
+        var speechPopup = Open<SpeechSetupPopup>(speech, "SetupSpeechButton");
         Program.Type("Canvas/SpeechSetupPopup/InputField", "good morning");
         speechPopup.BaseFrequencySlider.value = 300f;
         speechPopup.VoiceDropDown.value = 2;
@@ -219,7 +232,7 @@ public class VehicleTests : GameTest
         var sign = Place(BlockType.Sign, 2f).GetComponent<Sign>();
         sign.TextColor = Color.black;
         sign.BackgroundColor = Color.yellow;
-        Popup<SignSetupPopup>().ShowPopup(sign);
+        Open<SignSetupPopup>(sign, "SetupSignButton");
         Program.Click("Canvas/SignSetupPopup/BackgroundColorButton");
         Assert.Equal((Color32)Color.yellow, CyraVia.UI.UI_ColorPicker.ShownColor);
         CyraVia.UI.UI_ColorPicker.Choose(Color.cyan);
@@ -229,8 +242,7 @@ public class VehicleTests : GameTest
         var bearing = Bearing(Place(BlockType.WoodBlock, 3f));
         var controller = Place(BlockType.Controller, 2.5f).GetComponentInChildren<Controller>();
         rules.RaiseConnect(Wire(controller), Wire(bearing));
-        var controllerPopup = Popup<ControllerSetupPopup>();
-        controllerPopup.ShowPopup(controller);
+        var controllerPopup = Open<ControllerSetupPopup>(controller, "SetupControllerButton");
         Program.Click("Canvas/ControllerSetupPopup/Scroll/Content/ItemsPanel/Items/Row(Clone)/Rotation1");
         Program.Click("Canvas/ControllerSetupPopup/EditButtons/IncButton");
         Program.Click("Canvas/ControllerSetupPopup/EditButtons/IncButton");
@@ -241,12 +253,10 @@ public class VehicleTests : GameTest
         Assert.False(controllerPopup.gameObject.activeSelf);
 
         var hover = Place(BlockType.HoverEngine, 3.5f).GetComponent<HoverEngine>();
-        Popup<HoverEngineSetupPopup>().ShowPopup(hover);
-        Popup<HoverEngineSetupPopup>().Slider.value = 5f;
+        Open<HoverEngineSetupPopup>(hover, "SetupHoverEngineButton").Slider.value = 5f;
         Assert.Equal(2.5f, hover.HoverLevel);
         var sensor = Place(BlockType.Sensor, 4f).GetComponent<Sensor>();
-        Popup<SensorSetupPopup>().ShowPopup(sensor);
-        Popup<SensorSetupPopup>().Slider.value = 8f;
+        Open<SensorSetupPopup>(sensor, "SetupSensorButton").Slider.value = 8f;
         Program.Click("Canvas/SensorSetupPopup/ModeButton");
         Assert.Equal((8, true), (sensor.RayLength, sensor.SwitchMode));
     }
