@@ -133,10 +133,11 @@ public class ModsTests : GameTest
         return root;
     }
 
-    // As the placers do: a copy of the prefab under the root, put into it; a mod block then gets its uuid, Init and onPlace.
+    // As the placers do: a copy of the prefab under the root (in the middle of grid cell x), put into it; a mod block then
+    // gets its uuid, Init and onPlace.
     static MultiBlock Place(Root root, BlockType type, float x, string uuid = null)
     {
-        var go = UnityEngine.Object.Instantiate(Scenes.BlockPrefab(type), root.transform.TransformPoint(new Vector3(x, 0f, 0f)), root.transform.rotation, root.transform);
+        var go = UnityEngine.Object.Instantiate(Scenes.BlockPrefab(type), root.transform.TransformPoint(new Vector3(x + 0.25f, 0.25f, 0.25f)), root.transform.rotation, root.transform);
         var mb = go.GetComponent<MultiBlock>();
         mb.SetRoot(root);
         root.PutAndRecalculateMass(mb, true);
@@ -191,12 +192,14 @@ public class ModsTests : GameTest
     [Fact]
     public void EsSetsASignsTextAndASwitchsState()
     {
-        WriteMod("function onPlace()\n local p = es.MultiBlock.Position\n print(p[1] .. ' ' .. p[2])\n" +
+        WriteMod("function onPlace()\n local p = es.MultiBlock.Position\n print(string.format('%.3f %.3f', p[1], p[3]))\n" +
             " es.Root.GetBlock(sign[1], sign[2], sign[3]).MultiBlock.Sign.Text = 'from lua'\n" +
-            " local sw = es.Root.GetBlock(switch[1], switch[2], switch[3]).MultiBlock.Switch\n sw.IsOn = not sw.IsOn\nend");
+            " local sw = es.Root.GetBlock(switch[1], switch[2], switch[3]).MultiBlock.Switch\n sw.IsOn = not sw.IsOn\n" +
+            " print(es.MultiBlock.Blocks[1].RightBlock.Type)\nend");
         var root = StartWorld();
+        root.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
         ModLoader.LoadMods(new BlockRegistry());
-        var sign = Place(root, BlockType.Sign, 1f);
+        var sign = Place(root, BlockType.Sign, 0.5f);
         var sw = Place(root, BlockType.Switch, 2f);
         var mod = Place(root, BlockType.SimpleModBlock, 0f, "crate-1");
         Point at(MultiBlock m) => m.Blocks[0].PointInRoot;
@@ -204,10 +207,37 @@ public class ModsTests : GameTest
         script.Globals["sign"] = new[] { at(sign).X, at(sign).Y, at(sign).Z };
         script.Globals["switch"] = new[] { at(sw).X, at(sw).Y, at(sw).Z };
         mod.GetComponent<LuaScriptHolder>().OnPlace();
-        Assert.Equal("LUA: " + mod.transform.position.x + " " + mod.transform.position.y, lua.Last());
+        Assert.Equal(string.Format(System.Globalization.CultureInfo.InvariantCulture, "LUA: {0:F3} {1:F3}", mod.transform.position.x, mod.transform.position.z), lua[lua.Count - 2]);
+        Assert.Equal("LUA: Sign", lua.Last());
         Assert.Equal("from lua", sign.GetComponent<Sign>().Text);
         Assert.Equal("from lua", sign.GetComponent<Sign>().TextUI.text);
         Assert.True(sw.GetComponent<Switcher>().IsOn);
         Assert.True(sw.GetComponent<SignalSender>().IsSignalActive);
+    }
+
+    [Fact]
+    public void ToolZipReplacesTheHammersModel()
+    {
+        StartWorld();
+        Directory.CreateDirectory(Path.Combine(ModsPath, "tools"));
+        File.WriteAllBytes(Path.Combine(ModsPath, "tools", "hammertool.zip"), Zip(new Dictionary<string, string>
+        {
+            ["tool.json"] = "{\"icon\":\"icon.png\",\"mesh\":\"hammer.obj\",\"name\":\"Mallet\",\"author\":\"me\",\"version\":\"2\",\"scale\":2,\"smoothness\":0.3}",
+            ["hammer.obj"] = "v 0 0 0\nv 1 0 0\nv 0 1 0\nf 1 2 3\n",
+        }));
+        GameObject Tool(string name) => new GameObject(name);
+        var hammer = Tool("Hammer");
+        var hammerParent = Tool("HammerParent").transform;
+        var hammerItem = new BlockData { Kind = BlockType.Hammer, Label = "Hammer" };
+        var connectionItem = new BlockData { Label = "Connection" };
+        ModLoader.LoadTools(null, Tool("Connection"), Tool("ConnectionParent").transform, connectionItem, hammer, hammerParent, hammerItem, Tool("Gravity"), Tool("GravityParent").transform, new BlockData());
+        Assert.False(hammer.activeSelf);
+        Transform model = hammerParent.GetChild(0);
+        Assert.Equal(Vector3.one * 2f, model.localScale);
+        Assert.Equal(3, model.GetComponent<MeshFilter>().sharedMesh.vertexCount);
+        Assert.Equal(0.3f, model.GetComponent<MeshRenderer>().material.GetFloat("_Glossiness"));
+        Assert.Equal(("Mallet", "by me ver: 2", true), (hammerItem.Label, hammerItem.Description, hammerItem.IsModded));
+        Assert.EndsWith("mods/tools/cache/hammertool/icon.png", hammerItem.ResourcePath);
+        Assert.Equal(("Connection", false), (connectionItem.Label, connectionItem.IsModded));
     }
 }
