@@ -78,6 +78,7 @@ public static partial class Scenes
     {
         var di = Add<DependencyInjector>("DependencyInjector", null, false);
         Transform player = cam.transform.parent;
+        player.gameObject.layer = LayerMask.NameToLayer("Ignore Raycast");
         di.Camera = cam;
         di.FirstPersonController = player.GetComponent<FirstPersonController>();
         di.SmartInputManager = player.GetComponent<SmartInputManager>();
@@ -97,7 +98,7 @@ public static partial class Scenes
             {
                 var preview = Node(field.Name, previews, false);
                 preview.AddComponent<Preview>().Models = Node("Models", preview.transform).transform;
-                preview.AddComponent<MirrorPositionRotation>();
+                if (field.Name == "DragArrow") preview.AddComponent<MirrorPositionRotation>();
                 field.SetValue(di, preview);
             }
             else if (field.FieldType == typeof(Sprite)) field.SetValue(di, Icon(field.Name));
@@ -128,6 +129,9 @@ public static partial class Scenes
         di.CarUI = CarUIObject(canvas);
         di.CharacterUI = TouchControls().gameObject;
         di.CrouchButton = di.CharacterUI.transform.Find(new SmartInputManager.Actions().crouch).GetComponent<TCKButton>();
+        var actions = new SmartInputManager.Actions();
+        float x = 0f;
+        foreach (string action in new[] { actions.place, actions.delete, actions.change, actions.changeReverse }) TouchButton(action, di.CharacterUI.transform, x += 100f).transform.position += Vector3.up * 200f;
         di.GravityToolGUI = Add<GravityToolGUI>("GravityToolGUI", canvas, false);
         di.GravityToolGUI.Camera = cam.transform;
         di.QuickAccessPanel = QuickAccessBar<QuickAccessPanel>("QuickAccessPanel", canvas);

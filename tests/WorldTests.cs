@@ -66,6 +66,17 @@ public class WorldTests : GameTest
     }
 
     [Fact]
+    public void TheBarsBlockGoesOnTheTerrainFromTheTouchButtons()
+    {
+        Program.Start(null);
+        foreach (string line in new[] { "wait 20", "look 0 -40", "wait 5", "press TouchControls/Place", "lift TouchControls/Place", "wait 10",
+            "press TouchControls/Place", "lift TouchControls/Place", "wait 5" }) Program.Execute(line);
+        var placed = LevelSaver.Instance.MainRoot.GetComponentInChildren<MultiBlock>();
+        Assert.Equal(BlockType.MetalBlock, placed.ItemType);
+        Assert.Same(LevelSaver.Instance.MainRoot, placed.Root);
+    }
+
+    [Fact]
     public void AnOwnedPremiumBlockJoinsTheInventory()
     {
         ItemCatalog.SharedCatalog.StoreOptionFlag("sci-fi-cab", true);
