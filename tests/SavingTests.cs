@@ -11,8 +11,15 @@ using UnityEngine.UI;
 using Xunit;
 
 // Save and load (jobs 14, 15, 16, 2): LevelSaver's file, the slot list, the shared levels, the new-world screen.
-public class SavingTests : GameTest
+public class SavingTests : GameTest, IDisposable
 {
+    // LevelSaver is a plain singleton: a level left loaded here would be rebuilt by the next test's world scene.
+    public new void Dispose()
+    {
+        LevelSaver.Instance.CurrentLevel = null;
+        base.Dispose();
+    }
+
     // As BuildController places a block: a copy of the prefab under the root, then Root.PutAndRecalculateMass.
     static MultiBlock Place(Root root, BlockType type, float x)
     {
@@ -29,7 +36,7 @@ public class SavingTests : GameTest
         c.GUID = Guid.NewGuid();
         c.Type = mb.ItemType;
         c.OtherConnections = new System.Collections.Generic.List<Connection>();
-        mb.Connections.Add(c);
+        mb.Connection = c;
         return c;
     }
 
@@ -120,7 +127,8 @@ public class SavingTests : GameTest
         Assert.Equal(3, sw.Switch.Index);
         var timer = level.GroundRoot.Multiblocks.Single(m => m.ItemType == BlockType.Timer);
         Assert.NotNull(timer.Timer);
-        Assert.Equal(timer.Connections.Single().GUID, sw.Connections.Single().OutgoingConnections.Single());
+        Assert.Equal(timer.Connection.GUID, sw.Connection.OutgoingConnections.Single());
+        Assert.Equal(0, timer.Connection.ConnectionsCount);
         var bearing = level.GroundRoot.Bearings.Single();
         Assert.Equal(BearingSide.Up, bearing.Side);
         Assert.Equal(car.GUID.ToString(), bearing.UpJointGUID);
@@ -155,6 +163,30 @@ public class SavingTests : GameTest
         panel.BetterTexturesToggle.isOn = false;
         panel.gameObject.SetActive(true);
         Assert.True(panel.BetterTexturesToggle.isOn);
+    }
+
+    [Fact]
+    public void WorldRebuildsTheSavedLevel()
+    {
+        Program.Start(null);
+        var saver = LevelSaver.Instance;
+        var ground = saver.MainRoot;
+        saver.SaveName = "Rebuilt";
+        Place(ground, BlockType.Cube, 0f);
+        Place(ground, BlockType.WoodBlock, 0.5f);
+        var car = NewRoot("object", new Vector3(3f, 1f, 0f));
+        Place(car, BlockType.StoneBlock, 0f);
+        Frames();
+        string path = saver.SaveLegacyLevel();
+        saver.LoadLevelFromFile(path, UnityEngine.Object.FindObjectOfType<DependencyInjector>());
+        Assert.True(FramesUntil(() => saver.MainRoot != ground && UnityEngine.Object.FindObjectOfType<DependencyInjector>() != null));
+        var di = UnityEngine.Object.FindObjectOfType<DependencyInjector>();
+        Assert.True(FramesUntil(() => !di.LoadingPanel.activeSelf, 10f));
+        Assert.Equal(new[] { BlockType.Cube, BlockType.WoodBlock }, saver.MainRoot.GetComponentsInChildren<MultiBlock>().Select(b => b.ItemType).OrderBy(t => t));
+        var loaded = UnityEngine.Object.FindObjectsOfType<Root>().Single(r => r.name == "object");
+        Assert.Equal(car.GUID, loaded.GUID);
+        Assert.Equal(new Vector3(3f, 1f, 0f), loaded.transform.position);
+        Assert.Equal(BlockType.StoneBlock, loaded.GetComponentInChildren<MultiBlock>().ItemType);
     }
 
     [Fact]
@@ -345,7 +377,7 @@ public class SavingTests : GameTest
         saver.QuickAccess = new SlotAllocator();
         saver.PartSelector = new GameObject("PartSelector").AddComponent<VehicleCameraController>();
         Frames();
-        Place(ground, BlockType.Switch, 0f);
+        Place(ground, BlockType.WoodBlock, 0f);
         Assert.Equal("theme: House", manager.ThemeText.text);
 
         Assert.True(FramesUntil(() => manager.WinnerText.gameObject.activeSelf, 30f));
@@ -354,7 +386,7 @@ public class SavingTests : GameTest
         var upload = uploads.Single();
         Assert.StartsWith(saver.SaveName, upload.Key);
         var level = JsonConvert.DeserializeObject<LevelSave>(FileCompression.DecompressBytesToString(upload.Value));
-        Assert.Equal(BlockType.Switch, level.GroundRoot.Multiblocks.Single().ItemType);
+        Assert.Equal(BlockType.WoodBlock, level.GroundRoot.Multiblocks.Single().ItemType);
         Assert.True(FramesUntil(() => saver.CurrentLevel != null && saver.CurrentLevel.GroundRoot.Multiblocks.Count == 1));
     }
 }

@@ -87,7 +87,7 @@ public partial class LevelSaver
 						IsOn = component.IsOn,
 						Index = component.Index
 					};
-					this.SaveMultiblockConnections(multiBlock, multiblockSave);
+					this.WriteConnectionData(multiBlock, multiblockSave);
 					break;
 				}
 				case BlockType.Thruster:
@@ -100,7 +100,7 @@ public partial class LevelSaver
 						IsOn = component2.IsEngineOn,
 						IsInputConnected = component2.IsDriverSeatConnected
 					};
-					this.SaveMultiblockConnections(multiBlock, multiblockSave2);
+					this.WriteConnectionData(multiBlock, multiblockSave2);
 					break;
 				}
 				case BlockType.Switch:
@@ -112,7 +112,7 @@ public partial class LevelSaver
 						IsOn = component3.IsOn,
 						Index = component3.Index
 					};
-					this.SaveMultiblockConnections(multiBlock, multiblockSave3);
+					this.WriteConnectionData(multiBlock, multiblockSave3);
 					break;
 				}
 				case BlockType.Sensor:
@@ -125,7 +125,7 @@ public partial class LevelSaver
 						RayLength = component4.RayLength,
 						IsOn = component4.IsOn
 					};
-					this.SaveMultiblockConnections(multiBlock, multiblockSave4);
+					this.WriteConnectionData(multiBlock, multiblockSave4);
 					break;
 				}
 				case BlockType.DriverSeat:
@@ -141,7 +141,7 @@ public partial class LevelSaver
 						Color color = renderer.material.GetColor("_SecondaryColor");
 						multiblockSave5.Colors.Add(color);
 					}
-					this.SaveMultiblockConnections(multiBlock, multiblockSave5);
+					this.WriteConnectionData(multiBlock, multiblockSave5);
 					break;
 				}
 				case BlockType.Engine:
@@ -154,7 +154,7 @@ public partial class LevelSaver
 						MaxSpeed = component6.BaseSpeed,
 						IsInputConnected = component6.IsDriverSeatConnected
 					};
-					this.SaveMultiblockConnections(multiBlock, multiblockSave6);
+					this.WriteConnectionData(multiBlock, multiblockSave6);
 					break;
 				}
 				case BlockType.Controller:
@@ -170,7 +170,7 @@ public partial class LevelSaver
 						Speed = componentInChildren.Speed,
 						Bearings = new List<BearingInfoSave>()
 					};
-					this.SaveMultiblockConnections(multiBlock, multiblockSave7);
+					this.WriteConnectionData(multiBlock, multiblockSave7);
 					foreach (Controller.BearingEntry bearingEntry in componentInChildren.Bearings)
 					{
 						multiblockSave7.Controller.Bearings.Add(new BearingInfoSave
@@ -212,7 +212,7 @@ public partial class LevelSaver
 						IsOn = component7.IsEngineOn,
 						IsInputConnected = component7.IsDriverSeatConnected
 					};
-					this.SaveMultiblockConnections(multiBlock, multiblockSave9);
+					this.WriteConnectionData(multiBlock, multiblockSave9);
 					break;
 				}
 				case BlockType.SciFiCab:
@@ -236,7 +236,7 @@ public partial class LevelSaver
 					{
 						multiblockSave11.Colors.Add(multiBlock.PaintableRenderers[i].material.GetColor("_SecondaryColor"));
 					}
-					this.StoreConnections(multiBlock, multiblockSave11);
+					this.WriteConnectionData(multiBlock, multiblockSave11);
 					break;
 				}
 				
@@ -251,7 +251,7 @@ public partial class LevelSaver
 						BaseFrequency = component8.BaseFrequency,
 						Voice = component8.Voice
 					};
-					this.SaveMultiblockConnections(multiBlock, multiblockSave12);
+					this.WriteConnectionData(multiBlock, multiblockSave12);
 					break;
 				}
 				case BlockType.Pixel:
@@ -259,7 +259,7 @@ public partial class LevelSaver
 				case BlockType.Cannon:
 				{
 					MultiblockSave multiblockSave13 = this.CreateMultiblockSave2(multiBlock, rootSave);
-					this.SaveMultiblockConnections(multiBlock, multiblockSave13);
+					this.WriteConnectionData(multiBlock, multiblockSave13);
 					break;
 				}
 				case BlockType.LogicAnd:
@@ -275,7 +275,7 @@ public partial class LevelSaver
 					{
 						IsOn = component9.Output
 					};
-					this.SaveMultiblockConnections(multiBlock, multiblockSave14);
+					this.WriteConnectionData(multiBlock, multiblockSave14);
 					break;
 				}
 				case BlockType.Timer:
@@ -288,7 +288,7 @@ public partial class LevelSaver
 						Buffer = component10.Buffer,
 						BufferSize = component10.BufferSize
 					};
-					this.SaveMultiblockConnections(multiBlock, multiblockSave15);
+					this.WriteConnectionData(multiBlock, multiblockSave15);
 					break;
 				}
 				case BlockType.FlashLights:
@@ -299,7 +299,7 @@ public partial class LevelSaver
 					{
 						Color = component11.BeamColor
 					};
-					this.SaveMultiblockConnections(multiBlock, multiblockSave16);
+					this.WriteConnectionData(multiBlock, multiblockSave16);
 					break;
 				}
 				case BlockType.GlassCab1:
@@ -327,14 +327,14 @@ public partial class LevelSaver
 				{
 					MultiblockSave multiblockSave19 = this.CreateMultiblockSave2(multiBlock, rootSave);
 					ScreenTexture component13 = multiBlock.GetComponent<ScreenTexture>();
-					this.SaveMultiblockConnections(multiBlock, multiblockSave19);
+					this.WriteConnectionData(multiBlock, multiblockSave19);
 					break;
 				}
 				case BlockType.Camera:
 				{
 					MultiblockSave multiblockSave20 = this.CreateMultiblockSave2(multiBlock, rootSave);
 					SecurityCamera component14 = multiBlock.GetComponent<SecurityCamera>();
-					this.SaveMultiblockConnections(multiBlock, multiblockSave20);
+					this.WriteConnectionData(multiBlock, multiblockSave20);
 					break;
 				}
 				case BlockType.Sign:
@@ -359,7 +359,7 @@ public partial class LevelSaver
 						IsOn = component16.IsHoverActive
 					};
 					multiblockSave22.Colors.Add(multiBlock.PaintableRenderers[0].material.GetColor("_SecondaryColor"));
-					this.SaveMultiblockConnections(multiBlock, multiblockSave22);
+					this.WriteConnectionData(multiBlock, multiblockSave22);
 					break;
 				}
 				case BlockType.Bearing:
