@@ -248,6 +248,32 @@ public static partial class Scenes
         return panel;
     }
 
+    // The pause menu's settings and save (MenuElements): a panel, slider or toggle per field, the world panel, the save
+    // toast and the leave confirmation, each button wired to its handler.
+    static void SettingsMenu(GameObject menu)
+    {
+        var elements = menu.AddComponent<SmartFPController.MenuElements>();
+        foreach (var field in typeof(SmartFPController.MenuElements).GetFields())
+        {
+            if (field.FieldType == typeof(Slider)) field.SetValue(elements, Add<Slider>(field.Name, menu.transform));
+            else if (field.FieldType == typeof(Toggle)) field.SetValue(elements, Add<Toggle>(field.Name, menu.transform));
+            else if (field.FieldType == typeof(GameObject)) field.SetValue(elements, Node(field.Name, menu.transform, false));
+        }
+        var world = elements.WorldPanel.AddComponent<WorldSettingsPanel>();
+        world.BetterTexturesToggle = Add<Toggle>("BetterTexturesToggle", world.transform);
+        world.BetterTexturesToggle.onValueChanged.AddListener(on => world.BetterTexturesChanged());
+        elements.Toast.AddComponent<Button>().onClick.AddListener(elements.CloseSaveToast);
+        elements.ToastMessage = Add<Text>("ToastMessage", elements.Toast.transform);
+        Button("YesButton", elements.ConfirmPanel.transform, elements.MainMenu);
+        Button("SaveButton", menu.transform, elements.SaveGame);
+        Button("SettingsButton", menu.transform, elements.ShowCommonSettingsPanel);
+        Button("WorldButton", menu.transform, elements.ShowWorldPanel);
+        Button("AudioButton", menu.transform, elements.ShowAudioPanel);
+        Button("VideoButton", menu.transform, elements.ShowVideoPanel);
+        Button("MainMenuButton", menu.transform, elements.MainMenuAndAskConfirm);
+        Button("QuitButton", menu.transform, elements.QuitGame);
+    }
+
     // The world scene's LevelSaver: the plain singleton given the scene's ground root, as the scene's reference gives it.
     public static LevelSaver LevelSaverObject(Root groundRoot)
     {
@@ -602,6 +628,7 @@ public static partial class Scenes
         Button("QualityButton", video.transform, video.OnQualityNext);
         Button("ColorCorrectionButton", video.transform, video.OnColorCorrectionToggle);
         Button("ResumeButton", menu.transform, presenter.OnHideMenu);
+        SettingsMenu(Node("Settings", menu.transform));
         var ui = Add<GameUI>("GameUI");
         ui.HideUIButton = Node("HideUIButton", ui.transform);
         ui.DebugInfo = ui.gameObject.AddComponent<StatsMan>();
