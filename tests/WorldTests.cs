@@ -10,6 +10,8 @@ public class WorldTests : GameTest
         BlockType.Camera, BlockType.TV, BlockType.Sign, BlockType.Barrel, BlockType.HoverEngine, BlockType.SciFiCab, BlockType.VK1_A_Jet,
         BlockType.StrobeLights, BlockType.SpeechBlock, BlockType.GlassCab1, BlockType.GlassCab2, BlockType.GlassCab3, BlockType.Beacon };
 
+    public WorldTests() => LevelSaver.Instance.CurrentLevel = null;
+
     [Fact]
     public void WorldSceneRegistersEveryToolFillsTheFreeInventoryAndSetsTheBar()
     {
@@ -65,15 +67,41 @@ public class WorldTests : GameTest
         Assert.Equal(injector.QuickAccessPanel.ItemColor, injector.QuickAccessPanel.Buttons[4].GetComponent<Image>().color);
     }
 
+    static void PlaceOnTheTerrain()
+    {
+        foreach (string line in new[] { "wait 20", "look 0 -40", "wait 5", "press TouchControls/Place", "lift TouchControls/Place", "wait 10",
+            "press TouchControls/Place", "lift TouchControls/Place", "wait 5" }) Program.Execute(line);
+    }
+
     [Fact]
     public void TheBarsBlockGoesOnTheTerrainFromTheTouchButtons()
     {
         Program.Start(null);
-        foreach (string line in new[] { "wait 20", "look 0 -40", "wait 5", "press TouchControls/Place", "lift TouchControls/Place", "wait 10",
-            "press TouchControls/Place", "lift TouchControls/Place", "wait 5" }) Program.Execute(line);
+        PlaceOnTheTerrain();
         var placed = LevelSaver.Instance.MainRoot.GetComponentInChildren<MultiBlock>();
         Assert.Equal(BlockType.MetalBlock, placed.ItemType);
         Assert.Same(LevelSaver.Instance.MainRoot, placed.Root);
+    }
+
+    // A saved world loads back: the scene starts again and the injector's load routine rebuilds the ground's blocks.
+    [Fact]
+    public void ASavedWorldIsRebuiltByTheLoadRoutine()
+    {
+        Program.Start(null);
+        PlaceOnTheTerrain();
+        var saver = LevelSaver.Instance;
+        var saved = saver.MainRoot.GetComponentsInChildren<MultiBlock>().Select(mb => mb.transform.localPosition).ToArray();
+        saver.SaveName = "World";
+        int exceptions = FrameLoop.ExceptionCount;
+        saver.LoadLevelFromFile(saver.SaveLegacyLevel(), new GameObject("Host").AddComponent<LoadOrNewMenu>());
+        Frames(100);
+        var injector = Object.FindObjectOfType<DependencyInjector>();
+        Assert.False(injector.LoadingPanel.activeSelf);
+        Assert.True(injector.FirstPersonController.enabled);
+        Assert.Equal(saved, saver.MainRoot.GetComponentsInChildren<MultiBlock>().Select(mb => mb.transform.localPosition));
+        Assert.All(saver.MainRoot.GetComponentsInChildren<MultiBlock>(), mb => Assert.Equal(BlockType.MetalBlock, mb.ItemType));
+        Assert.Equal(exceptions, FrameLoop.ExceptionCount);
+        saver.CurrentLevel = null;
     }
 
     [Fact]
