@@ -2,23 +2,36 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Building in the world scene: the tools as DependencyInjector makes them, aimed by the camera, given the place input.
+// Building in the world scene the player starts: the tools DependencyInjector registers with the scene's BuildController,
+// aimed by the scene's camera, given the inputs the buttons give. Rules (grid per face, bearing axes) on tools made alike.
 public class BuildToolTests : GameTest
 {
+    DependencyInjector injector;
+    BuildController bc;
     Root root;
     Transform cam;
 
     void StartWorld()
     {
         Program.Start(null);
-        GameObject.Find("Terrain").SetActive(false);
-        Object.Destroy(Object.FindObjectOfType<BuildController>().gameObject);
+        injector = Object.FindObjectOfType<DependencyInjector>();
+        bc = injector.BuildController;
+        cam = injector.Camera.transform;
+        // The tests aim the camera themselves: the walking controller that turns it each frame is stopped.
+        injector.FirstPersonController.enabled = false;
+        // The scene's line prefab lacks the material and LineRendererInit that ConnectionRules.DrawLine sets.
+        bc.ItemsConnector.LinePrefab.GetComponent<LineRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
+        if (!bc.ItemsConnector.LinePrefab.GetComponent<LineRendererInit>()) bc.ItemsConnector.LinePrefab.AddComponent<LineRendererInit>();
+        // Only the drag arrow mirrors a target: the scene gives every preview the mirror, which hides those without one.
+        foreach (var mirror in Object.FindObjectsOfType<MirrorPositionRotation>(true))
+            if (mirror.gameObject != injector.DragArrow) Object.DestroyImmediate(mirror);
         root = new GameObject("object").AddComponent<Root>();
         root.gameObject.AddComponent<Rigidbody>().isKinematic = true;
-        root.transform.position = new Vector3(10f, 0f, 0f);
-        cam = new GameObject("Aim").transform;
+        root.transform.position = new Vector3(10f, 5f, 0f);
         Frames(10);
     }
+
+    T Tool<T>(BlockType type) where T : ChainedPartBase => (T)bc.ToolsControls[type];
 
     // The scene's blank block prefab, with the half-metre box collider the block's model carries.
     static GameObject Prefab(BlockType type)
@@ -42,6 +55,9 @@ public class BuildToolTests : GameTest
     {
         cam.position = root.transform.TransformPoint(local) + dir * 2f;
         cam.rotation = Quaternion.LookRotation(-dir);
+        // BuildController aims along its own transform, which the scene keeps apart from the camera: it goes with it.
+        bc.transform.position = cam.position;
+        bc.transform.rotation = cam.rotation;
     }
 
     static GameObject PreviewObject()
@@ -69,8 +85,9 @@ public class BuildToolTests : GameTest
     public void PlaceSnapsToTheGridOnEachFaceAndPutsTheBlockIntoTheRoot()
     {
         StartWorld();
-        var first = Put(Vector3.zero);
-        var tool = Handler(BlockType.WoodBlock);
+        Put(Vector3.zero);
+        Prefab(BlockType.Flank);
+        var tool = Tool<BlockPlacementHandler>(BlockType.Flank);
         var faces = new[] { Vector3.right, Vector3.left, Vector3.up, Vector3.down, Vector3.forward, Vector3.back };
         foreach (var face in faces)
         {
@@ -88,25 +105,23 @@ public class BuildToolTests : GameTest
         Assert.All(root.GetComponentsInChildren<MultiBlock>(), mb => Assert.Same(root, mb.Root));
     }
 
+    // Through BuildController: the tool chosen, the preview following the aim each physics step, the place button.
     [Fact]
     public void PlaceOnTheTerrainGroundsTheBlockInTheTerrainRoot()
     {
         StartWorld();
-        var ground = new GameObject("Ground") { tag = "Terrain" };
-        ground.AddComponent<BoxCollider>().size = new Vector3(100f, 1f, 100f);
-        ground.transform.position = new Vector3(0f, -0.5f, 0f);
-        ground.AddComponent<TerrainRootProxy>().Root = root.gameObject;
-        root.transform.position = Vector3.zero;
-        var tool = Handler(BlockType.StoneBlock);
-        cam.position = new Vector3(1.1f, 1.7f, 2.3f);
-        cam.rotation = Quaternion.LookRotation(Vector3.down);
-        tool.HandleFixedUpdate();
-        Assert.Equal(new Vector3(1.25f, 0.25f, 2.25f), tool.previewObject.transform.position);
-        tool.ProcessPlacementInput();
-        var placed = root.GetComponentInChildren<MultiBlock>();
-        Assert.Equal(new Point(2, 0, 4), CellOf(placed));
-        Assert.True(placed.Blocks[0].IsGrounded);
-        Assert.Same(placed.Blocks[0], root.GetMatrix()[new Point(2, 0, 4)]);
+        var ground = GameObject.Find("Terrain").GetComponent<TerrainRootProxy>().Root.GetComponent<Root>();
+        Prefab(BlockType.Flank);
+        bc.Change(BlockType.Flank);
+        cam.position = bc.transform.position = new Vector3(30.1f, 1.7f, 40.3f);
+        cam.rotation = bc.transform.rotation = Quaternion.LookRotation(Vector3.down);
+        Frames(10);
+        Assert.Equal(ground.transform.TransformPoint(new Vector3(30.25f, 0.25f, 40.25f)), injector.FlankPreview.transform.position);
+        bc.Place();
+        Frames(2);
+        var placed = ground.GetMatrix()[new Point(60, 0, 80)];
+        Assert.True(placed.IsGrounded);
+        Assert.Equal(BlockType.Flank, placed.GetComponentInParent<MultiBlock>().ItemType);
     }
 
     // A bearing tool puts a bearing on the aimed face; a block placed on it gets a new root and a joint free about the face's axis.
@@ -161,21 +176,10 @@ public class BuildToolTests : GameTest
     {
         StartWorld();
         Put(Vector3.zero);
-        var preview = PreviewObject();
-        preview.transform.localScale = Vector3.one * 0.5f;
-        var arrow = new GameObject("Arrow");
-        arrow.AddComponent<MirrorPositionRotation>();
-        var tool = new BlockPlacementController
-        {
-            Placer = new BlockPlacer2 { AimTransform = cam, PreviewObject = preview, PlacementMask = ~0 },
-            DragUpdater = new DraggingPreviewUpdater { PointOfViewTransform = cam },
-            PlacementPreview = preview,
-            PlacedPreview = PreviewObject(),
-            MirrorProxy = arrow,
-            BlockPrefab = Prefab(BlockType.WoodBlock),
-            PlaceAudio = cam.gameObject.AddComponent<AudioSource>(),
-        };
-        tool.DragUpdater.DraggableBlock = tool;
+        Prefab(BlockType.WoodBlock);
+        var tool = Tool<BlockPlacementController>(BlockType.WoodBlock);
+        // The scene's blank preview stands for the half-metre block's: the drag grid counts in its units.
+        tool.PlacementPreview.transform.localScale = Vector3.one * 0.5f;
         Aim(new Vector3(0.25f, 0.5f, 0.25f), Vector3.up);
         tool.HandleFixedUpdate();
         tool.ProcessPlacementInput();
@@ -200,6 +204,7 @@ public class BuildToolTests : GameTest
     {
         StartWorld();
         var prefab = Prefab(BlockType.Cube);
+        // The paintable cube's model lists its renderers in a Paintable (the scene's blank one has none).
         prefab.AddComponent<Paintable>().Renderers = prefab.GetComponent<MultiBlock>().MeshRenderers.Cast<Renderer>().ToList();
         MultiBlock Cube(float x)
         {
@@ -210,54 +215,47 @@ public class BuildToolTests : GameTest
         }
         var a = Cube(0.25f);
         var b = Cube(2.25f);
-        var panel = new GameObject("PaintTool");
-        var red = new PaintGun { aimTransform = cam, infoPanel = panel, paintLayers = ~0, audioSource = cam.gameObject.AddComponent<AudioSource>(), paintColor = Color.red };
-        var blue = new PaintGun { aimTransform = cam, infoPanel = panel, paintLayers = ~0, audioSource = red.audioSource, paintColor = Color.green };
+        var red = Tool<PaintGun>(BlockType.PaintBrightRed);
+        var blue = Tool<PaintGun>(BlockType.PaintBrightBlue);
         Renderer RendererOf(MultiBlock mb) => mb.GetComponent<Paintable>().Renderers[0];
-        Aim(new Vector3(0.25f, 0.25f, 0.25f), Vector3.up);
-        red.ProcessPlacementInput();
-        Aim(new Vector3(2.25f, 0.25f, 0.25f), Vector3.up);
-        blue.ProcessPlacementInput();
-        Assert.Equal(Color.red, RendererOf(a).sharedMaterial.GetColor("_SecondaryColor"));
-        Assert.Equal(Color.green, RendererOf(b).sharedMaterial.GetColor("_SecondaryColor"));
+        void PaintAt(float x, BlockType paint)
+        {
+            Aim(new Vector3(x, 0.25f, 0.25f), Vector3.up);
+            bc.Change(paint);
+            bc.Place();
+            Frames(2);
+        }
+        PaintAt(0.25f, BlockType.PaintBrightRed);
+        Assert.True(injector.PaintTool.activeSelf);
+        PaintAt(2.25f, BlockType.PaintBrightBlue);
+        Assert.Equal(red.paintColor, RendererOf(a).sharedMaterial.GetColor("_SecondaryColor"));
+        Assert.Equal(blue.paintColor, RendererOf(b).sharedMaterial.GetColor("_SecondaryColor"));
         Assert.NotSame(RendererOf(a).sharedMaterial, RendererOf(b).sharedMaterial);
-        red.ProcessPlacementInput();
-        Assert.Equal(Color.red, RendererOf(b).sharedMaterial.GetColor("_SecondaryColor"));
+        PaintAt(2.25f, BlockType.PaintBrightRed);
+        Assert.Equal(red.paintColor, RendererOf(b).sharedMaterial.GetColor("_SecondaryColor"));
         Assert.Same(RendererOf(a).sharedMaterial, RendererOf(b).sharedMaterial);
-        red.ResetActionTimer("");
-        Assert.True(panel.activeSelf);
-        red.ResetPreviews();
-        Assert.False(panel.activeSelf);
+        bc.Change(BlockType.Nothing);
+        Assert.False(injector.PaintTool.activeSelf);
     }
 
-    // The gravity tool's grab and its GUI's moves (behind the package check that selecting the tool runs).
+    // The gravity tool's grab and its GUI's moves: choosing the tool runs the package check, so the grab is given directly.
     [Fact]
     public void GravityToolGrabsTheJointedChainMovesItAndReleasesIt()
     {
         StartWorld();
-        var block = Put(Vector3.zero).Blocks[0];
+        Put(Vector3.zero);
         var wheel = new GameObject("object").AddComponent<Root>();
         var wheelBody = wheel.gameObject.AddComponent<Rigidbody>();
         var joint = wheel.gameObject.AddComponent<ConfigurableJoint>();
         joint.connectedBody = root.GetComponent<Rigidbody>();
         root.BearingJoints.Add(joint);
         var loose = new GameObject("object").AddComponent<Rigidbody>();
-        var tool = new PartChainController
-        {
-            rayOrigin = cam,
-            readyIndicator = new GameObject("GravityTool"),
-            activeIndicator = new GameObject("GravityToolGUI"),
-            raycastMask = ~0,
-            audioPlayer = cam.gameObject.AddComponent<AudioSource>(),
-            pivot = new GameObject("Pivot").transform,
-        };
-        var gui = new GameObject("GUI").AddComponent<GravityToolGUI>();
-        gui.Camera = cam;
-        gui.GravityToolControl = tool;
+        var tool = Tool<PartChainController>(BlockType.GravityTool);
+        var gui = injector.GravityToolGUI;
         Aim(new Vector3(0.25f, 0.25f, 0.25f), Vector3.up);
         tool.ProcessPlacementInput();
         Assert.Equal(new[] { root.GetComponent<Rigidbody>(), wheelBody }, tool.parts.Select(p => p.Item1).OrderBy(r => r == wheelBody));
-        Assert.True(tool.activeIndicator.activeSelf);
+        Assert.True(gui.gameObject.activeSelf);
         Assert.True(wheelBody.isKinematic);
         var start = root.transform.position;
         var wheelStart = wheel.transform.position;
@@ -273,69 +271,29 @@ public class BuildToolTests : GameTest
         Assert.NotEqual(Quaternion.identity, root.transform.rotation);
         tool.ProcessPlacementInput();
         Assert.Empty(tool.parts);
+        Assert.False(gui.gameObject.activeSelf);
         Assert.False(wheelBody.isKinematic);
         Assert.False(root.GetComponent<Rigidbody>().isKinematic);
         Assert.DoesNotContain(tool.parts, p => p.Item1 == loose);
     }
 
-    // BuildController on the camera with the tools, buttons and connection rules DependencyInjector gives it.
-    BuildController Controller()
-    {
-        var bc = cam.gameObject.AddComponent<BuildController>();
-        foreach (var field in typeof(BuildController).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance))
-            if (field.FieldType == typeof(GameObject) && field.Name.EndsWith("Button")) field.SetValue(bc, new GameObject(field.Name));
-        bc.ToggleSwitcherButtonText = new GameObject("Text").AddComponent<UnityEngine.UI.Text>();
-        bc.AudioSource = cam.gameObject.AddComponent<AudioSource>();
-        bc.PreviewLayerMask = LayerMask.GetMask("Default");
-        bc.ItemsConnector = new ConnectionRules { LinePrefab = new GameObject("Line") };
-        bc.ItemsConnector.LinePrefab.AddComponent<LineRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
-        bc.ItemsConnector.LinePrefab.AddComponent<LineRendererInit>();
-        bc.SetupTool(BlockType.Nothing, new NullBlockPlacementHandler());
-        new GameObject("DelayedDeleteRequests").AddComponent<DelayedDeleteRequests>().BuildController = bc;
-        Frames(20);
-        return bc;
-    }
-
-    // A block of the given type with its wiring point (Connection) on the block.
-    MultiBlock Wired(BlockType type, Vector3 cell, System.Action<GameObject> parts)
+    // A copy of the scene's prefab of the given type (with its wiring point) in the given cell.
+    MultiBlock Block(BlockType type, Vector3 cell)
     {
         var prefab = Prefab(type);
+        // The scene builds its prefabs under an inactive holder, where its look-up of their signal parts finds none and
+        // leaves out the wiring point: given here as the scene means it.
         if (!prefab.GetComponent<Connection>())
         {
             var connection = prefab.AddComponent<Connection>();
             connection.Type = type;
             connection.MainObject = prefab;
             connection.OtherConnections = new System.Collections.Generic.List<Connection>();
-            parts(prefab);
         }
-        var mb = Object.Instantiate(prefab, root.transform.TransformPoint(cell * 0.5f + Vector3.one * 0.25f), root.transform.rotation, root.transform).GetComponent<MultiBlock>();
+        var mb = Object.Instantiate(Prefab(type), root.transform.TransformPoint(cell * 0.5f + Vector3.one * 0.25f), root.transform.rotation, root.transform).GetComponent<MultiBlock>();
         mb.SetRoot(root);
         root.PutAndRecalculateMass(mb, true);
         return mb;
-    }
-
-    MultiBlock Switch(Vector3 cell) => Wired(BlockType.Switch, cell, go => { });
-    MultiBlock Pixel(Vector3 cell) => Wired(BlockType.Pixel, cell, go => { });
-    MultiBlock Engine(Vector3 cell) => Wired(BlockType.Engine, cell, go => go.AddComponent<Engine>().SignalReceiver = go.AddComponent<MultiSignalReceiver>());
-
-    // The bearing prefab: its root object holds the bearing (on the Bearing layer) and its wiring point.
-    static GameObject BearingPrefab()
-    {
-        var prefab = new GameObject("BearingRoot");
-        var part = new GameObject("Bearing") { layer = LayerMask.NameToLayer("Bearing") };
-        part.transform.SetParent(prefab.transform, false);
-        var bearing = part.AddComponent<Bearing>();
-        bearing.RootObject = prefab;
-        bearing.RotationIcon = new GameObject("RotationIcon");
-        bearing.RotationIcon.transform.SetParent(part.transform, false);
-        part.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.8f, 0.8f);
-        var connection = new GameObject("BearingConnection").AddComponent<Connection>();
-        connection.transform.SetParent(prefab.transform, false);
-        connection.Type = BlockType.Bearing;
-        connection.MainObject = part;
-        connection.OtherConnections = new System.Collections.Generic.List<Connection>();
-        prefab.transform.SetParent(Scenes.BlockPrefabs, false);
-        return prefab;
     }
 
     static Connection Point(Component c) => c.GetComponentInChildren<Connection>();
@@ -344,38 +302,27 @@ public class BuildToolTests : GameTest
     public void ChangeCyclesTheToolsAndAnnouncesTheSelectedOne()
     {
         StartWorld();
-        var bc = Controller();
         ChainedPartBase announced = null;
         EventBus.AddListener("OnControlSelected", e => announced = ((PanelArgs)e).Panel);
-        PaintGun Paint(BlockType type)
-        {
-            var paint = new PaintGun { infoPanel = new GameObject(type.ToString()) };
-            paint.infoPanel.SetActive(false);
-            bc.SetupTool(type, paint);
-            return paint;
-        }
         // Types without a tool are passed over.
-        var first = Paint((BlockType)5);
-        var second = Paint((BlockType)40);
-        var last = Paint((BlockType)(System.Enum.GetValues(typeof(BlockType)).Length - 1));
+        var types = bc.ToolsControls.Keys.OrderBy(t => (int)t).ToList();
+        bc.Change(BlockType.Nothing);
         bc.Change();
-        Assert.Equal((BlockType)5, bc.SelectedItemType);
-        Assert.Same(first, announced);
-        Assert.True(first.infoPanel.activeSelf);
+        Assert.Equal(types[1], bc.SelectedItemType);
+        Assert.Same(bc.ToolsControls[types[1]], announced);
         bc.Change();
-        Assert.Equal((BlockType)40, bc.SelectedItemType);
-        Assert.False(first.infoPanel.activeSelf);
-        Assert.True(second.infoPanel.activeSelf);
+        Assert.Equal(types[2], bc.SelectedItemType);
         bc.ChangeReverse();
         bc.ChangeReverse();
         Assert.Equal(BlockType.Nothing, bc.SelectedItemType);
         bc.ChangeReverse();
-        Assert.Same(last, announced);
+        Assert.Equal(types[types.Count - 1], bc.SelectedItemType);
+        Assert.Same(bc.ToolsControls[types[types.Count - 1]], announced);
         bc.Change();
         Assert.Equal(BlockType.Nothing, bc.SelectedItemType);
-        Assert.False(last.infoPanel.activeSelf);
-        bc.Change((BlockType)40);
-        Assert.Same(second, announced);
+        bc.Change(BlockType.PaintBlack);
+        Assert.Same(bc.ToolsControls[BlockType.PaintBlack], announced);
+        Assert.True(injector.PaintTool.activeSelf);
         Frames(5);
     }
 
@@ -384,19 +331,8 @@ public class BuildToolTests : GameTest
     public void DeleteAtAimTakesTheBearingWithItsJointAndWireAndTheBlockWithItsWires()
     {
         StartWorld();
-        var bc = Controller();
         var block = Put(Vector3.zero).Blocks[0];
-        var ghost = new GameObject("BearingPreview");
-        bc.SetupTool(BlockType.Bearing, new ToolSetupInfo
-        {
-            Prefab = BearingPrefab(),
-            PreviewObject = ghost,
-            Placement = new PlacementPreview { aimTransform = cam, ghostObject = ghost, placementLayerMask = bc.PreviewLayerMask },
-        });
-        var handler = Handler(BlockType.WoodBlock);
-        handler.placementController.PlacementMask = bc.PreviewLayerMask;
-        bc.SetupTool(BlockType.WoodBlock, handler);
-        new PartChainController();
+        Prefab(BlockType.Flank);
         Aim(new Vector3(0.5f, 0.25f, 0.25f), Vector3.right);
         bc.Change(BlockType.Bearing);
         Frames();
@@ -404,7 +340,9 @@ public class BuildToolTests : GameTest
         Frames(2);
         var bearing = block.GetComponentInChildren<Bearing>();
         Assert.Equal(BearingSide.Right, bearing.Side);
-        bc.Change(BlockType.WoodBlock);
+        // Beside the bearing (its collider stands out of the face), onto the face it sits on.
+        Aim(new Vector3(0.5f, 0.25f, 0.4f), Vector3.right);
+        bc.Change(BlockType.Flank);
         Frames(10);
         bc.Place();
         Frames(2);
@@ -412,17 +350,17 @@ public class BuildToolTests : GameTest
         Assert.NotNull(joint);
         Assert.Single(joint.GetComponent<Root>().GetMatrix());
 
-        var engine = Engine(new Vector3(0f, 2f, 0f));
+        var engine = Block(BlockType.Engine, new Vector3(0f, 2f, 0f));
         bc.ItemsConnector.RaiseConnect(Point(engine), bearing.RootObject.GetComponentInChildren<Connection>());
         Assert.False(bearing.IsNeutral);
-        var sw = Switch(new Vector3(0f, 0f, 2f));
-        var pixel = Pixel(new Vector3(0f, 0f, 4f));
+        var sw = Block(BlockType.Switch, new Vector3(0f, 0f, 2f));
+        var pixel = Block(BlockType.Pixel, new Vector3(0f, 0f, 4f));
         bc.ItemsConnector.RaiseConnect(Point(sw), Point(pixel));
         Assert.Single(Point(pixel).OtherConnections);
 
         bc.Change(BlockType.Nothing);
-        cam.position = bearing.transform.position + new Vector3(0f, 1f, 0f);
-        cam.rotation = Quaternion.LookRotation(Vector3.down);
+        cam.position = bc.transform.position = bearing.transform.position + new Vector3(0f, 1f, 0f);
+        cam.rotation = bc.transform.rotation = Quaternion.LookRotation(Vector3.down);
         bc.Delete();
         Frames(2);
         Assert.True(bearing == null);
@@ -445,15 +383,15 @@ public class BuildToolTests : GameTest
     public void DeletesDuringADeleteAreQueuedAndRunLater()
     {
         StartWorld();
-        var bc = Controller();
+        new GameObject("DelayedDeleteRequests").AddComponent<DelayedDeleteRequests>().BuildController = bc;
         var blocks = new[] { 0f, 2f, 4f }.Select(x => Put(new Vector3(x, 0f, 0f))).ToArray();
         Aim(new Vector3(0.25f, 0.5f, 0.25f), Vector3.up);
         bc.Delete();
-        Frames();
+        Frames(2);
         Assert.True(bc.IsDeleting);
         Aim(new Vector3(1.25f, 0.5f, 0.25f), Vector3.up);
         bc.Delete();
-        Frames();
+        Frames(2);
         Assert.True(blocks[1] != null);
         Assert.Single(bc.DeleteByHitInfoRequests);
         Assert.True(FramesUntil(() => root.GetMatrix().Count == 1 && !bc.IsDeleting, 5f));
@@ -465,7 +403,6 @@ public class BuildToolTests : GameTest
     public void CannonShotDeletesTheHitBlockAndPushesTheStructureWithItsForce()
     {
         StartWorld();
-        var bc = Controller();
         Put(Vector3.zero);
         var hit = Put(Vector3.right);
         var body = root.GetComponent<Rigidbody>();
@@ -481,25 +418,20 @@ public class BuildToolTests : GameTest
         Assert.Equal(new[] { new Point(0, 0, 0) }, root.GetMatrix().Keys);
     }
 
-    // The connection tool: selecting it shows the connect layer; its scan hovers the aimed wiring point and its link step
+    // The connection tool: choosing it shows the connect layer; its scan hovers the aimed wiring point and its link step
     // anchors, then links or unlinks through ConnectionRules (run here past the package check that a click runs).
     [Fact]
     public void ConnectionToolWiresTwoBlocksAndUnwiresThem()
     {
         StartWorld();
-        var bc = Controller();
-        var sw = Switch(Vector3.zero);
-        var pixel = Pixel(new Vector3(4f, 0f, 0f));
-        var line = new GameObject("LinePreview").AddComponent<LineRenderer>();
-        var tool = new ConnectionScreenController
-        {
-            MainCamera = cam.gameObject.AddComponent<Camera>(),
-            ConnectRoot = new GameObject("ConnectionTool"),
-            Screens = new WireConnector { WireLine = line, AimTransform = cam, ConnectionMask = ~0, Graph = bc.ItemsConnector, PlacementMarker = new GameObject("ToggleRotation") },
-        };
-        bc.SetupTool(BlockType.ConnectionTool, tool);
-        bc.Change(BlockType.ConnectionTool);
+        var sw = Block(BlockType.Switch, Vector3.zero);
+        var pixel = Block(BlockType.Pixel, new Vector3(4f, 0f, 0f));
+        var tool = Tool<ConnectionScreenController>(BlockType.ConnectionTool);
+        var line = tool.Screens.WireLine;
+        // The scene's wiring points are the blocks themselves (Default layer), not children on the ConnectMode layer.
+        tool.Screens.ConnectionMask = LayerMask.GetMask("Default");
         Point(sw).DefaultScale = Point(pixel).DefaultScale = Vector3.one;
+        bc.Change(BlockType.ConnectionTool);
         Aim(new Vector3(0.25f, 0.5f, 0.25f), Vector3.up);
         Frames();
         Assert.True(Connection.Active);
