@@ -128,8 +128,8 @@ public static partial class Scenes
         di.CarController = Add<CarController>("CarController", null, false);
         di.CarUI = CarUIObject(canvas);
         di.CharacterUI = TouchControls().gameObject;
-        di.CrouchButton = di.CharacterUI.transform.Find(new SmartInputManager.Actions().crouch).GetComponent<TCKButton>();
         var actions = new SmartInputManager.Actions();
+        di.CrouchButton = di.CharacterUI.transform.Find(actions.crouch).GetComponent<TCKButton>();
         float x = 0f;
         foreach (string action in new[] { actions.place, actions.delete, actions.change, actions.changeReverse }) TouchButton(action, di.CharacterUI.transform, x += 100f).transform.position += Vector3.up * 200f;
         di.GravityToolGUI = Add<GravityToolGUI>("GravityToolGUI", canvas, false);
@@ -161,7 +161,7 @@ public static partial class Scenes
         model = Node("Model", parent);
     }
 
-    // Five slot buttons (Image) in a row; both bars set the Buttons, Inventory and QuickAccess fields, the injector the rest.
+    // A bar of five slot buttons (Image; the quick-access panel's select their slot) and its colours; the injector sets the rest.
     static T QuickAccessBar<T>(string name, Transform canvas) where T : Component
     {
         var bar = Add<T>(name, canvas);
