@@ -138,6 +138,8 @@ public static partial class Scenes
         di.QuickAccessPanel.Selection = Node("Selection", di.QuickAccessPanel.transform).transform;
         di.QuickAccessInventoryPanel = QuickAccessBar<QuickAccessInventoryPanel>("QuickAccessInventoryPanel", canvas);
         di.InventoryPopup = Inventory(canvas);
+        Add<GoogleInAppsListener>("GoogleInApps");
+        Add<InAppsInit>("InAppsInit");
         di.ShopPopup = Shop(canvas);
         di.PromoPanel = Panel<PromoPanel>("PromoPanel", canvas);
         Button("ActivateButton", di.PromoPanel.transform, di.PromoPanel.OnActivateClicked);
