@@ -128,6 +128,7 @@ public static partial class Scenes
         di.CarController = Add<CarController>("CarController", null, false);
         di.CarUI = CarUIObject(canvas);
         di.CharacterUI = TouchControls().gameObject;
+        PauseMenu(cam);
         var actions = new SmartInputManager.Actions();
         di.CrouchButton = di.CharacterUI.transform.Find(actions.crouch).GetComponent<TCKButton>();
         float x = 0f;
