@@ -32,6 +32,7 @@ public static partial class Scenes
         SceneManager.Register("BuildBattleLobby", BuildBattleLobby);
         foreach (string world in SceneLoader.WorldScenes.Values) SceneManager.Register(world, World);
         SceneManager.Register("NetworkingExample", NetworkingExample);
+        SceneManager.Register("KlattersynthExample", KlattersynthExample);
     }
 
     public static GameObject Node(string name, Transform parent = null, bool active = true)
