@@ -345,6 +345,7 @@ public static partial class Scenes
         var canvas = Node("Canvas").transform;
         ModsBrowserPanel(canvas);
         LevelSaverObject(Add<Root>("MainRoot"));
+        MultiplayerObjects(cam, canvas);
         Injector(cam, canvas);
     }
 

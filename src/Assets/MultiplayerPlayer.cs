@@ -68,7 +68,7 @@ public class MultiplayerPlayer : MonoBehaviour
         // Build the CharacterInputs struct
         characterInputs.MoveAxisForward = h;
         characterInputs.MoveAxisRight = v;
-        characterInputs.CameraRotation = OrbitCamera.Transform.rotation;
+        characterInputs.CameraRotation = OrbitCamera.CameraTransform.rotation;
         characterInputs.JumpDown = TCKInput.GetAction(actions.jump, InputPhase.Down);
 
         // Apply inputs to character
@@ -82,7 +82,7 @@ public class MultiplayerPlayer : MonoBehaviour
         // Build the CharacterInputs struct
         characterInputs.MoveAxisForward = Input.GetAxisRaw(VerticalInput);
         characterInputs.MoveAxisRight = Input.GetAxisRaw(HorizontalInput);
-        characterInputs.CameraRotation = OrbitCamera.Transform.rotation;
+        characterInputs.CameraRotation = OrbitCamera.CameraTransform.rotation;
         characterInputs.JumpDown = Input.GetKeyDown(KeyCode.Space);
 
         // Apply inputs to character

@@ -1,7 +1,7 @@
 // Stand-in for PUN's PhotonNetwork and PhotonHandler: one local client of an in-process "server" whose rooms are the
 // ones this process created. Requests answer through the same callbacks on a later frame, dispatched by the Update
 // of a hidden PhotonHandler; RaiseEvent comes back to this client when its receivers include it (All, MasterClient:
-// this client is the only one and the master); Instantiate loads the prefab from Resources and makes its views this
+// this client is the only one and the master) and is kept in Sent; Instantiate loads the prefab from Resources and makes its views this
 // client's. Nothing crosses a network. The handler's destruction (a fresh engine) forgets the client.
 using System;
 using System.Collections.Generic;
@@ -33,6 +33,7 @@ namespace Photon.Pun
             public readonly Player local = new Player();
             public readonly List<Room> rooms = new List<Room>();
             public readonly List<object> targets = new List<object>();
+            public readonly List<EventData> sent = new List<EventData>();
             public readonly List<(int frame, Action act)> queue = new List<(int, Action)>();
         }
 
@@ -61,6 +62,9 @@ namespace Photon.Pun
             client = null;
             AutomaticallySyncScene = false; IsMessageQueueRunning = true; SendRate = 30; SerializationRate = 10; QuickResends = 0; AuthValues = null;
         }
+
+        // What this client raised, in order (what would go to the server): for tests.
+        internal static List<EventData> Sent => C.sent;
 
         internal static void Later(Action act) => C.queue.Add((Time.frameCount, act));
 
@@ -270,8 +274,9 @@ namespace Photon.Pun
         public static bool RaiseEvent(byte eventCode, object eventContent, RaiseEventOptions raiseEventOptions, SendOptions sendOptions)
         {
             if (!InRoom) { Debug.LogWarning("RaiseEvent(" + eventCode + ") failed. Your event is not being sent! Check if your are in a Room"); return false; }
-            if (raiseEventOptions == null || raiseEventOptions.Receivers == ReceiverGroup.Others) return true;
             var data = new EventData { Code = eventCode, CustomData = eventContent, Sender = C.local.ActorNumber };
+            C.sent.Add(data);
+            if (raiseEventOptions == null || raiseEventOptions.Receivers == ReceiverGroup.Others) return true;
             Room room = C.room;
             Later(() => { if (C.room == room) Each<IOnEventCallback>(t => t.OnEvent(data)); });
             return true;

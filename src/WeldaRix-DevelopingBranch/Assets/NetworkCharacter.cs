@@ -19,6 +19,7 @@ public class NetworkCharacter : MonoBehaviourPun
     }
     private void Update()
     {
+        if( photonView.IsMine == false ) return;
         if( Input.GetKey( KeyCode.LeftShift ) && Input.GetKeyDown( KeyCode.I ) )
         {
             ToggleMouseCapture();
@@ -39,6 +40,7 @@ public class NetworkCharacter : MonoBehaviourPun
         var rotY = Input.GetAxisRaw( MouseXAxis );
         var rotateD = new Vector3( rotY * MouseSensitivity, rotX * MouseSensitivity, 0 );
         var rotationDelta = Quaternion.Euler( transform.up * ( rotY ) );
+        transform.rotation = rotationDelta * transform.rotation;
 
     }
     private void ToggleMouseCapture()

@@ -1,0 +1,46 @@
+using Photon.Pun;
+using SmartFPController;
+using UnityEngine;
+using UnityEngine.UI;
+
+// The world scene's online part, made when it loads in a Photon room: the PhotonController that relays events (with
+// the MultiplayerManager that marks the mode, before the injector wakes), NetworkRootsManager, MultiplayerInitialize,
+// the network player's prefab that PhotonNetwork.Instantiate loads from Resources (a copy of the first-person player
+// with its view, NetworkFPC, its own build controller and tools), the leave button shown and the mods button hidden.
+public static partial class Scenes
+{
+    static void MultiplayerObjects(Camera cam, Transform canvas)
+    {
+        if (!PhotonNetwork.InRoom) return;
+        Add<PhotonController>("PhotonController").gameObject.AddComponent<MultiplayerManager>();
+        Add<NetworkRootsManager>("NetworkRootsManager");
+        var init = Add<MultiplayerInitialize>("MultiplayerInitialize", null, false);
+        init.FPCamera = cam.transform;
+        init.OfflinePlayer = cam.transform.parent.gameObject;
+        init.DefaultSpawnPoint = Node("SpawnPoint").transform;
+        init.DefaultSpawnPoint.position = new Vector3(0f, 1f, 0f);
+        init.NetworkPlayerPrefab = "NetworkPlayer";
+        var player = Object.Instantiate(init.OfflinePlayer, Node("Prefabs", null, false).transform);
+        player.name = init.NetworkPlayerPrefab;
+        player.AddComponent<PhotonView>();
+        player.AddComponent<CameraHeadBob>();
+        var fpc = player.AddComponent<NetworkFPC>();
+        fpc.Camera = player.GetComponentInChildren<Camera>(true);
+        fpc.Mesh = Node("Mesh", player.transform);
+        var bc = Add<BuildController>("BuildController", player.transform, false);
+        bc.AudioSource = bc.gameObject.AddComponent<AudioSource>();
+        fpc.BuildController = bc.gameObject;
+        Tool("HammerTool", fpc.Camera, out fpc.HammerTool, out _, out _);
+        fpc.HammerTool.AddComponent<Animator>();
+        fpc.HammerTool.AddComponent<HammerToolEventListener>();
+        Tool("ConnectionTool", fpc.Camera, out fpc.ConnectionTool, out _, out _);
+        Tool("PaintTool", fpc.Camera, out fpc.PaintTool, out _, out _);
+        Tool("GravityTool", fpc.Camera, out fpc.GravityTool, out _, out _);
+        Resources.Register(init.NetworkPlayerPrefab, player);
+        init.gameObject.SetActive(true);
+        var leave = Add<LeaveButton>("LeaveButton", canvas, false);
+        leave.gameObject.AddComponent<Button>().onClick.AddListener(leave.OnButtonClick);
+        Add<ShowIfMultiplayer>("ShowLeaveButton").Target = leave.gameObject;
+        Add<HideIfMultiplayer>("HideModsButton").Target = canvas.Find("ModsButton").gameObject;
+    }
+}
