@@ -1,3 +1,4 @@
+using System.Linq;
 using ExitGames.Client.Photon;
 using Photon.Pun;
 using SmartFPController;
@@ -87,6 +88,34 @@ public class BuildSyncTests : GameTest
         Assert.True(FramesUntil(() => !bc.IsDeleting));
         Assert.False(second.GetMatrix().ContainsKey(cell));
         Assert.True(copy == null);
+    }
+
+    // A drag of blocks goes out as one AddManyMultiblocks (a NodeSet of BlockStates) and comes back whole.
+    [Fact]
+    public void DraggedBlocksGoOutAsOneNodeSetAndComeBackOnTheRootWithThatId()
+    {
+        StartWorldInRoom();
+        var main = LevelSaver.Instance.MainRoot;
+        var second = new GameObject("Second").AddComponent<Root>();
+        second.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+        EventBus.DispatchEvent("OnNewRootCreated", new GameObjectArgs { Prefab = second.gameObject });
+        bc.Change(BlockType.MetalBlock);
+        Aim(new Vector3(10.1f, 1.7f, 10.1f));
+        Frames(10);
+        bc.Place();
+        Frames(5);
+        Aim(new Vector3(11.6f, 1.7f, 10.1f));
+        Frames(10);
+        bc.Place();
+        Frames(5);
+        var content = LastSent(CommandKind.AddManyMultiblocks);
+        Assert.True(((object[])content[3]).Length > 1);
+        var placed = main.GetComponentsInChildren<MultiBlock>().Select(mb => main.transform.InverseTransformPoint(mb.transform.position)).OrderBy(p => p.x).ToArray();
+        Receive(content, 2);
+        Frames(2);
+        var copies = second.GetComponentsInChildren<MultiBlock>();
+        Assert.All(copies, mb => Assert.Equal(BlockType.MetalBlock, mb.ItemType));
+        Assert.Equal(placed, copies.Select(mb => mb.transform.localPosition).OrderBy(p => p.x).ToArray());
     }
 
     [Fact]
