@@ -62,11 +62,14 @@ public static class Program
     static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
     static KeyCode Key(string s) => (KeyCode)Enum.Parse(typeof(KeyCode), s, true);
 
-    // Points the main camera from a position along a direction, as the player's look would.
+    // Points the main camera from a position along a direction, as the player's look would; a first-person controller
+    // that would turn it back each frame is stopped (the world scene's player: it then neither walks nor looks).
     public static void Aim(Vector3 from, Vector3 direction)
     {
         Camera cam = Camera.main;
         if (cam == null) { Debug.LogWarning("player: no main camera to aim"); return; }
+        var walker = cam.GetComponentInParent<SmartFPController.FirstPersonController>();
+        if (walker) walker.enabled = false;
         cam.transform.SetPositionAndRotation(from, Quaternion.LookRotation(direction));
     }
 
@@ -81,10 +84,12 @@ public static class Program
         field.DeactivateInputField();
     }
 
-    // Clicks the active object at that name or path, as a tap on it through the event system would.
+    // Clicks the active object at that name or path (PATH#N: the N-th child, from 0, of the object at PATH, for the rows
+    // a list makes alike), as a tap on it through the event system would.
     public static bool Click(string path)
     {
-        GameObject go = GameObject.Find(path);
+        int hash = path.LastIndexOf('#');
+        GameObject go = hash < 0 ? GameObject.Find(path) : GameObject.Find(path.Substring(0, hash))?.transform.GetChild(int.Parse(path.Substring(hash + 1))).gameObject;
         if (go == null) { Debug.LogWarning("player: nothing active to click at '" + path + "'"); return false; }
         foreach (IPointerClickHandler h in go.GetComponents<IPointerClickHandler>())
             h.OnPointerClick(new PointerEventData(EventSystem.current));

@@ -29,14 +29,17 @@ public static partial class Scenes
         { BlockType.HoverEngine, typeof(HoverEngine) }, { BlockType.Beacon, typeof(Beacon) }, { BlockType.TV, typeof(ScreenTexture) },
     };
 
-    // A block prefab's script with the parts its fields name (signal ends, texts, children), and the wiring point
-    // (Connection) of every block that sends or receives signals.
+    // A block prefab's box collider (the aim's rays find it), its script with the parts its fields name (signal ends,
+    // texts, children; the controller's on a "Controller" child, whose collider leads to the block), and the wiring point
+    // (Connection) of every such block and every block that sends or receives signals.
     static void Functional(MultiBlock mb)
     {
-        GameObject go = mb.gameObject, part = go;
-        if (Scripts.TryGetValue(mb.ItemType, out Type script))
+        GameObject go = mb.gameObject, part = mb.ItemType == BlockType.Controller ? Node("Controller", go.transform) : go;
+        part.AddComponent<BoxCollider>().size = Vector3.one * 0.5f;
+        if (part != go) part.AddComponent<MultiBlockProxy>().MultiBlock = mb;
+        bool scripted = Scripts.TryGetValue(mb.ItemType, out Type script);
+        if (scripted)
         {
-            if (mb.ItemType == BlockType.Controller) part = Node("Controller", go.transform);
             var component = part.AddComponent(script);
             foreach (var field in script.GetFields())
             {
@@ -48,11 +51,8 @@ public static partial class Scenes
                 else if (field.FieldType == typeof(GameObject)) field.SetValue(component, Node(field.Name, part.transform, false));
             }
         }
-        if (!go.GetComponentInChildren<MultiSignalReceiver>() && !go.GetComponentInChildren<SignalSender>()) return;
-        var connection = mb.Connection = (part == go ? go : Node("ControllerConnection", go.transform)).AddComponent<Connection>();
-        connection.Type = mb.ItemType;
-        connection.MainObject = part;
-        connection.OtherConnections = new List<Connection>();
+        if (!scripted && !go.GetComponentInChildren<MultiSignalReceiver>(true) && !go.GetComponentInChildren<SignalSender>(true)) return;
+        var connection = mb.Connection = WiringPoint(part == go ? "Connection" : "ControllerConnection", go.transform, mb.ItemType, part);
         mb.Connections.Add(connection);
         if (part.GetComponent<DriverSeat>()) part.GetComponent<DriverSeat>().Connection = connection;
     }
@@ -67,11 +67,21 @@ public static partial class Scenes
         bearing.RootObject = prefab;
         bearing.RotationIcon = Node("RotationIcon", bearing.transform, false);
         bearing.IndexText = Add<TextMesh>("Index", bearing.transform);
-        var connection = Add<Connection>("BearingConnection", prefab.transform);
-        connection.Type = BlockType.Bearing;
-        connection.MainObject = bearing.gameObject;
-        connection.OtherConnections = new List<Connection>();
+        WiringPoint("BearingConnection", prefab.transform, BlockType.Bearing, bearing.gameObject);
         return prefab;
+    }
+
+    // A wiring point: a small ball on the ConnectMode layer, the only layer the connection tool's aim finds.
+    static Connection WiringPoint(string name, Transform parent, BlockType type, GameObject main)
+    {
+        var connection = Add<Connection>(name, parent);
+        connection.gameObject.layer = LayerMask.NameToLayer("ConnectMode");
+        connection.gameObject.AddComponent<SphereCollider>().radius = 0.15f;
+        connection.Type = type;
+        connection.MainObject = main;
+        connection.OtherConnections = new List<Connection>();
+        connection.DefaultScale = Vector3.one;
+        return connection;
     }
 
     static void Injector(Camera cam, Transform canvas)
@@ -82,7 +92,9 @@ public static partial class Scenes
         di.Camera = cam;
         di.FirstPersonController = player.GetComponent<FirstPersonController>();
         di.SmartInputManager = player.GetComponent<SmartInputManager>();
-        di.BuildController = Add<BuildController>("BuildController", null, false);
+        // BuildController aims along its own transform (delete, setup buttons, seats): it goes with the camera, as the tools
+        // aim; the injector wakes it when the tools are set.
+        di.BuildController = Add<BuildController>("BuildController", cam.transform, false);
         di.BuildController.AudioSource = di.BuildController.gameObject.AddComponent<AudioSource>();
         foreach (string entry in PrefabFields)
         {
@@ -99,6 +111,8 @@ public static partial class Scenes
                 var preview = Node(field.Name, previews, false);
                 preview.AddComponent<Preview>().Models = Node("Models", preview.transform).transform;
                 if (field.Name == "DragArrow") preview.AddComponent<MirrorPositionRotation>();
+                // The drag grid counts in the single block's preview units: half a metre.
+                if (field.Name == "NoDragPreview") preview.transform.localScale = Vector3.one * 0.5f;
                 field.SetValue(di, preview);
             }
             else if (field.FieldType == typeof(Sprite)) field.SetValue(di, Icon(field.Name));
@@ -111,7 +125,10 @@ public static partial class Scenes
         di.ToggleSwitcherButtonText = Add<Text>("Text", di.ToggleSwitcherButton.transform);
         di.PushButtonButton = Node("PushButtonButton", canvas);
         di.LineRendererPreview = Add<LineRenderer>("LineRendererPreview");
-        di.LinePrefab = Add<LineRenderer>("Line", Node("Prefabs", null, false).transform).gameObject;
+        var line = Add<LineRenderer>("Line", Node("Prefabs", null, false).transform);
+        line.sharedMaterial = new Material(Shader.Find("Standard"));
+        di.LinePrefab = line.gameObject;
+        di.LinePrefab.AddComponent<LineRendererInit>();
         Tool("ConnectionTool", cam, out di.ConnectionTool, out di.DefaultConnectionTool, out di.ConnectionToolParent);
         Tool("HammerTool", cam, out di.HammerTool, out di.DefaultHammerTool, out di.HammerToolParent);
         Tool("GravityTool", cam, out di.GravityTool, out di.DefaultGravityTool, out di.GravityToolParent);
@@ -137,8 +154,8 @@ public static partial class Scenes
         di.GravityToolGUI.Camera = cam.transform;
         di.QuickAccessPanel = QuickAccessBar<QuickAccessPanel>("QuickAccessPanel", canvas);
         di.QuickAccessPanel.Selection = Node("Selection", di.QuickAccessPanel.transform).transform;
-        di.QuickAccessInventoryPanel = QuickAccessBar<QuickAccessInventoryPanel>("QuickAccessInventoryPanel", canvas);
         di.InventoryPopup = Inventory(canvas);
+        di.QuickAccessInventoryPanel = QuickAccessBar<QuickAccessInventoryPanel>("QuickAccessInventoryPanel", di.InventoryPopup.transform);
         Add<GoogleInAppsListener>("GoogleInApps");
         Add<InAppsInit>("InAppsInit");
         di.ShopPopup = Shop(canvas);
@@ -164,16 +181,19 @@ public static partial class Scenes
         model = Node("Model", parent);
     }
 
-    // A bar of five slot buttons (Image; the quick-access panel's select their slot) and its colours; the injector sets the rest.
-    static T QuickAccessBar<T>(string name, Transform canvas) where T : Component
+    // A bar of five slot buttons (Image; the quick-access panel's select their slot, the inventory's empty theirs) and its
+    // colours; the injector sets the rest.
+    static T QuickAccessBar<T>(string name, Transform parent) where T : Component
     {
-        var bar = Add<T>(name, canvas);
+        var bar = Add<T>(name, parent);
+        var inventory = parent.GetComponent<InventoryPopup>();
         var buttons = new GameObject[5];
         for (int i = 0; i < 5; i++)
         {
             int slot = i;
             buttons[i] = Rect("Slot" + i, bar.transform, new Vector2(100f * i, 50f), new Vector2(90f, 90f)).gameObject;
             if (bar is QuickAccessPanel panel) buttons[i].AddComponent<Button>().onClick.AddListener(() => panel.OnButtonClicked(slot));
+            else buttons[i].AddComponent<Button>().onClick.AddListener(() => inventory.OnQuickAccessItemRemovedClicked(slot));
         }
         typeof(T).GetField("Buttons").SetValue(bar, buttons);
         typeof(T).GetField("EmptyColor").SetValue(bar, Color.clear);

@@ -388,8 +388,8 @@ public static partial class Scenes
         Button("ModsButton", canvas, () => browser.gameObject.SetActive(true));
     }
 
-    // Block prefabs as blank placeholders: a half-metre cube and the components (with their links) that the type's scripts
-    // look up; kept under an inactive holder, so that only their copies run.
+    // Block prefabs as blank placeholders: a half-metre cube, the paintable types' renderers, and the components (with
+    // their links) that the type's scripts look up; kept under an inactive holder, so that only their copies run.
     public static Transform BlockPrefabs;
 
     public static GameObject BlockPrefab(BlockType type)
@@ -406,6 +406,11 @@ public static partial class Scenes
         mb.MeshRenderers.Add(renderer);
         mb.MaterialTypes.Add(MaterialKind.Standard);
         var go = mb.gameObject;
+        if (type == BlockType.Cube || type == BlockType.Edge || type == BlockType.Corner || type == BlockType.Inner)
+        {
+            mb.PaintableRenderers.Add(renderer);
+            go.AddComponent<Paintable>().Renderers = new List<Renderer> { renderer };
+        }
         if (type == BlockType.Switch)
         {
             var sw = go.AddComponent<Switcher>();

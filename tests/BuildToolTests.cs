@@ -19,12 +19,6 @@ public class BuildToolTests : GameTest
         cam = injector.Camera.transform;
         // The tests aim the camera themselves: the walking controller that turns it each frame is stopped.
         injector.FirstPersonController.enabled = false;
-        // The scene's line prefab lacks the material and LineRendererInit that ConnectionRules.DrawLine sets.
-        bc.ItemsConnector.LinePrefab.GetComponent<LineRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
-        if (!bc.ItemsConnector.LinePrefab.GetComponent<LineRendererInit>()) bc.ItemsConnector.LinePrefab.AddComponent<LineRendererInit>();
-        // Only the drag arrow mirrors a target: the scene gives every preview the mirror, which hides those without one.
-        foreach (var mirror in Object.FindObjectsOfType<MirrorPositionRotation>(true))
-            if (mirror.gameObject != injector.DragArrow) Object.DestroyImmediate(mirror);
         root = new GameObject("object").AddComponent<Root>();
         root.gameObject.AddComponent<Rigidbody>().isKinematic = true;
         root.transform.position = new Vector3(10f, 5f, 0f);
@@ -33,17 +27,9 @@ public class BuildToolTests : GameTest
 
     T Tool<T>(BlockType type) where T : ChainedPartBase => (T)bc.ToolsControls[type];
 
-    // The scene's blank block prefab, with the half-metre box collider the block's model carries.
-    static GameObject Prefab(BlockType type)
-    {
-        var prefab = Scenes.BlockPrefab(type);
-        if (!prefab.GetComponent<BoxCollider>()) prefab.AddComponent<BoxCollider>().size = Vector3.one * 0.5f;
-        return prefab;
-    }
-
     MultiBlock Put(Vector3 cell)
     {
-        var go = Object.Instantiate(Prefab(BlockType.WoodBlock), root.transform.TransformPoint(cell * 0.5f + Vector3.one * 0.25f), root.transform.rotation, root.transform);
+        var go = Object.Instantiate(Scenes.BlockPrefab(BlockType.WoodBlock), root.transform.TransformPoint(cell * 0.5f + Vector3.one * 0.25f), root.transform.rotation, root.transform);
         var mb = go.GetComponent<MultiBlock>();
         mb.SetRoot(root);
         root.PutAndRecalculateMass(mb, true);
@@ -55,9 +41,6 @@ public class BuildToolTests : GameTest
     {
         cam.position = root.transform.TransformPoint(local) + dir * 2f;
         cam.rotation = Quaternion.LookRotation(-dir);
-        // BuildController aims along its own transform, which the scene keeps apart from the camera: it goes with it.
-        bc.transform.position = cam.position;
-        bc.transform.rotation = cam.rotation;
     }
 
     static GameObject PreviewObject()
@@ -72,7 +55,7 @@ public class BuildToolTests : GameTest
         var preview = PreviewObject();
         return new BlockPlacementHandler
         {
-            blockPrefab = Prefab(type),
+            blockPrefab = Scenes.BlockPrefab(type),
             previewObject = preview,
             placeAudioSource = cam.gameObject.AddComponent<AudioSource>(),
             placementController = new BlockPlacer2 { AimTransform = cam, PreviewObject = preview, PlacementMask = ~0 },
@@ -86,7 +69,6 @@ public class BuildToolTests : GameTest
     {
         StartWorld();
         Put(Vector3.zero);
-        Prefab(BlockType.Flank);
         var tool = Tool<BlockPlacementHandler>(BlockType.Flank);
         var faces = new[] { Vector3.right, Vector3.left, Vector3.up, Vector3.down, Vector3.forward, Vector3.back };
         foreach (var face in faces)
@@ -111,10 +93,9 @@ public class BuildToolTests : GameTest
     {
         StartWorld();
         var ground = GameObject.Find("Terrain").GetComponent<TerrainRootProxy>().Root.GetComponent<Root>();
-        Prefab(BlockType.Flank);
         bc.Change(BlockType.Flank);
-        cam.position = bc.transform.position = new Vector3(30.1f, 1.7f, 40.3f);
-        cam.rotation = bc.transform.rotation = Quaternion.LookRotation(Vector3.down);
+        cam.position = new Vector3(30.1f, 1.7f, 40.3f);
+        cam.rotation = Quaternion.LookRotation(Vector3.down);
         Frames(10);
         Assert.Equal(ground.transform.TransformPoint(new Vector3(30.25f, 0.25f, 40.25f)), injector.FlankPreview.transform.position);
         bc.Place();
@@ -176,10 +157,7 @@ public class BuildToolTests : GameTest
     {
         StartWorld();
         Put(Vector3.zero);
-        Prefab(BlockType.WoodBlock);
         var tool = Tool<BlockPlacementController>(BlockType.WoodBlock);
-        // The scene's blank preview stands for the half-metre block's: the drag grid counts in its units.
-        tool.PlacementPreview.transform.localScale = Vector3.one * 0.5f;
         Aim(new Vector3(0.25f, 0.5f, 0.25f), Vector3.up);
         tool.HandleFixedUpdate();
         tool.ProcessPlacementInput();
@@ -203,9 +181,7 @@ public class BuildToolTests : GameTest
     public void PaintColoursTheAimedBlockAndEqualColoursShareOneMaterial()
     {
         StartWorld();
-        var prefab = Prefab(BlockType.Cube);
-        // The paintable cube's model lists its renderers in a Paintable (the scene's blank one has none).
-        prefab.AddComponent<Paintable>().Renderers = prefab.GetComponent<MultiBlock>().MeshRenderers.Cast<Renderer>().ToList();
+        var prefab = Scenes.BlockPrefab(BlockType.Cube);
         MultiBlock Cube(float x)
         {
             var mb = Object.Instantiate(prefab, root.transform.TransformPoint(new Vector3(x, 0.25f, 0.25f)), root.transform.rotation, root.transform).GetComponent<MultiBlock>();
@@ -280,17 +256,7 @@ public class BuildToolTests : GameTest
     // A copy of the scene's prefab of the given type (with its wiring point) in the given cell.
     MultiBlock Block(BlockType type, Vector3 cell)
     {
-        var prefab = Prefab(type);
-        // The scene builds its prefabs under an inactive holder, where its look-up of their signal parts finds none and
-        // leaves out the wiring point: given here as the scene means it.
-        if (!prefab.GetComponent<Connection>())
-        {
-            var connection = prefab.AddComponent<Connection>();
-            connection.Type = type;
-            connection.MainObject = prefab;
-            connection.OtherConnections = new System.Collections.Generic.List<Connection>();
-        }
-        var mb = Object.Instantiate(Prefab(type), root.transform.TransformPoint(cell * 0.5f + Vector3.one * 0.25f), root.transform.rotation, root.transform).GetComponent<MultiBlock>();
+        var mb = Object.Instantiate(Scenes.BlockPrefab(type), root.transform.TransformPoint(cell * 0.5f + Vector3.one * 0.25f), root.transform.rotation, root.transform).GetComponent<MultiBlock>();
         mb.SetRoot(root);
         root.PutAndRecalculateMass(mb, true);
         return mb;
@@ -332,7 +298,6 @@ public class BuildToolTests : GameTest
     {
         StartWorld();
         var block = Put(Vector3.zero).Blocks[0];
-        Prefab(BlockType.Flank);
         Aim(new Vector3(0.5f, 0.25f, 0.25f), Vector3.right);
         bc.Change(BlockType.Bearing);
         Frames();
@@ -359,8 +324,8 @@ public class BuildToolTests : GameTest
         Assert.Single(Point(pixel).OtherConnections);
 
         bc.Change(BlockType.Nothing);
-        cam.position = bc.transform.position = bearing.transform.position + new Vector3(0f, 1f, 0f);
-        cam.rotation = bc.transform.rotation = Quaternion.LookRotation(Vector3.down);
+        cam.position = bearing.transform.position + new Vector3(0f, 1f, 0f);
+        cam.rotation = Quaternion.LookRotation(Vector3.down);
         bc.Delete();
         Frames(2);
         Assert.True(bearing == null);
@@ -428,23 +393,20 @@ public class BuildToolTests : GameTest
         var pixel = Block(BlockType.Pixel, new Vector3(4f, 0f, 0f));
         var tool = Tool<ConnectionScreenController>(BlockType.ConnectionTool);
         var line = tool.Screens.WireLine;
-        // The scene's wiring points are the blocks themselves (Default layer), not children on the ConnectMode layer.
-        tool.Screens.ConnectionMask = LayerMask.GetMask("Default");
-        Point(sw).DefaultScale = Point(pixel).DefaultScale = Vector3.one;
         bc.Change(BlockType.ConnectionTool);
         Aim(new Vector3(0.25f, 0.5f, 0.25f), Vector3.up);
         Frames();
         Assert.True(Connection.Active);
         Assert.True(tool.ConnectRoot.activeSelf);
         Assert.Same(Point(sw), tool.Screens.SelectedConnection);
-        Assert.Equal(Vector3.one * Point(sw).HoverScale, sw.transform.localScale);
+        Assert.Equal(Vector3.one * Point(sw).HoverScale, Point(sw).transform.localScale);
         tool.Screens.CycleLinkStepFour();
         Assert.True(tool.Screens.IsLinking);
         Aim(new Vector3(2.25f, 0.5f, 0.25f), Vector3.up);
         Frames(2);
-        Assert.Equal(Vector3.one, sw.transform.localScale);
-        Assert.Equal(sw.transform.position, line.GetPosition(0));
-        Assert.Equal(pixel.transform.position, line.GetPosition(1));
+        Assert.Equal(Vector3.one, Point(sw).transform.localScale);
+        Assert.Equal(Point(sw).transform.position, line.GetPosition(0));
+        Assert.Equal(Point(pixel).transform.position, line.GetPosition(1));
         tool.Screens.CycleLinkStepFour();
         Assert.False(tool.Screens.IsLinking);
         Assert.Contains(pixel.GetComponent<MultiSignalReceiver>(), sw.GetComponent<SignalSender>().SignalReceivers);

@@ -30,16 +30,6 @@ public class SavingTests : GameTest, IDisposable
         return mb;
     }
 
-    static Connection Plug(MultiBlock mb)
-    {
-        var c = Scenes.Add<Connection>("Connection", mb.transform);
-        c.GUID = Guid.NewGuid();
-        c.Type = mb.ItemType;
-        c.OtherConnections = new System.Collections.Generic.List<Connection>();
-        mb.Connection = c;
-        return c;
-    }
-
     static Root NewRoot(string name, Vector3 position)
     {
         var root = new GameObject(name).AddComponent<Root>();
@@ -66,14 +56,12 @@ public class SavingTests : GameTest, IDisposable
         saver.PartSelector = new GameObject("PartSelector").AddComponent<VehicleCameraController>();
 
         var cube = Place(ground, BlockType.Cube, 0f);
-        cube.PaintableRenderers.Add(cube.MeshRenderers[0]);
         cube.MeshRenderers[0].material.SetColor("_SecondaryColor", Color.red);
         var sw = Place(ground, BlockType.Switch, 0.5f);
         sw.GetComponent<Switcher>().IsOn = true;
         sw.GetComponent<Switcher>().Index = 3;
         var timer = Place(ground, BlockType.Timer, 1f);
-        var wire = Plug(sw);
-        wire.OutgoingConnections.Add(new ConnectionLinerendererCombination(Plug(timer), null));
+        sw.Connection.OutgoingConnections.Add(new ConnectionLinerendererCombination(timer.Connection, null));
 
         var block = sw.Blocks[0];
         block.UpBearing = Scenes.Node("UpBearing", block.transform);
@@ -377,7 +365,7 @@ public class SavingTests : GameTest, IDisposable
         saver.QuickAccess = new SlotAllocator();
         saver.PartSelector = new GameObject("PartSelector").AddComponent<VehicleCameraController>();
         Frames();
-        Place(ground, BlockType.WoodBlock, 0f);
+        Place(ground, BlockType.Switch, 0f);
         Assert.Equal("theme: House", manager.ThemeText.text);
 
         Assert.True(FramesUntil(() => manager.WinnerText.gameObject.activeSelf, 30f));
@@ -386,7 +374,7 @@ public class SavingTests : GameTest, IDisposable
         var upload = uploads.Single();
         Assert.StartsWith(saver.SaveName, upload.Key);
         var level = JsonConvert.DeserializeObject<LevelSave>(FileCompression.DecompressBytesToString(upload.Value));
-        Assert.Equal(BlockType.WoodBlock, level.GroundRoot.Multiblocks.Single().ItemType);
+        Assert.Equal(BlockType.Switch, level.GroundRoot.Multiblocks.Single().ItemType);
         Assert.True(FramesUntil(() => saver.CurrentLevel != null && saver.CurrentLevel.GroundRoot.Multiblocks.Count == 1));
     }
 }

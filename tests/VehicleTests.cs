@@ -17,9 +17,6 @@ public class VehicleTests : GameTest
         Program.Start(null);
         injector = Object.FindObjectOfType<DependencyInjector>();
         rules = injector.BuildController.ItemsConnector;
-        // The scene's line prefab lacks the material and LineRendererInit that ConnectionRules.DrawLine sets.
-        Part<LineRenderer>(rules.LinePrefab).sharedMaterial = new Material(Shader.Find("Standard"));
-        Part<LineRendererInit>(rules.LinePrefab);
         root = new GameObject("object").AddComponent<Root>();
         root.gameObject.AddComponent<Rigidbody>().isKinematic = true;
         root.transform.position = new Vector3(0f, 50f, 0f);
@@ -28,24 +25,11 @@ public class VehicleTests : GameTest
 
     static T Part<T>(GameObject go) where T : Component => go.GetComponent<T>() ? go.GetComponent<T>() : go.AddComponent<T>();
 
-    // As BuildController places a block: a copy of the scene's prefab under the root (the prefab given what its model
-    // carries and the scene's placeholder lacks: a box collider, the parts named).
+    // As BuildController places a block: a copy of the scene's prefab under the root (the prefab given the parts named
+    // that the scene's placeholder lacks).
     MultiBlock Place(BlockType type, float x, System.Action<GameObject> missingParts = null)
     {
         var prefab = Scenes.BlockPrefab(type);
-        var model = prefab.transform.Find("Controller") ? prefab.transform.Find("Controller").gameObject : prefab;
-        Part<BoxCollider>(model).size = Vector3.one * 0.5f;
-        var block = prefab.GetComponent<MultiBlock>();
-        if (!block.Connection)
-        {
-            // The wiring point the scene's prefab builder means to give (its check skips the seat and the inactive prefab).
-            var part = prefab.transform.Find("Controller") ? prefab.transform.Find("Controller").gameObject : prefab;
-            var connection = block.Connection = (part == prefab ? prefab : Scenes.Node("ControllerConnection", prefab.transform)).AddComponent<Connection>();
-            connection.Type = type;
-            connection.MainObject = part;
-            connection.OtherConnections = new System.Collections.Generic.List<Connection>();
-            if (part.GetComponent<DriverSeat>()) part.GetComponent<DriverSeat>().Connection = connection;
-        }
         missingParts?.Invoke(prefab);
         var mb = Object.Instantiate(prefab, root.transform.TransformPoint(new Vector3(x, 0f, 0f)), root.transform.rotation, root.transform).GetComponent<MultiBlock>();
         mb.SetRoot(root);
@@ -67,10 +51,11 @@ public class VehicleTests : GameTest
 
     static Connection Wire(Component c) => c is Bearing b ? b.RootObject.GetComponentInChildren<Connection>() : c.GetComponentInParent<MultiBlock>().Connection;
 
-    // Aims the scene's BuildController at the block from two metres in front of it; a physics step shows its context buttons.
+    // Aims the camera (and the scene's BuildController on it) at the block from two metres in front of it; a physics step
+    // shows its context buttons.
     void Aim(Component block)
     {
-        injector.BuildController.transform.SetPositionAndRotation(block.transform.position + new Vector3(0f, 0f, -2f), Quaternion.identity);
+        Program.Aim(block.transform.position + new Vector3(0f, 0f, -2f), Vector3.forward);
         Frames(3);
     }
 
