@@ -55,7 +55,7 @@ public class WorldTests : GameTest
         var popup = injector.InventoryPopup;
         var slots = injector.QuickAccessPanel.QuickAccess.Slots;
         popup.ShowPopup();
-        popup.OnQuickAccessItemRemovedClicked(4);
+        Assert.True(Program.Click("Canvas/InventoryPopup/QuickAccessInventoryPanel/Slot4"));
         Frames(1);
         Button Item(int id) => popup.FirstButton.transform.parent.GetChild(id).GetComponent<Button>();
         Item(7).onClick.Invoke();
@@ -81,6 +81,23 @@ public class WorldTests : GameTest
         var placed = LevelSaver.Instance.MainRoot.GetComponentInChildren<MultiBlock>();
         Assert.Equal(BlockType.MetalBlock, placed.ItemType);
         Assert.Same(LevelSaver.Instance.MainRoot, placed.Root);
+    }
+
+    // Where the player aims: a block on the terrain, one on top of it (the aim hits the first one's collider), and the
+    // delete takes the top one (BuildController's ray goes with the camera).
+    [Fact]
+    public void AimedPlaceStacksOnTheBlockAndDeleteTakesIt()
+    {
+        Program.Start(null);
+        Program.Execute("wait 10");
+        Program.Execute("aim 0.25 1.7 0.25 0 -1 0.01");
+        for (int i = 0; i < 4; i++)
+            foreach (string line in new[] { "press TouchControls/Place", "lift TouchControls/Place", "wait 2" }) Program.Execute(line);
+        var ground = LevelSaver.Instance.MainRoot;
+        Assert.Equal(new[] { new Point(0, 0, 0), new Point(0, 1, 0) }, ground.GetMatrix().Keys.OrderBy(p => p.Y));
+        foreach (string line in new[] { "press TouchControls/Delete", "lift TouchControls/Delete", "wait 5" }) Program.Execute(line);
+        Assert.Equal(new[] { new Point(0, 0, 0) }, ground.GetMatrix().Keys);
+        Assert.Single(ground.GetComponentsInChildren<MultiBlock>());
     }
 
     // A saved world loads back: the scene starts again and the injector's load routine rebuilds the ground's blocks.
