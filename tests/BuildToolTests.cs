@@ -130,6 +130,8 @@ public class BuildToolTests : GameTest
         Assert.Equal(side, block.GetSideByPosition(block.transform.position + face));
         Assert.True(block.GetBearing(block.transform.position + face));
 
+        GameObject created = null;
+        EventBus.AddListener("OnNewRootCreated", e => created = ((GameObjectArgs)e).Prefab);
         var gravityTool = new PartChainController();
         var tool = Handler(BlockType.WoodBlock);
         tool.HandleFixedUpdate();
@@ -145,6 +147,7 @@ public class BuildToolTests : GameTest
         // A bearing no engine, seat or controller drives leaves the joint's drive loose.
         Assert.Equal(GameConfig.LooseJointDrive.positionDamper, joint.angularXDrive.positionDamper);
         var wheelRoot = joint.GetComponent<Root>();
+        Assert.Same(wheelRoot.gameObject, created);
         Assert.Single(wheelRoot.GetMatrix());
         Assert.Single(root.GetMatrix());
         // The root is frozen (kinematic): the new part is frozen with it, held by the gravity tool.

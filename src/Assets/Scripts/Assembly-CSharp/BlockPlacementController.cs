@@ -267,6 +267,7 @@ public class BlockPlacementController : ChainedPartBase
             } else {
                 GameObject gameObject = new GameObject("object");
                 Root _R = gameObject.AddComponent<Root>();
+                EventBus.DispatchEvent("OnNewRootCreated", new GameObjectArgs { Prefab = gameObject });
                 Rigidbody rb = gameObject.AddComponent<Rigidbody>();
                 gameObject.transform.position = ((UnityEngine.Component)_B.Root).transform.position;
                 gameObject.transform.rotation = ((UnityEngine.Component)_B).transform.rotation;

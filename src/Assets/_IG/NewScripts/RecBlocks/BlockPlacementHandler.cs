@@ -78,6 +78,7 @@ public class BlockPlacementHandler : ChainedPartBase
                 {
                     GameObject BearingAdapter = new GameObject("object");
                     Root BearingAdapterRoot = BearingAdapter.AddComponent<Root>();
+                    EventBus.DispatchEvent("OnNewRootCreated", new GameObjectArgs { Prefab = BearingAdapter });
                     Rigidbody BearingAdapterRB = BearingAdapter.AddComponent<Rigidbody>();
                     BearingAdapter.transform.position = NormalBlock.Root.transform.position;
                     BearingAdapter.transform.rotation = NormalBlock.transform.rotation;
