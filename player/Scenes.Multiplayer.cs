@@ -3,15 +3,16 @@ using SmartFPController;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The world scene's online part, made when it loads in a Photon room: the PhotonController that relays events (with
-// the MultiplayerManager that marks the mode, before the injector wakes), NetworkRootsManager, MultiplayerInitialize,
-// the network player's prefab that PhotonNetwork.Instantiate loads from Resources (a copy of the first-person player
-// with its view, NetworkFPC, its own build controller and tools), the leave button shown and the mods button hidden.
+// The world scene's online part, made when it loads in a Photon room (not a Build Battle's room, which its manager
+// plays): the PhotonController that relays events (with the MultiplayerManager that marks the mode, before the injector
+// wakes), NetworkRootsManager, MultiplayerInitialize, the network player's prefab that PhotonNetwork.Instantiate loads
+// from Resources (a copy of the first-person player with its view, NetworkFPC, its own build controller and tools), the
+// leave button shown and the mods button hidden.
 public static partial class Scenes
 {
     static void MultiplayerObjects(Camera cam, Transform canvas)
     {
-        if (!PhotonNetwork.InRoom) return;
+        if (!PhotonNetwork.InRoom || BuildBattleManager.Instance) return;
         Add<PhotonController>("PhotonController").gameObject.AddComponent<MultiplayerManager>();
         Add<NetworkRootsManager>("NetworkRootsManager");
         var init = Add<MultiplayerInitialize>("MultiplayerInitialize", null, false);

@@ -205,10 +205,10 @@ public static partial class Scenes
     }
 
     // Build Battle: the match-making panel (nickname, find game, the room's players) and the manager that outlives scene
-    // loads with the battle's canvas (theme, timers, votes, results, chat).
-    public static MatchMakingPanel BuildBattlePanel(Transform canvas)
+    // loads with the battle's canvas (theme, timers, votes, results, chat); both inactive until the lobby's button opens them.
+    static MatchMakingPanel BuildBattlePanel(Transform canvas, out GameObject battle)
     {
-        var panel = Add<MatchMakingPanel>("MatchMakingPanel", canvas);
+        var panel = Add<MatchMakingPanel>("MatchMakingPanel", canvas, false);
         var t = panel.transform;
         panel.FindGameButton = Button("FindGameButton", t, panel.FindGame).gameObject;
         panel.Status = Add<Text>("Status", t);
@@ -221,7 +221,7 @@ public static partial class Scenes
         panel.LoadingScreen = Node("LoadingScreen", t, false);
         panel.LobbyPlayersParent = Node("LobbyPlayers", t, false).transform;
         panel.LobbyPlayerPrefab = Add<Text>("LobbyPlayer", Node("Prefabs", null, false).transform).gameObject;
-        var manager = Add<BuildBattleManager>("BuildBattleManager");
+        var manager = Add<BuildBattleManager>("BuildBattleManager", null, false);
         var ui = manager.BattleUI = Node("BattleUI", manager.transform, false);
         manager.ThemeText = Add<Text>("ThemeText", ui.transform);
         manager.TimerText = Add<Text>("TimerText", ui.transform);
@@ -246,6 +246,7 @@ public static partial class Scenes
         Button("SendButton", manager.Chat.transform, manager.Chat.OnSendClicked);
         Button("ChatButton", ui.transform, manager.Chat.OnChatButtonClicked);
         manager.AudioSource = manager.gameObject.AddComponent<AudioSource>();
+        battle = manager.gameObject;
         return panel;
     }
 
@@ -283,7 +284,8 @@ public static partial class Scenes
     }
 
     // The lobby (MainMenu's "BuildBattleLobby"): a screen per connection state, the room list, the create-room popup,
-    // and, while in a room, the leave button and the chat; the EventBus and the PhotonController live beside them.
+    // and, while in a room, the leave button and the chat; the EventBus and the PhotonController live beside them. The
+    // first screen's Build Battle button leaves them for the match-making panel (whose manager finds its own room).
     static void BuildBattleLobby()
     {
         MainCamera();
@@ -294,6 +296,14 @@ public static partial class Scenes
         var screens = canvas.AddComponent<MP_ScreensManager>();
         screens.NotConnectedScreen = Node("NotConnectedScreen", canvas.transform);
         Button("MultiplayerButton", screens.NotConnectedScreen.transform, () => EventBus.DispatchEvent("OnMultiplayerClicked"));
+        var panel = BuildBattlePanel(canvas.transform, out GameObject battle);
+        Button("BuildBattleButton", screens.NotConnectedScreen.transform, () =>
+        {
+            photon.gameObject.SetActive(false);
+            screens.NotConnectedScreen.SetActive(false);
+            battle.SetActive(true);
+            panel.gameObject.SetActive(true);
+        });
         screens.ConnectingToServerScreen = Node("ConnectingToServerScreen", canvas.transform, false);
         screens.ServerScreen = Node("ServerScreen", canvas.transform, false);
         Button("LobbyButton", screens.ServerScreen.transform, () => EventBus.DispatchEvent("OnGoToLobbyClicked"));

@@ -345,8 +345,9 @@ public class SavingTests : GameTest, IDisposable
         });
         MatchMakingPanel.ServerUrl = prefix.TrimEnd('/');
         NetworkCoroutines.UploadUrl = prefix.TrimEnd('/');
-        SceneManager.Register("BattleLobbyTest", () => Scenes.BuildBattlePanel(Scenes.Node("Canvas").transform));
-        Program.Start("BattleLobbyTest");
+        Program.Start("BuildBattleLobby");
+        Assert.Null(BuildBattleManager.Instance);
+        Program.Click("Canvas/NotConnectedScreen/BuildBattleButton");
         var manager = BuildBattleManager.Instance;
         Assert.True(FramesUntil(() => manager.BuildTime == 2 && manager.Themes[0] == "House"));
 
@@ -355,17 +356,10 @@ public class SavingTests : GameTest, IDisposable
         Program.Click("Canvas/MatchMakingPanel/FindGameButton");
         Assert.Equal("Builder", PlayerPrefs.GetString("nickname"));
         Assert.True(FramesUntil(() => SceneManager.GetActiveScene().name == "LevelCore" && manager.BattleUI.activeSelf));
-        Frames();
+        Frames(2);
         var saver = LevelSaver.Instance;
-        var ground = NewRoot("Ground", Vector3.zero);
-        Scenes.LevelSaverObject(ground);
-        saver.MapName = "BattleWorld";
-        saver.CurrentLevel = null;
-        saver.PlayerTransform = new GameObject("Player").transform;
-        saver.QuickAccess = new SlotAllocator();
-        saver.PartSelector = new GameObject("PartSelector").AddComponent<VehicleCameraController>();
-        Frames();
-        Place(ground, BlockType.Switch, 0f);
+        Assert.False(MultiplayerManager.Instance);
+        Place(saver.MainRoot, BlockType.Switch, 0f);
         Assert.Equal("theme: House", manager.ThemeText.text);
 
         Assert.True(FramesUntil(() => manager.WinnerText.gameObject.activeSelf, 30f));
