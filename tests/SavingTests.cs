@@ -370,5 +370,7 @@ public class SavingTests : GameTest, IDisposable
         var level = JsonConvert.DeserializeObject<LevelSave>(FileCompression.DecompressBytesToString(upload.Value));
         Assert.Equal(BlockType.Switch, level.GroundRoot.Multiblocks.Single().ItemType);
         Assert.True(FramesUntil(() => saver.CurrentLevel != null && saver.CurrentLevel.GroundRoot.Multiblocks.Count == 1));
+        // The winner's build, loaded from its address, stands in the world scene loaded again.
+        Assert.True(FramesUntil(() => saver.MainRoot && saver.MainRoot.GetComponentsInChildren<MultiBlock>(true).Any(b => b.ItemType == BlockType.Switch)));
     }
 }
