@@ -6,8 +6,8 @@ using UnityEngine.UI;
 // The world scene's online part, made when it loads in a Photon room (not a Build Battle's room, which its manager
 // plays): the PhotonController that relays events (with the MultiplayerManager that marks the mode, before the injector
 // wakes), NetworkRootsManager, MultiplayerInitialize, the network player's prefab that PhotonNetwork.Instantiate loads
-// from Resources (a copy of the first-person player with its view, NetworkFPC, its own build controller and tools), the
-// leave button shown and the mods button hidden.
+// from Resources (a copy of the first-person player with its view, NetworkFPC, its own build controller on the camera as
+// offline, and tools), the leave button shown and the mods button hidden.
 public static partial class Scenes
 {
     static void MultiplayerObjects(Camera cam, Transform canvas)
@@ -28,8 +28,9 @@ public static partial class Scenes
         var fpc = player.AddComponent<NetworkFPC>();
         fpc.Camera = player.GetComponentInChildren<Camera>(true);
         fpc.Mesh = Node("Mesh", player.transform);
-        var bc = Add<BuildController>("BuildController", player.transform, false);
+        var bc = Add<BuildController>("BuildController", fpc.Camera.transform, false);
         bc.AudioSource = bc.gameObject.AddComponent<AudioSource>();
+        bc.gameObject.AddComponent<DelayedDeleteRequests>().BuildController = bc;
         fpc.BuildController = bc.gameObject;
         Tool("HammerTool", fpc.Camera, out fpc.HammerTool, out _, out _);
         fpc.HammerTool.AddComponent<Animator>();

@@ -93,9 +93,10 @@ public static partial class Scenes
         di.FirstPersonController = player.GetComponent<FirstPersonController>();
         di.SmartInputManager = player.GetComponent<SmartInputManager>();
         // BuildController aims along its own transform (delete, setup buttons, seats): it goes with the camera, as the tools
-        // aim; the injector wakes it when the tools are set.
+        // aim; the injector wakes it when the tools are set. DelayedDeleteRequests runs its queued deletes.
         di.BuildController = Add<BuildController>("BuildController", cam.transform, false);
         di.BuildController.AudioSource = di.BuildController.gameObject.AddComponent<AudioSource>();
+        di.BuildController.gameObject.AddComponent<DelayedDeleteRequests>().BuildController = di.BuildController;
         foreach (string entry in PrefabFields)
         {
             string[] pair = entry.Split(':');

@@ -421,6 +421,7 @@ public static partial class Scenes
         if (type == BlockType.Cube || type == BlockType.Edge || type == BlockType.Corner || type == BlockType.Inner)
         {
             mb.PaintableRenderers.Add(renderer);
+            mb.MaterialTypes[0] = MaterialKind.Paintable;
             go.AddComponent<Paintable>().Renderers = new List<Renderer> { renderer };
         }
         if (type == BlockType.Switch)

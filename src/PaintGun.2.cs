@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The paint tools: a place paints the aimed block's renderers in the tool's colour.
+// The paint tools: a place paints the aimed block's renderers in the tool's colour and rebuilds its chunk's mesh.
 public partial class PaintGun : ChainedPartBase
 {
     public Transform aimTransform;
@@ -19,6 +19,8 @@ public partial class PaintGun : ChainedPartBase
             if (paintable)
             {
                 ApplyPaintToPaintableSecondary(paintable, paintColor);
+                MultiBlock multiBlock = paintable.GetComponentInParent<MultiBlock>();
+                multiBlock.Root.MeshCombiner.PaintBlock(multiBlock, true);
                 audioSource.clip = paintSound;
                 audioSource.Play();
             }

@@ -29,8 +29,8 @@ public class BuildSyncTests : GameTest
     void Aim(Vector3 position)
     {
         var cam = player.GetComponentInChildren<Camera>().transform;
-        cam.position = bc.transform.position = position;
-        cam.rotation = bc.transform.rotation = Quaternion.LookRotation(Vector3.down);
+        cam.position = position;
+        cam.rotation = Quaternion.LookRotation(Vector3.down);
     }
 
     static object[] LastSent(CommandKind kind)
@@ -53,7 +53,8 @@ public class BuildSyncTests : GameTest
     public void PlaceAndDeleteInARoomGoOutAsEvent0AndComeBackOnTheRootWithThatId()
     {
         StartWorldInRoom();
-        Assert.Same(player.transform, bc.transform.parent);
+        // The network player's BuildController goes with its camera, as offline: the delete aims where the camera looks.
+        Assert.Same(player.GetComponentInChildren<Camera>().transform, bc.transform.parent);
         var main = LevelSaver.Instance.MainRoot;
         var second = new GameObject("Second").AddComponent<Root>();
         second.gameObject.AddComponent<Rigidbody>().isKinematic = true;
@@ -70,7 +71,8 @@ public class BuildSyncTests : GameTest
         Frames(2);
         var cell = new Point(60, 0, 80);
         Assert.True(main.GetMatrix().ContainsKey(cell));
-        Receive(LastSent(CommandKind.AddMultiblock), 2);
+        var added = LastSent(CommandKind.AddMultiblock);
+        Receive(added, 2);
         Frames(2);
         var copy = second.GetMatrix()[cell].GetComponentInParent<MultiBlock>();
         Assert.Equal(BlockType.Flank, copy.ItemType);
@@ -88,6 +90,12 @@ public class BuildSyncTests : GameTest
         Assert.True(FramesUntil(() => !bc.IsDeleting));
         Assert.False(second.GetMatrix().ContainsKey(cell));
         Assert.True(copy == null);
+        // A build received after a delete goes into the root again.
+        int exceptions = FrameLoop.ExceptionCount;
+        Receive(added, 2);
+        Frames(2);
+        Assert.True(second.GetMatrix().ContainsKey(cell));
+        Assert.Equal(exceptions, FrameLoop.ExceptionCount);
     }
 
     // A drag of blocks goes out as one AddManyMultiblocks (a NodeSet of BlockStates) and comes back whole.
@@ -132,7 +140,7 @@ public class BuildSyncTests : GameTest
         Frames(2);
         Assert.Null(remote.GetComponent<FirstPersonController>());
         Assert.Null(remote.GetComponentInChildren<Camera>(true));
-        Assert.False(remote.GetComponentInChildren<BuildController>(true).gameObject.activeSelf);
+        Assert.Null(remote.GetComponentInChildren<BuildController>(true));
         Assert.NotNull(player.GetComponent<FirstPersonController>());
 
         // NetworkCharacter: a remote one is kinematic and ignores the mouse; this client's turns with it.

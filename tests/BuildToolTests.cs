@@ -204,15 +204,19 @@ public class BuildToolTests : GameTest
             bc.Place();
             Frames(2);
         }
+        // The cubes' own renderers are off: what is drawn is their chunk's combined mesh, one material per colour.
+        Material[] Drawn() => root.transform.Find("Mesh-Cube").GetComponent<MeshRenderer>().sharedMaterials;
         PaintAt(0.25f, BlockType.PaintBrightRed);
         Assert.True(injector.PaintTool.activeSelf);
         PaintAt(2.25f, BlockType.PaintBrightBlue);
         Assert.Equal(red.paintColor, RendererOf(a).sharedMaterial.GetColor("_SecondaryColor"));
         Assert.Equal(blue.paintColor, RendererOf(b).sharedMaterial.GetColor("_SecondaryColor"));
         Assert.NotSame(RendererOf(a).sharedMaterial, RendererOf(b).sharedMaterial);
+        Assert.Equal(new[] { RendererOf(a).sharedMaterial, RendererOf(b).sharedMaterial }, Drawn());
         PaintAt(2.25f, BlockType.PaintBrightRed);
         Assert.Equal(red.paintColor, RendererOf(b).sharedMaterial.GetColor("_SecondaryColor"));
         Assert.Same(RendererOf(a).sharedMaterial, RendererOf(b).sharedMaterial);
+        Assert.Equal(new[] { RendererOf(a).sharedMaterial }, Drawn());
         bc.Change(BlockType.Nothing);
         Assert.False(injector.PaintTool.activeSelf);
     }
@@ -339,7 +343,7 @@ public class BuildToolTests : GameTest
 
         Aim(new Vector3(0.25f, 0.25f, 1.25f), Vector3.up);
         bc.Delete();
-        Assert.True(FramesUntil(() => !root.GetMatrix().ContainsKey(new Point(0, 0, 2)), 5f));
+        Assert.True(FramesUntil(() => !root.GetMatrix().ContainsKey(new Point(0, 0, 2)) && !bc.IsDeleting, 5f));
         Assert.True(sw == null);
         Assert.Empty(Point(pixel).OtherConnections);
         Assert.Empty(Point(pixel).IncomingConnections);
@@ -351,7 +355,6 @@ public class BuildToolTests : GameTest
     public void DeletesDuringADeleteAreQueuedAndRunLater()
     {
         StartWorld();
-        new GameObject("DelayedDeleteRequests").AddComponent<DelayedDeleteRequests>().BuildController = bc;
         var blocks = new[] { 0f, 2f, 4f }.Select(x => Put(new Vector3(x, 0f, 0f))).ToArray();
         Aim(new Vector3(0.25f, 0.5f, 0.25f), Vector3.up);
         bc.Delete();
@@ -381,7 +384,7 @@ public class BuildToolTests : GameTest
         barrel.rotation = Quaternion.LookRotation(Vector3.left);
         EventBus.DispatchEvent("OnCannonShoot", new DragArgs { Anchor = barrel, Speed = 8f, Offset = 300f });
         Assert.Equal(-300f / mass * Time.fixedDeltaTime, body.velocity.x, 3);
-        Assert.True(FramesUntil(() => root.GetMatrix().Count == 1, 5f));
+        Assert.True(FramesUntil(() => root.GetMatrix().Count == 1 && !bc.IsDeleting, 5f));
         Assert.True(hit == null);
         Assert.Equal(new[] { new Point(0, 0, 0) }, root.GetMatrix().Keys);
     }

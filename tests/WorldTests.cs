@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -98,6 +99,73 @@ public class WorldTests : GameTest
         foreach (string line in new[] { "press TouchControls/Delete", "lift TouchControls/Delete", "wait 5" }) Program.Execute(line);
         Assert.Equal(new[] { new Point(0, 0, 0) }, ground.GetMatrix().Keys);
         Assert.Single(ground.GetComponentsInChildren<MultiBlock>());
+    }
+
+    // Place, delete and place again, on a stack of two block types: each delete takes the block out of its chunk (the
+    // type's combined mesh loses its vertices), so the next place builds.
+    [Fact]
+    public void PlaceDeleteAndPlaceAgainKeepTheChunkMeshesInStep()
+    {
+        Program.Start(null);
+        int exceptions = FrameLoop.ExceptionCount;
+        var ground = LevelSaver.Instance.MainRoot;
+        void Run(params string[] lines) { foreach (string line in lines) Program.Execute(line); }
+        void Place() => Run("press TouchControls/Place", "lift TouchControls/Place", "wait 2",
+            "press TouchControls/Place", "lift TouchControls/Place", "wait 2");
+        void Delete() => Run("press TouchControls/Delete", "lift TouchControls/Delete", "wait 5");
+        int Vertices(BlockType type) => ground.transform.Find("Mesh-" + type).GetComponent<MeshFilter>().sharedMesh.vertexCount;
+        Run("click InventoryButton", "click Canvas/InventoryPopup/Content#28", "click Canvas/InventoryPopup/QuickAccessInventoryPanel/Slot2",
+            "click Canvas/InventoryPopup/AddButton", "click Canvas/InventoryPopup/CloseButton", "wait 10", "aim 0.25 2.7 0.25 0 -1 0.01");
+        for (int i = 0; i < 3; i++) Place();
+        int block = Vertices(BlockType.MetalBlock) / 3;
+        Assert.True(block > 0);
+        for (int i = 0; i < 3; i++)
+        {
+            Delete();
+            Assert.Equal(2 * block, Vertices(BlockType.MetalBlock));
+            Place();
+            Assert.Equal(3 * block, Vertices(BlockType.MetalBlock));
+        }
+        Run("key Alpha3", "wait 10");
+        Place();
+        Place();
+        Assert.Equal(2 * block, Vertices(BlockType.WoodBlock));
+        Delete();
+        Delete();
+        Assert.Equal(0, Vertices(BlockType.WoodBlock));
+        Place();
+        Assert.Equal(block, Vertices(BlockType.WoodBlock));
+        Assert.Equal(3 * block, Vertices(BlockType.MetalBlock));
+        Assert.Equal(Enumerable.Range(0, 4).Select(y => new Point(0, y, 0)), ground.GetMatrix().Keys.OrderBy(p => p.Y));
+        Assert.Equal(exceptions, FrameLoop.ExceptionCount);
+    }
+
+    // The touch buttons Change and ChangeReverse cycle through every registered tool, the mod blocks' too with no mod
+    // installed, up to the gravity tool (its choice runs the package check, which ends the program).
+    [Fact]
+    public void ChangeCyclesThroughEveryToolUpToTheGravityTool()
+    {
+        Program.Start(null);
+        Program.Execute("wait 10");
+        int exceptions = FrameLoop.ExceptionCount;
+        var build = Object.FindObjectOfType<DependencyInjector>().BuildController;
+        var tools = build.ToolsControls.Keys.OrderBy(type => (int)type).ToList();
+        BlockType Next(int step) => tools[(tools.IndexOf(build.SelectedItemType) + step + tools.Count) % tools.Count];
+        var chosen = new HashSet<BlockType> { build.SelectedItemType };
+        foreach (var (button, step) in new[] { ("Change", 1), ("ChangeReverse", -1) })
+        {
+            Program.Execute("key Alpha1");
+            while (Next(step) != BlockType.GravityTool)
+            {
+                var next = Next(step);
+                Program.Execute("press TouchControls/" + button);
+                Program.Execute("lift TouchControls/" + button);
+                Assert.Equal(next, build.SelectedItemType);
+                chosen.Add(next);
+            }
+        }
+        Assert.Equal(tools.Where(type => type != BlockType.GravityTool).OrderBy(type => type), chosen.OrderBy(type => type));
+        Assert.Equal(exceptions, FrameLoop.ExceptionCount);
     }
 
     // A saved world loads back: the scene starts again and the injector's load routine rebuilds the ground's blocks.

@@ -802,7 +802,7 @@ public class BuildController : MonoBehaviour
         }
 
         IsDeleting = true;
-        EventBus.Instance.StartCoroutine(root.DeleteMultiblock(Prefab, new Action(CancelDeleteRequest)));
+        EventBus.Instance.StartCoroutine(root.ProcessMultiBlockRoutine(Prefab, new Action(CancelDeleteRequest)));
     }
 
     public class DeleteByHitInfoRequest

@@ -64,6 +64,7 @@ public partial class Root : MonoBehaviour
 				{
 					UnityEngine.Object.Destroy(Target.gameObject);
 				}
+				Owner.IsLocked = false;
 				OnComplete();
 				if (Owner.blocksByPoint.Count == 0)
 				{

@@ -41,7 +41,7 @@ public class ModBlocksManager : MonoBehaviour
             if (other != null) other.SetActive(false);
         }
         GameObject go;
-        if (!previews.TryGetValue(uuid, out go) || go == null)
+        if (uuid == null || !previews.TryGetValue(uuid, out go) || go == null)
         {
             go = InstantiateModel(uuid);
             if (go == null) return null;
@@ -56,6 +56,7 @@ public class ModBlocksManager : MonoBehaviour
     private GameObject GetModel(string uuid)
     {
         GameObject model;
+        if (uuid == null) return null;
         if (models.TryGetValue(uuid, out model) && model != null) return model;
         SimpleBlockModJson block = GetSimpleBlockModJson(uuid);
         ModInfoJson mod;
