@@ -27,11 +27,13 @@ public static partial class Scenes
         { BlockType.DriverSeat, typeof(DriverSeat) }, { BlockType.Sensor, typeof(Sensor) }, { BlockType.PushButton, typeof(PushButton) },
         { BlockType.Controller, typeof(Controller) }, { BlockType.Cannon, typeof(Cannon) }, { BlockType.FlashLights, typeof(FlashLights) },
         { BlockType.HoverEngine, typeof(HoverEngine) }, { BlockType.Beacon, typeof(Beacon) }, { BlockType.TV, typeof(ScreenTexture) },
+        { BlockType.Camera, typeof(SecurityCamera) }, { BlockType.StrobeLights, typeof(StrobeLight) },
     };
 
     // A block prefab's box collider (the aim's rays find it), its script with the parts its fields name (signal ends,
-    // texts, children; the controller's on a "Controller" child, whose collider leads to the block), and the wiring point
-    // (Connection) of every such block and every block that sends or receives signals.
+    // texts, children, its block, sound source and clips, lamps and screens, materials, camera; the controller's on a
+    // "Controller" child, whose collider leads to the block), and the wiring point (Connection) of every such block and
+    // every block that sends or receives signals.
     static void Functional(MultiBlock mb)
     {
         GameObject go = mb.gameObject, part = mb.ItemType == BlockType.Controller ? Node("Controller", go.transform) : go;
@@ -49,12 +51,63 @@ public static partial class Scenes
                 else if (field.FieldType == typeof(TextMesh)) field.SetValue(component, Add<TextMesh>(field.Name, part.transform));
                 else if (field.FieldType == typeof(Transform)) field.SetValue(component, Node(field.Name, part.transform).transform);
                 else if (field.FieldType == typeof(GameObject)) field.SetValue(component, Node(field.Name, part.transform, false));
+                else if (field.FieldType == typeof(MultiBlock)) field.SetValue(component, mb);
+                else if (field.FieldType == typeof(AudioClip)) field.SetValue(component, Clip(field.Name));
+                else if (field.FieldType == typeof(Material)) field.SetValue(component, new Material(Shader.Find("Standard")) { name = field.Name });
+                else if (field.FieldType == typeof(MeshRenderer)) field.SetValue(component, MeshPart(field.Name, part.transform));
+                else if (field.FieldType == typeof(Camera)) field.SetValue(component, Add<Camera>(field.Name, part.transform));
+                else if (field.FieldType == typeof(AudioSource))
+                {
+                    var source = part.AddComponent<AudioSource>();
+                    source.playOnAwake = false;
+                    // The engines play their source as it is, with their running sound; the others set a clip per sound.
+                    if (script == typeof(JetEngine) || script == typeof(HoverEngine)) { source.clip = Clip(script.Name); source.loop = true; }
+                    field.SetValue(component, source);
+                }
+            }
+            // The rays: the sensor's and the hover engine's find blocks and the ground (Default); the hover's goes down. The
+            // hover's idle blade shows, its side shields scroll their second material; the lights have their beams.
+            if (component is Sensor sensor) sensor.RaycastLayerMask = LayerMask.GetMask("Default");
+            else if (component is HoverEngine hover)
+            {
+                hover.LayerMask = LayerMask.GetMask("Default");
+                hover.ForcePoint.localRotation = Quaternion.Euler(180f, 0f, 0f);
+                hover.BladeIdle.SetActive(true);
+                var shields = MeshPart("SideShields", part.transform);
+                shields.sharedMaterials = new[] { shields.sharedMaterial, new Material(Shader.Find("Standard")) };
+                hover.SideShieldsScroll = shields.gameObject.AddComponent<SideShieldsScroll>();
+                hover.SideShieldsScroll.Renderer = shields;
+            }
+            else if (component is FlashLights flash) flash.Lights.Add(Beam(part.transform, false));
+            else if (component is Beacon beacon)
+            {
+                var light = Beam(beacon.Rotor, true);
+                light.GetComponent<Light>().enabled = light.GetComponent<VLB.VolumetricLightBeam>().enabled = false;
+                beacon.Lights = new List<GameObject> { light };
             }
         }
         if (!scripted && !go.GetComponentInChildren<MultiSignalReceiver>(true) && !go.GetComponentInChildren<SignalSender>(true)) return;
         var connection = mb.Connection = WiringPoint(part == go ? "Connection" : "ControllerConnection", go.transform, mb.ItemType, part);
         mb.Connections.Add(connection);
+        // A gate reads two inputs.
+        if (part.GetComponent<Logic>()) connection.LimitIncomingConnections = 2;
         if (part.GetComponent<DriverSeat>()) part.GetComponent<DriverSeat>().Connection = connection;
+    }
+
+    // A lamp, screen or painted part: a renderer with a material of its own.
+    static MeshRenderer MeshPart(string name, Transform parent)
+    {
+        var renderer = Add<MeshRenderer>(name, parent);
+        renderer.sharedMaterial = new Material(Shader.Find("Standard"));
+        return renderer;
+    }
+
+    // A light with its volumetric beam.
+    static GameObject Beam(Transform parent, bool active)
+    {
+        var light = Add<Light>("Light", parent, active);
+        light.gameObject.AddComponent<VLB.VolumetricLightBeam>();
+        return light.gameObject;
     }
 
     // The bearing: its root object holds the bearing (on the Bearing layer, with its rotation icon) and its wiring point.
@@ -123,7 +176,7 @@ public static partial class Scenes
         di.ConnectionToolLayerMask = LayerMask.GetMask("ConnectMode");
         di.PaintToolLayerMask = LayerMask.GetMask("Default", "PaintTrigger");
         di.ToggleSwitcherButtonText = Add<Text>("Text", di.ToggleSwitcherButton.transform);
-        di.PushButtonButton = Node("PushButtonButton", canvas);
+        di.PushButtonButton = TouchButton("PushButtonButton", canvas, 600f).gameObject;
         di.LineRendererPreview = Add<LineRenderer>("LineRendererPreview");
         var line = Add<LineRenderer>("Line", Node("Prefabs", null, false).transform);
         line.sharedMaterial = new Material(Shader.Find("Standard"));

@@ -404,6 +404,16 @@ public static partial class Scenes
     // their links) that the type's scripts look up; kept under an inactive holder, so that only their copies run.
     public static Transform BlockPrefabs;
 
+    // The paintable renderers that a type's save and load read (LevelSaver.ConvertRoot, the injector's load); glass is
+    // painted through its StandardPainter, the others through Paintable (the paint tool).
+    static readonly Dictionary<BlockType, int> PaintableCounts = new Dictionary<BlockType, int>
+    {
+        { BlockType.Cube, 1 }, { BlockType.Edge, 1 }, { BlockType.Corner, 1 }, { BlockType.Inner, 1 }, { BlockType.WheelPlane, 1 },
+        { BlockType.WheelMilitary, 1 }, { BlockType.DriverSeat, 1 }, { BlockType.VK1_A_Jet, 1 }, { BlockType.SpeechBlock, 1 },
+        { BlockType.SciFiCab, 3 }, { BlockType.HoverEngine, 3 }, { BlockType.StrobeLights, 7 }, { BlockType.GlassBlock, 1 },
+        { BlockType.GlassCab1, 1 }, { BlockType.GlassCab2, 1 }, { BlockType.GlassCab3, 1 },
+    };
+
     public static GameObject BlockPrefab(BlockType type)
     {
         Transform found = BlockPrefabs.Find(type.ToString());
@@ -418,10 +428,11 @@ public static partial class Scenes
         mb.MeshRenderers.Add(renderer);
         mb.MaterialTypes.Add(MaterialKind.Standard);
         var go = mb.gameObject;
-        if (type == BlockType.Cube || type == BlockType.Edge || type == BlockType.Corner || type == BlockType.Inner)
+        if (PaintableCounts.TryGetValue(type, out int paintable))
         {
-            mb.PaintableRenderers.Add(renderer);
-            go.AddComponent<Paintable>().Renderers = new List<Renderer> { renderer };
+            for (int i = 0; i < paintable; i++) mb.PaintableRenderers.Add(i == 0 ? renderer : MeshPart("Paintable" + i, go.transform));
+            if (type.ToString().StartsWith("Glass")) go.AddComponent<StandardPainter>().Renderers = new List<Renderer>(mb.PaintableRenderers);
+            else go.AddComponent<Paintable>().Renderers = new List<Renderer>(mb.PaintableRenderers);
         }
         if (type == BlockType.Switch)
         {
@@ -461,6 +472,7 @@ public static partial class Scenes
         {
             var speech = go.AddComponent<SpeechBlock>();
             speech.SignalReceiver = go.AddComponent<MultiSignalReceiver>();
+            go.AddComponent<AudioSource>().playOnAwake = false;
             speech.Speech = go.AddComponent<Speech>();
             speech.Text = "hello";
         }
@@ -470,6 +482,7 @@ public static partial class Scenes
             sign.TextUI = Add<Text>("Text", go.transform);
             sign.BackgroundRenderer = renderer;
             sign.BackgroundColor = Color.white;
+            sign.TextColor = Color.black;
         }
         else if (type == BlockType.SimpleModBlock || type == BlockType.WheelModBlock)
         {

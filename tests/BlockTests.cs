@@ -7,10 +7,12 @@ using Xunit;
 public class BlockTests : GameTest
 {
     int ticks;
+    ConnectionRules rules;
 
     Root StartWorld()
     {
         Program.Start(null);
+        rules = Object.FindObjectOfType<DependencyInjector>().BuildController.ItemsConnector;
         EventBus.AddListener("OnTick", e => ticks++);
         var root = new GameObject("object").AddComponent<Root>();
         root.gameObject.AddComponent<Rigidbody>().isKinematic = true;
@@ -20,22 +22,19 @@ public class BlockTests : GameTest
     }
 
     // As BuildController places a block: a copy of the prefab under the root, then Root.PutAndRecalculateMass.
-    static MultiBlock Place(Root root, BlockType type, float x)
+    static MultiBlock Place(Root root, BlockType type, float x, float y = 0f)
     {
-        var go = Object.Instantiate(Scenes.BlockPrefab(type), root.transform.TransformPoint(new Vector3(x, 0f, 0f)), root.transform.rotation, root.transform);
+        var go = Object.Instantiate(Scenes.BlockPrefab(type), root.transform.TransformPoint(new Vector3(x, y, 0f)), root.transform.rotation, root.transform);
         var mb = go.GetComponent<MultiBlock>();
         mb.SetRoot(root);
         root.PutAndRecalculateMass(mb, true);
         return mb;
     }
 
-    // What ConnectionRules.ConnectSignalReceiver does for a sender and a receiver.
-    static void Wire(Component sender, Component receiver)
-    {
-        var signal = sender.GetComponent<SignalSender>();
-        signal.SignalReceivers.Add(receiver.GetComponent<MultiSignalReceiver>());
-        receiver.GetComponent<MultiSignalReceiver>().InvokeSignalReceived(signal.IsSignalActive, sender.GetComponent<MultiBlock>().GUID);
-    }
+    // What the connection tool's WireConnector does past its package check: the world scene's ConnectionRules joins the
+    // two blocks' wiring points.
+    void Wire(Component sender, Component receiver) =>
+        rules.RaiseConnect(sender.GetComponentInParent<MultiBlock>().Connection, receiver.GetComponentInParent<MultiBlock>().Connection);
 
     void Ticks(int n)
     {
@@ -181,5 +180,118 @@ public class BlockTests : GameTest
         Assert.Equal(spoken + 1, SpeechSynth.Spoken.Count);
         sw.IsOn = true;
         Assert.Equal(spoken + 2, SpeechSynth.Spoken.Count);
+    }
+
+    // A switched jet pushes its (free) root along its force direction and sounds while its throttle is up; at zero it stops.
+    [Fact]
+    public void AJetsThrustFollowsItsThrottleWithNoException()
+    {
+        var root = StartWorld();
+        var body = root.GetComponent<Rigidbody>();
+        body.isKinematic = false;
+        body.useGravity = false;
+        int exceptions = FrameLoop.ExceptionCount;
+        var sw = Place(root, BlockType.Switch, 0f).GetComponent<Switcher>();
+        var jet = Place(root, BlockType.Thruster, 0.5f).GetComponent<JetEngine>();
+        Wire(sw, jet);
+        sw.IsOn = true;
+        jet.Throttle = 5f;
+        Frames(5);
+        Vector3 velocity = body.velocity;
+        Assert.True(Vector3.Dot(velocity, jet.ForceDir.forward) > 0f);
+        Assert.True(jet.AudioSource.isPlaying && jet.FlameEffect.activeSelf);
+        jet.Throttle = 0f;
+        Frames(5);
+        Assert.Equal(velocity, body.velocity);
+        Assert.False(jet.AudioSource.isPlaying || jet.FlameEffect.activeSelf);
+        Assert.Equal(exceptions, FrameLoop.ExceptionCount);
+    }
+
+    // Switched on, the cannon shows its muzzle flash, plays its shot and takes the block in front of its muzzle.
+    [Fact]
+    public void ASwitchedCannonFiresAtTheBlockInFront()
+    {
+        var root = StartWorld();
+        int exceptions = FrameLoop.ExceptionCount;
+        var sw = Place(root, BlockType.Switch, 0f).GetComponent<Switcher>();
+        var cannon = Place(root, BlockType.Cannon, 0.5f).GetComponent<Cannon>();
+        cannon.transform.rotation = Quaternion.LookRotation(Vector3.right);
+        var target = Place(root, BlockType.WoodBlock, 1.5f);
+        Wire(sw, cannon);
+        sw.IsOn = true;
+        Frames(5);
+        Assert.True(cannon.MuzzleEffect.activeSelf);
+        Assert.Same(cannon.ShootSound, cannon.AudioSource.clip);
+        Assert.True(cannon.AudioSource.isPlaying);
+        Assert.True(target == null);
+        Assert.Equal(exceptions, FrameLoop.ExceptionCount);
+    }
+
+    // A block put in the sensor's ray (out of its top) lights its lamp and sends its signal on.
+    [Fact]
+    public void ASensorSeesABlockPutInItsRayAndLightsItsLamp()
+    {
+        var root = StartWorld();
+        var sensor = Place(root, BlockType.Sensor, 0f).GetComponent<Sensor>();
+        var pixel = Place(root, BlockType.Pixel, 0.5f).GetComponent<Pixel>();
+        Wire(sensor, pixel);
+        Frames(3);
+        Assert.False(sensor.IsOn);
+        Place(root, BlockType.WoodBlock, 0f, 0.5f);
+        Frames(3);
+        Assert.True(sensor.IsOn);
+        Assert.Same(sensor.LampOn, sensor.Lamp.sharedMaterial);
+        Assert.Same(sensor.OnSound, sensor.AudioSource.clip);
+        Assert.True(pixel.IsOn);
+    }
+
+    // Aimed at a push button, the scene's PushButtonButton holds it (and what it is wired to) on while pressed.
+    [Fact]
+    public void ThePushButtonButtonLightsWhatTheAimedButtonIsWiredToWhilePressed()
+    {
+        var root = StartWorld();
+        var button = Place(root, BlockType.PushButton, 0f).GetComponent<PushButton>();
+        var pixel = Place(root, BlockType.Pixel, 0.5f).GetComponent<Pixel>();
+        Wire(button, pixel);
+        Program.Aim(button.transform.position + new Vector3(0f, 0f, -2f), Vector3.forward);
+        Frames(3);
+        Assert.True(Program.Touch("Canvas/PushButtonButton", true, Vector2.zero));
+        Frames(2);
+        Assert.True(pixel.IsOn);
+        Program.Touch("Canvas/PushButtonButton", false, Vector2.zero);
+        Frames(2);
+        Assert.False(pixel.IsOn);
+    }
+
+    // The other switched blocks: flash lights, beacon, strobe lights and hover engine turn on; a camera shows on a TV.
+    [Fact]
+    public void LightsBeaconStrobeAndHoverFollowASwitchAndACameraShowsOnATV()
+    {
+        var root = StartWorld();
+        int exceptions = FrameLoop.ExceptionCount;
+        var sw = Place(root, BlockType.Switch, 0f).GetComponent<Switcher>();
+        var flash = Place(root, BlockType.FlashLights, 0.5f).GetComponent<FlashLights>();
+        var beacon = Place(root, BlockType.Beacon, 1f).GetComponent<Beacon>();
+        var strobe = Place(root, BlockType.StrobeLights, 1.5f).GetComponent<StrobeLight>();
+        var hover = Place(root, BlockType.HoverEngine, 2f).GetComponent<HoverEngine>();
+        foreach (Component receiver in new Component[] { flash, beacon, strobe, hover }) Wire(sw, receiver);
+        sw.IsOn = true;
+        Frames(5);
+        Assert.True(flash.Lights[0].activeSelf);
+        Assert.Same(flash.OnMaterial, flash.MeshRenderer.sharedMaterial);
+        Assert.True(beacon.Lights[0].GetComponent<Light>().enabled);
+        Assert.NotEqual(Quaternion.identity, beacon.Rotor.localRotation);
+        Assert.True(strobe.IsLit);
+        Assert.True(hover.AudioSource.isPlaying && hover.BladeRotate.activeSelf && hover.SideShieldsScroll.IsOn);
+        sw.IsOn = false;
+        Frames(2);
+        Assert.False(flash.Lights[0].activeSelf || beacon.Lights[0].GetComponent<Light>().enabled || strobe.IsLit || hover.IsHoverActive);
+
+        var camera = Place(root, BlockType.Camera, 3f).GetComponent<SecurityCamera>();
+        var tv = Place(root, BlockType.TV, 3.5f).GetComponent<ScreenTexture>();
+        Wire(camera, tv);
+        Assert.Same(tv.RenderTexture, camera.Camera.targetTexture);
+        Assert.Same(tv.RenderTexture, tv.Screen.material.GetTexture("_MainTex"));
+        Assert.Equal(exceptions, FrameLoop.ExceptionCount);
     }
 }

@@ -177,6 +177,26 @@ public class SavingTests : GameTest, IDisposable
         Assert.Equal(BlockType.StoneBlock, loaded.GetComponentInChildren<MultiBlock>().ItemType);
     }
 
+    // One block of each type the world scene has a build tool for, on the ground (a speech block with its text), saves.
+    [Fact]
+    public void ALevelHoldingEveryBlockTypeSaves()
+    {
+        Program.Start(null);
+        var tools = UnityEngine.Object.FindObjectOfType<DependencyInjector>().BuildController.ToolsControls.Values;
+        var types = tools.Select(t => t is BlockPlacementHandler h ? h.blockPrefab : (t as BlockPlacementController)?.BlockPrefab)
+            .Where(prefab => prefab && prefab.GetComponent<MultiBlock>()).Select(prefab => prefab.GetComponent<MultiBlock>().ItemType).ToArray();
+        var saver = LevelSaver.Instance;
+        var blocks = types.Select((type, i) => Place(saver.MainRoot, type, i)).ToArray();
+        blocks.Single(mb => mb.ItemType == BlockType.SpeechBlock).GetComponent<SpeechBlock>().Text = "good morning";
+        saver.SaveName = "Blocks";
+        int exceptions = FrameLoop.ExceptionCount;
+        var level = JsonConvert.DeserializeObject<LevelSave>(FileCompression.DecompressFileToString(saver.SaveLegacyLevel()));
+        Assert.Equal(exceptions, FrameLoop.ExceptionCount);
+        Assert.Equal(types.OrderBy(t => t), level.GroundRoot.Multiblocks.Select(m => m.ItemType).OrderBy(t => t));
+        Assert.Contains(BlockType.SpeechBlock, types);
+        Assert.Equal("good morning", level.GroundRoot.Multiblocks.Single(m => m.ItemType == BlockType.SpeechBlock).SpeechBlock.Text);
+    }
+
     [Fact]
     public void SaveOfAnotherVersionIsRefusedWithItsMessage()
     {

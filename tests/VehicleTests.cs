@@ -23,15 +23,10 @@ public class VehicleTests : GameTest
         Frames();
     }
 
-    static T Part<T>(GameObject go) where T : Component => go.GetComponent<T>() ? go.GetComponent<T>() : go.AddComponent<T>();
-
-    // As BuildController places a block: a copy of the scene's prefab under the root (the prefab given the parts named
-    // that the scene's placeholder lacks).
-    MultiBlock Place(BlockType type, float x, System.Action<GameObject> missingParts = null)
+    // As BuildController places a block: a copy of the scene's prefab under the root.
+    MultiBlock Place(BlockType type, float x)
     {
-        var prefab = Scenes.BlockPrefab(type);
-        missingParts?.Invoke(prefab);
-        var mb = Object.Instantiate(prefab, root.transform.TransformPoint(new Vector3(x, 0f, 0f)), root.transform.rotation, root.transform).GetComponent<MultiBlock>();
+        var mb = Object.Instantiate(Scenes.BlockPrefab(type), root.transform.TransformPoint(new Vector3(x, 0f, 0f)), root.transform.rotation, root.transform).GetComponent<MultiBlock>();
         mb.SetRoot(root);
         root.PutAndRecalculateMass(mb, true);
         return mb;
@@ -195,7 +190,7 @@ public class VehicleTests : GameTest
         Assert.Equal(2f, engine.BaseSpeed);
         Assert.Equal(2f, engine.CurrentSpeed);
 
-        var jet = Place(BlockType.Thruster, 0.5f, go => go.GetComponent<JetEngine>().AudioSource = Part<AudioSource>(go)).GetComponent<JetEngine>();
+        var jet = Place(BlockType.Thruster, 0.5f).GetComponent<JetEngine>();
         Open<JetEngineSetupPopup>(jet, "SetupJetEngineButton").Slider.value = 7f;
         Assert.Equal(7f, jet.Throttle);
 
