@@ -7,13 +7,14 @@ using UnityEngine.UI;
 // plays): the PhotonController that relays events (with the MultiplayerManager that marks the mode, before the injector
 // wakes), NetworkRootsManager, MultiplayerInitialize, the network player's prefab that PhotonNetwork.Instantiate loads
 // from Resources (a copy of the first-person player with its view, NetworkFPC, its own build controller and tools), the
-// leave button shown and the mods button hidden.
+// leave button shown, the room chat and the mods button hidden.
 public static partial class Scenes
 {
     static void MultiplayerObjects(Camera cam, Transform canvas)
     {
         if (!PhotonNetwork.InRoom || BuildBattleManager.Instance) return;
-        Add<PhotonController>("PhotonController").gameObject.AddComponent<MultiplayerManager>();
+        var photon = Add<PhotonController>("PhotonController");
+        photon.gameObject.AddComponent<MultiplayerManager>();
         Add<NetworkRootsManager>("NetworkRootsManager");
         var init = Add<MultiplayerInitialize>("MultiplayerInitialize", null, false);
         init.FPCamera = cam.transform;
@@ -42,6 +43,13 @@ public static partial class Scenes
         var leave = Add<LeaveButton>("LeaveButton", canvas, false);
         leave.gameObject.AddComponent<Button>().onClick.AddListener(leave.OnButtonClick);
         Add<ShowIfMultiplayer>("ShowLeaveButton").Target = leave.gameObject;
+        var chat = Add<Chat>("Chat", canvas, false);
+        photon.Chat = chat;
+        Button("ChatButton", canvas, chat.OnChatButtonClicked);
+        chat.InputField = Add<InputField>("InputField", chat.transform);
+        chat.Messages = Add<Text>("Messages", chat.transform);
+        chat.ScrollRect = Add<ScrollRect>("ScrollRect", chat.transform);
+        Button("SendButton", chat.transform, chat.OnSendClicked);
         Add<HideIfMultiplayer>("HideModsButton").Target = canvas.Find("ModsButton").gameObject;
     }
 }

@@ -284,8 +284,8 @@ public static partial class Scenes
     }
 
     // The lobby (MainMenu's "BuildBattleLobby"): a screen per connection state, the room list, the create-room popup,
-    // and, while in a room, the leave button and the chat; the EventBus and the PhotonController live beside them. The
-    // first screen's Build Battle button leaves them for the match-making panel (whose manager finds its own room).
+    // and the loading screen shown while a joined room's world loads; the EventBus and the PhotonController live beside
+    // them. The first screen's Build Battle button leaves them for the match-making panel (whose manager finds its own room).
     static void BuildBattleLobby()
     {
         MainCamera();
@@ -324,16 +324,6 @@ public static partial class Scenes
         Button("CreateButton", popup.transform, popup.OnCreateClicked);
         Button("CreateRoomButton", lobby.transform, () => popup.gameObject.SetActive(true));
         screens.LoadingScreen = Node("LoadingScreen", canvas.transform, false);
-        var room = screens.LoadingScreen.transform;
-        var leave = Add<LeaveButton>("LeaveButton", room);
-        leave.gameObject.AddComponent<Button>().onClick.AddListener(leave.OnButtonClick);
-        var chat = Add<Chat>("Chat", room, false);
-        photon.Chat = chat;
-        Button("ChatButton", room, chat.OnChatButtonClicked);
-        chat.InputField = Add<InputField>("InputField", chat.transform);
-        chat.Messages = Add<Text>("Messages", chat.transform);
-        chat.ScrollRect = Add<ScrollRect>("ScrollRect", chat.transform);
-        Button("SendButton", chat.transform, chat.OnSendClicked);
     }
 
     static void LevelCore()

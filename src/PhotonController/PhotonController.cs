@@ -4,9 +4,11 @@ using ExitGames.Client.Photon;
 using Photon.Pun;
 using Photon.Realtime;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 // Turns the lobby's EventBus requests into Photon calls and Photon's answers into EventBus events, and hands
-// Photon events to the IEventBusListeners.
+// Photon events to the IEventBusListeners. A joined room loads its world ("LevelCore" with the room's "map"), as
+// SceneLoader loads one; leaving the room goes back to the lobby.
 public class PhotonController : MonoBehaviourPunCallbacks, IOnEventCallback
 {
     public Chat Chat;
@@ -79,9 +81,15 @@ public class PhotonController : MonoBehaviourPunCallbacks, IOnEventCallback
     {
         gameObject.AddComponent<MultiplayerManager>();
         EventBus.DispatchEvent("ShowLoadingPanel");
+        SceneLoader.SetCurrentWorld((string)PhotonNetwork.CurrentRoom.CustomProperties["map"]);
+        SceneLoader.StartCurrentWorld(this);
     }
 
-    public override void OnLeftRoom() => Destroy(GetComponent<MultiplayerManager>());
+    public override void OnLeftRoom()
+    {
+        Destroy(GetComponent<MultiplayerManager>());
+        SceneManager.LoadScene("BuildBattleLobby");
+    }
 
     public override void OnDisconnected(DisconnectCause cause) => SetState(ConnectionState.NotConnected);
 
