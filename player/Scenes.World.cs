@@ -163,6 +163,7 @@ public static partial class Scenes
         Button("ActivateButton", di.PromoPanel.transform, di.PromoPanel.OnActivateClicked);
         Button("BackButton", di.PromoPanel.transform, di.PromoPanel.OnBackClicked);
         Button("GiftCodeButton", canvas, () => di.PromoPanel.gameObject.SetActive(true));
+        Button("ScreenshotButton", canvas, Add<CaptureAndShareImage>("CaptureAndShareImage").Shoot);
         di.gameObject.SetActive(true);
     }
 
@@ -238,7 +239,8 @@ public static partial class Scenes
         product.Lamp = Node("Lamp", product.transform);
         product.Discount50 = Node("Discount50", product.transform);
         shop.ButtonPrefab = product.gameObject;
-        Button("BuyButton", shop.transform, shop.OnBuyClicked);
+        shop.ButtonBuy.AddComponent<Button>().onClick.AddListener(shop.OnBuyClicked);
+        shop.ButtonWatchAd.AddComponent<Button>().onClick.AddListener(shop.WatchRewardedAd);
         Button("CloseButton", shop.transform, shop.Close);
         Button("ShopButton", canvas, shop.ShowPopup);
         return shop;

@@ -95,16 +95,27 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
-    public void ScreenshotIsWrittenUnderScreenshotsAndHandedToTheShareSheet()
+    public void WorldScenesScreenshotButtonWritesUnderScreenshotsAndHandsItToTheShareSheet()
     {
         NativeShare.LastShared = null;
-        var capture = new GameObject("Share").AddComponent<CaptureAndShareImage>();
-        Frames();
-        capture.Shoot();
+        Program.Start(null);
+        Assert.True(Program.Click("Canvas/ScreenshotButton"));
         Assert.True(FramesUntil(() => NativeShare.LastShared != null, 5f));
         string file = Assert.Single(NativeShare.LastShared.Files);
         Assert.Equal(Path.Combine(Application.persistentDataPath, "screenshots"), Path.GetDirectoryName(Path.GetFullPath(file)));
         Assert.Equal(0x89, File.ReadAllBytes(file)[0]);
         Assert.Equal(GameConfig.StoreShareText, NativeShare.LastShared.Text);
+    }
+
+    [Fact]
+    public void AndroidDialogBuildsAndShowsItsAlertOnTheUiThread()
+    {
+        var calls = new System.Collections.Generic.List<string>();
+        Application.LogCallback log = (text, trace, type) => calls.Add(text);
+        Application.logMessageReceived += log;
+        try { AndroidDialog.ShowTwoButtonDialog("Leave?", "Yes", "No", () => { }, () => { }); }
+        finally { Application.logMessageReceived -= log; }
+        Assert.Contains("[Android] android/app/AlertDialog$Builder.setNegativeButton", calls);
+        Assert.Equal("[Android] android/app/AlertDialog$Builder.create.show", calls[calls.Count - 1]);
     }
 }

@@ -3,56 +3,62 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The shop over the billing stand-in and gift codes over PlayFab's. Left out of the build (tests.csproj) until
-// BlockData (ModBlocksManager) and BuildBattleManager are in it; then it runs as it stands.
+// The world scene's shop over the billing and ads stand-ins, and gift codes over PlayFab's.
 public class ShopTests : GameTest
 {
     static ShopPopup Shop()
     {
-        Scenes.Add<EventBus>("EventBus");
-        Scenes.Add<GoogleInAppsListener>("GoogleInApps");
-        Scenes.Add<InAppsInit>("InAppsInit");
-        var shop = Scenes.Add<ShopPopup>("ShopPopup", null, false);
-        foreach (var field in typeof(ShopPopup).GetFields())
-        {
-            if (field.FieldType == typeof(GameObject)) field.SetValue(shop, Scenes.Node(field.Name, shop.transform, false));
-            else if (field.FieldType == typeof(Text)) field.SetValue(shop, Scenes.Add<Text>(field.Name, shop.transform));
-            else if (field.FieldType == typeof(Transform)) field.SetValue(shop, Scenes.Node(field.Name, shop.transform).transform);
-        }
-        var product = Scenes.Add<ProductButton>("ProductButton", null, false);
-        product.gameObject.AddComponent<Button>();
-        product.PriceText = Scenes.Add<Text>("Price", product.transform);
-        product.Picture = Scenes.Add<Image>("Picture", product.transform);
-        product.Lamp = Scenes.Node("Lamp", product.transform);
-        product.Discount50 = Scenes.Node("Discount50", product.transform);
-        shop.ButtonPrefab = product.gameObject;
-        shop.Inventory = new BlockRegistry();
+        Program.Start(null);
         Frames(2);
-        shop.ShowPopup();
+        Assert.True(Program.Click("Canvas/ShopButton"));
         Frames(3);
-        return shop;
+        return Object.FindObjectOfType<ShopPopup>();
+    }
+
+    [Fact]
+    public void FreeItemsWatchButtonAsksForARewardedAdAndFindsNoneReady()
+    {
+        var shop = Shop();
+        var item = shop.Content.GetChild(0).GetComponent<ProductButton>();
+        Assert.Equal("FREE", item.PriceText.text);
+        Program.Click("Canvas/ShopPopup/Content#0");
+        Assert.False(shop.ButtonBuy.activeSelf);
+        ServicesTests.LocalInternet.Instance.On = true;
+        try
+        {
+            Assert.True(Program.Click("Canvas/ShopPopup/ButtonWatchAd"));
+            Assert.True(FramesUntil(() => !shop.LoadingAdPopup.activeSelf));
+        }
+        finally { ServicesTests.LocalInternet.Instance.On = false; }
+        Assert.Equal("Ad is not ready yet. Try again later", shop.ErrorText.text);
+        Assert.False(ItemCatalog.SharedCatalog.IsFirstOptionOn(item.ProductId));
     }
 
     [Fact]
     public void PurchaseUnlocksOnlyWhenPaidAndTurnsAdsOffARefundClearsIt()
     {
         var shop = Shop();
-        Assert.Equal("FREE", shop.Content.GetChild(0).GetComponent<ProductButton>().PriceText.text);
         foreach (Transform item in shop.Content)
             if (item.GetComponent<ProductButton>().ProductId == "sci-fi-cab") item.GetComponent<Button>().onClick.Invoke();
-        shop.OnBuyClicked();
+        Assert.False(shop.ButtonWatchAd.activeSelf);
+        Assert.True(Program.Click("Canvas/ShopPopup/ButtonBuy"));
         Assert.False(ItemCatalog.SharedCatalog.IsFirstOptionOn("sci-fi-cab"));
         Assert.True(GameSettings2.Instance.IsAdsEnabled());
         GoogleIAB.TestPurchaseSucceeds = true;
-        try { shop.OnBuyClicked(); }
+        try { Program.Click("Canvas/ShopPopup/ButtonBuy"); }
         finally { GoogleIAB.TestPurchaseSucceeds = false; }
         Assert.True(ItemCatalog.SharedCatalog.IsFirstOptionOn("sci-fi-cab"));
         Assert.False(GameSettings2.Instance.IsAdsEnabled());
         Assert.True(shop.Owned.activeSelf);
         Assert.Contains(shop.Inventory.Blocks, block => block.Kind == BlockType.SciFiCab);
+        int shown = AdinCube.Interstitial.Shown;
+        AdinCube.Interstitial.Fill = true;
+        try { Program.Click("Canvas/ShopPopup/CloseButton"); }
+        finally { AdinCube.Interstitial.Fill = false; }
+        Assert.Equal(shown, AdinCube.Interstitial.Shown);
         GoogleIAB.TestRefund("sci_fi_cab");
         InAppsInit.Inited = false;
-        Scenes.Add<InAppsInit>("InAppsInit");
+        Program.Start(null);
         Frames(2);
         Assert.False(ItemCatalog.SharedCatalog.IsFirstOptionOn("sci-fi-cab"));
     }

@@ -15,6 +15,7 @@ public static class AdinCube
         public static void Fetch()
         {
             fetched = Fill;
+            NativeLog(fetched ? "rewarded fetched" : "rewarded: no fill");
             if (fetched) AdinCubeRewardedEventManager.Raise(AdinCubeRewardedEventManager.OnAdFetched);
             else AdinCubeRewardedEventManager.OnFetchError?.Invoke("no fill");
         }

@@ -20,12 +20,14 @@ public static class AdManager
 
     public static void ShowInterstitial()
     {
-        AdinCube.Interstitial.Show();
+        if (GameSettings2.Instance.IsAdsEnabled())
+            AdinCube.Interstitial.Show();
     }
 
     public static void ShowBanner()
     {
-        AdinCube.Banner.Show();
+        if (GameSettings2.Instance.IsAdsEnabled())
+            AdinCube.Banner.Show();
     }
 
     public static void HideBanner()

@@ -1,5 +1,6 @@
 // Stand-in for Unity's Android bridge: every Java call is logged and answers its type's default (a Java object answers as a
-// new logged object, so calls on it are logged too), except java.lang.System.exit, which ends the program as on a phone.
+// new logged object, so calls on it are logged too), except java.lang.System.exit, which ends the program as on a phone,
+// and an activity's runOnUiThread, which runs the runnable at once.
 using System;
 
 namespace UnityEngine
@@ -10,7 +11,11 @@ namespace UnityEngine
     {
         protected readonly string className;
         public AndroidJavaObject(string className, params object[] args) { this.className = className; Debug.Log("[Android] new " + className); }
-        public void Call(string methodName, params object[] args) { Debug.Log("[Android] " + className + "." + methodName); }
+        public void Call(string methodName, params object[] args)
+        {
+            Debug.Log("[Android] " + className + "." + methodName);
+            if (methodName == "runOnUiThread" && args.Length > 0 && args[0] is AndroidJavaRunnable runnable) runnable();
+        }
         public T Call<T>(string methodName, params object[] args) { Debug.Log("[Android] " + className + "." + methodName); return Answer<T>(methodName); }
         public void CallStatic(string methodName, params object[] args)
         {
