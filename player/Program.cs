@@ -50,8 +50,9 @@ public static class Program
             case "click": Click(line.Trim().Substring(6)); break;
             case "press": case "lift": Touch(w[1], w[0] == "press", Vector2.zero); break;
             case "drag": Touch(w[1], null, new Vector2(F(w[2]), F(w[3]))); break;
-            case "where": Debug.Log(w[1] + " at " + GameObject.Find(w[1])?.transform.position); return;
-            case "text": Type(w[1], line.Trim().Substring(6 + w[1].Length)); break;
+            case "slide": if (w.Length > 2) Slide(w[1], F(w[2])); else Debug.LogWarning("player: no value to slide to in '" + line + "'"); break;
+            case "where": Debug.Log(line.Trim().Substring(6) + " at " + GameObject.Find(line.Trim().Substring(6))?.transform.position); return;
+            case "text": Type(w[1], w.Length > 2 ? line.Trim().Substring(6 + w[1].Length) : ""); break;
             case "scene": SceneManager.LoadScene(w[1], w.Length > 2 && w[2] == "additive" ? LoadSceneMode.Additive : LoadSceneMode.Single); break;
             case "quit": Application.Quit(); return;
             default: Debug.LogWarning("player: unknown input '" + line + "'"); return;
@@ -84,6 +85,14 @@ public static class Program
         field.DeactivateInputField();
     }
 
+    // Sets the active slider at that name or path to a value, as a drag of its handle would (its onValueChanged fires).
+    public static void Slide(string path, float value)
+    {
+        var slider = GameObject.Find(path)?.GetComponent<UnityEngine.UI.Slider>();
+        if (slider == null) { Debug.LogWarning("player: no active slider at '" + path + "'"); return; }
+        slider.value = value;
+    }
+
     // Clicks the active object at that name or path (PATH#N: the N-th child, from 0, of the object at PATH, for the rows
     // a list makes alike), as a tap on it through the event system would.
     public static bool Click(string path)
@@ -96,13 +105,19 @@ public static class Program
         return true;
     }
 
+    // Where the finger was at its last event.
+    static Vector2 finger;
+
     // Puts a finger down on (true), lifts it from (false) or drags it over (null, to an offset from its centre) the
-    // active object at that path, as a touch on a touch control would.
+    // active object at that path, as a touch on a touch control would; a drag's delta is its move since the finger's
+    // last event.
     public static bool Touch(string path, bool? down, Vector2 offset)
     {
         GameObject go = GameObject.Find(path);
         if (go == null) { Debug.LogWarning("player: nothing active to touch at '" + path + "'"); return false; }
-        var data = new PointerEventData(EventSystem.current) { position = (Vector2)go.transform.position + offset };
+        Vector2 position = (Vector2)go.transform.position + offset;
+        var data = new PointerEventData(EventSystem.current) { position = position, delta = down == null ? position - finger : Vector2.zero };
+        finger = position;
         if (down == true) ExecuteEvents.Execute(go, data, ExecuteEvents.pointerDownHandler);
         else if (down == false) ExecuteEvents.Execute(go, data, ExecuteEvents.pointerUpHandler);
         else foreach (IDragHandler h in go.GetComponents<IDragHandler>()) h.OnDrag(data);

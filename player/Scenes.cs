@@ -250,8 +250,9 @@ public static partial class Scenes
         return panel;
     }
 
-    // The pause menu's settings and save (MenuElements): a panel, slider or toggle per field, the world panel, the save
-    // toast and the leave confirmation, each button wired to its handler.
+    // The pause menu's settings and save (MenuElements): a panel, slider or toggle per field (each slider and toggle
+    // joined to its handler), the physics accuracy slider, the world panel, the save toast and the leave confirmation,
+    // each button wired to its handler.
     static void SettingsMenu(GameObject menu)
     {
         var elements = menu.AddComponent<SmartFPController.MenuElements>();
@@ -261,6 +262,24 @@ public static partial class Scenes
             else if (field.FieldType == typeof(Toggle)) field.SetValue(elements, Add<Toggle>(field.Name, menu.transform));
             else if (field.FieldType == typeof(GameObject)) field.SetValue(elements, Node(field.Name, menu.transform, false));
         }
+        elements.lookSens.minValue = 0.1f;
+        elements.lookSens.maxValue = 5f;
+        elements.ShowHideButton.isOn = elements.EnableMeshCombineToggle.isOn = true;
+        elements.lookSens.onValueChanged.AddListener(elements.SetLookSens);
+        elements.masterVol.onValueChanged.AddListener(elements.SetMasterVolume);
+        elements.musicVol.onValueChanged.AddListener(elements.SetMusicVolume);
+        elements.SFXVol.onValueChanged.AddListener(elements.SetSFXVolume);
+        elements.voiceVol.onValueChanged.AddListener(elements.SetVoiceVolume);
+        elements.invLookX.onValueChanged.AddListener(elements.SetInvLookXIsOn);
+        elements.invLookY.onValueChanged.AddListener(elements.SetInvLookYIsOn);
+        elements.EnableMeshCombineToggle.onValueChanged.AddListener(on => elements.EnableMeshCombine());
+        elements.ShowDebugToggle.onValueChanged.AddListener(on => elements.ShowDebugInfo());
+        elements.ShowHideButton.onValueChanged.AddListener(on => elements.ToggleHideButton());
+        var physics = Add<Slider>("PhysicsAccuracy", menu.transform);
+        physics.maxValue = 10f;
+        physics.minValue = 1f;
+        physics.wholeNumbers = true;
+        physics.onValueChanged.AddListener(elements.SetPhysicsAccuracy);
         var world = elements.WorldPanel.AddComponent<WorldSettingsPanel>();
         world.BetterTexturesToggle = Add<Toggle>("BetterTexturesToggle", world.transform);
         world.BetterTexturesToggle.onValueChanged.AddListener(on => world.BetterTexturesChanged());
@@ -339,7 +358,6 @@ public static partial class Scenes
     static void LevelCore()
     {
         var cam = FirstPersonPlayer(new Vector3(0f, 1f, 0f), false).GetComponentInChildren<Camera>();
-        cam.gameObject.AddComponent<MobileColorGrading>();
         cam.gameObject.AddComponent<Blur>().enabled = false;
         cam.gameObject.AddComponent<ColorCorrectionLookup>();
         cam.gameObject.AddComponent<ColorCorrectionLookup>().enabled = false;
@@ -530,7 +548,9 @@ public static partial class Scenes
         return character;
     }
 
-    // The KCC walkthrough: MyPlayer drives its character and OrbitCamera; an example character drops into a teleporter.
+    // The KCC walkthrough: MyPlayer drives its character and OrbitCamera; MultiplayerPlayer drives its own (double jumps
+    // allowed) and OrbitCamera from the touch controls, or from keys and mouse after Shift+I; an example character drops
+    // into a teleporter.
     static void CharacterExample()
     {
         Box("Ground", new Vector3(0f, -0.5f, 0f), new Vector3(200f, 1f, 200f));
@@ -542,6 +562,14 @@ public static partial class Scenes
         player.OrbitCamera = MainCamera().gameObject.AddComponent<OrbitCamera>();
         player.CameraFollowPoint = followPoint;
         player.Character = character;
+        var runner = Character<MultiplayerCharacterController>("MultiplayerCharacter", new Vector3(-10f, 0f, 0f));
+        runner.AllowDoubleJump = true;
+        var touchPlayer = Add<MultiplayerPlayer>("MultiplayerPlayer");
+        touchPlayer.Character = runner;
+        touchPlayer.CameraFollowPoint = Node("CameraFollowPoint", runner.transform).transform;
+        touchPlayer.CameraFollowPoint.localPosition = new Vector3(0f, 1.6f, 0f);
+        touchPlayer.OrbitCamera = Add<Camera>("MultiplayerCamera").gameObject.AddComponent<OrbitCamera>();
+        TouchControls();
         Character<ExampleCharacterController>("ExampleCharacter", new Vector3(20f, 3f, 0f));
         var from = Box("TeleporterA", new Vector3(20f, 0.5f, 0f), new Vector3(2f, 1f, 2f)).gameObject.AddComponent<KinematicCharacterController.Examples.Teleporter>();
         var to = Box("TeleporterB", new Vector3(-20f, 0f, -20f), new Vector3(2f, 1f, 2f)).gameObject.AddComponent<KinematicCharacterController.Examples.Teleporter>();

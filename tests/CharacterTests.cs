@@ -1,7 +1,6 @@
 using KinematicCharacterController;
 using KinematicCharacterController.Walkthrough.NavMeshExample;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -32,20 +31,32 @@ public class CharacterTests : GameTest
         Assert.True(cam.position.z < follow.z && Vector3.Angle(cam.forward, follow - cam.position) < 1f, "behind and looking at it");
     }
 
+    // MultiplayerPlayer: the touch joystick walks its character, the jump button jumps it and, in the air, once more;
+    // after Shift+I the keys drive it.
     [Fact]
-    public void JumpFromTheGroundLeavesItAndLands()
+    public void MultiplayerPlayerWalksAndJumpsItsCharacterFromTheTouchControlsOrTheKeys()
     {
-        var character = Scenes.Character<MultiplayerCharacterController>("Jumper", new Vector3(0f, 0f, 10f));
-        Frames(5);
+        var character = Find<MultiplayerCharacterController>("MultiplayerCharacter");
         Assert.True(character.CharacterMotor.GroundingStatus.IsStableOnGround);
-        var inputs = new PlayerInputs { CameraRotation = Quaternion.identity, JumpDown = true };
-        character.SetInputs(ref inputs);
-        Frames(10);
+        foreach (string line in new[] { "press TouchControls/MoveJoystick", "drag TouchControls/MoveJoystick 0 100", "wait 60", "lift TouchControls/MoveJoystick", "wait 30" })
+            Program.Execute(line);
+        Vector3 p = character.transform.position;
+        Assert.True(p.z > 5f && Mathf.Abs(p.y) < 0.01f, "walked forward: " + p);
+        foreach (string line in new[] { "press TouchControls/Jump", "wait 10" }) Program.Execute(line);
         Assert.False(character.CharacterMotor.GroundingStatus.FoundAnyGround);
         Assert.True(character.transform.position.y > 1f, "in the air: " + character.transform.position);
-        Frames(60);
+        foreach (string line in new[] { "lift TouchControls/Jump", "press TouchControls/Jump", "wait 10" }) Program.Execute(line);
+        Assert.True(character.transform.position.y > 2f, "jumped again in the air: " + character.transform.position);
+        foreach (string line in new[] { "lift TouchControls/Jump", "wait 90" }) Program.Execute(line);
         Assert.True(character.CharacterMotor.GroundingStatus.IsStableOnGround);
         Assert.True(Mathf.Abs(character.transform.position.y) < 0.01f, "landed: " + character.transform.position);
+
+        float z = character.transform.position.z;
+        foreach (string line in new[] { "hold W", "wait 30", "release W" }) Program.Execute(line);
+        Assert.Equal(z, character.transform.position.z, 2);
+        foreach (string line in new[] { "hold LeftShift", "key I", "release LeftShift", "hold W", "wait 30", "release W", "key Space", "wait 10" })
+            Program.Execute(line);
+        Assert.True(character.transform.position.z > z + 3f && character.transform.position.y > 1f, "walked and jumped on the keys: " + character.transform.position);
     }
 
     [Fact]
@@ -66,13 +77,8 @@ public class CharacterTests : GameTest
         var controller = Camera.main.GetComponent<CameraController>();
         Assert.NotNull(controller);
         Vector3 start = Camera.main.transform.position;
-        var panel = GameObject.Find("SeaManager/dragPanel").GetComponent<EventListener>();
-        var data = new PointerEventData(EventSystem.current) { position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
-        panel.OnPointerDown(data);
-        data.delta = new Vector2(100f, 0f);
-        data.position += data.delta;
-        panel.OnDrag(data);
-        Frames(120);
+        foreach (string line in new[] { "press SeaManager/dragPanel", "drag SeaManager/dragPanel 100 0", "lift SeaManager/dragPanel", "wait 120" })
+            Program.Execute(line);
         Vector3 moved = Camera.main.transform.position - start;
         Assert.True(moved.x < -0.5f && Mathf.Abs(moved.y) < 0.01f, "panned against the drag: " + moved);
         Assert.Equal(moved.x, controller.originLookPos.x, 2);

@@ -131,26 +131,37 @@ public class SavingTests : GameTest, IDisposable
         Assert.Equal(dynamic.Multiblocks[0].GUID, dynamic.MultiblockAttachedToBearingGUID);
     }
 
+    // The world scene's pause menu: the save and its toast; the settings' slider and toggles, the world panel's quality and
+    // the colour grading switch act and are read back by the next run (a look turns 2.5 times as far, the other way).
     [Fact]
-    public void PauseMenuSavesTheLevelAndWorldSettingsKeepTheMapQuality()
+    public void PauseMenuSavesTheLevelAndItsSettingsHoldInTheNextRun()
     {
-        var saver = BuildLevel(out Root ground, out Root car);
-        var menu = Scenes.Add<SmartFPController.MenuElements>("PauseMenu", null, false);
-        menu.Toast = Scenes.Button("Toast", menu.transform, menu.CloseSaveToast).gameObject;
-        menu.ToastMessage = Scenes.Add<Text>("ToastMessage", menu.Toast.transform);
-        menu.SaveGame();
-        Assert.Equal("MyWorld Saved successfully", menu.ToastMessage.text);
+        BuildLevel(out _, out _);
+        foreach (string line in new[] { "press TouchControls/Pause", "lift TouchControls/Pause", "click MenuPresenter/Menu/Settings/SaveButton" })
+            Program.Execute(line);
+        Assert.Equal("MyWorld Saved successfully", Find<Text>("MenuPresenter/Menu/Settings/Toast/ToastMessage").text);
         Assert.True(File.Exists(SavePath("MyWorld", 4, "_ets.txt")));
 
-        var panel = Scenes.Add<WorldSettingsPanel>("WorldPanel", null, false);
-        panel.BetterTexturesToggle = Scenes.Add<Toggle>("BetterTextures", panel.transform);
-        panel.BetterTexturesToggle.isOn = true;
-        panel.BetterTexturesChanged();
-        PlayerPrefs.Save();
+        var grading = Assert.Single(Camera.main.GetComponents<MobileColorGrading>());
+        Program.Execute("click MenuPresenter/Menu/VideoPanel/ColorCorrectionButton");
+        Assert.True(grading.enabled);
+        Program.Execute("click MenuPresenter/Menu/VideoPanel/ColorCorrectionButton");
+        Assert.False(grading.enabled);
+        Program.Execute("click MenuPresenter/Menu/Settings/ShowDebugToggle");
+        Assert.True(Find<StatsMan>("GameUI").enabled);
+        foreach (string line in new[] { "slide MenuPresenter/Menu/Settings/lookSens 2.5", "click MenuPresenter/Menu/Settings/invLookX",
+            "click MenuPresenter/Menu/Settings/WorldButton", "click MenuPresenter/Menu/Settings/WorldPanel/BetterTexturesToggle", "quit" })
+            Program.Execute(line);
+
+        LevelSaver.Instance.CurrentLevel = null;
+        FrameLoop.Reset();
         PlayerPrefs.Reload();
-        panel.BetterTexturesToggle.isOn = false;
-        panel.gameObject.SetActive(true);
-        Assert.True(panel.BetterTexturesToggle.isOn);
+        Program.Start(null);
+        foreach (string line in new[] { "wait 10", "look 10 0", "press TouchControls/Pause", "lift TouchControls/Pause", "click MenuPresenter/Menu/Settings/WorldButton" })
+            Program.Execute(line);
+        Assert.Equal(335f, Camera.main.transform.parent.eulerAngles.y, 1);
+        Assert.Equal(2.5f, Find<Slider>("MenuPresenter/Menu/Settings/lookSens").value);
+        Assert.True(Find<Toggle>("MenuPresenter/Menu/Settings/WorldPanel/BetterTexturesToggle").isOn);
     }
 
     [Fact]
@@ -247,6 +258,12 @@ public class SavingTests : GameTest, IDisposable
         var create = UnityEngine.Object.FindObjectOfType<CreateMenu>(true);
         create.gameObject.SetActive(true);
         Assert.Equal("World1", create.GameName.text);
+
+        Program.Execute("text CreateCanvas/GameNameInput");
+        Program.Execute("click CreateCanvas/CreateButton");
+        Assert.True(create.ErrorPopup.activeSelf);
+        Assert.Equal("Invalid file name", create.ErrorMessage.text);
+        Program.Click("CreateCanvas/ErrorPopup/OkButton");
 
         create.GameNameInput.text = "World0";
         Program.Click("CreateCanvas/CreateButton");

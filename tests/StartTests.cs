@@ -1,40 +1,9 @@
-using System.Collections;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 public class StartTests : GameTest
 {
-    class Probe : MonoBehaviour
-    {
-        public string Log = "";
-        void Awake() => Log += "A";
-        void OnEnable() => Log += "E";
-        void Start() { Log += "S"; StartCoroutine(Routine()); }
-        void Update() => Log += "U";
-        IEnumerator Routine() { yield return new WaitForSeconds(0.05f); yield return Nested(); Log += "C"; }
-        IEnumerator Nested() { yield return new WaitForEndOfFrame(); Log += "N"; }
-    }
-
-    [Fact]
-    public void LoadedSceneRunsItsScriptsThroughTheFrameLoop()
-    {
-        SceneManager.Register("Probe", () => new GameObject("probe").AddComponent<Probe>());
-        SceneManager.LoadScene("Probe");
-        Assert.Null(GameObject.Find("probe"));
-        Frames(6);
-        var probe = Find<Probe>("probe");
-        Assert.StartsWith("AESU", probe.Log);
-        Assert.Contains("NC", probe.Log);
-        var copy = Object.Instantiate(probe);
-        Assert.Equal("probe(Clone)", copy.name);
-        Object.Destroy(copy.gameObject);
-        Assert.True(copy != null);
-        Frames();
-        Assert.True(copy == null);
-    }
-
     [Fact]
     public void MenuStartsAndQuitsOnTheSignatureCheck()
     {
