@@ -57,17 +57,22 @@ public static partial class Scenes
         if (part.GetComponent<DriverSeat>()) part.GetComponent<DriverSeat>().Connection = connection;
     }
 
-    // The bearing: its root object holds the bearing (on the Bearing layer, with its rotation icon) and its wiring point.
+    // The bearing: its root object holds the bearing (on the Bearing layer, with its rotation icon) and its wiring point (the
+    // load finds both on the root it builds inactive).
     static GameObject BearingPrefab()
     {
-        var prefab = Node("Bearing", Node("Bearings", null, false).transform);
-        var bearing = Add<Bearing>("Bearing", prefab.transform);
-        bearing.gameObject.layer = LayerMask.NameToLayer("Bearing");
-        bearing.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.8f, 0.8f);
+        var bearing = Add<Bearing>("Bearing", Node("Bearings", null, false).transform);
+        var prefab = bearing.gameObject;
+        prefab.layer = LayerMask.NameToLayer("Bearing");
+        prefab.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.8f, 0.8f);
         bearing.RootObject = prefab;
         bearing.RotationIcon = Node("RotationIcon", bearing.transform, false);
         bearing.IndexText = Add<TextMesh>("Index", bearing.transform);
-        WiringPoint("BearingConnection", prefab.transform, BlockType.Bearing, bearing.gameObject);
+        var connection = prefab.AddComponent<Connection>();
+        connection.Type = BlockType.Bearing;
+        connection.MainObject = prefab;
+        connection.OtherConnections = new List<Connection>();
+        connection.DefaultScale = Vector3.one;
         return prefab;
     }
 
@@ -120,7 +125,8 @@ public static partial class Scenes
             else if (field.FieldType == typeof(Button)) field.SetValue(di, Rect(field.Name, canvas, Vector2.zero, new Vector2(90f, 90f)).gameObject.AddComponent<Button>());
         }
         di.PreviewLayerMask = di.GravityToolLayerMask = LayerMask.GetMask("Default", "Bearing");
-        di.ConnectionToolLayerMask = LayerMask.GetMask("ConnectMode");
+        // The wiring points, and the bearings, whose wiring point is on their root.
+        di.ConnectionToolLayerMask = LayerMask.GetMask("ConnectMode", "Bearing");
         di.PaintToolLayerMask = LayerMask.GetMask("Default", "PaintTrigger");
         di.ToggleSwitcherButtonText = Add<Text>("Text", di.ToggleSwitcherButton.transform);
         di.PushButtonButton = Node("PushButtonButton", canvas);

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // Building in the world scene the player starts: the tools DependencyInjector registers with the scene's BuildController,
-// aimed by the scene's camera, given the inputs the buttons give. Rules (grid per face, bearing axes) on tools made alike.
+// aimed by the scene's camera, given the inputs the buttons give.
 public class BuildToolTests : GameTest
 {
     DependencyInjector injector;
@@ -41,25 +41,6 @@ public class BuildToolTests : GameTest
     {
         cam.position = root.transform.TransformPoint(local) + dir * 2f;
         cam.rotation = Quaternion.LookRotation(-dir);
-    }
-
-    static GameObject PreviewObject()
-    {
-        var preview = new GameObject("Preview");
-        preview.AddComponent<Preview>();
-        return preview;
-    }
-
-    BlockPlacementHandler Handler(BlockType type)
-    {
-        var preview = PreviewObject();
-        return new BlockPlacementHandler
-        {
-            blockPrefab = Scenes.BlockPrefab(type),
-            previewObject = preview,
-            placeAudioSource = cam.gameObject.AddComponent<AudioSource>(),
-            placementController = new BlockPlacer2 { AimTransform = cam, PreviewObject = preview, PlacementMask = ~0 },
-        };
     }
 
     Point CellOf(MultiBlock mb) => root.CalculatePoint(root.transform, mb.transform.position);
@@ -115,25 +96,20 @@ public class BuildToolTests : GameTest
         StartWorld();
         var block = Put(Vector3.zero).Blocks[0];
         var face = new Vector3(x, y, z);
-        var bearingPrefab = new GameObject("Bearing");
-        bearingPrefab.AddComponent<Bearing>().RotationIcon = new GameObject("Icon");
-        var ghost = new GameObject("BearingPreview");
-        var bearingTool = new ToolSetupInfo
-        {
-            Prefab = bearingPrefab,
-            PreviewObject = ghost,
-            Placement = new PlacementPreview { aimTransform = cam, ghostObject = ghost, placementLayerMask = ~0 },
-        };
+        var bearingTool = Tool<ToolSetupInfo>(BlockType.Bearing);
         Aim(Vector3.one * 0.25f + face * 0.25f, face);
         bearingTool.UpdatePlacement();
         bearingTool.ProcessPlacementInput();
         Assert.Equal(side, block.GetSideByPosition(block.transform.position + face));
-        Assert.True(block.GetBearing(block.transform.position + face));
+        var bearing = block.GetBearing(block.transform.position + face).GetComponent<Bearing>();
+        Assert.Equal(side, bearing.Side);
 
         GameObject created = null;
         EventBus.AddListener("OnNewRootCreated", e => created = ((GameObjectArgs)e).Prefab);
-        var gravityTool = new PartChainController();
-        var tool = Handler(BlockType.WoodBlock);
+        var gravityTool = Tool<PartChainController>(BlockType.GravityTool);
+        var tool = Tool<BlockPlacementHandler>(BlockType.Flank);
+        // Beside the bearing (its collider stands out of the face), onto the face it sits on.
+        Aim(Vector3.one * 0.25f + face * 0.25f + bearing.transform.right * 0.15f, face);
         tool.HandleFixedUpdate();
         tool.ProcessPlacementInput();
         var joint = block.GetJointBySide(side);

@@ -5,6 +5,7 @@ using System.Net;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -175,6 +176,99 @@ public class SavingTests : GameTest, IDisposable
         Assert.Equal(car.GUID, loaded.GUID);
         Assert.Equal(new Vector3(3f, 1f, 0f), loaded.transform.position);
         Assert.Equal(BlockType.StoneBlock, loaded.GetComponentInChildren<MultiBlock>().ItemType);
+    }
+
+    // The pause menu's save (its button's handler) as content: without the vectors' derived members, numbers to four
+    // places and each rotation with its first component positive (read back, a rotation may change its last digit or sign).
+    static string SaveFromPauseMenu()
+    {
+        UnityEngine.Object.FindObjectOfType<SmartFPController.MenuElements>(true).SaveGame();
+        var content = JToken.Parse(FileCompression.DecompressFileToString(SavePath(LevelSaver.Instance.SaveName, 4, "_ets.txt")));
+        foreach (var value in content.SelectTokens("..*").OfType<JValue>().Where(v => v.Type == JTokenType.Float).ToList())
+            value.Value = Math.Round((double)value, 4) + 0.0;
+        foreach (var o in content.SelectTokens("..*").OfType<JObject>().ToList())
+        {
+            foreach (string derived in new[] { "normalized", "eulerAngles", "magnitude", "sqrMagnitude" }) o.Remove(derived);
+            var q = new[] { "w", "x", "y", "z" }.Select(n => o[n]).ToArray();
+            if (q.All(c => c is JValue) && q.Select(c => (double)c).FirstOrDefault(c => c != 0) < 0)
+                foreach (var c in q) ((JValue)c).Value = -(double)c + 0.0;
+        }
+        return content.ToString();
+    }
+
+    // A level built in the world scene (its prefabs; its bearing, block, paint and switch tools at aim; wires through its
+    // BuildController's ConnectionRules, as the connection tool links past its package check), saved from the pause menu and
+    // loaded through the menu's slot list (MainMenu kept out: it quits on its signature check): a cut save fails first,
+    // building nothing; then the level stands again, and its save is the first one.
+    [Fact]
+    public void LevelMadeInTheWorldLoadsThroughTheSlotListAndSavesTheSameAgain()
+    {
+        Program.Start(null);
+        // The player lands before the aim stops its controller: where the loaded level's player will stand.
+        Frames(50);
+        var saver = LevelSaver.Instance;
+        saver.SaveName = "Garage";
+        var bc = UnityEngine.Object.FindObjectOfType<DependencyInjector>().BuildController;
+        MultiBlock At(BlockType type, float x, float z)
+        {
+            var mb = UnityEngine.Object.Instantiate(Scenes.BlockPrefab(type), new Vector3(x, 0.25f, z), Quaternion.identity, saver.MainRoot.transform).GetComponent<MultiBlock>();
+            mb.SetRoot(saver.MainRoot);
+            saver.MainRoot.PutAndRecalculateMass(mb, true);
+            return mb;
+        }
+        void Use(BlockType tool, Vector3 from, Vector3 direction)
+        {
+            Program.Aim(from, direction);
+            bc.Change(tool);
+            Frames(10);
+            bc.Place();
+            Frames(2);
+        }
+        var metal = At(BlockType.MetalBlock, 2.25f, 0.25f);
+        At(BlockType.WoodBlock, 2.25f, 0.75f);
+        At(BlockType.StoneBlock, 2.25f, 1.25f);
+        var sw = At(BlockType.Switch, 5.25f, 0.25f);
+        var pixel = At(BlockType.Pixel, 5.25f, 1.25f);
+        var seat = At(BlockType.DriverSeat, 5.25f, 2.25f);
+        var engine = At(BlockType.Engine, 5.25f, 2.75f);
+        At(BlockType.Cube, 5.25f, 3.75f);
+        Use(BlockType.Bearing, new Vector3(4.5f, 0.25f, 0.25f), Vector3.left);
+        Use(BlockType.Flank, new Vector3(4.5f, 0.25f, 0.4f), Vector3.left);
+        Use(BlockType.PaintBrightRed, new Vector3(5.25f, 2f, 3.75f), Vector3.down);
+        Program.Aim(new Vector3(5.25f, 2f, 0.25f), Vector3.down);
+        Frames(3);
+        Assert.True(Program.Click("Canvas/ToggleSwitcherButton"));
+        bc.ItemsConnector.RaiseConnect(sw.Connection, pixel.Connection);
+        bc.ItemsConnector.RaiseConnect(seat.Connection, engine.Connection);
+        bc.ItemsConnector.RaiseConnect(engine.Connection, metal.GetComponentInChildren<Connection>());
+        string saved = SaveFromPauseMenu();
+        var level = JsonConvert.DeserializeObject<LevelSave>(saved);
+        Assert.Equal(8, level.GroundRoot.Multiblocks.Count);
+        Assert.True(level.GroundRoot.Multiblocks.Single(b => b.ItemType == BlockType.Switch).Switch.IsOn);
+        Assert.NotEmpty(level.GroundRoot.Multiblocks.Single(b => b.ItemType == BlockType.Cube).Colors);
+        Assert.True(level.GroundRoot.Bearings.Single().IsControlledByEngine);
+        Assert.Equal(level.GroundRoot.Bearings.Single().RightJointGUID, level.DynamicRoots.Single().GUID);
+
+        FileCompression.CompressTextToFile("{\"Version\": 4, \"MapName\": \"BigWorld\"", SavePath("Cut", 4, "_ets.txt"));
+        SceneManager.LoadNow("Menu", LoadSceneMode.Single);
+        UnityEngine.Object.FindObjectOfType<MainMenu>().enabled = false;
+        UnityEngine.Object.FindObjectOfType<LoadOrNewMenu>(true).gameObject.SetActive(true);
+        Assert.True(Program.Click("LoadOrNewCanvas/LoadButton"));
+        var rows = GameObject.Find("SlotsCanvas/Content").GetComponentsInChildren<SlotUI>().ToDictionary(r => r.SaveName);
+        Assert.Throws<JsonSerializationException>(rows["Cut"].OnSlotClicked);
+        Frames(5);
+        Assert.Null(saver.CurrentLevel);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<DependencyInjector>());
+
+        int exceptions = FrameLoop.ExceptionCount;
+        rows["Garage"].OnSlotClicked();
+        Assert.True(FramesUntil(() => UnityEngine.Object.FindObjectOfType<DependencyInjector>() is DependencyInjector di && !di.LoadingPanel.activeSelf, 10f));
+        Assert.Equal(exceptions, FrameLoop.ExceptionCount);
+        var blocks = saver.MainRoot.GetComponentsInChildren<MultiBlock>().ToLookup(b => b.ItemType);
+        Assert.Equal(8, blocks.Sum(b => b.Count()));
+        Assert.Contains(blocks[BlockType.Pixel].Single().GetComponent<MultiSignalReceiver>(), blocks[BlockType.Switch].Single().GetComponent<SignalSender>().SignalReceivers);
+        Assert.Same(blocks[BlockType.MetalBlock].Single().GetComponentInChildren<Bearing>(), blocks[BlockType.Engine].Single().GetComponent<Engine>().Bearings.Single());
+        Assert.Equal(saved, SaveFromPauseMenu());
     }
 
     [Fact]

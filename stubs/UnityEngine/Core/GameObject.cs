@@ -146,7 +146,7 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             foreach (Transform t in transform.SelfAndDescendants())
-                if (includeInactive || t.gameObject.activeInHierarchy)
+                if (includeInactive || t == transform || t.gameObject.activeInHierarchy)
                 {
                     Component c = t.gameObject.GetComponent(type);
                     if (c != null) return c;
@@ -158,7 +158,7 @@ namespace UnityEngine
         {
             var list = new List<T>();
             foreach (Transform t in transform.SelfAndDescendants())
-                if (includeInactive || t.gameObject.activeInHierarchy) list.AddRange(t.gameObject.GetComponents<T>());
+                if (includeInactive || t == transform || t.gameObject.activeInHierarchy) list.AddRange(t.gameObject.GetComponents<T>());
             return list.ToArray();
         }
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
@@ -167,7 +167,7 @@ namespace UnityEngine
         {
             var list = new List<Component>();
             foreach (Transform t in transform.SelfAndDescendants())
-                if (includeInactive || t.gameObject.activeInHierarchy) list.AddRange(t.gameObject.GetComponents(type));
+                if (includeInactive || t == transform || t.gameObject.activeInHierarchy) list.AddRange(t.gameObject.GetComponents(type));
             return list.ToArray();
         }
         public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
