@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using SmartFPController;
 using TouchControlsKit;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 // The world scene's composition root (LevelCore's DependencyInjector) with every field it reads: the first-person player
@@ -204,8 +206,7 @@ public static partial class Scenes
         di.CrouchButton = di.CharacterUI.transform.Find(actions.crouch).GetComponent<TCKButton>();
         float x = 0f;
         foreach (string action in new[] { actions.place, actions.delete, actions.change, actions.changeReverse }) TouchButton(action, di.CharacterUI.transform, x += 100f).transform.position += Vector3.up * 200f;
-        di.GravityToolGUI = Add<GravityToolGUI>("GravityToolGUI", canvas, false);
-        di.GravityToolGUI.Camera = cam.transform;
+        di.GravityToolGUI = GravityPanel(canvas, cam.transform);
         di.QuickAccessPanel = QuickAccessBar<QuickAccessPanel>("QuickAccessPanel", canvas);
         di.QuickAccessPanel.Selection = Node("Selection", di.QuickAccessPanel.transform).transform;
         di.InventoryPopup = Inventory(canvas);
@@ -219,6 +220,33 @@ public static partial class Scenes
         Button("GiftCodeButton", canvas, () => di.PromoPanel.gameObject.SetActive(true));
         Button("ScreenshotButton", canvas, Add<CaptureAndShareImage>("CaptureAndShareImage").Shoot);
         di.gameObject.SetActive(true);
+    }
+
+    // The gravity tool's panel (shown while a structure is held): a button per move and turn, its press and lift joined
+    // to the panel's handlers by an event trigger.
+    static GravityToolGUI GravityPanel(Transform canvas, Transform cam)
+    {
+        var gui = Add<GravityToolGUI>("GravityToolGUI", canvas, false);
+        gui.Camera = cam;
+        var buttons = new (string, UnityAction, UnityAction)[]
+        {
+            ("Up", gui.UpPointerDown, gui.UpPointerUp), ("Down", gui.DownPointDown, gui.DownPointerUp),
+            ("Left", gui.LeftPointerDown, gui.LeftPointerUp), ("Right", gui.RightPointerDown, gui.RightPointerUp),
+            ("RotateXPlus", gui.RotateXPlusPointerDown, gui.RotateXPlusPointerUp), ("RotateXMinus", gui.RotateXMinusPointerDown, gui.RotateXMinusPointerUp),
+            ("RotateYPlus", gui.RotateYPlusPointerDown, gui.RotateYPlusPointerUp), ("RotateYMinus", gui.RotateYMinusPointerDown, gui.RotateYMinusPointerUp),
+        };
+        float x = 0f;
+        foreach (var (name, down, up) in buttons)
+        {
+            var trigger = Rect(name, gui.transform, new Vector2(x += 100f, 400f), new Vector2(90f, 90f)).gameObject.AddComponent<EventTrigger>();
+            foreach (var (id, call) in new[] { (EventTriggerType.PointerDown, down), (EventTriggerType.PointerUp, up) })
+            {
+                var entry = new EventTrigger.Entry { eventID = id };
+                entry.callback.AddListener(_ => call());
+                trigger.triggers.Add(entry);
+            }
+        }
+        return gui;
     }
 
     static Sprite Icon(string name)

@@ -221,43 +221,50 @@ public class BuildToolTests : GameTest
         Assert.False(injector.PaintTool.activeSelf);
     }
 
-    // The gravity tool's grab and its GUI's moves: choosing the tool runs the package check, so the grab is given directly.
+    // The gravity tool on the world scene's own structure: a block on a bearing on a block on the terrain is jointed to the
+    // world (the ground has no body) and is not grabbed; deleting the bearing frees it. Choosing the tool runs the package
+    // check, so the tool's place and its panel's buttons are given past it, as BuildController and a finger would.
     [Fact]
-    public void GravityToolGrabsTheJointedChainMovesItAndReleasesIt()
+    public void GravityToolGrabsTheBlockFreedFromItsBearingMovesAndTurnsItByThePanelAndReleasesIt()
     {
-        StartWorld();
-        Put(Vector3.zero);
-        var wheel = new GameObject("object").AddComponent<Root>();
-        var wheelBody = wheel.gameObject.AddComponent<Rigidbody>();
-        var joint = wheel.gameObject.AddComponent<ConfigurableJoint>();
-        joint.connectedBody = root.GetComponent<Rigidbody>();
-        root.BearingJoints.Add(joint);
-        var loose = new GameObject("object").AddComponent<Rigidbody>();
-        var tool = Tool<PartChainController>(BlockType.GravityTool);
+        Program.Start(null);
+        injector = Object.FindObjectOfType<DependencyInjector>();
+        var tool = (PartChainController)injector.BuildController.ToolsControls[BlockType.GravityTool];
         var gui = injector.GravityToolGUI;
-        Aim(new Vector3(0.25f, 0.25f, 0.25f), Vector3.up);
-        tool.ProcessPlacementInput();
-        Assert.Equal(new[] { root.GetComponent<Rigidbody>(), wheelBody }, tool.parts.Select(p => p.Item1).OrderBy(r => r == wheelBody));
-        Assert.True(gui.gameObject.activeSelf);
-        Assert.True(wheelBody.isKinematic);
-        var start = root.transform.position;
-        var wheelStart = wheel.transform.position;
-        gui.UpPointerDown();
-        Frames(10);
-        gui.UpPointerUp();
-        float risen = root.transform.position.y - start.y;
-        Assert.True(risen > 0.05f);
-        Assert.Equal(wheelStart.y + risen, wheel.transform.position.y, 4);
-        gui.RotateYPlusPointerDown();
-        Frames(5);
-        gui.RotateYPlusPointerUp();
-        Assert.NotEqual(Quaternion.identity, root.transform.rotation);
+        Assert.Same(tool, gui.GravityToolControl);
+        void Run(params string[] lines) { foreach (string line in lines) Program.Execute(line); }
+        Run("wait 10", "aim 0.25 1.7 0.25 0 -1 0.01", "press TouchControls/Place", "lift TouchControls/Place", "wait 2", "press TouchControls/Place", "lift TouchControls/Place",
+            "key Alpha5", "wait 10", "aim 1.7 0.25 0.25 -1 0 0", "press TouchControls/Place", "lift TouchControls/Place",
+            "key Alpha1", "wait 10", "aim 1.7 0.25 0.4 -1 0 0", "press TouchControls/Place", "lift TouchControls/Place", "press TouchControls/Place", "lift TouchControls/Place");
+        var body = GameObject.Find("object").GetComponent<Rigidbody>();
+        Assert.Null(body.GetComponent<ConfigurableJoint>().connectedBody);
+        Run("aim 0.75 1.7 0.25 0 -1 0.01");
         tool.ProcessPlacementInput();
         Assert.Empty(tool.parts);
         Assert.False(gui.gameObject.activeSelf);
-        Assert.False(wheelBody.isKinematic);
-        Assert.False(root.GetComponent<Rigidbody>().isKinematic);
-        Assert.DoesNotContain(tool.parts, p => p.Item1 == loose);
+
+        Run("aim 0.5 1.2 0.25 0 -1 0.01", "press TouchControls/Delete", "lift TouchControls/Delete", "aim 0.75 1.7 0.25 0 -1 0.01");
+        Assert.True(body.GetComponent<ConfigurableJoint>() == null);
+        tool.ProcessPlacementInput();
+        Assert.Same(body, tool.parts.Single().Item1);
+        Assert.True(body.isKinematic);
+        Assert.True(gui.gameObject.activeSelf);
+        // Each button acts while held: ten frames.
+        Vector3 start = body.position;
+        Run("press Canvas/GravityToolGUI/Up", "wait 9", "lift Canvas/GravityToolGUI/Up", "wait 5");
+        Assert.Equal(start.y + 10 * Time.deltaTime * gui.MoveSpeed, body.position.y, 4);
+        Assert.Equal(start.x, body.position.x, 4);
+        Vector3 block = body.transform.GetChild(0).position;
+        Run("press Canvas/GravityToolGUI/RotateYPlus", "wait 9", "lift Canvas/GravityToolGUI/RotateYPlus", "wait 5");
+        Assert.Equal(10 * Time.deltaTime * gui.RotateSpeed, body.rotation.eulerAngles.y, 3);
+        // About the pivot at the held body's centre of mass (its root's origin: RecetCenterOfMass).
+        Vector3 turned = body.transform.GetChild(0).position;
+        Assert.NotEqual(block, turned);
+        Assert.Equal(Vector3.Distance(block, tool.pivot.position), Vector3.Distance(turned, tool.pivot.position), 4);
+        tool.ProcessPlacementInput();
+        Assert.Empty(tool.parts);
+        Assert.False(body.isKinematic);
+        Assert.False(gui.gameObject.activeSelf);
     }
 
     // A copy of the scene's prefab of the given type (with its wiring point) in the given cell.
