@@ -26,14 +26,25 @@ public class ServicesTests : GameTest
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             server = new Uri("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+            // Each connection served on its own: one that a dropped request opened and never used must not hold up the next.
             Task.Run(async () =>
             {
                 while (true)
                 {
-                    using var client = await listener.AcceptTcpClientAsync();
-                    var stream = client.GetStream();
-                    await stream.ReadAsync(new byte[8192]);
-                    await stream.WriteAsync("HTTP/1.1 200 OK\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok"u8.ToArray());
+                    var client = await listener.AcceptTcpClientAsync();
+                    _ = Task.Run(async () =>
+                    {
+                        using (client)
+                        {
+                            var stream = client.GetStream();
+                            try
+                            {
+                                await stream.ReadAsync(new byte[8192]);
+                                await stream.WriteAsync("HTTP/1.1 200 OK\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok"u8.ToArray());
+                            }
+                            catch (IOException) { }
+                        }
+                    });
                 }
             });
         }
