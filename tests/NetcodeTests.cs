@@ -146,6 +146,36 @@ public class NetcodeTests : GameTest, System.IDisposable
         udp.Send(b.Data, b.Length);
     }
 
+    // A client that joins a server some ticks on turns to player 1 (90 degrees left, level) and taps fire once:
+    // the server hits player 1 once.
+    [Fact]
+    public void AClientsTapFiresOnceOnTheServer()
+    {
+        SimulationHost server = Start(NetworkMode.Server, 0);
+        Frames(40);
+        SimulationHost client = Start(NetworkMode.Client, server.Session.Port);
+        int hits = 0;
+        Application.LogCallback count = (text, trace, type) => { if (text == "Player 1 is hit by a laser" && server.isActiveAndEnabled) hits++; };
+        Application.logMessageReceived += count;
+        Input.SetAxis("Mouse X", -90f);
+        Input.SetAxis("Mouse Y", 20f);
+        Run(client, server, 1);
+        Input.SetAxis("Mouse X", 0f);
+        Input.SetAxis("Mouse Y", 0f);
+        try
+        {
+            for (int i = 0; i < 60; i++)
+            {
+                Input.SetKey(KeyCode.Mouse0, i == 30);
+                Run(client, server, 1);
+                Input.SetKey(KeyCode.Mouse0, false);
+                Run(server, client, 1);
+            }
+        }
+        finally { Application.logMessageReceived -= count; }
+        Assert.Equal(1, hits);
+    }
+
     [Fact]
     public void ALateCommandIsResimulatedFromHistory()
     {

@@ -44,6 +44,8 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
             if (Mode == NetworkMode.Client)
             {
                 Session.StartClient(Port);
+                new SyncPacket { Kind = SyncPacket.PacketKind.InitiateGame }.WriteKind01(Session.NetBuffer);
+                Session.SendBufferToServer(0);
                 SimulationSystem.RegisterPlayer(Players[0], 1, 0);
                 SimulationSystem.RegisterPlayer(Players[1], 2);
             }
@@ -88,7 +90,9 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
             SimulationSystem.UnregisterPlayer(connectionId + 2);
         }
 
-        // The server's other messages: a laser shot (who fired, where to, whom it hit).
+        // The other messages: a laser shot from the server (who fired, where to, whom it hit); a starting client's
+        // InitiateGame, answered with the server's tick (TickSynced), which the client takes on (plus the ticks that
+        // the answer took), so that its commands come to the server at the ticks they were made for.
         public void OnData(int connectionId, int channelId, int receivedSize, int messageId)
         {
             if (messageId == 1007)
@@ -98,6 +102,21 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
                 if (Subsystem.Characters.TryGetValue(shot.Flags, out MyCharacterController hit))
                 {
                     hit.OnHitFX();
+                }
+            }
+            else if (messageId == 106)
+            {
+                SyncPacket packet = new SyncPacket();
+                packet.ReadKind02(Session.NetBuffer);
+                if (packet.Kind == SyncPacket.PacketKind.InitiateGame)
+                {
+                    new SyncPacket { Kind = SyncPacket.PacketKind.TickSynced }.WriteKind01(Session.NetBuffer);
+                    Session.NetBuffer.KDELCADJEHB(SimulationSystem.CurrentTick);
+                    Session.SendBufferToConnection(connectionId, 0);
+                }
+                else if (packet.Kind == SyncPacket.PacketKind.TickSynced)
+                {
+                    SimulationSystem.ResetTimelineZeroHistory(Session.NetBuffer.IIIOOFEFGJK() + SimulationSystem.CurrentTick);
                 }
             }
         }
