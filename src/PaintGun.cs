@@ -8,13 +8,14 @@ public partial class PaintGun : ChainedPartBase
     {
         foreach (Renderer renderer in paintable.Renderers)
         {
-            renderer.material.SetColor("_SecondaryColor", color);
-            MaterialKey key = new MaterialKey(MaterialKind.Paintable, renderer.material);
-            MaterialCache.Instance.CacheMaterial(key, renderer.material);
+            Material painted = new Material(renderer.sharedMaterial);
+            painted.SetColor("_SecondaryColor", color);
+            MaterialKey key = new MaterialKey(MaterialKind.Paintable, painted);
+            MaterialCache.Instance.CacheMaterial(key, painted);
             Material material = MaterialCache.Instance.GetMaterial(key);
-            if (renderer.material != material)
+            if (painted != material)
             {
-                Object.Destroy(renderer.material);
+                Object.Destroy(painted);
             }
             renderer.material = material;
         }

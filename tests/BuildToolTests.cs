@@ -1,4 +1,5 @@
 using System.Linq;
+using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
@@ -189,10 +190,29 @@ public class BuildToolTests : GameTest
         Assert.Equal(blue.paintColor, RendererOf(b).sharedMaterial.GetColor("_SecondaryColor"));
         Assert.NotSame(RendererOf(a).sharedMaterial, RendererOf(b).sharedMaterial);
         Assert.Equal(new[] { RendererOf(a).sharedMaterial, RendererOf(b).sharedMaterial }, Drawn());
+        var redMaterial = RendererOf(a).sharedMaterial;
+        var blueMaterial = RendererOf(b).sharedMaterial;
         PaintAt(2.25f, BlockType.PaintBrightRed);
         Assert.Equal(red.paintColor, RendererOf(b).sharedMaterial.GetColor("_SecondaryColor"));
         Assert.Same(RendererOf(a).sharedMaterial, RendererOf(b).sharedMaterial);
         Assert.Equal(new[] { RendererOf(a).sharedMaterial }, Drawn());
+        // Repaints: A leaves the red it shares with B for the cached blue, B goes green; a paint changes or destroys no
+        // material the cache holds or another block draws.
+        PaintAt(0.25f, BlockType.PaintBrightBlue);
+        PaintAt(2.25f, BlockType.PaintBrightGreen);
+        var green = Tool<PaintGun>(BlockType.PaintBrightGreen);
+        Assert.Same(blueMaterial, RendererOf(a).sharedMaterial);
+        Assert.Equal(green.paintColor, RendererOf(b).sharedMaterial.GetColor("_SecondaryColor"));
+        Assert.Equal(red.paintColor, redMaterial.GetColor("_SecondaryColor"));
+        Assert.Equal(blue.paintColor, blueMaterial.GetColor("_SecondaryColor"));
+        foreach (var material in new[] { redMaterial, blueMaterial, RendererOf(b).sharedMaterial })
+        {
+            Assert.True(material != null);
+            Assert.Same(material, MaterialCache.Instance.GetMaterial(new MaterialKey(MaterialKind.Paintable, material)));
+        }
+        Assert.Equal(new[] { RendererOf(a).sharedMaterial, RendererOf(b).sharedMaterial }, Drawn());
+        var saved = JsonConvert.DeserializeObject<LevelSave>(FileCompression.DecompressFileToString(LevelSaver.Instance.SaveLegacyLevel()));
+        Assert.Equal(new[] { blue.paintColor, green.paintColor }, saved.DynamicRoots.Single().Multiblocks.OrderBy(m => m.Position.x).Select(m => m.Colors.Single()));
         bc.Change(BlockType.Nothing);
         Assert.False(injector.PaintTool.activeSelf);
     }
