@@ -45,7 +45,8 @@ public static partial class Scenes
         return cam.gameObject;
     }
 
-    // One popup per block setting, under the parent, sharing one "DarkBack"; each popup is found by its class's name.
+    // One popup per block setting, under the parent, sharing one "DarkBack"; each popup is found by its class's name. The
+    // sign's and the speech block's have no close method: their CloseButton hides the popup and DarkBack (the scene's calls).
     public static void SetupPopups(Transform parent)
     {
         var dark = Node("DarkBack", parent, false);
@@ -87,6 +88,7 @@ public static partial class Scenes
         sign.Text.onEndEdit.AddListener(sign.OnEditEnd);
         Button("TextColorButton", sign.transform, sign.OnTextColorButton);
         Button("BackgroundColorButton", sign.transform, sign.OnBackgroundColorButton);
+        Button("CloseButton", sign.transform, () => { sign.gameObject.SetActive(false); dark.SetActive(false); });
         var speech = Popup<SpeechSetupPopup>(parent);
         speech.DarkBack = dark;
         speech.Text = Add<InputField>("InputField", speech.transform);
@@ -96,6 +98,7 @@ public static partial class Scenes
         speech.VoiceDropDown = Add<Dropdown>("VoiceDropDown", speech.transform);
         speech.VoiceDropDown.options = new List<Dropdown.OptionData> { new Dropdown.OptionData("Voice 1"), new Dropdown.OptionData("Voice 2"), new Dropdown.OptionData("Voice 3") };
         speech.VoiceDropDown.onValueChanged.AddListener(speech.OnVoiceChanged);
+        Button("CloseButton", speech.transform, () => { speech.gameObject.SetActive(false); dark.SetActive(false); });
         ControllerPopup(Popup<ControllerSetupPopup>(parent), dark);
     }
 

@@ -208,6 +208,8 @@ public class VehicleTests : GameTest
         Assert.Equal(("good morning", 300, 2), (speech.Text, speech.BaseFrequency, speech.Voice));
         speech.SignalReceiver.InvokeSignalReceived(true, System.Guid.NewGuid());
         Assert.Equal("good morning", Caldanor.Klattersynth.SpeechSynth.Spoken.Last());
+        Assert.True(Program.Click("Canvas/SpeechSetupPopup/CloseButton"));
+        Assert.False(speechPopup.gameObject.activeSelf);
 
         var sign = Place(BlockType.Sign, 2f).GetComponent<Sign>();
         sign.TextColor = Color.black;
@@ -218,6 +220,10 @@ public class VehicleTests : GameTest
         CyraVia.UI.UI_ColorPicker.Choose(Color.cyan);
         Assert.Equal(Color.cyan, sign.BackgroundColor);
         Assert.Equal(Color.black, sign.TextColor);
+        Program.Type("Canvas/SignSetupPopup/InputField", "no entry");
+        Assert.True(Program.Click("Canvas/SignSetupPopup/CloseButton"));
+        Assert.False(Popup<SignSetupPopup>().gameObject.activeSelf || speechPopup.DarkBack.activeSelf);
+        Assert.Equal(("no entry", "good morning"), (sign.Text, speech.Text));
 
         var bearing = Bearing(Place(BlockType.WoodBlock, 3f));
         var controller = Place(BlockType.Controller, 2.5f).GetComponentInChildren<Controller>();
