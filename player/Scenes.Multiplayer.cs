@@ -25,7 +25,6 @@ public static partial class Scenes
         var player = Object.Instantiate(init.OfflinePlayer, Node("Prefabs", null, false).transform);
         player.name = init.NetworkPlayerPrefab;
         player.AddComponent<PhotonView>();
-        player.AddComponent<CameraHeadBob>();
         var fpc = player.AddComponent<NetworkFPC>();
         fpc.Camera = player.GetComponentInChildren<Camera>(true);
         fpc.Mesh = Node("Mesh", player.transform);

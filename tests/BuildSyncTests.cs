@@ -139,6 +139,8 @@ public class BuildSyncTests : GameTest
         var remote = Object.Instantiate(Resources.Load<GameObject>("NetworkPlayer"));
         Frames(2);
         Assert.Null(remote.GetComponent<FirstPersonController>());
+        Assert.Null(remote.GetComponent<CameraHeadBob>());
+        Assert.Single(player.GetComponents<CameraHeadBob>());
         Assert.Null(remote.GetComponentInChildren<Camera>(true));
         Assert.Null(remote.GetComponentInChildren<BuildController>(true));
         Assert.NotNull(player.GetComponent<FirstPersonController>());
