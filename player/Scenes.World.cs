@@ -112,22 +112,18 @@ public static partial class Scenes
         return light.gameObject;
     }
 
-    // The bearing: its root object holds the bearing (on the Bearing layer, with its rotation icon) and its wiring point (the
-    // load finds both on the root it builds inactive).
+    // The bearing: its root object holds the bearing (on the Bearing layer, thin along the axis it faces, with its rotation
+    // icon), the load finds it there on the root it builds inactive; its wiring point is a child, under the bearing's root.
     static GameObject BearingPrefab()
     {
         var bearing = Add<Bearing>("Bearing", Node("Bearings", null, false).transform);
         var prefab = bearing.gameObject;
         prefab.layer = LayerMask.NameToLayer("Bearing");
-        prefab.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.8f, 0.8f);
+        prefab.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 0.2f);
         bearing.RootObject = prefab;
         bearing.RotationIcon = Node("RotationIcon", bearing.transform, false);
         bearing.IndexText = Add<TextMesh>("Index", bearing.transform);
-        var connection = prefab.AddComponent<Connection>();
-        connection.Type = BlockType.Bearing;
-        connection.MainObject = prefab;
-        connection.OtherConnections = new List<Connection>();
-        connection.DefaultScale = Vector3.one;
+        WiringPoint("BearingConnection", prefab.transform, BlockType.Bearing, prefab);
         return prefab;
     }
 
@@ -180,9 +176,11 @@ public static partial class Scenes
             else if (field.FieldType == typeof(AudioClip)) field.SetValue(di, Clip(field.Name));
             else if (field.FieldType == typeof(Button)) field.SetValue(di, Rect(field.Name, canvas, Vector2.zero, new Vector2(90f, 90f)).gameObject.AddComponent<Button>());
         }
-        di.PreviewLayerMask = di.GravityToolLayerMask = LayerMask.GetMask("Default", "Bearing");
-        // The wiring points, and the bearings, whose wiring point is on their root.
-        di.ConnectionToolLayerMask = LayerMask.GetMask("ConnectMode", "Bearing");
+        // Placing aims through a bearing onto the face it stands on (the place puts the block on that bearing); the gravity
+        // tool's aim, as the delete's, finds bearings.
+        di.PreviewLayerMask = LayerMask.GetMask("Default");
+        di.GravityToolLayerMask = LayerMask.GetMask("Default", "Bearing");
+        di.ConnectionToolLayerMask = LayerMask.GetMask("ConnectMode");
         di.PaintToolLayerMask = LayerMask.GetMask("Default", "PaintTrigger");
         di.ToggleSwitcherButtonText = Add<Text>("Text", di.ToggleSwitcherButton.transform);
         di.PushButtonButton = TouchButton("PushButtonButton", canvas, 600f).gameObject;

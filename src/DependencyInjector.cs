@@ -50,7 +50,7 @@ public partial class DependencyInjector : MonoBehaviour
 
     private void QueueConnection(List<PartNode> connectables, Bearing BLOCK, BearingSave bSave, Block parentBlock)
     {
-        var conn = BLOCK.RootObject.GetComponentInChildren<Connection>();
+        var conn = BLOCK.RootObject.GetComponentInChildren<Connection>(true);
         conn.GUID = new System.Guid(bSave.Connection.GUID);
         var csave = bSave.Connection;
         connectables.Add(new PartNode

@@ -107,9 +107,9 @@ public class BuildToolTests : GameTest
         GameObject created = null;
         EventBus.AddListener("OnNewRootCreated", e => created = ((GameObjectArgs)e).Prefab);
         var gravityTool = Tool<PartChainController>(BlockType.GravityTool);
-        var tool = Tool<BlockPlacementHandler>(BlockType.Flank);
-        // Beside the bearing (its collider stands out of the face), onto the face it sits on.
-        Aim(Vector3.one * 0.25f + face * 0.25f + bearing.transform.right * 0.15f, face);
+        var tool = Tool<BlockPlacementHandler>(BlockType.Wheel);
+        // A wheel aimed at the bearing's centre: through the bearing onto the face it stands on.
+        Aim(Vector3.one * 0.25f + face * 0.25f, face);
         tool.HandleFixedUpdate();
         tool.ProcessPlacementInput();
         var joint = block.GetJointBySide(side);
@@ -211,7 +211,7 @@ public class BuildToolTests : GameTest
         void Run(params string[] lines) { foreach (string line in lines) Program.Execute(line); }
         Run("wait 10", "aim 0.25 1.7 0.25 0 -1 0.01", "press TouchControls/Place", "lift TouchControls/Place", "wait 2", "press TouchControls/Place", "lift TouchControls/Place",
             "key Alpha5", "wait 10", "aim 1.7 0.25 0.25 -1 0 0", "press TouchControls/Place", "lift TouchControls/Place",
-            "key Alpha1", "wait 10", "aim 1.7 0.25 0.4 -1 0 0", "press TouchControls/Place", "lift TouchControls/Place", "press TouchControls/Place", "lift TouchControls/Place");
+            "key Alpha1", "wait 10", "aim 1.7 0.25 0.25 -1 0 0", "press TouchControls/Place", "lift TouchControls/Place", "press TouchControls/Place", "lift TouchControls/Place");
         var body = GameObject.Find("object").GetComponent<Rigidbody>();
         Assert.Null(body.GetComponent<ConfigurableJoint>().connectedBody);
         Run("aim 0.75 1.7 0.25 0 -1 0.01");
@@ -295,8 +295,7 @@ public class BuildToolTests : GameTest
         Frames(2);
         var bearing = block.GetComponentInChildren<Bearing>();
         Assert.Equal(BearingSide.Right, bearing.Side);
-        // Beside the bearing (its collider stands out of the face), onto the face it sits on.
-        Aim(new Vector3(0.5f, 0.25f, 0.4f), Vector3.right);
+        Aim(new Vector3(0.5f, 0.25f, 0.25f), Vector3.right);
         bc.Change(BlockType.Flank);
         Frames(10);
         bc.Place();
@@ -331,6 +330,42 @@ public class BuildToolTests : GameTest
         Assert.Empty(Point(pixel).OtherConnections);
         Assert.Empty(Point(pixel).IncomingConnections);
         Assert.Equal(3, root.GetMatrix().Count);
+    }
+
+    // An engine wired to a bearing on each side of one block: deleting the right bearing takes its wire and line only.
+    [Fact]
+    public void DeleteAtAimOfOneOfTwoWiredBearingsLeavesTheOthersWire()
+    {
+        StartWorld();
+        var block = Put(Vector3.zero).Blocks[0];
+        var engine = Block(BlockType.Engine, new Vector3(0f, 2f, 0f));
+        bc.Change(BlockType.Bearing);
+        Bearing Wired(Vector3 face)
+        {
+            Aim(Vector3.one * 0.25f + face * 0.25f, face);
+            Frames();
+            bc.Place();
+            Frames(2);
+            var bearing = block.GetBearing(block.transform.position + face).GetComponent<Bearing>();
+            bc.ItemsConnector.RaiseConnect(Point(engine), bearing.RootObject.GetComponentInChildren<Connection>());
+            return bearing;
+        }
+        var left = Wired(Vector3.left);
+        var right = Wired(Vector3.right);
+        Assert.Equal(2, Object.FindObjectsOfType<LineRendererInit>().Length);
+
+        bc.Change(BlockType.Nothing);
+        Aim(new Vector3(0.5f, 0.25f, 0.25f), Vector3.right);
+        bc.Delete();
+        Frames(2);
+        Assert.True(right == null);
+        Assert.False(left.IsNeutral);
+        var wire = left.RootObject.GetComponentInChildren<Connection>();
+        Assert.Same(Point(engine), wire.OtherConnections.Single());
+        // The engine's outgoing wires are what its save lists.
+        Assert.Same(wire, Point(engine).OutgoingConnections.Single().Connection);
+        Assert.Equal(new[] { left }, engine.GetComponent<Engine>().Bearings);
+        Assert.Single(Object.FindObjectsOfType<LineRendererInit>());
     }
 
     // A delete while one is running waits in the queue; DelayedDeleteRequests runs it in a later physics step.

@@ -256,15 +256,18 @@ public class SavingTests : GameTest, IDisposable
             Frames(2);
         }
         var metal = At(BlockType.MetalBlock, 2.25f, 0.25f);
-        At(BlockType.WoodBlock, 2.25f, 0.75f);
+        var wood = At(BlockType.WoodBlock, 2.25f, 0.75f).Blocks[0];
         At(BlockType.StoneBlock, 2.25f, 1.25f);
         var sw = At(BlockType.Switch, 5.25f, 0.25f);
         var pixel = At(BlockType.Pixel, 5.25f, 1.25f);
         var seat = At(BlockType.DriverSeat, 5.25f, 2.25f);
         var engine = At(BlockType.Engine, 5.25f, 2.75f);
         At(BlockType.Cube, 5.25f, 3.75f);
+        var controller = At(BlockType.Controller, 5.25f, 4.75f);
         Use(BlockType.Bearing, new Vector3(4.5f, 0.25f, 0.25f), Vector3.left);
-        Use(BlockType.Flank, new Vector3(4.5f, 0.25f, 0.4f), Vector3.left);
+        Use(BlockType.Bearing, new Vector3(0f, 0.25f, 0.75f), Vector3.right);
+        Use(BlockType.Bearing, new Vector3(4.5f, 0.25f, 0.75f), Vector3.left);
+        Use(BlockType.Wheel, new Vector3(4.5f, 0.25f, 0.25f), Vector3.left);
         Use(BlockType.PaintBrightRed, new Vector3(5.25f, 2f, 3.75f), Vector3.down);
         Program.Aim(new Vector3(5.25f, 2f, 0.25f), Vector3.down);
         Frames(3);
@@ -272,13 +275,24 @@ public class SavingTests : GameTest, IDisposable
         bc.ItemsConnector.RaiseConnect(sw.Connection, pixel.Connection);
         bc.ItemsConnector.RaiseConnect(seat.Connection, engine.Connection);
         bc.ItemsConnector.RaiseConnect(engine.Connection, metal.GetComponentInChildren<Connection>());
+        // The controller drives the wood block's left and right bearings, each row with its own keyframe (its popup's buttons).
+        bc.ItemsConnector.RaiseConnect(controller.Connection, wood.LeftBearing.GetComponentInChildren<Connection>());
+        bc.ItemsConnector.RaiseConnect(controller.Connection, wood.RightBearing.GetComponentInChildren<Connection>());
+        Program.Aim(new Vector3(5.25f, 2f, 4.75f), Vector3.down);
+        Frames(3);
+        Assert.True(Program.Click("Canvas/SetupControllerButton"));
+        for (int row = 0; row < 2; row++)
+        {
+            GameObject.Find("Canvas/ControllerSetupPopup/Scroll/Content/ItemsPanel/Items").transform.GetChild(row).Find("Rotation" + (row + 1)).GetComponent<Button>().onClick.Invoke();
+            Assert.True(Program.Click("Canvas/ControllerSetupPopup/EditButtons/IncButton"));
+        }
+        Assert.True(Program.Click("Canvas/ControllerSetupPopup/CloseButton"));
         string saved = SaveFromPauseMenu();
         var level = JsonConvert.DeserializeObject<LevelSave>(saved);
-        Assert.Equal(8, level.GroundRoot.Multiblocks.Count);
+        Assert.Equal(9, level.GroundRoot.Multiblocks.Count);
         Assert.True(level.GroundRoot.Multiblocks.Single(b => b.ItemType == BlockType.Switch).Switch.IsOn);
         Assert.NotEmpty(level.GroundRoot.Multiblocks.Single(b => b.ItemType == BlockType.Cube).Colors);
-        Assert.True(level.GroundRoot.Bearings.Single().IsControlledByEngine);
-        Assert.Equal(level.GroundRoot.Bearings.Single().RightJointGUID, level.DynamicRoots.Single().GUID);
+        Assert.Equal(level.GroundRoot.Bearings.Single(b => b.IsControlledByEngine).RightJointGUID, level.DynamicRoots.Single().GUID);
 
         FileCompression.CompressTextToFile("{\"Version\": 4, \"MapName\": \"BigWorld\"", SavePath("Cut", 4, "_ets.txt"));
         SceneManager.LoadNow("Menu", LoadSceneMode.Single);
@@ -296,9 +310,17 @@ public class SavingTests : GameTest, IDisposable
         Assert.True(FramesUntil(() => UnityEngine.Object.FindObjectOfType<DependencyInjector>() is DependencyInjector di && !di.LoadingPanel.activeSelf, 10f));
         Assert.Equal(exceptions, FrameLoop.ExceptionCount);
         var blocks = saver.MainRoot.GetComponentsInChildren<MultiBlock>().ToLookup(b => b.ItemType);
-        Assert.Equal(8, blocks.Sum(b => b.Count()));
+        Assert.Equal(9, blocks.Sum(b => b.Count()));
         Assert.Contains(blocks[BlockType.Pixel].Single().GetComponent<MultiSignalReceiver>(), blocks[BlockType.Switch].Single().GetComponent<SignalSender>().SignalReceivers);
         Assert.Same(blocks[BlockType.MetalBlock].Single().GetComponentInChildren<Bearing>(), blocks[BlockType.Engine].Single().GetComponent<Engine>().Bearings.Single());
+        // Each controller row targets the bearing its wire (drawn) goes to, with that row's keyframe: left, then right.
+        var wires = blocks[BlockType.Controller].Single().Connection.OutgoingConnections;
+        var entries = blocks[BlockType.Controller].Single().GetComponentInChildren<Controller>().Bearings;
+        Assert.All(wires, w => Assert.NotNull(w.LineRenderer));
+        Assert.Equal(wires.Select(w => w.Connection.GetComponentInParent<Bearing>()), entries.Select(e => e.Target));
+        Assert.Equal(new[] { BearingSide.Left, BearingSide.Right }, entries.Select(e => e.Target.Side));
+        Assert.Equal(new[] { 0, 15, 0, 0, 0, 0, 0 }, entries[0].Values);
+        Assert.Equal(new[] { 0, 0, 15, 0, 0, 0, 0 }, entries[1].Values);
         Assert.Equal(saved, SaveFromPauseMenu());
     }
 

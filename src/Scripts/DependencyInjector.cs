@@ -306,7 +306,7 @@ public partial class DependencyInjector : MonoBehaviour
 					QueueConnection(dLoaders, multiblock, draggable);
 					break;
 				case BlockType.Controller:
-					var controller = multiblock.GetComponentInChildren<Controller>();
+					var controller = multiblock.GetComponentInChildren<Controller>(true);
 					controller.Init();
 					if (draggable.Connection.ConnectionsCount == 0)
 					{

@@ -669,7 +669,7 @@ public class BuildController : MonoBehaviour
             Bearing bearing = info.collider.GetComponent<Bearing>();
             if (!bearing.IsNeutral)
             {
-                Connection cnn = bearing.transform.parent.GetComponentInChildren<Connection>();
+                Connection cnn = bearing.RootObject.GetComponentInChildren<Connection>();
                 Connection cnnR = cnn.OtherConnections[0];
                 ItemsConnector.RaiseDisconnect(cnn, cnnR);
             }
@@ -787,7 +787,7 @@ public class BuildController : MonoBehaviour
                 var bearing = bearings[index];
                 if (!bearing.IsNeutral)
                 {
-                    Connection cnn = bearing.transform.parent.GetComponentInChildren<Connection>();
+                    Connection cnn = bearing.RootObject.GetComponentInChildren<Connection>();
                     Connection cnnR = cnn.OtherConnections[0];
                     ItemsConnector.RaiseDisconnect(cnn, cnnR);
                 }

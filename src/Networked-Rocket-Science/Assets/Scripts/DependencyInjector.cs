@@ -78,7 +78,7 @@ public partial class DependencyInjector : MonoBehaviour
                 ApplyEngineSave(obj.GetComponentInChildren<Engine>(), multiblockSave.Engine);
                 break;
             case BlockType.Controller:
-                ApplyControllerSave(obj.GetComponentInChildren<Controller>(), multiblockSave.Controller);
+                ApplyControllerSave(obj.GetComponentInChildren<Controller>(true), multiblockSave.Controller);
                 break;
             case BlockType.HoverEngine:
                 ApplyHoverEngineState(obj.GetComponentInChildren<HoverEngine>(), multiblockSave.HoverEngine);
