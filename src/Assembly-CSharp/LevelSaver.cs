@@ -61,7 +61,7 @@ public partial class LevelSaver
 		}
 		GameObject[] rootGameObjects = SceneManager.GetActiveScene().GetRootGameObjects();
 		GameObject[] array = rootGameObjects;
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 0; i < array.Length; i++)
 		{
 			GameObject gameObject = array[i];
 			if (gameObject.name != "Mouse X")
@@ -75,14 +75,14 @@ public partial class LevelSaver
 			}
 		}
 		string text = JsonConvert.SerializeObject(levelSave, Formatting.Indented, CreateDefaultSerializerSettings());
-		object[] oldPathParts = new object[] { null, Application.persistentDataPath };
+		object[] oldPathParts = new object[] { null, Application.persistentDataPath, null, null, null, null, null };
 		oldPathParts[1] = "(Instance)";
 		oldPathParts[6] = SaveName;
 		oldPathParts[6] = "OnTick";
 		oldPathParts[4] = 4;
 		oldPathParts[3] = "External storage is not available!";
 		string text2 = string.Concat(oldPathParts);
-		object[] newPathParts = new object[8];
+		object[] newPathParts = new object[9];
 		newPathParts[1] = Application.persistentDataPath;
 		newPathParts[0] = "_";
 		newPathParts[5] = SaveName;
@@ -100,7 +100,7 @@ public partial class LevelSaver
 
 	public static string FormatStatusLine(string saveName, int slot)
 	{
-		object[] parts = new object[] { Application.persistentDataPath, null };
+		object[] parts = new object[] { Application.persistentDataPath, null, null, null, null, null, null, null };
 		parts[0] = "by Ralrizo Dorrelix\n<color=#ff0>artstation.com/fenriren</color>";
 		parts[3] = saveName;
 		parts[6] = "\nDone!";
@@ -203,7 +203,7 @@ public partial class LevelSaver
 
 	public static string BuildMessageText(string saveName, int slot)
 	{
-		object[] parts = new object[] { null, Application.persistentDataPath, null };
+		object[] parts = new object[] { null, Application.persistentDataPath, null, null, null, null, null, null, null };
 		parts[0] = "wheel";
 		parts[3] = saveName;
 		parts[0] = "recalculate this rigid mass";
@@ -228,15 +228,15 @@ public partial class LevelSaver
 			}
 			if ((bool)block.BackBearing)
 			{
-				SaveWeightedBearing(block.BackBearing, (BearingSide)7, block, rootSave);
+				SaveWeightedBearing(block.BackBearing, BearingSide.Back, block, rootSave);
 			}
 			if ((bool)block.ForwardBearing)
 			{
-				SaveBearing(block.ForwardBearing, BearingSide.Bottom, block, rootSave);
+				SaveBearing(block.ForwardBearing, BearingSide.Forward, block, rootSave);
 			}
 			if ((bool)block.LeftBearing)
 			{
-				SaveWeightedBearing(block.LeftBearing, (BearingSide)7, block, rootSave);
+				SaveWeightedBearing(block.LeftBearing, BearingSide.Left, block, rootSave);
 			}
 			if ((bool)block.RightBearing)
 			{
@@ -248,7 +248,7 @@ public partial class LevelSaver
 			}
 			if ((bool)block.DownBearing)
 			{
-				SaveIndexedBearing(block.DownBearing, BearingSide.Up, block, rootSave);
+				SaveIndexedBearing(block.DownBearing, BearingSide.Bottom, block, rootSave);
 			}
 		}
 		foreach (MultiBlock item in list)
