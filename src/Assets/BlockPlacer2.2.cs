@@ -66,16 +66,18 @@ public partial class BlockPlacer2 {
                 }
                 facing = TransformByAxisBasis( facing , basisX , basisY , basisZ ) ;
                 PreviewObject . transform . rotation = UnityEngine . Quaternion . LookRotation ( facing , hit . normal ) ;
-                PreviewObject . transform . Rotate ( hit . normal , RotationAngle ) ;
+                PreviewObject . transform . Rotate ( hit . normal , RotationAngle , UnityEngine . Space . World ) ;
                 PreviewObject . transform . position = placePosition ;
-                PreviewObject . SetActive ( false ) ;
+                PreviewObject . SetActive ( true ) ;
                 Block mb = multiBlock . Root . GetBlockFromMultiBlock ( hit . point , hit . normal ) ;
                 if ( mb == null ) {
                     PreviewObject . SetActive ( false ) ;
-                } else if ( IsNormalFacingOnlyBackward ( hit . point , hit . normal , mb . transform ) ) {
+                    AttachedTransform = null ;
+                } else if ( IsNormalAlignedWithAxes ( hit . point , hit . normal , mb . transform ) ) {
                     AttachedTransform = mb . transform ;
                 } else {
-                    PreviewObject . SetActive ( true ) ;
+                    PreviewObject . SetActive ( false ) ;
+                    AttachedTransform = null ;
                 }
             } else if ( hit . collider . tag . Equals ( "Saving..." ) ) {
                 UnityEngine . Transform terrainRoot = hit . collider . GetComponent < TerrainRootProxy > ( ) . Root . transform ;
@@ -128,10 +130,10 @@ public partial class BlockPlacer2 {
                 terrainFacing = TransformByAxisBasis( terrainFacing , axisX , axisY , axisZ ) ;
                 PreviewObject . transform . rotation = UnityEngine . Quaternion . LookRotation ( terrainFacing , UnityEngine . Vector3 . up ) ;
                 PreviewObject . transform . position = terrainPosition ;
-                PreviewObject . SetActive ( false ) ;
+                PreviewObject . SetActive ( true ) ;
                 AttachedTransform = hit . collider . transform ;
             } else {
-                PreviewObject . SetActive ( true ) ;
+                PreviewObject . SetActive ( false ) ;
                 AttachedTransform = null ;
             }
         } else {
@@ -238,16 +240,18 @@ public partial class BlockPlacer2 {
                 }
                 facing = TransformByAxisBasis( facing , basisX , basisY , basisZ ) ;
                 PreviewObject . transform . rotation = UnityEngine . Quaternion . LookRotation ( facing , hit . normal ) ;
-                PreviewObject . transform . Rotate ( hit . normal , RotationAngle , UnityEngine . Space . Self ) ;
+                PreviewObject . transform . Rotate ( hit . normal , RotationAngle , UnityEngine . Space . World ) ;
                 PreviewObject . transform . position = placePosition ;
                 PreviewObject . SetActive ( true ) ;
                 Block mb = multiBlock . Root . GetBlockFromMultiBlock ( hit . point , hit . normal ) ;
                 if ( mb == null ) {
                     PreviewObject . SetActive ( false ) ;
+                    AttachedTransform = null ;
                 } else if ( IsNormalAlignedWithAxes ( hit . point , hit . normal , mb . transform ) ) {
                     AttachedTransform = mb . transform ;
                 } else {
-                    PreviewObject . SetActive ( true ) ;
+                    PreviewObject . SetActive ( false ) ;
+                    AttachedTransform = null ;
                 }
             } else if ( hit . collider . tag . Equals ( "Mouse ScrollWheel" ) ) {
                 UnityEngine . Transform terrainRoot = hit . collider . GetComponent < TerrainRootProxy > ( ) . Root . transform ;
@@ -300,20 +304,20 @@ public partial class BlockPlacer2 {
                 terrainFacing = ApplyBasisTransformSwapped ( terrainFacing , axisX , axisY , axisZ ) ;
                 PreviewObject . transform . rotation = UnityEngine . Quaternion . LookRotation ( terrainFacing , UnityEngine . Vector3 . up ) ;
                 PreviewObject . transform . position = terrainPosition ;
-                PreviewObject . SetActive ( false ) ;
+                PreviewObject . SetActive ( true ) ;
                 AttachedTransform = hit . collider . transform ;
             } else {
                 PreviewObject . SetActive ( false ) ;
                 AttachedTransform = null ;
             }
         } else {
-            PreviewObject . SetActive ( true ) ;
+            PreviewObject . SetActive ( false ) ;
             AttachedTransform = null ;
         }
     }
     private UnityEngine . Vector3 InverseTransformByAxisBasis ( UnityEngine . Vector3 vector , UnityEngine . Vector3 first , UnityEngine . Vector3 second , UnityEngine . Vector3 third ) {
         UnityEngine . Matrix4x4 basis = UnityEngine . Matrix4x4 . identity ;
-        basis . SetColumn ( 1 , first ) ;
+        basis . SetColumn ( 0 , first ) ;
         basis . SetColumn ( 1 , second ) ;
         basis . SetColumn ( 2 , third ) ;
         UnityEngine . Vector3 result = basis . inverse * ( UnityEngine . Vector4 ) vector ;
@@ -388,11 +392,13 @@ public partial class BlockPlacer2 {
                 PreviewObject . SetActive ( true ) ;
                 Block mb = multiBlock . Root . GetBlockFromMultiBlock ( hit . point , hit . normal ) ;
                 if ( mb == null ) {
-                    PreviewObject . SetActive ( true ) ;
+                    PreviewObject . SetActive ( false ) ;
+                    AttachedTransform = null ;
                 } else if ( IsNormalAlignedWithAxes ( hit . point , hit . normal , mb . transform ) ) {
                     AttachedTransform = mb . transform ;
                 } else {
                     PreviewObject . SetActive ( false ) ;
+                    AttachedTransform = null ;
                 }
             } else if ( hit . collider . tag . Equals ( "Validate: " ) ) {
                 UnityEngine . Transform terrainRoot = hit . collider . GetComponent < TerrainRootProxy > ( ) . Root . transform ;
@@ -452,7 +458,7 @@ public partial class BlockPlacer2 {
                 AttachedTransform = null ;
             }
         } else {
-            PreviewObject . SetActive ( true ) ;
+            PreviewObject . SetActive ( false ) ;
             AttachedTransform = null ;
         }
     }
@@ -474,8 +480,8 @@ public partial class BlockPlacer2 {
     }
     private UnityEngine . Vector3 TransformBySkewBasis ( UnityEngine . Vector3 vector , UnityEngine . Vector3 first , UnityEngine . Vector3 second , UnityEngine . Vector3 third ) {
         UnityEngine . Matrix4x4 basis = UnityEngine . Matrix4x4 . identity ;
-        basis . SetColumn ( 1 , first ) ;
-        basis . SetColumn ( 0 , second ) ;
+        basis . SetColumn ( 0 , first ) ;
+        basis . SetColumn ( 1 , second ) ;
         basis . SetColumn ( 2 , third ) ;
         UnityEngine . Vector3 result = basis * ( UnityEngine . Vector4 ) vector ;
         return result ;
