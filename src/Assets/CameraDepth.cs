@@ -15,7 +15,7 @@ public class CameraDepth : MonoBehaviour
         this.cam = base.GetComponent<Camera>();
         this.cam.enabled = false;
         int a = Mathf.FloorToInt((float)this.depthSize * 1f * (float)Screen.height / (float)Screen.width);
-        this.RenderTextureDepth = new RenderTexture(this.depthSize, a, 0, RenderTextureFormat.ARGB32);
+        this.RenderTextureDepth = new RenderTexture(this.depthSize, a, 24, RenderTextureFormat.ARGB32);
         this.cam.targetTexture = this.RenderTextureDepth;
     }
 
