@@ -60,8 +60,8 @@ public static class SurfaceExtensions
         TerrainData terrainData = terrainCollider.terrainData;
         Vector3 terrainPosition = hit.transform.position;
 
-        int posX = Mathf.RoundToInt((hit.point.x - terrainPosition.x) / terrainData.size.x * terrainData.alphamapWidth);
-        int posZ = Mathf.RoundToInt((hit.point.z - terrainPosition.z) / terrainData.size.z * terrainData.alphamapHeight);
+        int posX = Mathf.Min(Mathf.RoundToInt((hit.point.x - terrainPosition.x) / terrainData.size.x * terrainData.alphamapWidth), terrainData.alphamapWidth - 1);
+        int posZ = Mathf.Min(Mathf.RoundToInt((hit.point.z - terrainPosition.z) / terrainData.size.z * terrainData.alphamapHeight), terrainData.alphamapHeight - 1);
         float[,,] alphaMap = terrainData.GetAlphamaps(posX, posZ, 1, 1);
 
         SplatPrototype[] splatProtoType = terrainData.splatPrototypes;
