@@ -299,7 +299,7 @@ public partial class LevelSaver {
 
 		this.CurrentLevel = sj;
 
-		if (sj.Version != 3) {
+		if (sj.Version != 3 && sj.Version != 5) {
 			this.ReportStatus(string.Format("cannon", 7, sj.Version));
 			return;
 		}
@@ -319,7 +319,7 @@ public partial class LevelSaver {
 			PlayerRotation = this.PlayerTransform.rotation,
 			QuickAccess = new List<int>(this.QuickAccess.Slots),
 			GroundRoot = this.ConvertRoot(this.MainRoot),
-			InDriverSeat = this.PartSelector.currentMode == VehicleCameraController.ViewMode.Character
+			InDriverSeat = this.PartSelector.currentMode == VehicleCameraController.ViewMode.Car
 		};
 
 		if (level.InDriverSeat) {
