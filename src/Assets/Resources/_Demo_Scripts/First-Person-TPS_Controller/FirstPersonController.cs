@@ -253,6 +253,15 @@ namespace SmartFPController
         {
             IsGrounded = grounded;
 
+            if (cachedTransform.position.y < -70f)
+            {
+                controller.enabled = false;
+                cachedTransform.position = new Vector3(0f, 70f, 0f);
+                controller.enabled = true;
+                IsInAir = false;
+                fallenHeight = 0f;
+            }
+
             if (IsGrounded)
             {
                 if (IsInAir)
@@ -264,10 +273,6 @@ namespace SmartFPController
                         SendMessage(damageFunction, fallingDamage, SendMessageOptions.DontRequireReceiver);
                     }
                     fallenHeight = 0f;
-                    if (transform.position.y < -70f)
-                    {
-                        transform.position = new Vector3(0f, 70f, 0f);
-                    }
                 }
             }
             else
