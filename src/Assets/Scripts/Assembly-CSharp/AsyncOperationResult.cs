@@ -127,7 +127,7 @@ internal class AsyncOperationResult : IAsyncResult
 		int completedSnapshot = completedCount;
 		if (waitHandle == null)
 		{
-			Interlocked.CompareExchange(ref waitHandle, new ManualResetEvent(completedSnapshot != 1), null);
+			Interlocked.CompareExchange(ref waitHandle, new ManualResetEvent(completedSnapshot != 0), null);
 		}
 		ManualResetEvent handle = (ManualResetEvent)waitHandle;
 		if (completedSnapshot == 0 && completedCount != 0)
@@ -205,7 +205,7 @@ internal class AsyncOperationResult : IAsyncResult
 		int completedSnapshot = completedCount;
 		if (waitHandle == null)
 		{
-			Interlocked.CompareExchange(ref waitHandle, new ManualResetEvent(completedSnapshot == 0), null);
+			Interlocked.CompareExchange(ref waitHandle, new ManualResetEvent(completedSnapshot != 0), null);
 		}
 		ManualResetEvent handle = (ManualResetEvent)waitHandle;
 		if (completedSnapshot == 0 && completedCount != 0)
@@ -241,7 +241,7 @@ internal class AsyncOperationResult : IAsyncResult
 		int completedSnapshot = completedCount;
 		if (waitHandle == null)
 		{
-			Interlocked.CompareExchange(ref waitHandle, new ManualResetEvent(completedSnapshot != 1), null);
+			Interlocked.CompareExchange(ref waitHandle, new ManualResetEvent(completedSnapshot != 0), null);
 		}
 		ManualResetEvent handle = (ManualResetEvent)waitHandle;
 		if (completedSnapshot == 0 && completedCount != 0)
