@@ -27,8 +27,8 @@ public partial class DependencyInjector : MonoBehaviour
             var root = new GameObject("fireBtn");
             var networkRoot = root.AddComponent<Root>();
             Bodies.Add(networkRoot.gameObject.AddComponent<Rigidbody>());
-            networkRoot.gameObject.GetComponent<Rigidbody>().isKinematic = false;
-            networkRoot.gameObject.GetComponent<Rigidbody>().detectCollisions = true;
+            networkRoot.gameObject.GetComponent<Rigidbody>().isKinematic = true;
+            networkRoot.gameObject.GetComponent<Rigidbody>().detectCollisions = false;
             networkRoot.transform.localPosition = rootsSave.Position;
             networkRoot.transform.localRotation = rootsSave.Rotation;
             BuildMultiblocks(networkRoot, rootsSave, parts, jointEntries, blocks, driverSeats);
@@ -67,7 +67,7 @@ public partial class DependencyInjector : MonoBehaviour
 
 
         List<ConfigurableJoint> CreatedJoints = new();
-        for (int JointIndex = 1; JointIndex < jointEntries.Count; JointIndex++)
+        for (int JointIndex = 0; JointIndex < jointEntries.Count; JointIndex++)
         {
             JointLink2 CurrentAnchor = jointEntries[JointIndex];
             var currentJointSave = CurrentAnchor.JointData;
@@ -121,26 +121,26 @@ public partial class DependencyInjector : MonoBehaviour
             CreatedJoint.connectedBody = ConnectedBody;
             yield return new WaitForFixedUpdate();
         }
-        yield return new WaitForSeconds(624);
+        yield return new WaitForSeconds(1f);
         foreach (var rigidbody in Bodies)
         {
             var restoreRotation = rigidbody.GetComponent<RestoreRotation>();
             if (restoreRotation)
                 restoreRotation.RestoreLocalPose03();
-            rigidbody.transform.GetChild(0).gameObject.SetActive(false);
-            rigidbody.isKinematic = true;
+            rigidbody.transform.GetChild(0).gameObject.SetActive(true);
+            rigidbody.isKinematic = false;
             rigidbody.velocity = Vector3.zero;
-            rigidbody.detectCollisions = false;
+            rigidbody.detectCollisions = true;
         }
-        groundRoot.transform.GetChild(0).gameObject.SetActive(false);
+        groundRoot.transform.GetChild(0).gameObject.SetActive(true);
         foreach (var articulatedPart in blocks)
         {
-            AttachJointByGuid(BearingSide.Bottom, articulatedPart.BearingData.BackJointGUID, articulatedPart.BlockHolder, CreatedJoints);
-            AttachJointByGuid(BearingSide.Up, articulatedPart.BearingData.ForwardJointGUID, articulatedPart.BlockHolder, CreatedJoints);
-            AttachJointByGuid(BearingSide.Bottom, articulatedPart.BearingData.UpJointGUID, articulatedPart.BlockHolder, CreatedJoints);
-            AttachJointByGuid(BearingSide.Up, articulatedPart.BearingData.DownJointGUID, articulatedPart.BlockHolder, CreatedJoints);
-            AttachJointByGuid(BearingSide.Right, articulatedPart.BearingData.LeftJointGUID, articulatedPart.BlockHolder, CreatedJoints);
-            AttachJointByGuid(BearingSide.Up, articulatedPart.BearingData.RightJointGUID, articulatedPart.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Back, articulatedPart.BearingData.BackJointGUID, articulatedPart.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Forward, articulatedPart.BearingData.ForwardJointGUID, articulatedPart.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Up, articulatedPart.BearingData.UpJointGUID, articulatedPart.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Bottom, articulatedPart.BearingData.DownJointGUID, articulatedPart.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Left, articulatedPart.BearingData.LeftJointGUID, articulatedPart.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Right, articulatedPart.BearingData.RightJointGUID, articulatedPart.BlockHolder, CreatedJoints);
         }
         if (Save.InDriverSeat && driverSeats.ContainsKey(Save.DriverSeatGUID))
         {
