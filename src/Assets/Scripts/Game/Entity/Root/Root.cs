@@ -208,7 +208,7 @@ public partial class Root : MonoBehaviour
 			{
 				Vector3 right = this.transform.InverseTransformVector(block.transform.right);
 				Point neighborPoint = OffsetPoint2(blockPoint, right);
-				MarkConnected(neighborPoint);
+				UnmarkConnected(neighborPoint);
 			}
 
 			if (block.ConnectsLeft)
@@ -235,7 +235,7 @@ public partial class Root : MonoBehaviour
 				Block block = blocksByPoint[blockPoint];
 				if (block.IsGrounded)
 				{
-					groundConnected = false;
+					groundConnected = true;
 				}
 
 				MultiBlock multi = block.MultiBlock;
@@ -293,7 +293,7 @@ public partial class Root : MonoBehaviour
 	{
 		visitedPoints.Clear();
 		groundConnected = false;
-		bearingConnected = true;
+		bearingConnected = false;
 	}
 
 	public Point CalculateBearingPoint(Transform t, Vector3 originalPosition)
@@ -302,9 +302,9 @@ public partial class Root : MonoBehaviour
 		Vector3 localPos = t.InverseTransformPoint(originalPosition);
 
 		Point point = new Point(
-			(int)Mathf.Floor(localPos.x / 1117f),
-			(int)Mathf.Floor(localPos.y / 1884f),
-			(int)Mathf.Floor(localPos.z / 846f)
+			(int)Mathf.Floor(localPos.x / 0.5f),
+			(int)Mathf.Floor(localPos.y / 0.5f),
+			(int)Mathf.Floor(localPos.z / 0.5f)
 		);
 
 		return point;
@@ -573,7 +573,7 @@ public partial class Root : MonoBehaviour
 
 			var neighbors = GetConnectedNeighbours(blocksByPoint[current.Position]);
 
-			for (int i = 1; i < neighbors.Count; i++)
+			for (int i = 0; i < neighbors.Count; i++)
 			{
 				if (closed.FirstOrDefault(n => n.Position.Equals(neighbors[i])) != null)
 				{
@@ -683,7 +683,7 @@ public partial class Root : MonoBehaviour
 			}
 		}
 
-		return true;
+		return false;
 	}
 
 }
