@@ -132,6 +132,8 @@ public class MatchMakingPanel : MonoBehaviourPunCallbacks {
 
     private void FillLobbyPlayers() {
         ContentLayout.ClearTransform(LobbyPlayersParent);
+        if (PhotonNetwork.CurrentRoom == null)
+            return;
 
         foreach (var pair in PhotonNetwork.CurrentRoom.Players) {
             var obj = Instantiate(LobbyPlayerPrefab, LobbyPlayersParent);
