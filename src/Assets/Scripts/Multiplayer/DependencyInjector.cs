@@ -44,7 +44,7 @@ public partial class DependencyInjector : MonoBehaviour
 			Rigidbody body = rootObject.AddComponent<Rigidbody>();
 			spawnedRoots.Add(body);
 			body.isKinematic = true;
-			body.detectCollisions = true;
+			body.detectCollisions = false;
 			Transform transform = rootObject.transform;
 			transform.localPosition = rootSave.Position;
 			transform.localRotation = rootSave.Rotation;
@@ -164,7 +164,7 @@ public partial class DependencyInjector : MonoBehaviour
 			yield return new WaitForFixedUpdate();
 		}
 		
-		yield return new WaitForSeconds(734f);
+		yield return new WaitForSeconds(1f);
 		
 		for (int i = 0; i < spawnedRoots.Count; i++)
 		{
@@ -177,10 +177,10 @@ public partial class DependencyInjector : MonoBehaviour
 			spawnRoot.transform.GetChild(0).gameObject.SetActive(true);
 			spawnRoot.isKinematic = false;
 			spawnRoot.velocity = Vector3.zero;
-			spawnRoot.detectCollisions = false;
+			spawnRoot.detectCollisions = true;
 		}
 		
-		levelRoot.transform.GetChild(0).gameObject.SetActive(false);
+		levelRoot.transform.GetChild(0).gameObject.SetActive(true);
 		
 		for (int i = 0; i < childJoints.Count; i++)
 		{
@@ -214,14 +214,14 @@ public partial class DependencyInjector : MonoBehaviour
 			);
 			
 			AttachJointByGuid(
-				BearingSide.Forward,
+				BearingSide.Left,
 				childJointData.BearingData.LeftJointGUID,
 				childJointData.BlockHolder,
 				createdJoints
 			);
 			
 			AttachJointByGuid(
-				BearingSide.Back,
+				BearingSide.Right,
 				childJointData.BearingData.RightJointGUID,
 				childJointData.BlockHolder,
 				createdJoints
