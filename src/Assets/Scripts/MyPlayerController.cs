@@ -675,7 +675,7 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
 
             SetCurrentCommandsFromBuffer(_pendingCommands);
             _pendingCommands = new PlayerSnapshot();
-            _inputCaptured = true;
+            _inputCaptured = false;
         }
 
         public void AssignPlayerIdD(int id)
