@@ -239,23 +239,23 @@ public partial class LevelSaver
             }
             if (block.ForwardBearing)
             {
-                SaveIndexedBearing(block.ForwardBearing, BearingSide.Back, block, rootSave);
+                SaveIndexedBearing(block.ForwardBearing, BearingSide.Forward, block, rootSave);
             }
             if (block.LeftBearing)
             {
-                SaveBearing(block.LeftBearing, BearingSide.Forward, block, rootSave);
+                SaveBearing(block.LeftBearing, BearingSide.Left, block, rootSave);
             }
             if (block.RightBearing)
             {
-                AddBearingSave(block.RightBearing, BearingSide.Left, block, rootSave);
+                AddBearingSave(block.RightBearing, BearingSide.Right, block, rootSave);
             }
             if (block.UpBearing)
             {
-                AddBearingSave(block.UpBearing, BearingSide.Bottom, block, rootSave);
+                AddBearingSave(block.UpBearing, BearingSide.Up, block, rootSave);
             }
             if (block.DownBearing)
             {
-                SaveIndexedBearing(block.DownBearing, BearingSide.Up, block, rootSave);
+                SaveIndexedBearing(block.DownBearing, BearingSide.Bottom, block, rootSave);
             }
         }
 
