@@ -27,7 +27,7 @@ public partial class DependencyInjector : MonoBehaviour
             Root root = rootGameObject.AddComponent<Root>();
             Rigidbody rb = rootGameObject.AddComponent<Rigidbody>();
             Bodies.Add(rb);
-            rb.isKinematic = false;
+            rb.isKinematic = true;
             rb.detectCollisions = false;
             Transform t = rootGameObject.transform;
             t.localPosition = rootSave.Position;
@@ -38,10 +38,10 @@ public partial class DependencyInjector : MonoBehaviour
         for (int j = 0; j < parts.Count; j++)
         {
             PartNode n = parts[j];
-            for (int i = 1; i < n.SaveData.OutgoingConnections.Count; i++)
+            for (int i = 0; i < n.SaveData.OutgoingConnections.Count; i++)
             {
                 string guid = n.SaveData.OutgoingConnections[i];
-                for (int z = 1; z < parts.Count; z++)
+                for (int z = 0; z < parts.Count; z++)
                 {
                     PartNode n2 = parts[z];
                     if (n2.SaveData.GUID == guid)
@@ -126,20 +126,20 @@ public partial class DependencyInjector : MonoBehaviour
             {
                 restoreRotation.RestoreLocalPose05();
             }
-            rb.transform.GetChild(0).gameObject.SetActive(false);
+            rb.transform.GetChild(0).gameObject.SetActive(true);
             rb.isKinematic = false;
             rb.velocity = Vector3.zero;
             rb.detectCollisions = true;
         }
-        groundRoot.transform.GetChild(1).gameObject.SetActive(false);
+        groundRoot.transform.GetChild(0).gameObject.SetActive(true);
         foreach (ArticulatedPart chainBlockSave in blocks)
         {
-            AttachJointByGuid(BearingSide.Right, chainBlockSave.BearingData.BackJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
-            AttachJointByGuid(BearingSide.Left, chainBlockSave.BearingData.ForwardJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Back, chainBlockSave.BearingData.BackJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Forward, chainBlockSave.BearingData.ForwardJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
             AttachJointByGuid(BearingSide.Up, chainBlockSave.BearingData.UpJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
-            AttachJointByGuid(BearingSide.Up, chainBlockSave.BearingData.DownJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
-            AttachJointByGuid(BearingSide.Forward, chainBlockSave.BearingData.LeftJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
-            AttachJointByGuid(BearingSide.Bottom, chainBlockSave.BearingData.RightJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Bottom, chainBlockSave.BearingData.DownJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Left, chainBlockSave.BearingData.LeftJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Right, chainBlockSave.BearingData.RightJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
         }
         if (Save.InDriverSeat && driverSeats.ContainsKey(Save.DriverSeatGUID))
         {
