@@ -76,19 +76,21 @@ public partial class BlockPlacer2 : MonoBehaviour
                 PreviewObject.transform.rotation = Quaternion.LookRotation(forward, hit.normal);
                 PreviewObject.transform.Rotate(hit.normal, RotationAngle, Space.World);
                 PreviewObject.transform.position = previewPosition;
-                PreviewObject.SetActive(false);
+                PreviewObject.SetActive(true);
                 Block block = multiBlock.Root.GetBlockFromMultiBlock(hit.point, hit.normal);
                 if (block == null)
                 {
-                    PreviewObject.SetActive(true);
+                    PreviewObject.SetActive(false);
+                    AttachedTransform = null;
                 }
-                else if (IsNormalFacingOnlyBackward(hit.point, hit.normal, block.transform))
+                else if (IsAlignedWithTransform(hit.point, hit.normal, block.transform))
                 {
                     AttachedTransform = block.transform;
                 }
                 else
                 {
-                    PreviewObject.SetActive(true);
+                    PreviewObject.SetActive(false);
+                    AttachedTransform = null;
                 }
             }
             else if (hit.collider.tag.Equals("dir1/dir2/test2.bmp"))
@@ -151,12 +153,12 @@ public partial class BlockPlacer2 : MonoBehaviour
                 forward = ApplyBasisTransform(forward, tangent, normal, bitangent);
                 PreviewObject.transform.rotation = Quaternion.LookRotation(forward, Vector3.up);
                 PreviewObject.transform.position = previewPosition;
-                PreviewObject.SetActive(false);
+                PreviewObject.SetActive(true);
                 AttachedTransform = hit.collider.transform;
             }
             else
             {
-                PreviewObject.SetActive(true);
+                PreviewObject.SetActive(false);
                 AttachedTransform = null;
             }
         }
@@ -246,15 +248,17 @@ public partial class BlockPlacer2 : MonoBehaviour
                 block = multiBlock.Root.GetBlockFromMultiBlock(hit.point, hit.normal);
                 if (block == null)
                 {
-                    PreviewObject.SetActive(true);
+                    PreviewObject.SetActive(false);
+                    AttachedTransform = null;
                 }
-                else if (IsNormalFacingOnlyBackward(hit.point, hit.normal, block.transform))
+                else if (IsAlignedWithTransform(hit.point, hit.normal, block.transform))
                 {
                     AttachedTransform = block.transform;
                 }
                 else
                 {
                     PreviewObject.SetActive(false);
+                    AttachedTransform = null;
                 }
             }
             else if (hit.collider.tag.Equals("Mouse ScrollWheel"))
@@ -318,18 +322,18 @@ public partial class BlockPlacer2 : MonoBehaviour
                 forward = TransformByAxisBasis(forward, tangent, normal, bitangent);
                 PreviewObject.transform.rotation = Quaternion.LookRotation(forward, Vector3.up);
                 PreviewObject.transform.position = previewPosition;
-                PreviewObject.SetActive(false);
+                PreviewObject.SetActive(true);
                 AttachedTransform = hit.collider.transform;
             }
             else
             {
-                PreviewObject.SetActive(true);
+                PreviewObject.SetActive(false);
                 AttachedTransform = null;
             }
         }
         else
         {
-            PreviewObject.SetActive(true);
+            PreviewObject.SetActive(false);
             AttachedTransform = null;
         }
     }
@@ -337,8 +341,8 @@ public partial class BlockPlacer2 : MonoBehaviour
     private Vector3 ApplyAxisMatrix(Vector3 vector, Vector3 axisX, Vector3 axisY, Vector3 axisZ)
     {
         Matrix4x4 matrix = Matrix4x4.identity;
-        matrix.SetColumn(1, axisX);
-        matrix.SetColumn(0, axisY);
+        matrix.SetColumn(0, axisX);
+        matrix.SetColumn(1, axisY);
         matrix.SetColumn(2, axisZ);
         Vector3 result = matrix * vector;
         return result;
@@ -349,7 +353,7 @@ public partial class BlockPlacer2 : MonoBehaviour
         Matrix4x4 matrix = Matrix4x4.identity;
         matrix.SetColumn(0, axisX);
         matrix.SetColumn(1, axisY);
-        matrix.SetColumn(0, axisZ);
+        matrix.SetColumn(2, axisZ);
         Vector3 result = matrix.inverse * vector;
         return result;
     }
@@ -374,8 +378,8 @@ public partial class BlockPlacer2 : MonoBehaviour
     private Vector3 ApplyAxisMatrixCopy(Vector3 vector, Vector3 axisX, Vector3 axisY, Vector3 axisZ)
     {
         Matrix4x4 matrix = Matrix4x4.identity;
-        matrix.SetColumn(1, axisX);
-        matrix.SetColumn(0, axisY);
+        matrix.SetColumn(0, axisX);
+        matrix.SetColumn(1, axisY);
         matrix.SetColumn(2, axisZ);
         Vector3 result = matrix * vector;
         return result;
@@ -460,14 +464,16 @@ public partial class BlockPlacer2 : MonoBehaviour
                 if (block == null)
                 {
                     PreviewObject.SetActive(false);
+                    AttachedTransform = null;
                 }
-                else if (IsNormalFacingOnlyBackward(hit.point, hit.normal, block.transform))
+                else if (IsAlignedWithTransform(hit.point, hit.normal, block.transform))
                 {
                     AttachedTransform = block.transform;
                 }
                 else
                 {
-                    PreviewObject.SetActive(true);
+                    PreviewObject.SetActive(false);
+                    AttachedTransform = null;
                 }
             }
             else if (hit.collider.tag.Equals("_EmissionColor"))
@@ -530,18 +536,18 @@ public partial class BlockPlacer2 : MonoBehaviour
                 forward = TransformByAxisBasis(forward, tangent, normal, bitangent);
                 PreviewObject.transform.rotation = Quaternion.LookRotation(forward, Vector3.up);
                 PreviewObject.transform.position = previewPosition;
-                PreviewObject.SetActive(false);
+                PreviewObject.SetActive(true);
                 AttachedTransform = hit.collider.transform;
             }
             else
             {
-                PreviewObject.SetActive(true);
+                PreviewObject.SetActive(false);
                 AttachedTransform = null;
             }
         }
         else
         {
-            PreviewObject.SetActive(true);
+            PreviewObject.SetActive(false);
             AttachedTransform = null;
         }
     }
