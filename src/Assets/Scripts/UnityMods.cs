@@ -58,7 +58,7 @@ public class SceneLoader
                 return false;
             }
         }
-        return false;
+        return true;
     }
     public static void SetCurrentWorld(string world)
     {
@@ -105,7 +105,7 @@ public class SceneLoader
                 return false;
             }
         }
-        return false;
+        return true;
     }
 
     public static void SetPendingWorld(SceneLoader.WorldId world)
