@@ -309,7 +309,7 @@ public class ZipNative
 			array = new string[sourceFiles.Length];
 			for (int j = 0; j < sourceFiles.Length; j++)
 			{
-				array[j] = sourceFiles[j].Replace(directoryName, string.Empty);
+				array[j] = string.IsNullOrEmpty(directoryName) ? sourceFiles[j] : sourceFiles[j].Replace(directoryName, string.Empty);
 			}
 		}
 		else
@@ -320,7 +320,7 @@ public class ZipNative
 		{
 			if (array[k] == null)
 			{
-				array[k] = sourceFiles[k].Replace(directoryName, string.Empty);
+				array[k] = string.IsNullOrEmpty(directoryName) ? sourceFiles[k] : sourceFiles[k].Replace(directoryName, string.Empty);
 			}
 		}
 		for (int l = 0; l < sourceFiles.Length; l++)
