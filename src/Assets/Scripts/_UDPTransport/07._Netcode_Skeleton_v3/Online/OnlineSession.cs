@@ -95,7 +95,19 @@ public class OnlineSession
         while (Socket.Client.Poll(0, SelectMode.SelectRead))
         {
             IPEndPoint from = null;
-            byte[] data = Socket.Receive(ref from);
+            byte[] data;
+            try
+            {
+                data = Socket.Receive(ref from);
+            }
+            catch (SocketException e)
+            {
+                if (e.SocketErrorCode != SocketError.ConnectionReset)
+                {
+                    throw;
+                }
+                continue;
+            }
             int connectionId = Connections.IndexOf(from);
             if (connectionId < 0)
             {
