@@ -42,7 +42,7 @@ public partial class BlockPlacer
                 innocentFuelWorld = innocentFuel.TransformPoint(innocentFuelProcessed);
                 PreviewObject.transform.position = innocentFuelWorld;
                 PreviewObject.transform.rotation = innocentFuel.rotation;
-                PreviewObject.SetActive(false);
+                PreviewObject.SetActive(true);
                 HitTransform = lanswidth_ray.collider.transform;
             }
             else if (lanswidth_ray.collider.transform.GetComponent<MultiBlock>() != null || lanswidth_ray.collider.transform.GetComponent<MultiBlockProxy>() != null)
@@ -64,7 +64,7 @@ public partial class BlockPlacer
                 {
                     PreviewObject.SetActive(false);
                 }
-                else if (IsNormalFacingBack(lanswidth_ray.point, lanswidth_ray.normal, theWidth.transform))
+                else if (IsNormalAxisAligned(lanswidth_ray.point, lanswidth_ray.normal, theWidth.transform))
                 {
                     HitTransform = theWidth.transform;
                 }
@@ -80,7 +80,7 @@ public partial class BlockPlacer
         }
         else
         {
-            PreviewObject.SetActive(true);
+            PreviewObject.SetActive(false);
         }
     }
     public void RefreshPlacementPreview()
@@ -118,7 +118,7 @@ public partial class BlockPlacer
                 innocentFuelWorld = innocentFuel.TransformPoint(innocentFuelProcessed);
                 PreviewObject.transform.position = innocentFuelWorld;
                 PreviewObject.transform.rotation = innocentFuel.rotation;
-                PreviewObject.SetActive(false);
+                PreviewObject.SetActive(true);
                 HitTransform = lanswidth_ray.collider.transform;
             }
             else if (lanswidth_ray.collider.transform.GetComponent<MultiBlock>() != null || lanswidth_ray.collider.transform.GetComponent<MultiBlockProxy>() != null)
@@ -140,7 +140,7 @@ public partial class BlockPlacer
                 {
                     PreviewObject.SetActive(false);
                 }
-                else if (IsNormalOppositeForward(lanswidth_ray.point, lanswidth_ray.normal, theWidth.transform))
+                else if (IsNormalAxisAligned(lanswidth_ray.point, lanswidth_ray.normal, theWidth.transform))
                 {
                     HitTransform = theWidth.transform;
                 }
@@ -151,7 +151,7 @@ public partial class BlockPlacer
             }
             else
             {
-                PreviewObject.SetActive(true);
+                PreviewObject.SetActive(false);
             }
         }
         else
@@ -192,7 +192,7 @@ public partial class BlockPlacer
                 lanswidthstationX = theWidth.Root.transform.TransformPoint(lanswidthstationZ);
                 PreviewObject.transform.position = lanswidthstationX;
                 PreviewObject.transform.rotation = theWidth.Root.transform.rotation;
-                PreviewObject.SetActive(false);
+                PreviewObject.SetActive(true);
                 HitTransform = lanswidth_ray.collider.transform;
             }
             else if (lanswidth_ray.collider.tag.Equals(" version: "))
@@ -204,7 +204,7 @@ public partial class BlockPlacer
                 innocentFuelWorld = innocentFuel.TransformPoint(innocentFuelProcessed);
                 PreviewObject.transform.position = innocentFuelWorld;
                 PreviewObject.transform.rotation = innocentFuel.rotation;
-                PreviewObject.SetActive(false);
+                PreviewObject.SetActive(true);
                 HitTransform = lanswidth_ray.collider.transform;
             }
             else if (lanswidth_ray.collider.transform.GetComponent<MultiBlock>() != null || lanswidth_ray.collider.transform.GetComponent<MultiBlockProxy>() != null)
@@ -220,11 +220,11 @@ public partial class BlockPlacer
                 backgroundWorld = background.transform.TransformPoint(backgroundProcessed);
                 PreviewObject.transform.position = backgroundWorld;
                 PreviewObject.transform.rotation = background.transform.rotation;
-                PreviewObject.SetActive(false);
+                PreviewObject.SetActive(true);
                 theWidth = background.Root.GetBlockFromMultiBlock(lanswidth_ray.point, lanswidth_ray.normal);
                 if (theWidth == null)
                 {
-                    PreviewObject.SetActive(true);
+                    PreviewObject.SetActive(false);
                 }
                 else if (IsNormalAxisAligned(lanswidth_ray.point, lanswidth_ray.normal, theWidth.transform))
                 {
@@ -232,12 +232,12 @@ public partial class BlockPlacer
                 }
                 else
                 {
-                    PreviewObject.SetActive(true);
+                    PreviewObject.SetActive(false);
                 }
             }
             else
             {
-                PreviewObject.SetActive(true);
+                PreviewObject.SetActive(false);
             }
         }
         else
@@ -283,7 +283,7 @@ public partial class BlockPlacer
                 lanswidthstationX = theWidth.Root.transform.TransformPoint(lanswidthstationZ);
                 PreviewObject.transform.position = lanswidthstationX;
                 PreviewObject.transform.rotation = theWidth.Root.transform.rotation;
-                PreviewObject.SetActive(false);
+                PreviewObject.SetActive(true);
                 HitTransform = lanswidth_ray.collider.transform;
             }
             else if (lanswidth_ray.collider.tag.Equals("ReadString() too long: "))
@@ -295,7 +295,7 @@ public partial class BlockPlacer
                 innocentFuelWorld = innocentFuel.TransformPoint(innocentFuelProcessed);
                 PreviewObject.transform.position = innocentFuelWorld;
                 PreviewObject.transform.rotation = innocentFuel.rotation;
-                PreviewObject.SetActive(false);
+                PreviewObject.SetActive(true);
                 HitTransform = lanswidth_ray.collider.transform;
             }
             else if (lanswidth_ray.collider.transform.GetComponent<MultiBlock>() != null || lanswidth_ray.collider.transform.GetComponent<MultiBlockProxy>() != null)
@@ -311,11 +311,11 @@ public partial class BlockPlacer
                 backgroundWorld = background.transform.TransformPoint(backgroundProcessed);
                 PreviewObject.transform.position = backgroundWorld;
                 PreviewObject.transform.rotation = background.transform.rotation;
-                PreviewObject.SetActive(false);
+                PreviewObject.SetActive(true);
                 theWidth = background.Root.GetBlockFromMultiBlock(lanswidth_ray.point, lanswidth_ray.normal);
                 if (theWidth == null)
                 {
-                    PreviewObject.SetActive(true);
+                    PreviewObject.SetActive(false);
                 }
                 else if (IsNormalOnAxis(lanswidth_ray.point, lanswidth_ray.normal, theWidth.transform))
                 {
@@ -323,12 +323,12 @@ public partial class BlockPlacer
                 }
                 else
                 {
-                    PreviewObject.SetActive(true);
+                    PreviewObject.SetActive(false);
                 }
             }
             else
             {
-                PreviewObject.SetActive(true);
+                PreviewObject.SetActive(false);
             }
         }
         else
@@ -371,7 +371,7 @@ public partial class BlockPlacer
                 innocentFuelWorld = innocentFuel.TransformPoint(innocentFuelProcessed);
                 PreviewObject.transform.position = innocentFuelWorld;
                 PreviewObject.transform.rotation = innocentFuel.rotation;
-                PreviewObject.SetActive(false);
+                PreviewObject.SetActive(true);
                 HitTransform = lanswidth_ray.collider.transform;
             }
             else if (lanswidth_ray.collider.transform.GetComponent<MultiBlock>() != null || lanswidth_ray.collider.transform.GetComponent<MultiBlockProxy>() != null)
@@ -393,7 +393,7 @@ public partial class BlockPlacer
                 {
                     PreviewObject.SetActive(false);
                 }
-                else if (IsNormalOppositeForward(lanswidth_ray.point, lanswidth_ray.normal, theWidth.transform))
+                else if (IsNormalAxisAligned(lanswidth_ray.point, lanswidth_ray.normal, theWidth.transform))
                 {
                     HitTransform = theWidth.transform;
                 }
@@ -404,7 +404,7 @@ public partial class BlockPlacer
             }
             else
             {
-                PreviewObject.SetActive(true);
+                PreviewObject.SetActive(false);
             }
         }
         else
