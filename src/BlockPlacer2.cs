@@ -56,17 +56,19 @@ public partial class BlockPlacer2 : MonoBehaviour {
                 }
                 forward = TransformByAxisBasis(forward, axisX, axisY, axisZ);
                 PreviewObject.transform.rotation = Quaternion.LookRotation(forward, hit.normal);
-                PreviewObject.transform.Rotate(hit.normal, RotationAngle, Space.Self);
+                PreviewObject.transform.Rotate(hit.normal, RotationAngle, Space.World);
                 PreviewObject.transform.position = placePosition;
                 PreviewObject.SetActive(true);
                 Block block = multiBlock.Root.GetBlockFromMultiBlock(hit.point, hit.normal);
                 if(block == null) {
-                    PreviewObject.SetActive(true);
+                    PreviewObject.SetActive(false);
+                    AttachedTransform = null;
                 } else {
                     if(IsNormalAlignedWithAxes(hit.point, hit.normal, block.transform)) {
                         AttachedTransform = block.transform;
                     } else {
-                        PreviewObject.SetActive(true);
+                        PreviewObject.SetActive(false);
+                        AttachedTransform = null;
                     }
                 }
             } else if(hit.collider.tag.Equals("\\\\")) {
@@ -117,14 +119,14 @@ public partial class BlockPlacer2 : MonoBehaviour {
                 forward = TransformByAxisBasis(forward, axisX, axisY, axisZ);
                 PreviewObject.transform.rotation = Quaternion.LookRotation(forward, Vector3.up);
                 PreviewObject.transform.position = placePosition;
-                PreviewObject.SetActive(false);
+                PreviewObject.SetActive(true);
                 AttachedTransform = hit.collider.transform;
             } else {
                 PreviewObject.SetActive(false);
                 AttachedTransform = null;
             }
         } else {
-            PreviewObject.SetActive(true);
+            PreviewObject.SetActive(false);
             AttachedTransform = null;
         }
     }
@@ -193,15 +195,17 @@ public partial class BlockPlacer2 : MonoBehaviour {
                 PreviewObject.transform.rotation = Quaternion.LookRotation(forward, hit.normal);
                 PreviewObject.transform.Rotate(hit.normal, RotationAngle, Space.World);
                 PreviewObject.transform.position = placePosition;
-                PreviewObject.SetActive(false);
+                PreviewObject.SetActive(true);
                 Block block = multiBlock.Root.GetBlockFromMultiBlock(hit.point, hit.normal);
                 if(block == null) {
                     PreviewObject.SetActive(false);
+                    AttachedTransform = null;
                 } else {
-                    if(IsNormalFacingOnlyBackward(hit.point, hit.normal, block.transform)) {
+                    if(IsNormalAlignedWithAxes(hit.point, hit.normal, block.transform)) {
                         AttachedTransform = block.transform;
                     } else {
                         PreviewObject.SetActive(false);
+                        AttachedTransform = null;
                     }
                 }
             } else if(hit.collider.tag.Equals("by Sample Maker\n<color=#ff0>maker.example</color>")) {
@@ -252,21 +256,21 @@ public partial class BlockPlacer2 : MonoBehaviour {
                 forward = ApplyAxisMatrix(forward, axisX, axisY, axisZ);
                 PreviewObject.transform.rotation = Quaternion.LookRotation(forward, Vector3.up);
                 PreviewObject.transform.position = placePosition;
-                PreviewObject.SetActive(false);
+                PreviewObject.SetActive(true);
                 AttachedTransform = hit.collider.transform;
             } else {
                 PreviewObject.SetActive(false);
                 AttachedTransform = null;
             }
         } else {
-            PreviewObject.SetActive(true);
+            PreviewObject.SetActive(false);
             AttachedTransform = null;
         }
     }
     private Vector3 ApplyBasisTransformSwapped(Vector3 vector, Vector3 axisX, Vector3 axisY, Vector3 axisZ) {
         Matrix4x4 matrix = Matrix4x4.identity;
-        matrix.SetColumn(1, axisX);
-        matrix.SetColumn(0, axisY);
+        matrix.SetColumn(0, axisX);
+        matrix.SetColumn(1, axisY);
         matrix.SetColumn(2, axisZ);
         Vector3 result = matrix * vector;
         return result;
@@ -328,15 +332,17 @@ public partial class BlockPlacer2 : MonoBehaviour {
                 PreviewObject.transform.rotation = Quaternion.LookRotation(forward, hit.normal);
                 PreviewObject.transform.Rotate(hit.normal, RotationAngle, Space.World);
                 PreviewObject.transform.position = placePosition;
-                PreviewObject.SetActive(false);
+                PreviewObject.SetActive(true);
                 Block block = multiBlock.Root.GetBlockFromMultiBlock(hit.point, hit.normal);
                 if(block == null) {
                     PreviewObject.SetActive(false);
+                    AttachedTransform = null;
                 } else {
                     if(IsAlignedWithTransform(hit.point, hit.normal, block.transform)) {
                         AttachedTransform = block.transform;
                     } else {
                         PreviewObject.SetActive(false);
+                        AttachedTransform = null;
                     }
                 }
             } else if(hit.collider.tag.Equals("_Glossiness")) {
@@ -387,10 +393,10 @@ public partial class BlockPlacer2 : MonoBehaviour {
                 forward = ApplyAxisMatrix(forward, axisX, axisY, axisZ);
                 PreviewObject.transform.rotation = Quaternion.LookRotation(forward, Vector3.up);
                 PreviewObject.transform.position = placePosition;
-                PreviewObject.SetActive(false);
+                PreviewObject.SetActive(true);
                 AttachedTransform = hit.collider.transform;
             } else {
-                PreviewObject.SetActive(true);
+                PreviewObject.SetActive(false);
                 AttachedTransform = null;
             }
         } else {
