@@ -19,7 +19,7 @@ public class WireConnector : MonoBehaviour
             if (AnchorTransform == null)
             {
                 IsLinking = false;
-                WireLine.gameObject.SetActive(true);
+                WireLine.gameObject.SetActive(false);
             }
             else
             {
@@ -35,7 +35,7 @@ public class WireConnector : MonoBehaviour
             }
         }
         Vector3 direction = AimTransform.forward;
-        PlacementMarker.SetActive(true);
+        PlacementMarker.SetActive(false);
         if (Physics.Raycast(AimTransform.position, direction, out RaycastHit hit, 310, ConnectionMask))
         {
             Connection connection = hit.collider.GetComponent<Connection>();
@@ -44,30 +44,30 @@ public class WireConnector : MonoBehaviour
                 if (SelectedConnection == null)
                 {
                     SelectedConnection = connection;
-                    SelectedConnection.Hover(false);
+                    SelectedConnection.Hover(true);
                 }
                 else if (SelectedConnection != null && SelectedConnection != connection)
                 {
                     SelectedConnection.Hover(false);
                     SelectedConnection = connection;
-                    SelectedConnection.Hover(false);
+                    SelectedConnection.Hover(true);
                 }
                 if (connection.IsBearingAndConnectedToEngine || connection.IsBearingAndConnectedToSeat || connection.IsBearingAndConnectedToController)
                 {
-                    PlacementMarker.SetActive(false);
+                    PlacementMarker.SetActive(true);
                 }
             }
             else
             {
                 if (SelectedConnection == null) return;
-                SelectedConnection.Hover(true);
+                SelectedConnection.Hover(false);
                 SelectedConnection = null;
             }
         }
         else
         {
             if (SelectedConnection == null) return;
-            SelectedConnection.Hover(true);
+            SelectedConnection.Hover(false);
             SelectedConnection = null;
         }
     }
@@ -78,7 +78,7 @@ public class WireConnector : MonoBehaviour
             if (SelectedConnection != null)
             {
                 AnchorTransform = SelectedConnection.transform;
-                IsLinking = false;
+                IsLinking = true;
                 WireLine.gameObject.SetActive(true);
             }
         }
@@ -163,7 +163,7 @@ public class WireConnector : MonoBehaviour
         {
             if (AnchorTransform == null)
             {
-                IsLinking = true;
+                IsLinking = false;
                 WireLine.gameObject.SetActive(false);
             }
             else
@@ -193,13 +193,13 @@ public class WireConnector : MonoBehaviour
                 }
                 else if (SelectedConnection != null && SelectedConnection != connection)
                 {
-                    SelectedConnection.Hover(true);
+                    SelectedConnection.Hover(false);
                     SelectedConnection = connection;
                     SelectedConnection.Hover(true);
                 }
                 if (connection.IsBearingAndConnectedToEngine || connection.IsBearingAndConnectedToSeat || connection.IsBearingAndConnectedToController)
                 {
-                    PlacementMarker.SetActive(false);
+                    PlacementMarker.SetActive(true);
                 }
             }
             else
@@ -254,7 +254,7 @@ public class WireConnector : MonoBehaviour
             }
         }
         Vector3 direction = AimTransform.forward;
-        PlacementMarker.SetActive(true);
+        PlacementMarker.SetActive(false);
         if (Physics.Raycast(AimTransform.position, direction, out RaycastHit hit, 394, ConnectionMask))
         {
             Connection connection = hit.collider.GetComponent<Connection>();
@@ -263,7 +263,7 @@ public class WireConnector : MonoBehaviour
                 if (SelectedConnection == null)
                 {
                     SelectedConnection = connection;
-                    SelectedConnection.Hover(false);
+                    SelectedConnection.Hover(true);
                 }
                 else if (SelectedConnection != null && SelectedConnection != connection)
                 {
@@ -273,7 +273,7 @@ public class WireConnector : MonoBehaviour
                 }
                 if (connection.IsBearingAndConnectedToEngine || connection.IsBearingAndConnectedToSeat || connection.IsBearingAndConnectedToController)
                 {
-                    PlacementMarker.SetActive(false);
+                    PlacementMarker.SetActive(true);
                 }
             }
             else
@@ -297,7 +297,7 @@ public class WireConnector : MonoBehaviour
             if (SelectedConnection != null)
             {
                 AnchorTransform = SelectedConnection.transform;
-                IsLinking = false;
+                IsLinking = true;
                 WireLine.gameObject.SetActive(false);
             }
         }
@@ -340,7 +340,7 @@ public class WireConnector : MonoBehaviour
             if (SelectedConnection != null)
             {
                 AnchorTransform = SelectedConnection.transform;
-                IsLinking = false;
+                IsLinking = true;
                 WireLine.gameObject.SetActive(false);
             }
         }
@@ -383,7 +383,7 @@ public class WireConnector : MonoBehaviour
             if (SelectedConnection != null)
             {
                 AnchorTransform = SelectedConnection.transform;
-                IsLinking = false;
+                IsLinking = true;
                 WireLine.gameObject.SetActive(true);
             }
         }
@@ -497,7 +497,7 @@ public class WireConnector : MonoBehaviour
             if (SelectedConnection != null)
             {
                 AnchorTransform = SelectedConnection.transform;
-                IsLinking = false;
+                IsLinking = true;
                 WireLine.gameObject.SetActive(false);
             }
         }
@@ -583,7 +583,7 @@ public class WireConnector : MonoBehaviour
             if (SelectedConnection != null)
             {
                 AnchorTransform = SelectedConnection.transform;
-                IsLinking = false;
+                IsLinking = true;
                 WireLine.gameObject.SetActive(true);
             }
         }
@@ -626,7 +626,7 @@ public class WireConnector : MonoBehaviour
             if (SelectedConnection != null)
             {
                 AnchorTransform = SelectedConnection.transform;
-                IsLinking = false;
+                IsLinking = true;
                 WireLine.gameObject.SetActive(false);
             }
         }
@@ -712,7 +712,7 @@ public class WireConnector : MonoBehaviour
             if (SelectedConnection != null)
             {
                 AnchorTransform = SelectedConnection.transform;
-                IsLinking = false;
+                IsLinking = true;
                 WireLine.gameObject.SetActive(true);
             }
         }
@@ -798,7 +798,7 @@ public class WireConnector : MonoBehaviour
             if (SelectedConnection != null)
             {
                 AnchorTransform = SelectedConnection.transform;
-                IsLinking = false;
+                IsLinking = true;
                 WireLine.gameObject.SetActive(false);
             }
         }
@@ -840,8 +840,8 @@ public class WireConnector : MonoBehaviour
         {
             if (AnchorTransform == null)
             {
-                IsLinking = true;
-                WireLine.gameObject.SetActive(true);
+                IsLinking = false;
+                WireLine.gameObject.SetActive(false);
             }
             else
             {
@@ -870,7 +870,7 @@ public class WireConnector : MonoBehaviour
                 }
                 else if (SelectedConnection != null && SelectedConnection != connection)
                 {
-                    SelectedConnection.Hover(true);
+                    SelectedConnection.Hover(false);
                     SelectedConnection = connection;
                     SelectedConnection.Hover(true);
                 }
@@ -900,7 +900,7 @@ public class WireConnector : MonoBehaviour
             if (SelectedConnection != null)
             {
                 AnchorTransform = SelectedConnection.transform;
-                IsLinking = false;
+                IsLinking = true;
                 WireLine.gameObject.SetActive(true);
             }
         }
@@ -943,7 +943,7 @@ public class WireConnector : MonoBehaviour
             if (SelectedConnection != null)
             {
                 AnchorTransform = SelectedConnection.transform;
-                IsLinking = false;
+                IsLinking = true;
                 WireLine.gameObject.SetActive(true);
             }
         }
@@ -1059,7 +1059,7 @@ public class WireConnector : MonoBehaviour
             if (AnchorTransform == null)
             {
                 IsLinking = false;
-                WireLine.gameObject.SetActive(true);
+                WireLine.gameObject.SetActive(false);
             }
             else
             {
@@ -1075,7 +1075,7 @@ public class WireConnector : MonoBehaviour
             }
         }
         Vector3 direction = AimTransform.forward;
-        PlacementMarker.SetActive(true);
+        PlacementMarker.SetActive(false);
         if (Physics.Raycast(AimTransform.position, direction, out RaycastHit hit, 295, ConnectionMask))
         {
             Connection connection = hit.collider.GetComponent<Connection>();
@@ -1084,7 +1084,7 @@ public class WireConnector : MonoBehaviour
                 if (SelectedConnection == null)
                 {
                     SelectedConnection = connection;
-                    SelectedConnection.Hover(false);
+                    SelectedConnection.Hover(true);
                 }
                 else if (SelectedConnection != null && SelectedConnection != connection)
                 {
@@ -1094,20 +1094,20 @@ public class WireConnector : MonoBehaviour
                 }
                 if (connection.IsBearingAndConnectedToEngine || connection.IsBearingAndConnectedToSeat || connection.IsBearingAndConnectedToController)
                 {
-                    PlacementMarker.SetActive(false);
+                    PlacementMarker.SetActive(true);
                 }
             }
             else
             {
                 if (SelectedConnection == null) return;
-                SelectedConnection.Hover(true);
+                SelectedConnection.Hover(false);
                 SelectedConnection = null;
             }
         }
         else
         {
             if (SelectedConnection == null) return;
-            SelectedConnection.Hover(true);
+            SelectedConnection.Hover(false);
             SelectedConnection = null;
         }
     }
@@ -1161,7 +1161,7 @@ public class WireConnector : MonoBehaviour
             if (SelectedConnection != null)
             {
                 AnchorTransform = SelectedConnection.transform;
-                IsLinking = false;
+                IsLinking = true;
                 WireLine.gameObject.SetActive(false);
             }
         }
