@@ -38,7 +38,7 @@ public class CaptureAndShareImage : MonoBehaviour
     {
         yield return new WaitForEndOfFrame();
         ScreenCapture.CaptureScreenshot("screenshots//" + screenshotName); //capture screen
-        yield return new WaitForEndOfFrame();
+        for (int i = 0; i < 300 && !File.Exists(screenshotsFolder + screenshotName); i++) yield return new WaitForEndOfFrame();
 
         if (File.Exists(screenshotsFolder + screenshotName))
         {
