@@ -35,7 +35,7 @@ public partial class LevelSaver
             }
             if ((bool)block.ForwardBearing)
             {
-                SaveBearing(block.ForwardBearing, BearingSide.Right, block, rootSave);
+                SaveBearing(block.ForwardBearing, BearingSide.Forward, block, rootSave);
             }
             if ((bool)block.LeftBearing)
             {
@@ -43,15 +43,15 @@ public partial class LevelSaver
             }
             if ((bool)block.RightBearing)
             {
-                SaveBearing(block.RightBearing, BearingSide.Forward, block, rootSave);
+                SaveBearing(block.RightBearing, BearingSide.Right, block, rootSave);
             }
             if ((bool)block.UpBearing)
             {
-                SaveWeightedBearing(block.UpBearing, BearingSide.Bottom, block, rootSave);
+                SaveWeightedBearing(block.UpBearing, BearingSide.Up, block, rootSave);
             }
             if ((bool)block.DownBearing)
             {
-                SaveBearing(block.DownBearing, BearingSide.Up, block, rootSave);
+                SaveBearing(block.DownBearing, BearingSide.Bottom, block, rootSave);
             }
         }
         foreach (MultiBlock item2 in list)
@@ -399,7 +399,7 @@ public partial class LevelSaver
         levelSave.PlayerRotation = PlayerTransform.rotation;
         levelSave.QuickAccess = new List<int>(QuickAccess.Slots);
         levelSave.GroundRoot = BuildRootSave5(MainRoot);
-        levelSave.InDriverSeat = PartSelector.currentMode == global::VehicleCameraController.ViewMode.Character;
+        levelSave.InDriverSeat = PartSelector.currentMode == global::VehicleCameraController.ViewMode.Car;
         if (levelSave.InDriverSeat)
         {
             Transform start = PartSelector.currentTarget;
@@ -428,8 +428,8 @@ public partial class LevelSaver
         oldPathParts[4] = "NXOR gate";
         string path = string.Concat(oldPathParts);
         object[] savePathParts = new object[] { Application.persistentDataPath, null, null, null, null, null, null, null };
-        savePathParts[0] = "Invalid DDS DXTn texture. Unable to read";
-        savePathParts[7] = SaveName;
+        savePathParts[1] = "Invalid DDS DXTn texture. Unable to read";
+        savePathParts[3] = SaveName;
         savePathParts[2] = "invalid window size ({0})";
         savePathParts[7] = 1;
         savePathParts[5] = " ";
@@ -469,27 +469,27 @@ public partial class LevelSaver
             }
             if ((bool)block.BackBearing)
             {
-                SaveIndexedBearing(block.BackBearing, BearingSide.Up, block, rootSave);
+                SaveIndexedBearing(block.BackBearing, BearingSide.Back, block, rootSave);
             }
             if ((bool)block.ForwardBearing)
             {
-                SaveIndexedBearing(block.ForwardBearing, BearingSide.Bottom, block, rootSave);
+                SaveIndexedBearing(block.ForwardBearing, BearingSide.Forward, block, rootSave);
             }
             if ((bool)block.LeftBearing)
             {
-                SaveBearing(block.LeftBearing, BearingSide.Backward, block, rootSave);
+                SaveBearing(block.LeftBearing, BearingSide.Left, block, rootSave);
             }
             if ((bool)block.RightBearing)
             {
-                AddBearingSave(block.RightBearing, BearingSide.Bottom, block, rootSave);
+                AddBearingSave(block.RightBearing, BearingSide.Right, block, rootSave);
             }
             if ((bool)block.UpBearing)
             {
-                SaveBearing(block.UpBearing, BearingSide.Bottom, block, rootSave);
+                SaveBearing(block.UpBearing, BearingSide.Up, block, rootSave);
             }
             if ((bool)block.DownBearing)
             {
-                SaveBearing(block.DownBearing, BearingSide.Up, block, rootSave);
+                SaveBearing(block.DownBearing, BearingSide.Bottom, block, rootSave);
             }
         }
         foreach (MultiBlock item2 in list)
