@@ -13,8 +13,11 @@ public partial class DependencyInjector : MonoBehaviour
                 break;
 
             case BlockType.JetEngine:
-            case BlockType.Switcher:
                 ApplyThrusterSave(BLOCK.GetComponentInChildren<JetEngine>(), mSave.Thruster);
+                break;
+
+            case BlockType.Switcher:
+                ApplySwitchSave(BLOCK.GetComponentInChildren<Switcher>(), mSave.Switch);
                 break;
 
             case BlockType.Button:
@@ -448,9 +451,9 @@ public partial class DependencyInjector : MonoBehaviour
 
                 case BlockType.CornerSloper:
                     var hover = block.GetComponent<HoverEngine>();
-                    ApplyPaintColor(multiblock.PaintableRenderers[0], mblock.Colors[1]);
-                    PaintRenderer(multiblock.PaintableRenderers[0], mblock.Colors[0]);
-                    PaintRenderer(multiblock.PaintableRenderers[7], mblock.Colors[1]);
+                    ApplyPaintColor(multiblock.PaintableRenderers[0], mblock.Colors[0]);
+                    PaintRenderer(multiblock.PaintableRenderers[1], mblock.Colors[0]);
+                    PaintRenderer(multiblock.PaintableRenderers[2], mblock.Colors[0]);
                     hover.Init();
                     if (mblock.Connection.ConnectionsCount == 0)
                     {
@@ -473,9 +476,14 @@ public partial class DependencyInjector : MonoBehaviour
                 case BlockType.SmallPipeCorner:
                     if (mblock.Colors != null)
                     {
+                        int paintColorIndex = 0;
                         foreach (var renderer in multiblock.PaintableRenderers)
                         {
-                            ApplyPaintColor(renderer, mblock.Colors[1]);
+                            if (mblock.Colors.Count > paintColorIndex)
+                            {
+                                ApplyPaintColor(renderer, mblock.Colors[paintColorIndex]);
+                            }
+                            paintColorIndex++;
                         }
                     }
                     break;
