@@ -164,10 +164,10 @@ public class BlockPlacer3: ChainedPartBase
 							switch (Root.GetSideByPosition(New.transform.position))
 							{
 							case BearingSide.Forward: CJoint.angularZMotion = ConfigurableJointMotion.Locked; Root.ForwardBearingJoint = CJoint; break;
-							case BearingSide.Back: CJoint.angularZMotion = (ConfigurableJointMotion)7; Root.BackBearingJoint = CJoint; break;
-							case BearingSide.Right: CJoint.angularXMotion = (ConfigurableJointMotion)6; Root.RightBearingJoint = CJoint; break;
-							case BearingSide.Left: CJoint.angularXMotion = (ConfigurableJointMotion)4; Root.LeftBearingJoint = CJoint; break;
-							case BearingSide.Up: CJoint.angularYMotion = (ConfigurableJointMotion)3; Root.UpBearingJoint = CJoint; break;
+							case BearingSide.Back: CJoint.angularZMotion = ConfigurableJointMotion.Free; Root.BackBearingJoint = CJoint; break;
+							case BearingSide.Right: CJoint.angularXMotion = ConfigurableJointMotion.Free; Root.RightBearingJoint = CJoint; break;
+							case BearingSide.Left: CJoint.angularXMotion = ConfigurableJointMotion.Free; Root.LeftBearingJoint = CJoint; break;
+							case BearingSide.Up: CJoint.angularYMotion = ConfigurableJointMotion.Free; Root.UpBearingJoint = CJoint; break;
 							case BearingSide.Bottom: CJoint.angularYMotion = ConfigurableJointMotion.Free; Root.DownBearingJoint = CJoint; break;
 							}
 							CJoint.zMotion = CJoint.yMotion = CJoint.xMotion = ConfigurableJointMotion.Locked;
@@ -278,10 +278,10 @@ public class BlockPlacer3: ChainedPartBase
 							switch (Root.GetSideByPosition(New.transform.position))
 							{
 							case BearingSide.Forward: CJoint.angularZMotion =  ConfigurableJointMotion.Free; Root.ForwardBearingJoint = CJoint; break;
-							case BearingSide.Back: CJoint.angularZMotion =  (ConfigurableJointMotion)3; Root.BackBearingJoint = CJoint; break;
+							case BearingSide.Back: CJoint.angularZMotion =  ConfigurableJointMotion.Free; Root.BackBearingJoint = CJoint; break;
 							case BearingSide.Right: CJoint.angularXMotion = ConfigurableJointMotion.Locked; Root.RightBearingJoint = CJoint; break;
 							case BearingSide.Left:  CJoint.angularXMotion =  ConfigurableJointMotion.Locked; Root.LeftBearingJoint = CJoint; break;
-							case BearingSide.Up:  CJoint.angularYMotion = (ConfigurableJointMotion)5; Root.UpBearingJoint = CJoint; break;
+							case BearingSide.Up:  CJoint.angularYMotion = ConfigurableJointMotion.Free; Root.UpBearingJoint = CJoint; break;
 							case BearingSide.Bottom: CJoint.angularYMotion = ConfigurableJointMotion.Locked; Root.DownBearingJoint = CJoint; break;
 							}
 							CJoint.zMotion = CJoint.yMotion = CJoint.xMotion = ConfigurableJointMotion.Locked;
@@ -368,10 +368,10 @@ public class BlockPlacer3: ChainedPartBase
 							CJoint.angularZMotion = ConfigurableJointMotion.Locked;
 							switch (Root.GetSideByPosition(New.transform.position))
 							{
-							case BearingSide.Forward: CJoint.angularZMotion = (ConfigurableJointMotion)5; Root.ForwardBearingJoint = CJoint; break;
-							case BearingSide.Back: CJoint.angularZMotion =  (ConfigurableJointMotion)4; Root.BackBearingJoint = CJoint; break;
-							case BearingSide.Right: CJoint.angularXMotion =  (ConfigurableJointMotion)3; Root.RightBearingJoint = CJoint; break;
-							case BearingSide.Left: CJoint.angularXMotion = (ConfigurableJointMotion)4; Root.LeftBearingJoint = CJoint; break;
+							case BearingSide.Forward: CJoint.angularZMotion = ConfigurableJointMotion.Free; Root.ForwardBearingJoint = CJoint; break;
+							case BearingSide.Back: CJoint.angularZMotion =  ConfigurableJointMotion.Free; Root.BackBearingJoint = CJoint; break;
+							case BearingSide.Right: CJoint.angularXMotion =  ConfigurableJointMotion.Free; Root.RightBearingJoint = CJoint; break;
+							case BearingSide.Left: CJoint.angularXMotion = ConfigurableJointMotion.Free; Root.LeftBearingJoint = CJoint; break;
 							case BearingSide.Up: CJoint.angularYMotion = ConfigurableJointMotion.Locked ; Root.UpBearingJoint = CJoint; break;
 							case BearingSide.Bottom: CJoint.angularYMotion = ConfigurableJointMotion.Limited; Root.DownBearingJoint = CJoint; break;
 							}
@@ -469,12 +469,12 @@ public class BlockPlacer3: ChainedPartBase
 							CJoint.angularZMotion = ConfigurableJointMotion.Limited;
 							switch (Root.GetSideByPosition(New.transform.position))
 							{
-							case BearingSide.Forward: CJoint.angularZMotion = (ConfigurableJointMotion)7; Root.ForwardBearingJoint = CJoint; break;
+							case BearingSide.Forward: CJoint.angularZMotion = ConfigurableJointMotion.Free; Root.ForwardBearingJoint = CJoint; break;
 							case BearingSide.Back: CJoint.angularZMotion =  ConfigurableJointMotion.Limited; Root.BackBearingJoint = CJoint; break;
 							case BearingSide.Right: CJoint.angularXMotion =  ConfigurableJointMotion.Locked; Root.RightBearingJoint = CJoint; break;
-							case BearingSide.Left: CJoint.angularXMotion =  (ConfigurableJointMotion)5; Root.LeftBearingJoint = CJoint; break;
-							case BearingSide.Up: CJoint.angularYMotion = (ConfigurableJointMotion)6; Root.UpBearingJoint = CJoint; break;
-							case BearingSide.Bottom: CJoint.angularYMotion = (ConfigurableJointMotion)8; Root.DownBearingJoint = CJoint; break;
+							case BearingSide.Left: CJoint.angularXMotion =  ConfigurableJointMotion.Free; Root.LeftBearingJoint = CJoint; break;
+							case BearingSide.Up: CJoint.angularYMotion = ConfigurableJointMotion.Free; Root.UpBearingJoint = CJoint; break;
+							case BearingSide.Bottom: CJoint.angularYMotion = ConfigurableJointMotion.Free; Root.DownBearingJoint = CJoint; break;
 
 							}
 							CJoint.zMotion = CJoint.yMotion = CJoint.xMotion = ConfigurableJointMotion.Limited;
