@@ -42,6 +42,9 @@ public class ModsBrowser : MonoBehaviour {
     private int[] bytesProcessed = new int[1] {0};
 
     private void OnDownloadCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs args) {
+        if (args.Cancelled) {
+            return;
+        }
         if (args.Error == null) {
             OnArchiveDownloaded();
         }
