@@ -745,6 +745,12 @@ public class BuildBattleManager : MonoBehaviourPunCallbacks, IOnEventCallback
         }
     }
 
+    public override void OnJoinRandomFailed(short returnCode, string message)
+    {
+        _rooms = new List<RoomInfo>();
+        OnJoinRoomFailed(returnCode, message);
+    }
+
     public override void OnJoinedRoom()
     {
         Debug.Log("joined room: " + PhotonNetwork.CurrentRoom.Name);
