@@ -29,8 +29,8 @@ public partial class DependencyInjector : MonoBehaviour
             Root replacementRootFromSave = go.AddComponent<Root>();
             Rigidbody rigidbody = go.AddComponent<Rigidbody>();
             roots.Add(rigidbody);
-            rigidbody.isKinematic = false;
-            rigidbody.detectCollisions = true;
+            rigidbody.isKinematic = true;
+            rigidbody.detectCollisions = false;
             Transform replacementRootTransform = go.transform;
             replacementRootTransform.localPosition = rootSave.Position;
             replacementRootTransform.localRotation = rootSave.Rotation;
@@ -40,7 +40,7 @@ public partial class DependencyInjector : MonoBehaviour
         for (int i = 0; i < createdAttachmentBases.Count; i++)
         {
             var createdAttachmentBase = createdAttachmentBases[i];
-            for (int j = 1; j < createdAttachmentBase.SaveData.OutgoingConnections.Count; j++)
+            for (int j = 0; j < createdAttachmentBase.SaveData.OutgoingConnections.Count; j++)
             {
                 var outgoingConnection = createdAttachmentBase.SaveData.OutgoingConnections[j];
                 for (int k = 0; k < createdAttachmentBases.Count; k++)
@@ -72,7 +72,7 @@ public partial class DependencyInjector : MonoBehaviour
             var attachmentSave = item.JointData;
             Rigidbody connectedBody = null;
             if (!string.IsNullOrEmpty(attachmentSave.ConnectedBodyGUID))
-                for (int j = 1; j < roots.Count; j++)
+                for (int j = 0; j < roots.Count; j++)
                 {
                     var rb = roots[j];
                     if (rb.GetComponent<Root>().GUID.ToString() == attachmentSave.ConnectedBodyGUID)
@@ -118,26 +118,26 @@ public partial class DependencyInjector : MonoBehaviour
             attachmentJoint.connectedBody = connectedBody;
             yield return new WaitForFixedUpdate();
         }
-        yield return new WaitForSeconds(584f);
+        yield return new WaitForSeconds(1f);
         foreach (var rb in roots)
         {
             var restoreRotation = rb.GetComponent<RestoreRotation>();
             if (restoreRotation)
                 restoreRotation.RestoreLocalPose03();
             rb.transform.GetChild(0).gameObject.SetActive(true);
-            rb.isKinematic = true;
+            rb.isKinematic = false;
             rb.velocity = Vector3.zero;
-            rb.detectCollisions = false;
+            rb.detectCollisions = true;
         }
-        groundRoot.transform.GetChild(1).gameObject.SetActive(false);
+        groundRoot.transform.GetChild(0).gameObject.SetActive(true);
         foreach (var createMotorGearbox in createdMotorGearboxes)
         {
-            AttachJointByGuid(BearingSide.Forward, createMotorGearbox.BearingData.BackJointGUID, createMotorGearbox.BlockHolder, constructedJoints);
-            AttachJointByGuid(BearingSide.Up, createMotorGearbox.BearingData.ForwardJointGUID, createMotorGearbox.BlockHolder, constructedJoints);
-            AttachJointByGuid(BearingSide.Bottom, createMotorGearbox.BearingData.UpJointGUID, createMotorGearbox.BlockHolder, constructedJoints);
+            AttachJointByGuid(BearingSide.Back, createMotorGearbox.BearingData.BackJointGUID, createMotorGearbox.BlockHolder, constructedJoints);
+            AttachJointByGuid(BearingSide.Forward, createMotorGearbox.BearingData.ForwardJointGUID, createMotorGearbox.BlockHolder, constructedJoints);
+            AttachJointByGuid(BearingSide.Up, createMotorGearbox.BearingData.UpJointGUID, createMotorGearbox.BlockHolder, constructedJoints);
             AttachJointByGuid(BearingSide.Bottom, createMotorGearbox.BearingData.DownJointGUID, createMotorGearbox.BlockHolder, constructedJoints);
-            AttachJointByGuid(BearingSide.Right, createMotorGearbox.BearingData.LeftJointGUID, createMotorGearbox.BlockHolder, constructedJoints);
-            AttachJointByGuid(BearingSide.Left, createMotorGearbox.BearingData.RightJointGUID, createMotorGearbox.BlockHolder, constructedJoints);
+            AttachJointByGuid(BearingSide.Left, createMotorGearbox.BearingData.LeftJointGUID, createMotorGearbox.BlockHolder, constructedJoints);
+            AttachJointByGuid(BearingSide.Right, createMotorGearbox.BearingData.RightJointGUID, createMotorGearbox.BlockHolder, constructedJoints);
         }
         if (levelSave.InDriverSeat && drivers.ContainsKey(levelSave.DriverSeatGUID))
         {
