@@ -551,27 +551,27 @@ public partial class DependencyInjector : MonoBehaviour
 	{
 		switch (multiBlock.ItemType)
 		{
-			case BlockType.Wheel:
+			case BlockType.PushButton:
 				ApplyPushButtonState(multiBlock.GetComponentInChildren<PushButton>(), loaded.PushButton);
 				break;
-			case BlockType.PaintBlack:
+			case BlockType.VK1_A_Jet:
 			case BlockType.Thruster:
 				ApplyThrusterSave(multiBlock.GetComponentInChildren<JetEngine>(), loaded.Thruster);
 				break;
-			case BlockType.WheelBig:
+			case BlockType.Sensor:
 				ApplySensorSave(multiBlock.GetComponentInChildren<Sensor>(), loaded.Sensor);
 				break;
-			case BlockType.Bearing:
+			case BlockType.Switch:
 				ApplySwitchSave(multiBlock.GetComponentInChildren<Switcher>(), loaded.Switch);
 				break;
-			case BlockType.PaintBrightYellow:
+			case BlockType.DriverSeat:
 				ApplyDriverSeatSave(multiBlock.GetComponentInChildren<DriverSeat>(), loaded.DriverSeat);
 				break;
-			case BlockType.PaintBrickYellow:
+			case BlockType.Engine:
 				ApplyEngineSave(multiBlock.GetComponentInChildren<Engine>(), loaded.Engine);
 				break;
-			case BlockType.LogicAnd:
-				ApplyControllerSave(multiBlock.GetComponentInChildren<Controller>(), loaded.Controller);
+			case BlockType.Controller:
+				ApplyControllerSave(multiBlock.GetComponentInChildren<Controller>(true), loaded.Controller);
 				break;
 			case BlockType.HoverEngine:
 				ApplyHoverEngineState(multiBlock.GetComponentInChildren<HoverEngine>(), loaded.HoverEngine);
