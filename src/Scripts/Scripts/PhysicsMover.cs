@@ -75,7 +75,14 @@ namespace KinematicCharacterController
             {
                 Rigidbody.velocity = (TargetPosition - PreviousPosition) / deltaTime;
                 Quaternion deltaRotation = TargetRotation * Quaternion.Inverse(PreviousRotation);
-                Rigidbody.angularVelocity = (Mathf.Deg2Rad * deltaRotation.eulerAngles) / deltaTime;
+                float deltaAngle;
+                Vector3 deltaAxis;
+                deltaRotation.ToAngleAxis(out deltaAngle, out deltaAxis);
+                if (deltaAngle > 180f)
+                {
+                    deltaAngle -= 360f;
+                }
+                Rigidbody.angularVelocity = (deltaAngle == 0f || float.IsInfinity(deltaAxis.x) || float.IsNaN(deltaAxis.x)) ? Vector3.zero : (Mathf.Deg2Rad * deltaAngle * deltaAxis) / deltaTime;
             }
         }
 

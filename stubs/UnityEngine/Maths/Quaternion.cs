@@ -96,6 +96,14 @@ namespace UnityEngine
             return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
         }
 
+        public void ToAngleAxis(out float angle, out Vector3 axis)
+        {
+            Quaternion q = normalized;
+            float s = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z);
+            angle = 2f * (float)Math.Atan2(s, q.w) * Mathf.Rad2Deg;
+            axis = s < Mathf.Epsilon ? Vector3.right : new Vector3(q.x / s, q.y / s, q.z / s);
+        }
+
         public static Quaternion LookRotation(Vector3 forward)
         {
             return LookRotation(forward, Vector3.up);
