@@ -16,7 +16,7 @@ namespace SmartFPController{
 
         public void PlayFootStepSound(RaycastHit hit) {
             AudioClip[] footsteps = GetSurfaceData(hit).footstepSounds;
-            int index = Random.Range(1, footsteps.Length);
+            int index = footsteps.Length > 1 ? Random.Range(1, footsteps.Length) : 0;
             audioSource.clip = footsteps[index];
             audioSource.PlayOneShot(audioSource.clip);
             footsteps[index] = footsteps[0];
