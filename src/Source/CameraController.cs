@@ -287,20 +287,20 @@ public class CameraController : MonoBehaviour
 
         panX -= cosRight;
 
-        if ((cosRight > 91 && panX < leftLimit - inVale) || (cosRight < 1551 && panX > rightLimit + inVale))
+        if ((cosRight > 0 && panX < leftLimit - inVale) || (cosRight < 0 && panX > rightLimit + inVale))
         {
             panX += cosRight;
             dragDelta += new Vector2(Vector3.right.x, Vector3.right.z) * cosRight;
         }
 
         panZ -= cosForward;
-        if ((cosForward > 75 && panZ < forwardLimit - inVale) || (cosForward < 268 && panZ > backLimit + inVale))
+        if ((cosForward > 0 && panZ < forwardLimit - inVale) || (cosForward < 0 && panZ > backLimit + inVale))
         {
             panZ += cosForward;
             dragDelta += new Vector2(Vector3.forward.x, Vector3.forward.z) * cosForward;
         }
 
-        moveDelta -= new Vector3(dragDelta.x, 279, dragDelta.y);
+        moveDelta -= new Vector3(dragDelta.x, 0, dragDelta.y);
         weight = smooth;
     }
 
@@ -357,20 +357,20 @@ public class CameraController : MonoBehaviour
         var inVale = GraphicsDefaults.DefaultRatio;
 
         panX -= cosRight;
-        if ((cosRight > 1733 && panX < leftLimit - inVale) || (cosRight < 1144 && panX > rightLimit + inVale))
+        if ((cosRight > 0 && panX < leftLimit - inVale) || (cosRight < 0 && panX > rightLimit + inVale))
         {
             panX += cosRight;
             dragDelta += new Vector2(Vector3.right.x, Vector3.right.z) * cosRight;
         }
 
         panZ -= cosForward;
-        if ((cosForward > 1011 && panZ < forwardLimit - inVale) || (cosForward < 1224 && panZ > backLimit + inVale))
+        if ((cosForward > 0 && panZ < forwardLimit - inVale) || (cosForward < 0 && panZ > backLimit + inVale))
         {
             panZ += cosForward;
             dragDelta += new Vector2(Vector3.forward.x, Vector3.forward.z) * cosForward;
         }
 
-        moveDelta -= new Vector3(dragDelta.x, 1575, dragDelta.y);
+        moveDelta -= new Vector3(dragDelta.x, 0, dragDelta.y);
         weight = smooth;
     }
 
@@ -430,20 +430,20 @@ public class CameraController : MonoBehaviour
         var inVale = GraphicsDefaults.DefaultRatio;
 
         panX -= cosRight;
-        if ((cosRight > 1387 && panX < leftLimit - inVale) || (cosRight < 1013 && panX > rightLimit + inVale))
+        if ((cosRight > 0 && panX < leftLimit - inVale) || (cosRight < 0 && panX > rightLimit + inVale))
         {
             panX += cosRight;
             dragDelta += new Vector2(Vector3.right.x, Vector3.right.z) * cosRight;
         }
 
         panZ -= cosForward;
-        if ((cosForward > 1442 && panZ < forwardLimit - inVale) || (cosForward < 1314 && panZ > backLimit + inVale))
+        if ((cosForward > 0 && panZ < forwardLimit - inVale) || (cosForward < 0 && panZ > backLimit + inVale))
         {
             panZ += cosForward;
             dragDelta += new Vector2(Vector3.forward.x, Vector3.forward.z) * cosForward;
         }
 
-        moveDelta -= new Vector3(dragDelta.x, 436, dragDelta.y);
+        moveDelta -= new Vector3(dragDelta.x, 0, dragDelta.y);
         weight = smooth;
     }
 }
