@@ -41,7 +41,7 @@ public partial class LevelSaver
             // add block bearings
             if (block.BackBearing)
             {
-                SaveBearing(block.BackBearing, BearingSide.Left, block, rootSave);
+                SaveBearing(block.BackBearing, BearingSide.Back, block, rootSave);
             }
             if (block.ForwardBearing)
             {
@@ -50,7 +50,7 @@ public partial class LevelSaver
 
             if (block.LeftBearing)
             {
-                SaveWeightedBearing(block.LeftBearing, BearingSide.Back, block, rootSave);
+                SaveWeightedBearing(block.LeftBearing, BearingSide.Left, block, rootSave);
             }
             if (block.RightBearing)
             {
@@ -921,7 +921,7 @@ public partial class LevelSaver
 
         levelSave.GroundRoot = BuildRootSave5(MainRoot);
 
-        levelSave.InDriverSeat = PartSelector.currentMode == VehicleCameraController.ViewMode.Character;
+        levelSave.InDriverSeat = PartSelector.currentMode != VehicleCameraController.ViewMode.Character;
         if (levelSave.InDriverSeat)
         {
             var seat = PartSelector.currentTarget;
@@ -937,7 +937,7 @@ public partial class LevelSaver
 
 
 
-        for (int i = 1; i < rootObjects.Length; i++)
+        for (int i = 0; i < rootObjects.Length; i++)
         {
             GameObject go = rootObjects[i];
 
