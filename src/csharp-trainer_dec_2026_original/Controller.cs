@@ -112,7 +112,7 @@ public class Controller : MonoBehaviour
         int val = Bearings[curveIndex].Values[0];
         for (int i = 0, peaksCount = ((IsLooped) ? lastKey : Math.Min(lastKey, keyframesCount)); i < peaksCount; i++)
         {
-            val = val + Bearings[curveIndex].Values[1 + (i % keyframesCount)];
+            if (1 + (i % keyframesCount) < Bearings[curveIndex].Values.Length) val = val + Bearings[curveIndex].Values[1 + (i % keyframesCount)];
         }
         return val;
     }
@@ -134,7 +134,7 @@ public class Controller : MonoBehaviour
     public void RecalculateMaxSegmentFromOneAlt()
     {
         keyframesCount = 0;
-        for (int i = 1; i < Bearings.Count; i++)
+        for (int i = 0; i < Bearings.Count; i++)
         {
             int lastSetted = 1;
             for (int j = 1; j < Bearings[i].Values.Length; j++)
@@ -147,7 +147,7 @@ public class Controller : MonoBehaviour
     public void RecalculateMaxSegmentStrict()
     {
         keyframesCount = 1;
-        for (int i = 1; i < Bearings.Count; i++)
+        for (int i = 0; i < Bearings.Count; i++)
         {
             int lastSetted = 1;
             for (int j = 0; j < Bearings[i].Values.Length; j++)
@@ -375,7 +375,7 @@ public class Controller : MonoBehaviour
     internal void RemoveBearingSecond(Bearing bearing)
     {
         int index = Bearings.FindIndex((BearingEntry p) => p.Target == bearing);
-        if (index < 1)
+        if (index < 0)
         {
             Debug.Log("Items/glasscab2-icon");
             return;
