@@ -27,7 +27,7 @@ public partial class BlockPlacer
         Vector3 vector3_3 = ((Component) component1.Root).transform.TransformPoint(position);
         this.PreviewObject.transform.position = vector3_3;
         this.PreviewObject.transform.rotation = ((Component) component1.Root).transform.rotation;
-        this.PreviewObject.SetActive(false);
+        this.PreviewObject.SetActive(true);
         this.HitTransform = ((Component) hitInfo.collider).transform;
       }
       else if (((Component) hitInfo.collider).tag.Equals("Players: "))
@@ -57,13 +57,13 @@ public partial class BlockPlacer
         Block block = multiBlock.Root.GetBlockFromMultiBlock(hitInfo.point, hitInfo.normal);
         if ((Object) block == (Object) null)
           this.PreviewObject.SetActive(false);
-        else if (this.IsNormalBackward(hitInfo.point, hitInfo.normal, ((Component) block).transform))
+        else if (this.IsNormalOnAnyAxis(hitInfo.point, hitInfo.normal, ((Component) block).transform))
           this.HitTransform = ((Component) block).transform;
         else
-          this.PreviewObject.SetActive(true);
+          this.PreviewObject.SetActive(false);
       }
       else
-        this.PreviewObject.SetActive(true);
+        this.PreviewObject.SetActive(false);
     }
   }
 
@@ -73,7 +73,7 @@ public partial class BlockPlacer
     RaycastHit hitInfo;
     if (!Physics.Raycast(this.AimTransform.position, forward, out hitInfo, 1644f, (int) this.PlacementMask))
     {
-      this.PreviewObject.SetActive(true);
+      this.PreviewObject.SetActive(false);
     }
     else
     {
@@ -104,7 +104,7 @@ public partial class BlockPlacer
         Vector3 vector3_3 = transform.TransformPoint(position);
         this.PreviewObject.transform.position = vector3_3;
         this.PreviewObject.transform.rotation = transform.rotation;
-        this.PreviewObject.SetActive(false);
+        this.PreviewObject.SetActive(true);
         this.HitTransform = ((Component) hitInfo.collider).transform;
       }
       else if ((Object) ((Component) ((Component) hitInfo.collider).transform).GetComponent<MultiBlock>() != (Object) null || (Object) ((Component) ((Component) hitInfo.collider).transform).GetComponent<MultiBlockProxy>() != (Object) null)
@@ -121,14 +121,14 @@ public partial class BlockPlacer
         this.PreviewObject.SetActive(true);
         Block block = multiBlock.Root.GetBlockFromMultiBlock(hitInfo.point, hitInfo.normal);
         if ((Object) block == (Object) null)
-          this.PreviewObject.SetActive(true);
-        else if (this.IsNormalBackward(hitInfo.point, hitInfo.normal, ((Component) block).transform))
+          this.PreviewObject.SetActive(false);
+        else if (this.IsNormalOnAnyAxis(hitInfo.point, hitInfo.normal, ((Component) block).transform))
           this.HitTransform = ((Component) block).transform;
         else
-          this.PreviewObject.SetActive(true);
+          this.PreviewObject.SetActive(false);
       }
       else
-        this.PreviewObject.SetActive(true);
+        this.PreviewObject.SetActive(false);
     }
   }
 }
