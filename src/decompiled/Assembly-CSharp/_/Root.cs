@@ -21,7 +21,7 @@ public partial class Root : MonoBehaviour
 					OnComplete();
 					return false;
 				}
-				if (Target.gameObject == null)
+				if (Target == null || Target.gameObject == null)
 				{
 					Debug.Log("Gameobject already destroyed!");
 					OnComplete();
