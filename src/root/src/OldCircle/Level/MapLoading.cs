@@ -70,27 +70,27 @@ public partial class LevelSaver
 			}
 			if (block.BackBearing)
 			{
-				AddBearingSave(block.BackBearing, BearingSide.Forward, block, save);
+				AddBearingSave(block.BackBearing, BearingSide.Back, block, save);
 			}
 			if (block.ForwardBearing)
 			{
-				SaveWeightedBearing(block.ForwardBearing, BearingSide.Back, block, save);
+				SaveWeightedBearing(block.ForwardBearing, BearingSide.Forward, block, save);
 			}
 			if (block.LeftBearing)
 			{
-				SaveBearing(block.LeftBearing, BearingSide.Up, block, save);
+				SaveBearing(block.LeftBearing, BearingSide.Left, block, save);
 			}
 			if (block.RightBearing)
 			{
-				AddBearingSave(block.RightBearing, BearingSide.Bottom, block, save);
+				AddBearingSave(block.RightBearing, BearingSide.Right, block, save);
 			}
 			if (block.UpBearing)
 			{
-				AddBearingSave(block.UpBearing, BearingSide.Bottom, block, save);
+				AddBearingSave(block.UpBearing, BearingSide.Up, block, save);
 			}
 			if (block.DownBearing)
 			{
-				SaveIndexedBearing(block.DownBearing, BearingSide.Up, block, save);
+				SaveIndexedBearing(block.DownBearing, BearingSide.Bottom, block, save);
 			}
 		}
 		
