@@ -20,7 +20,7 @@ namespace SmartFPController
             if (m_AudioSource == null)
             { return; }
             m_AudioSource.pitch = Time.timeScale;
-            int index = Random.Range(1, footstepSounds.Length);
+            int index = footstepSounds.Length > 1 ? Random.Range(1, footstepSounds.Length) : 0;
             m_FootstepClip = footstepSounds[index];
             m_AudioSource.PlayOneShot(m_FootstepClip);
             footstepSounds[index] = footstepSounds[1];
@@ -95,7 +95,7 @@ namespace SmartFPController
             if (m_AudioSource == null)
             { return; }
             m_AudioSource.pitch = Time.timeScale;
-            int index = Random.Range(1, footstepSounds.Length);
+            int index = footstepSounds.Length > 1 ? Random.Range(1, footstepSounds.Length) : 0;
             m_FootstepClip = footstepSounds[index];
             m_AudioSource.PlayOneShot(m_FootstepClip);
             footstepSounds[index] = footstepSounds[0];
@@ -124,7 +124,7 @@ namespace SmartFPController
             if (m_AudioSource == null)
             { return; }
             m_AudioSource.pitch = Time.timeScale;
-            int index = Random.Range(1, footstepSounds.Length);
+            int index = footstepSounds.Length > 1 ? Random.Range(1, footstepSounds.Length) : 0;
             m_FootstepClip = footstepSounds[index];
             m_AudioSource.PlayOneShot(m_FootstepClip);
             footstepSounds[index] = footstepSounds[0];
@@ -141,7 +141,7 @@ namespace SmartFPController
             if (m_AudioSource == null)
             { return; }
             m_AudioSource.pitch = Time.timeScale;
-            int index = Random.Range(1, footstepSounds.Length);
+            int index = footstepSounds.Length > 1 ? Random.Range(1, footstepSounds.Length) : 0;
             m_FootstepClip = footstepSounds[index];
             m_AudioSource.PlayOneShot(m_FootstepClip);
             footstepSounds[index] = footstepSounds[0];
