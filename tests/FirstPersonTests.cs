@@ -128,6 +128,9 @@ public class FirstPersonTests : GameTest
         Frames(120);
         Assert.True(fpc.IsGrounded);
         Assert.Equal(-1, probe.Damage);
+        fpc.transform.position = new Vector3(150f, 0f, 0f);
+        for (int i = 0; i < 600 && !(fpc.IsGrounded && fpc.transform.position.x < 1f); i++) Frames();
+        Assert.True(fpc.IsGrounded && fpc.transform.position.x < 1f, "a fall off the level ends back on it: " + fpc.transform.position);
     }
 
     [Fact]

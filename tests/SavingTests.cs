@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Photon.Pun;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -471,6 +472,44 @@ public class SavingTests : GameTest, IDisposable
         Assert.Equal("Tower", LevelSaver.Instance.SaveName);
         Assert.Equal(4, LevelSaver.Instance.CurrentLevel.Version);
         Assert.True(menu.LoadingPanel.activeSelf);
+    }
+
+    // With another game's room listed, the search's random join finds no battle and creates one; cancelled in its room,
+    // the search leaves it with no error and can be started again.
+    [Fact]
+    public void BuildBattleSearchCancelledInItsRoomCanBeStartedAgain()
+    {
+        string settings = "{\"buildtime\":2,\"reviewtime\":1,\"uploadtime\":30,\"players\":2,\"actualVersion\":\"\",\"themes\":[\"House\"]}";
+        using var server = Serve(out string prefix, request => request.Url.AbsolutePath == "/settings5.json" ? Encoding.UTF8.GetBytes(settings) : null);
+        MatchMakingPanel.ServerUrl = prefix.TrimEnd('/');
+        Program.Start("BuildBattleLobby");
+        var online = GameObject.Find("PhotonController");
+        online.SetActive(false);
+        PhotonNetwork.ConnectUsingSettings();
+        Frames(3);
+        PhotonNetwork.CreateRoom("world");
+        Frames(2);
+        PhotonNetwork.LeaveRoom();
+        Frames(3);
+        PhotonNetwork.Disconnect();
+        Frames(3);
+        online.SetActive(true);
+        Program.Click("Canvas/NotConnectedScreen/BuildBattleButton");
+        Assert.True(FramesUntil(() => BuildBattleManager.Instance.PlayersToPlay == 2));
+        var panel = UnityEngine.Object.FindObjectOfType<MatchMakingPanel>();
+        Program.Click("Canvas/MatchMakingPanel/FindGameButton");
+        Assert.True(FramesUntil(() => PhotonNetwork.InRoom && panel.Status.text.StartsWith("waiting for players")));
+        int errors = FrameLoop.ExceptionCount;
+        Program.Click("Canvas/MatchMakingPanel/CancelButton");
+        Assert.True(FramesUntil(() => panel.FindGameButton.activeSelf));
+        Assert.False(PhotonNetwork.InRoom);
+        Assert.Equal(errors, FrameLoop.ExceptionCount);
+        Program.Click("Canvas/MatchMakingPanel/FindGameButton");
+        Assert.True(FramesUntil(() => PhotonNetwork.InRoom && panel.Status.text.StartsWith("waiting for players")));
+        Program.Click("Canvas/MatchMakingPanel/CancelButton");
+        Assert.True(FramesUntil(() => panel.ExitButton.activeSelf));
+        Program.Click("Canvas/MatchMakingPanel/ExitButton");
+        Assert.Null(BuildBattleManager.Instance);
     }
 
     [Fact]
