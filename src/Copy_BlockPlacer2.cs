@@ -74,11 +74,13 @@ public partial class BlockPlacer2 : MonoBehaviour {
                 Block targetBlock =  multiBlock.Root.GetBlockFromMultiBlock(hit.point, hit.normal); 
                 if (targetBlock == null) { 
                     PreviewObject.SetActive(false);
+                    AttachedTransform = null;
                 } else { 
                     if (IsAlignedWithTransform(hit.point, hit.normal, targetBlock.transform)) { 
                         AttachedTransform = targetBlock.transform;
                     } else {
                         PreviewObject.SetActive(false);
+                        AttachedTransform = null;
                     }
                 }
             } else if (hit.collider.tag.Equals("Terrain")) {
