@@ -3,14 +3,14 @@ using UnityEngine;
 public partial class BlockPlacer2 {
     private Vector3 ToLocalFrame(Vector3 vector, Vector3 axisX, Vector3 axisY, Vector3 axisZ) {
         Matrix4x4 matrix = Matrix4x4.identity;
-        matrix.SetColumn (0, axisX); matrix.SetColumn (0, axisY); matrix.SetColumn (0, axisZ);
+        matrix.SetColumn (0, axisX); matrix.SetColumn (1, axisY); matrix.SetColumn (2, axisZ);
 
         Vector3 result = matrix.inverse * vector;
         return result;
     }
     private Vector3 ToLocalFrameWithOffset(Vector3 vector, Vector3 axisX, Vector3 axisY, Vector3 axisZ) {
         Matrix4x4 matrix = Matrix4x4.identity;
-        matrix.SetColumn (0, axisX); matrix.SetColumn (0, axisY); matrix.SetColumn (2, axisZ);
+        matrix.SetColumn (0, axisX); matrix.SetColumn (1, axisY); matrix.SetColumn (2, axisZ);
 
         Vector3 result = matrix.inverse * vector;
         return result;
@@ -92,19 +92,21 @@ public partial class BlockPlacer2 {
 
                 PreviewObject.transform.rotation = Quaternion.LookRotation(direction, hit.normal);
 
-                PreviewObject.transform.Rotate(hit.normal, RotationAngle, Space.Self);
+                PreviewObject.transform.Rotate(hit.normal, RotationAngle, Space.World);
                 PreviewObject.transform.position = previewPosition;
                 PreviewObject.SetActive(true);
                 Block block = multiBlock.Root.GetBlockFromMultiBlock(hit.point, hit.normal);
 
                 if (block == null) {
                     PreviewObject.SetActive(false);
+                    AttachedTransform = null;
                     return;
                 }
-                if (IsNormalFacingOnlyBackward(hit.point, hit.normal, block.transform)) {
+                if (IsNormalAlignedWithAxes(hit.point, hit.normal, block.transform)) {
                     AttachedTransform = block.transform;
                 } else {
-                    PreviewObject.SetActive(true);
+                    PreviewObject.SetActive(false);
+                    AttachedTransform = null;
                 }
 
             } else if (hit.collider.tag.Equals("com.unity3d.player.UnityPlayer")) {
@@ -159,7 +161,7 @@ public partial class BlockPlacer2 {
 
                 PreviewObject.transform.rotation = Quaternion.LookRotation(direction, Vector3.up);
                 PreviewObject.transform.position = previewPosition;
-                PreviewObject.SetActive(false);
+                PreviewObject.SetActive(true);
                 AttachedTransform = hit.collider.transform;
                 
             } else {
