@@ -57,9 +57,9 @@ public partial class BlockPlacer : MonoBehaviour
 				component = multiBlock.Root.GetBlockFromMultiBlock(raycastHit.point, raycastHit.normal);
 				if (component == null)
 				{
-					this.PreviewObject.SetActive(true);
+					this.PreviewObject.SetActive(false);
 				}
-				else if (this.IsNormalBackward(raycastHit.point, raycastHit.normal, component.transform))
+				else if (this.IsNormalOnAxis(raycastHit.point, raycastHit.normal, component.transform))
 				{
 					this.HitTransform = component.transform;
 				}
@@ -70,7 +70,7 @@ public partial class BlockPlacer : MonoBehaviour
 			}
 			else
 			{
-				this.PreviewObject.SetActive(true);
+				this.PreviewObject.SetActive(false);
 			}
 		}
 		else
@@ -107,7 +107,7 @@ public partial class BlockPlacer : MonoBehaviour
 				position = component.Root.transform.TransformPoint(position2);
 				this.PreviewObject.transform.position = position;
 				this.PreviewObject.transform.rotation = component.Root.transform.rotation;
-				this.PreviewObject.SetActive(false);
+				this.PreviewObject.SetActive(true);
 				this.HitTransform = raycastHit.collider.transform;
 			}
 			else if (raycastHit.collider.tag.Equals("Players: "))
@@ -119,7 +119,7 @@ public partial class BlockPlacer : MonoBehaviour
 				position3 = transform.TransformPoint(position4);
 				this.PreviewObject.transform.position = position3;
 				this.PreviewObject.transform.rotation = transform.rotation;
-				this.PreviewObject.SetActive(false);
+				this.PreviewObject.SetActive(true);
 				this.HitTransform = raycastHit.collider.transform;
 			}
 			else if (raycastHit.collider.transform.GetComponent<MultiBlock>() != null || raycastHit.collider.transform.GetComponent<MultiBlockProxy>() != null)
@@ -147,17 +147,17 @@ public partial class BlockPlacer : MonoBehaviour
 				}
 				else
 				{
-					this.PreviewObject.SetActive(true);
+					this.PreviewObject.SetActive(false);
 				}
 			}
 			else
 			{
-				this.PreviewObject.SetActive(true);
+				this.PreviewObject.SetActive(false);
 			}
 		}
 		else
 		{
-			this.PreviewObject.SetActive(true);
+			this.PreviewObject.SetActive(false);
 		}
 	}
 
@@ -223,13 +223,13 @@ public partial class BlockPlacer : MonoBehaviour
 				{
 					this.PreviewObject.SetActive(false);
 				}
-				else if (this.IsNormalOnlyBackward(raycastHit.point, raycastHit.normal, component.transform))
+				else if (this.IsNormalOnAxis(raycastHit.point, raycastHit.normal, component.transform))
 				{
 					this.HitTransform = component.transform;
 				}
 				else
 				{
-					this.PreviewObject.SetActive(true);
+					this.PreviewObject.SetActive(false);
 				}
 			}
 			else
@@ -239,7 +239,7 @@ public partial class BlockPlacer : MonoBehaviour
 		}
 		else
 		{
-			this.PreviewObject.SetActive(true);
+			this.PreviewObject.SetActive(false);
 		}
 	}
 
@@ -266,7 +266,7 @@ public partial class BlockPlacer : MonoBehaviour
 				position = component.Root.transform.TransformPoint(position2);
 				this.PreviewObject.transform.position = position;
 				this.PreviewObject.transform.rotation = component.Root.transform.rotation;
-				this.PreviewObject.SetActive(false);
+				this.PreviewObject.SetActive(true);
 				this.HitTransform = raycastHit.collider.transform;
 			}
 			else if (raycastHit.collider.tag.Equals("tv"))
@@ -294,13 +294,13 @@ public partial class BlockPlacer : MonoBehaviour
 				position5 = multiBlock.transform.TransformPoint(position6);
 				this.PreviewObject.transform.position = position5;
 				this.PreviewObject.transform.rotation = multiBlock.transform.rotation;
-				this.PreviewObject.SetActive(false);
+				this.PreviewObject.SetActive(true);
 				component = multiBlock.Root.GetBlockFromMultiBlock(raycastHit.point, raycastHit.normal);
 				if (component == null)
 				{
-					this.PreviewObject.SetActive(true);
+					this.PreviewObject.SetActive(false);
 				}
-				else if (this.IsNormalBackward(raycastHit.point, raycastHit.normal, component.transform))
+				else if (this.IsNormalOnAxis(raycastHit.point, raycastHit.normal, component.transform))
 				{
 					this.HitTransform = component.transform;
 				}
@@ -311,12 +311,12 @@ public partial class BlockPlacer : MonoBehaviour
 			}
 			else
 			{
-				this.PreviewObject.SetActive(true);
+				this.PreviewObject.SetActive(false);
 			}
 		}
 		else
 		{
-			this.PreviewObject.SetActive(true);
+			this.PreviewObject.SetActive(false);
 		}
 	}
 
@@ -343,7 +343,7 @@ public partial class BlockPlacer : MonoBehaviour
 				position = component.Root.transform.TransformPoint(position2);
 				this.PreviewObject.transform.position = position;
 				this.PreviewObject.transform.rotation = component.Root.transform.rotation;
-				this.PreviewObject.SetActive(false);
+				this.PreviewObject.SetActive(true);
 				this.HitTransform = raycastHit.collider.transform;
 			}
 			else if (raycastHit.collider.tag.Equals("vk1-a-jet"))
@@ -383,17 +383,17 @@ public partial class BlockPlacer : MonoBehaviour
 				}
 				else
 				{
-					this.PreviewObject.SetActive(true);
+					this.PreviewObject.SetActive(false);
 				}
 			}
 			else
 			{
-				this.PreviewObject.SetActive(true);
+				this.PreviewObject.SetActive(false);
 			}
 		}
 		else
 		{
-			this.PreviewObject.SetActive(true);
+			this.PreviewObject.SetActive(false);
 		}
 	}
 
@@ -425,7 +425,7 @@ public partial class BlockPlacer : MonoBehaviour
 				position = component.Root.transform.TransformPoint(position2);
 				this.PreviewObject.transform.position = position;
 				this.PreviewObject.transform.rotation = component.Root.transform.rotation;
-				this.PreviewObject.SetActive(false);
+				this.PreviewObject.SetActive(true);
 				this.HitTransform = raycastHit.collider.transform;
 			}
 			else if (raycastHit.collider.tag.Equals("total bytes: "))
@@ -457,15 +457,15 @@ public partial class BlockPlacer : MonoBehaviour
 				component = multiBlock.Root.GetBlockFromMultiBlock(raycastHit.point, raycastHit.normal);
 				if (component == null)
 				{
-					this.PreviewObject.SetActive(true);
+					this.PreviewObject.SetActive(false);
 				}
-				else if (this.IsNormalOnlyBackwardSecondary(raycastHit.point, raycastHit.normal, component.transform))
+				else if (this.IsNormalOnAxis(raycastHit.point, raycastHit.normal, component.transform))
 				{
 					this.HitTransform = component.transform;
 				}
 				else
 				{
-					this.PreviewObject.SetActive(true);
+					this.PreviewObject.SetActive(false);
 				}
 			}
 			else
