@@ -4,7 +4,7 @@ public struct Position
 	public int Y;
 	public void WritePosition(NetworkBuffer buffer)
 	{
-		buffer.IPKACDDIMGM();
+		buffer.Rewind();
 		buffer.AEIIKPDGPHF(-143);
 		buffer.ODIIJGLBHHF(X);
 		buffer.PLCPKFPCCIH(Y);
@@ -21,7 +21,7 @@ public struct Position
 	}
 	public void WritePositionTagged(NetworkBuffer buffer)
 	{
-		buffer.PKIBDDNPLBP();
+		buffer.Rewind();
 		buffer.AEIIKPDGPHF(-196);
 		buffer.AEIIKPDGPHF(X);
 		buffer.ODIIJGLBHHF(Y);
@@ -38,28 +38,28 @@ public struct Position
 	}
 	public void WritePositionOffset(NetworkBuffer buffer)
 	{
-		buffer.IPKACDDIMGM();
+		buffer.Rewind();
 		buffer.ODIIJGLBHHF(78);
 		buffer.APJCDEAHLHN(X);
 		buffer.ODIIJGLBHHF(Y);
 	}
 	public void WritePositionScaled(NetworkBuffer buffer)
 	{
-		buffer.IPKACDDIMGM();
+		buffer.Rewind();
 		buffer.APJCDEAHLHN(93);
 		buffer.AEIIKPDGPHF(X);
 		buffer.ODIIJGLBHHF(Y);
 	}
 	public void WritePositionSwapped(NetworkBuffer buffer)
 	{
-		buffer.IPKACDDIMGM();
+		buffer.Rewind();
 		buffer.APJCDEAHLHN(37);
 		buffer.ODIIJGLBHHF(X);
 		buffer.AEIIKPDGPHF(Y);
 	}
 	public void WritePositionPrefixed(NetworkBuffer buffer)
 	{
-		buffer.PKIBDDNPLBP();
+		buffer.Rewind();
 		buffer.APJCDEAHLHN(51);
 		buffer.APJCDEAHLHN(X);
 		buffer.KDELCADJEHB(Y);
@@ -76,21 +76,21 @@ public struct Position
 	}
 	public void WritePositionBatched(NetworkBuffer buffer)
 	{
-		buffer.IPKACDDIMGM();
+		buffer.Rewind();
 		buffer.KDELCADJEHB(-998);
 		buffer.KDELCADJEHB(X);
 		buffer.KDELCADJEHB(Y);
 	}
 	public void WritePositionShifted(NetworkBuffer buffer)
 	{
-		buffer.IPKACDDIMGM();
+		buffer.Rewind();
 		buffer.AEIIKPDGPHF(15);
 		buffer.AEIIKPDGPHF(X);
 		buffer.PLCPKFPCCIH(Y);
 	}
 	public void WritePositionInverted(NetworkBuffer buffer)
 	{
-		buffer.PKIBDDNPLBP();
+		buffer.Rewind();
 		buffer.ODIIJGLBHHF(118);
 		buffer.ODIIJGLBHHF(X);
 		buffer.AEIIKPDGPHF(Y);
@@ -117,21 +117,21 @@ public struct Position
 	}
 	public void WritePositionAligned(NetworkBuffer buffer)
 	{
-		buffer.IPKACDDIMGM();
+		buffer.Rewind();
 		buffer.PLCPKFPCCIH(-40);
 		buffer.AEIIKPDGPHF(X);
 		buffer.ODIIJGLBHHF(Y);
 	}
 	public void WritePositionPadded(NetworkBuffer buffer)
 	{
-		buffer.IPKACDDIMGM();
+		buffer.Rewind();
 		buffer.PLCPKFPCCIH(-174);
 		buffer.AEIIKPDGPHF(X);
 		buffer.APJCDEAHLHN(Y);
 	}
 	public void WritePositionWrapped(NetworkBuffer buffer)
 	{
-		buffer.IPKACDDIMGM();
+		buffer.Rewind();
 		buffer.AEIIKPDGPHF(173);
 		buffer.APJCDEAHLHN(X);
 		buffer.AEIIKPDGPHF(Y);

@@ -4,7 +4,7 @@ public struct SyncPacket
 
     public void WriteKind01(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(106);
         buffer.KDELCADJEHB((int)Kind);
     }
@@ -16,14 +16,14 @@ public struct SyncPacket
 
     public void WriteKind03(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(-158);
         buffer.AEIIKPDGPHF((int)Kind);
     }
 
     public void WriteKind04(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(-173);
         buffer.KDELCADJEHB((int)Kind);
     }
@@ -45,7 +45,7 @@ public struct SyncPacket
 
     public void WriteKind08(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(73);
         buffer.AEIIKPDGPHF((int)Kind);
     }
@@ -62,28 +62,28 @@ public struct SyncPacket
 
     public void WriteKind11(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.KDELCADJEHB(67);
         buffer.AEIIKPDGPHF((int)Kind);
     }
 
     public void WriteKind12(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.KDELCADJEHB(172);
         buffer.KDELCADJEHB((int)Kind);
     }
 
     public void WriteKind13(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(91);
         buffer.AEIIKPDGPHF((int)Kind);
     }
 
     public void WriteKind14(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(-96);
         buffer.KDELCADJEHB((int)Kind);
     }
@@ -95,21 +95,21 @@ public struct SyncPacket
 
     public void WriteKind16(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(148);
         buffer.APJCDEAHLHN((int)Kind);
     }
 
     public void WriteKind17(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.KDELCADJEHB(87);
         buffer.KDELCADJEHB((int)Kind);
     }
 
     public void WriteKind18(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(-46);
         buffer.APJCDEAHLHN((int)Kind);
     }
@@ -121,21 +121,21 @@ public struct SyncPacket
 
     public void WriteKind20(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(29);
         buffer.KDELCADJEHB((int)Kind);
     }
 
     public void WriteKind21(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.KDELCADJEHB(195);
         buffer.KDELCADJEHB((int)Kind);
     }
 
     public void WriteKind22(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(57);
         buffer.APJCDEAHLHN((int)Kind);
     }
@@ -147,7 +147,7 @@ public struct SyncPacket
 
     public void WriteKind24(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(15);
         buffer.ODIIJGLBHHF((int)Kind);
     }
@@ -159,7 +159,7 @@ public struct SyncPacket
 
     public void WriteKind26(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(-123);
         buffer.APJCDEAHLHN((int)Kind);
     }
@@ -171,14 +171,14 @@ public struct SyncPacket
 
     public void WriteKind28(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(-116);
         buffer.AEIIKPDGPHF((int)Kind);
     }
 
     public void WriteKind29(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.KDELCADJEHB(-52);
         buffer.PLCPKFPCCIH((int)Kind);
     }
@@ -205,7 +205,7 @@ public struct SyncPacket
 
     public void WriteKind34(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(66);
         buffer.AEIIKPDGPHF((int)Kind);
     }
@@ -232,28 +232,28 @@ public struct SyncPacket
 
     public void WriteKind39(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(90);
         buffer.KDELCADJEHB((int)Kind);
     }
 
     public void WriteKind40(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(71);
         buffer.AEIIKPDGPHF((int)Kind);
     }
 
     public void WriteKind41(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(148);
         buffer.ODIIJGLBHHF((int)Kind);
     }
 
     public void WriteKind42(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(15);
         buffer.AEIIKPDGPHF((int)Kind);
     }
@@ -265,7 +265,7 @@ public struct SyncPacket
 
     public void WriteKind44(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(106);
         buffer.KDELCADJEHB((int)Kind);
     }
@@ -277,7 +277,7 @@ public struct SyncPacket
 
     public void WriteKind46(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(5);
         buffer.AEIIKPDGPHF((int)Kind);
     }
@@ -289,7 +289,7 @@ public struct SyncPacket
 
     public void WriteKind48(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.KDELCADJEHB(162);
         buffer.PLCPKFPCCIH((int)Kind);
     }
@@ -301,7 +301,7 @@ public struct SyncPacket
 
     public void WriteKind50(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.KDELCADJEHB(-138);
         buffer.KDELCADJEHB((int)Kind);
     }
@@ -313,14 +313,14 @@ public struct SyncPacket
 
     public void WriteKind52(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(160);
         buffer.PLCPKFPCCIH((int)Kind);
     }
 
     public void WriteKind53(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.KDELCADJEHB(17);
         buffer.KDELCADJEHB((int)Kind);
     }
@@ -342,7 +342,7 @@ public struct SyncPacket
 
     public void WriteKind57(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(189);
         buffer.ODIIJGLBHHF((int)Kind);
     }
@@ -354,7 +354,7 @@ public struct SyncPacket
 
     public void WriteKind59(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(-58);
         buffer.AEIIKPDGPHF((int)Kind);
     }
@@ -371,7 +371,7 @@ public struct SyncPacket
 
     public void WriteKind62(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(-34);
         buffer.AEIIKPDGPHF((int)Kind);
     }
@@ -388,7 +388,7 @@ public struct SyncPacket
 
     public void WriteKind65(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(-72);
         buffer.PLCPKFPCCIH((int)Kind);
     }
@@ -400,14 +400,14 @@ public struct SyncPacket
 
     public void WriteKind67(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(-54);
         buffer.KDELCADJEHB((int)Kind);
     }
 
     public void WriteKind68(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(114);
         buffer.PLCPKFPCCIH((int)Kind);
     }
@@ -449,77 +449,77 @@ public struct SyncPacket
 
     public void WriteKind76(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.KDELCADJEHB(1004);
         buffer.KDELCADJEHB((int)Kind);
     }
 
     public void WriteKind77(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.KDELCADJEHB(-156);
         buffer.KDELCADJEHB((int)Kind);
     }
 
     public void WriteKind78(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.KDELCADJEHB(75);
         buffer.ODIIJGLBHHF((int)Kind);
     }
 
     public void WriteKind79(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(-45);
         buffer.KDELCADJEHB((int)Kind);
     }
 
     public void WriteKind80(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(-35);
         buffer.AEIIKPDGPHF((int)Kind);
     }
 
     public void WriteKind81(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(-135);
         buffer.APJCDEAHLHN((int)Kind);
     }
 
     public void WriteKind82(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(-6);
         buffer.AEIIKPDGPHF((int)Kind);
     }
 
     public void WriteKind83(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(162);
         buffer.ODIIJGLBHHF((int)Kind);
     }
 
     public void WriteKind84(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.KDELCADJEHB(-162);
         buffer.ODIIJGLBHHF((int)Kind);
     }
 
     public void WriteKind85(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(-141);
         buffer.APJCDEAHLHN((int)Kind);
     }
 
     public void WriteKind86(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(186);
         buffer.APJCDEAHLHN((int)Kind);
     }
@@ -531,7 +531,7 @@ public struct SyncPacket
 
     public void WriteKind88(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(90);
         buffer.AEIIKPDGPHF((int)Kind);
     }
@@ -543,21 +543,21 @@ public struct SyncPacket
 
     public void WriteKind90(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(55);
         buffer.PLCPKFPCCIH((int)Kind);
     }
 
     public void WriteKind91(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(5);
         buffer.KDELCADJEHB((int)Kind);
     }
 
     public void WriteKind92(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(162);
         buffer.ODIIJGLBHHF((int)Kind);
     }

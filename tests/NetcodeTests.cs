@@ -66,7 +66,7 @@ public class NetcodeTests : GameTest, System.IDisposable
     {
         var b = new NetworkBuffer();
         var q = new Quaternion(0.1f, 0.2f, 0.3f, 0.9f);
-        int Tag() { b.IPKACDDIMGM(); return b.IIIOOFEFGJK(); }
+        int Tag() { b.Rewind(); return b.IIIOOFEFGJK(); }
 
         new Position { X = 3, Y = -7 }.WritePositionBatched(b);
         Assert.Equal(-998, Tag());
@@ -105,7 +105,7 @@ public class NetcodeTests : GameTest, System.IDisposable
         var pose = new PoseSnapshot(); pose.ReadPoseSnapshot(b);
         Assert.Equal((1, 6, new Vector3(1, 2, 3), q), (pose.Id, pose.Flags, pose.Position, pose.Rotation));
 
-        b.IPKACDDIMGM();
+        b.Rewind();
         new PlayerSnapshot { PosX = 1f, PosY = -0.5f, Rotation = q, IsGrounded = true }.WriteSnapshotBaseline(b, true);
         var state = new ForwardingCodec();
         state.Encoder.Entities = new System.Collections.Generic.List<IndexedValue<EntityBody>> { new IndexedValue<EntityBody>(3, new EntityBody {
@@ -113,7 +113,7 @@ public class NetcodeTests : GameTest, System.IDisposable
             IsStunned = true, StunTimeRemaining = 0.5f, TimeSinceJumpRequested = float.PositiveInfinity }) };
         state.Encoder.Sensors = new PlatformSnapshot[] { new PlatformSnapshot { DirectorTime = 2.5f } };
         state.WriteFlagged(b, true);
-        b.IPKACDDIMGM();
+        b.Rewind();
         var command = new PlayerSnapshot(); command.ReadSnapshotBaseline(b);
         Assert.Equal((1f, -0.5f, q, true, false), (command.PosX, command.PosY, command.Rotation, command.IsGrounded, command.IsCrouching));
         var read = new ForwardingCodec();
@@ -138,7 +138,7 @@ public class NetcodeTests : GameTest, System.IDisposable
     static void SendForward(UdpClient udp, int tick)
     {
         var b = new NetworkBuffer();
-        b.IPKACDDIMGM();
+        b.Rewind();
         b.KDELCADJEHB(-1000);
         b.KDELCADJEHB(tick);
         b.KDELCADJEHB(2);

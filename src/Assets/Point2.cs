@@ -5,7 +5,7 @@ public struct Point2
 
     public void SerializePoint(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(8);
         buffer.KDELCADJEHB(X);
         buffer.APJCDEAHLHN(Y);

@@ -23,7 +23,7 @@ public struct RecordState
 
     public void SerializeVariant01(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(110);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -57,7 +57,7 @@ public struct RecordState
 
     public void SerializeVariant02(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(158);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -75,7 +75,7 @@ public struct RecordState
 
     public void SerializeVariant03(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(21);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -85,7 +85,7 @@ public struct RecordState
 
     public void SerializeVariant04(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(-63);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -95,7 +95,7 @@ public struct RecordState
 
     public void SerializeVariant05(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(158);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -105,7 +105,7 @@ public struct RecordState
 
     public void SerializeVariant06(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.KDELCADJEHB(65);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -131,7 +131,7 @@ public struct RecordState
 
     public void SerializeVariant07(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(-167);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -141,7 +141,7 @@ public struct RecordState
 
     public void SerializeVariant08(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(-2);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -151,7 +151,7 @@ public struct RecordState
 
     public void SerializeVariant09(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(26);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -161,7 +161,7 @@ public struct RecordState
 
     public void SerializeVariant10(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(93);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -171,7 +171,7 @@ public struct RecordState
 
     public void SerializeVariant11(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(-182);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -181,7 +181,7 @@ public struct RecordState
 
     public void SerializeVariant12(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(140);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -191,7 +191,7 @@ public struct RecordState
 
     public void SerializeVariant13(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(-135);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -201,7 +201,7 @@ public struct RecordState
 
     public void SerializeVariant14(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(-58);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -211,7 +211,7 @@ public struct RecordState
 
     public void SerializeVariant15(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(-12);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -229,7 +229,7 @@ public struct RecordState
 
     public void SerializeVariant16(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(166);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -239,7 +239,7 @@ public struct RecordState
 
     public void SerializeVariant17(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(92);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -249,7 +249,7 @@ public struct RecordState
 
     public void SerializeVariant18(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(-147);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -259,7 +259,7 @@ public struct RecordState
 
     public void SerializeVariant19(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.KDELCADJEHB(-7);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -285,7 +285,7 @@ public struct RecordState
 
     public void SerializeVariant20(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(66);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -303,7 +303,7 @@ public struct RecordState
 
     public void SerializeVariant21(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(-45);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -313,7 +313,7 @@ public struct RecordState
 
     public void SerializeVariant22(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(-27);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -323,7 +323,7 @@ public struct RecordState
 
     public void SerializeVariant23(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(-40);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -333,7 +333,7 @@ public struct RecordState
 
     public void SerializeVariant24(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(-46);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -375,7 +375,7 @@ public struct RecordState
 
     public void SerializeVariant25(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(-158);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -385,7 +385,7 @@ public struct RecordState
 
     public void SerializeVariant26(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(-80);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -395,7 +395,7 @@ public struct RecordState
 
     public void SerializeVariant27(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.KDELCADJEHB(178);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -421,7 +421,7 @@ public struct RecordState
 
     public void SerializeVariant28(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(-17);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -431,7 +431,7 @@ public struct RecordState
 
     public void SerializeVariant29(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(-149);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -465,7 +465,7 @@ public struct RecordState
 
     public void SerializeVariant30(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.KDELCADJEHB(-100);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -475,7 +475,7 @@ public struct RecordState
 
     public void SerializeVariant31(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.KDELCADJEHB(119);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -485,7 +485,7 @@ public struct RecordState
 
     public void SerializeVariant32(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(-135);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -495,7 +495,7 @@ public struct RecordState
 
     public void SerializeVariant33(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(86);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -505,7 +505,7 @@ public struct RecordState
 
     public void SerializeVariant34(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(-93);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -515,7 +515,7 @@ public struct RecordState
 
     public void SerializeVariant35(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(-148);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -525,7 +525,7 @@ public struct RecordState
 
     public void SerializeVariant36(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(36);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -543,7 +543,7 @@ public struct RecordState
 
     public void SerializeVariant37(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(-45);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -553,7 +553,7 @@ public struct RecordState
 
     public void SerializeVariant38(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(-79);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -571,7 +571,7 @@ public struct RecordState
 
     public void SerializeVariant39(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.KDELCADJEHB(-108);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -581,7 +581,7 @@ public struct RecordState
 
     public void SerializeVariant40(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.KDELCADJEHB(1001);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
@@ -591,7 +591,7 @@ public struct RecordState
 
     public void SerializeVariant41(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(186);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -617,7 +617,7 @@ public struct RecordState
 
     public void SerializeVariant42(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(80);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -651,7 +651,7 @@ public struct RecordState
 
     public void SerializeVariant43(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.KDELCADJEHB(-88);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -669,7 +669,7 @@ public struct RecordState
 
     public void SerializeVariant44(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.KDELCADJEHB(-125);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -679,7 +679,7 @@ public struct RecordState
 
     public void SerializeVariant45(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.KDELCADJEHB(75);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
@@ -689,7 +689,7 @@ public struct RecordState
 
     public void SerializeVariant46(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(66);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);

@@ -34,14 +34,14 @@ public struct ValueCodec
 
     public void WriteValue01(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(8);
         buffer.GEGLIHBMALO(Text);
     }
 
     public void WriteValue02(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.KDELCADJEHB(1002);
         buffer.KKAGBCIDEFO(Text);
     }
@@ -53,7 +53,7 @@ public struct ValueCodec
 
     public void WriteValue03(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(65);
         buffer.KKAGBCIDEFO(Text);
     }
@@ -80,21 +80,21 @@ public struct ValueCodec
 
     public void WriteValue04(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(141);
         buffer.GEGLIHBMALO(Text);
     }
 
     public void WriteValue05(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(70);
         buffer.GEGLIHBMALO(Text);
     }
 
     public void WriteValue06(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(105);
         buffer.GEGLIHBMALO(Text);
     }
@@ -106,7 +106,7 @@ public struct ValueCodec
 
     public void WriteValue07(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.KDELCADJEHB(62);
         buffer.GEGLIHBMALO(Text);
     }
@@ -118,7 +118,7 @@ public struct ValueCodec
 
     public void WriteValue08(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.KDELCADJEHB(32);
         buffer.GEGLIHBMALO(Text);
     }
@@ -135,21 +135,21 @@ public struct ValueCodec
 
     public void WriteValue09(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(193);
         buffer.KKAGBCIDEFO(Text);
     }
 
     public void WriteValue10(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(-50);
         buffer.KKAGBCIDEFO(Text);
     }
 
     public void WriteValue11(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(54);
         buffer.KKAGBCIDEFO(Text);
     }
@@ -161,14 +161,14 @@ public struct ValueCodec
 
     public void WriteValue12(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(18);
         buffer.GEGLIHBMALO(Text);
     }
 
     public void WriteValue13(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(62);
         buffer.KKAGBCIDEFO(Text);
     }
@@ -185,7 +185,7 @@ public struct ValueCodec
 
     public void WriteValue14(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(-151);
         buffer.KKAGBCIDEFO(Text);
     }
@@ -197,7 +197,7 @@ public struct ValueCodec
 
     public void WriteValue15(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(-33);
         buffer.KKAGBCIDEFO(Text);
     }
@@ -209,14 +209,14 @@ public struct ValueCodec
 
     public void WriteValue16(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(169);
         buffer.GEGLIHBMALO(Text);
     }
 
     public void WriteValue17(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.PLCPKFPCCIH(-164);
         buffer.GEGLIHBMALO(Text);
     }
@@ -233,14 +233,14 @@ public struct ValueCodec
 
     public void WriteValue18(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(92);
         buffer.KKAGBCIDEFO(Text);
     }
 
     public void WriteValue19(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.APJCDEAHLHN(-5);
         buffer.KKAGBCIDEFO(Text);
     }
@@ -257,7 +257,7 @@ public struct ValueCodec
 
     public void WriteValue20(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(-114);
         buffer.KKAGBCIDEFO(Text);
     }
@@ -279,14 +279,14 @@ public struct ValueCodec
 
     public void WriteValue21(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(-35);
         buffer.GEGLIHBMALO(Text);
     }
 
     public void WriteValue22(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.KDELCADJEHB(-65);
         buffer.KKAGBCIDEFO(Text);
     }
@@ -298,14 +298,14 @@ public struct ValueCodec
 
     public void WriteValue23(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
+        buffer.Rewind();
         buffer.AEIIKPDGPHF(98);
         buffer.KKAGBCIDEFO(Text);
     }
 
     public void WriteValue24(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
+        buffer.Rewind();
         buffer.ODIIJGLBHHF(137);
         buffer.GEGLIHBMALO(Text);
     }

@@ -11,7 +11,7 @@ public struct SlotState
   }
   public void WriteSlotStateTagged(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
+    buffer.Rewind();
     buffer.KDELCADJEHB(-163);
     buffer.KDELCADJEHB(Slot);
     buffer.KMEGNFHALKP(Active);
@@ -23,14 +23,14 @@ public struct SlotState
   }
   public void WriteSlotStateShort(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
+    buffer.Rewind();
     buffer.KDELCADJEHB(-40);
     buffer.KDELCADJEHB(Slot);
     buffer.BHJOGJIDHBK(Active);
   }
   public void WriteSlotStateWithCount(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
+    buffer.Rewind();
     buffer.KDELCADJEHB(-56);
     buffer.AEIIKPDGPHF(Slot);
     buffer.BHJOGJIDHBK(Active);
@@ -47,7 +47,7 @@ public struct SlotState
   }
   public void WriteSlotStateWithHeader(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
+    buffer.Rewind();
     buffer.ODIIJGLBHHF(-153);
     buffer.APJCDEAHLHN(Slot);
     buffer.BHJOGJIDHBK(Active);
@@ -74,35 +74,35 @@ public struct SlotState
   }
   public void WriteSlotStateIndexed(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
+    buffer.Rewind();
     buffer.KDELCADJEHB(-86);
     buffer.PLCPKFPCCIH(Slot);
     buffer.KMEGNFHALKP(Active);
   }
   public void WriteSlotStateSized(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
+    buffer.Rewind();
     buffer.KDELCADJEHB(-168);
     buffer.KDELCADJEHB(Slot);
     buffer.KMEGNFHALKP(Active);
   }
   public void WriteSlotStateDelta(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
+    buffer.Rewind();
     buffer.AEIIKPDGPHF(-19);
     buffer.PLCPKFPCCIH(Slot);
     buffer.KMEGNFHALKP(Active);
   }
   public void WriteSlotStateFull(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
+    buffer.Rewind();
     buffer.KDELCADJEHB(1005);
     buffer.KDELCADJEHB(Slot);
     buffer.BHJOGJIDHBK(Active);
   }
   public void WriteSlotStatePadded(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
+    buffer.Rewind();
     buffer.AEIIKPDGPHF(199);
     buffer.APJCDEAHLHN(Slot);
     buffer.KMEGNFHALKP(Active);
@@ -119,7 +119,7 @@ public struct SlotState
   }
   public void WriteSlotStateOffset(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
+    buffer.Rewind();
     buffer.APJCDEAHLHN(-64);
     buffer.APJCDEAHLHN(Slot);
     buffer.BHJOGJIDHBK(Active);
@@ -131,7 +131,7 @@ public struct SlotState
   }
   public void WriteSlotStateNested(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
+    buffer.Rewind();
     buffer.APJCDEAHLHN(-33);
     buffer.ODIIJGLBHHF(Slot);
     buffer.KMEGNFHALKP(Active);
@@ -143,14 +143,14 @@ public struct SlotState
   }
   public void WriteSlotStateAligned(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
+    buffer.Rewind();
     buffer.KDELCADJEHB(-91);
     buffer.AEIIKPDGPHF(Slot);
     buffer.KMEGNFHALKP(Active);
   }
   public void WriteSlotStateTrailer(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
+    buffer.Rewind();
     buffer.AEIIKPDGPHF(-54);
     buffer.AEIIKPDGPHF(Slot);
     buffer.KMEGNFHALKP(Active);
@@ -162,14 +162,14 @@ public struct SlotState
   }
   public void WriteSlotStatePrefixed(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
+    buffer.Rewind();
     buffer.ODIIJGLBHHF(-140);
     buffer.ODIIJGLBHHF(Slot);
     buffer.KMEGNFHALKP(Active);
   }
   public void WriteSlotStateMarked(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
+    buffer.Rewind();
     buffer.ODIIJGLBHHF(95);
     buffer.APJCDEAHLHN(Slot);
     buffer.KMEGNFHALKP(Active);
@@ -186,21 +186,21 @@ public struct SlotState
   }
   public void WriteSlotStateBlock(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
+    buffer.Rewind();
     buffer.PLCPKFPCCIH(132);
     buffer.ODIIJGLBHHF(Slot);
     buffer.BHJOGJIDHBK(Active);
   }
   public void WriteSlotStateRecord(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
+    buffer.Rewind();
     buffer.PLCPKFPCCIH(189);
     buffer.KDELCADJEHB(Slot);
     buffer.BHJOGJIDHBK(Active);
   }
   public void WriteSlotStateGuarded(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
+    buffer.Rewind();
     buffer.KDELCADJEHB(44);
     buffer.APJCDEAHLHN(Slot);
     buffer.KMEGNFHALKP(Active);
@@ -212,7 +212,7 @@ public struct SlotState
   }
   public void WriteSlotStateWrapped(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
+    buffer.Rewind();
     buffer.PLCPKFPCCIH(-52);
     buffer.PLCPKFPCCIH(Slot);
     buffer.BHJOGJIDHBK(Active);
@@ -229,28 +229,28 @@ public struct SlotState
   }
   public void WriteSlotStateLinked(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
+    buffer.Rewind();
     buffer.PLCPKFPCCIH(-90);
     buffer.KDELCADJEHB(Slot);
     buffer.KMEGNFHALKP(Active);
   }
   public void WriteSlotStateCounted(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
+    buffer.Rewind();
     buffer.KDELCADJEHB(96);
     buffer.PLCPKFPCCIH(Slot);
     buffer.BHJOGJIDHBK(Active);
   }
   public void WriteSlotStateEscaped(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
+    buffer.Rewind();
     buffer.APJCDEAHLHN(-158);
     buffer.ODIIJGLBHHF(Slot);
     buffer.BHJOGJIDHBK(Active);
   }
   public void WriteSlotStateSwapped(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
+    buffer.Rewind();
     buffer.KDELCADJEHB(-88);
     buffer.KDELCADJEHB(Slot);
     buffer.KMEGNFHALKP(Active);
@@ -272,14 +272,14 @@ public struct SlotState
   }
   public void WriteSlotStateGrouped(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
+    buffer.Rewind();
     buffer.KDELCADJEHB(76);
     buffer.KDELCADJEHB(Slot);
     buffer.BHJOGJIDHBK(Active);
   }
   public void WriteSlotStateFinal(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
+    buffer.Rewind();
     buffer.AEIIKPDGPHF(189);
     buffer.AEIIKPDGPHF(Slot);
     buffer.KMEGNFHALKP(Active);
@@ -293,7 +293,7 @@ public struct PoseSnapshot
   public UnityEngine.Quaternion Rotation;
   public void WritePoseSnapshotTagged(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
+    buffer.Rewind();
     buffer.ODIIJGLBHHF(-76);
     buffer.KDELCADJEHB(Id);
     buffer.AEIIKPDGPHF(Flags);
@@ -302,7 +302,7 @@ public struct PoseSnapshot
   }
   public void WritePoseSnapshotShort(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
+    buffer.Rewind();
     buffer.ODIIJGLBHHF(-177);
     buffer.AEIIKPDGPHF(Id);
     buffer.PLCPKFPCCIH(Flags);
@@ -311,7 +311,7 @@ public struct PoseSnapshot
   }
   public void WritePoseSnapshotPrefixed(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
+    buffer.Rewind();
     buffer.ODIIJGLBHHF(130);
     buffer.APJCDEAHLHN(Id);
     buffer.APJCDEAHLHN(Flags);
@@ -320,7 +320,7 @@ public struct PoseSnapshot
   }
   public void WritePoseSnapshotHeader(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
+    buffer.Rewind();
     buffer.PLCPKFPCCIH(63);
     buffer.AEIIKPDGPHF(Id);
     buffer.APJCDEAHLHN(Flags);
@@ -329,7 +329,7 @@ public struct PoseSnapshot
   }
   public void WritePoseSnapshotMarked(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
+    buffer.Rewind();
     buffer.ODIIJGLBHHF(61);
     buffer.APJCDEAHLHN(Id);
     buffer.KDELCADJEHB(Flags);
@@ -352,7 +352,7 @@ public struct PoseSnapshot
   }
   public void WritePoseSnapshotFull(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
+    buffer.Rewind();
     buffer.KDELCADJEHB(1006);
     buffer.KDELCADJEHB(Id);
     buffer.KDELCADJEHB(Flags);
@@ -375,7 +375,7 @@ public struct PoseSnapshot
   }
   public void WritePoseSnapshotIndexed(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
+    buffer.Rewind();
     buffer.ODIIJGLBHHF(143);
     buffer.ODIIJGLBHHF(Id);
     buffer.KDELCADJEHB(Flags);
@@ -384,7 +384,7 @@ public struct PoseSnapshot
   }
   public void WritePoseSnapshotSized(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
+    buffer.Rewind();
     buffer.PLCPKFPCCIH(138);
     buffer.KDELCADJEHB(Id);
     buffer.PLCPKFPCCIH(Flags);
@@ -393,7 +393,7 @@ public struct PoseSnapshot
   }
   public void WritePoseSnapshotDelta(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
+    buffer.Rewind();
     buffer.AEIIKPDGPHF(86);
     buffer.PLCPKFPCCIH(Id);
     buffer.PLCPKFPCCIH(Flags);
@@ -402,7 +402,7 @@ public struct PoseSnapshot
   }
   public void WritePoseSnapshotNested(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
+    buffer.Rewind();
     buffer.ODIIJGLBHHF(118);
     buffer.PLCPKFPCCIH(Id);
     buffer.KDELCADJEHB(Flags);
@@ -418,7 +418,7 @@ public struct PoseSnapshot
   }
   public void WritePoseSnapshotBlock(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
+    buffer.Rewind();
     buffer.ODIIJGLBHHF(122);
     buffer.APJCDEAHLHN(Id);
     buffer.PLCPKFPCCIH(Flags);
@@ -434,7 +434,7 @@ public struct PoseSnapshot
   }
   public void WritePoseSnapshotWrapped(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
+    buffer.Rewind();
     buffer.APJCDEAHLHN(-164);
     buffer.AEIIKPDGPHF(Id);
     buffer.APJCDEAHLHN(Flags);
@@ -450,7 +450,7 @@ public struct PoseSnapshot
   }
   public void WritePoseSnapshotGuarded(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
+    buffer.Rewind();
     buffer.PLCPKFPCCIH(-70);
     buffer.ODIIJGLBHHF(Id);
     buffer.AEIIKPDGPHF(Flags);
@@ -459,7 +459,7 @@ public struct PoseSnapshot
   }
   public void WritePoseSnapshotOffset(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
+    buffer.Rewind();
     buffer.AEIIKPDGPHF(43);
     buffer.PLCPKFPCCIH(Id);
     buffer.ODIIJGLBHHF(Flags);
@@ -468,7 +468,7 @@ public struct PoseSnapshot
   }
   public void WritePoseSnapshotTrailer(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
+    buffer.Rewind();
     buffer.ODIIJGLBHHF(-51);
     buffer.AEIIKPDGPHF(Id);
     buffer.ODIIJGLBHHF(Flags);

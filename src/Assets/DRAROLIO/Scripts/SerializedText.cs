@@ -4,7 +4,7 @@ public struct SerializedText
 
 	public void WriteBlockText(NetworkBuffer buffer)
 	{
-		buffer.CBCCEBKLNJJ();
+		buffer.Rewind();
 		buffer.ODIIJGLBHHF(-156);
 		buffer.GEGLIHBMALO(Text);
 	}
@@ -26,7 +26,7 @@ public struct SerializedText
 
 	public void WriteBlockTextAlt(NetworkBuffer buffer)
 	{
-		buffer.CBCCEBKLNJJ();
+		buffer.Rewind();
 		buffer.AEIIKPDGPHF(141);
 		buffer.KKAGBCIDEFO(Text);
 	}
@@ -43,7 +43,7 @@ public struct SerializedText
 
 	public void WriteTextWithSize(NetworkBuffer buffer)
 	{
-		buffer.PKIBDDNPLBP();
+		buffer.Rewind();
 		buffer.ODIIJGLBHHF(-199);
 		buffer.KKAGBCIDEFO(Text);
 	}
@@ -60,7 +60,7 @@ public struct SerializedText
 
 	public void WriteTextWithLimit(NetworkBuffer buffer)
 	{
-		buffer.IPKACDDIMGM();
+		buffer.Rewind();
 		buffer.KDELCADJEHB(1000);
 		buffer.KKAGBCIDEFO(Text);
 	}
@@ -72,14 +72,14 @@ public struct SerializedText
 
 	public void WriteTextAfterMarker(NetworkBuffer buffer)
 	{
-		buffer.PKIBDDNPLBP();
+		buffer.Rewind();
 		buffer.KDELCADJEHB(-133);
 		buffer.KKAGBCIDEFO(Text);
 	}
 
 	public void WriteBlockTextB(NetworkBuffer buffer)
 	{
-		buffer.CBCCEBKLNJJ();
+		buffer.Rewind();
 		buffer.ODIIJGLBHHF(60);
 		buffer.GEGLIHBMALO(Text);
 	}
@@ -91,14 +91,14 @@ public struct SerializedText
 
 	public void WriteBlockTextC(NetworkBuffer buffer)
 	{
-		buffer.CBCCEBKLNJJ();
+		buffer.Rewind();
 		buffer.ODIIJGLBHHF(-31);
 		buffer.GEGLIHBMALO(Text);
 	}
 
 	public void WriteAlignedText(NetworkBuffer buffer)
 	{
-		buffer.IPKACDDIMGM();
+		buffer.Rewind();
 		buffer.AEIIKPDGPHF(-38);
 		buffer.GEGLIHBMALO(Text);
 	}

@@ -9,7 +9,7 @@ public struct SyncSnapshot
 
    public void WriteState01(NetworkBuffer buffer)
    {
-      buffer.IPKACDDIMGM();
+      buffer.Rewind();
       buffer.PLCPKFPCCIH(-89);
       buffer.KDELCADJEHB(Id);
       buffer.ODIIJGLBHHF(Slot);
@@ -27,7 +27,7 @@ public struct SyncSnapshot
 
    public void WriteState03(NetworkBuffer buffer)
    {
-      buffer.CBCCEBKLNJJ();
+      buffer.Rewind();
       buffer.PLCPKFPCCIH(93);
       buffer.KDELCADJEHB(Id);
       buffer.APJCDEAHLHN(Slot);
@@ -37,7 +37,7 @@ public struct SyncSnapshot
 
    public void WriteState04(NetworkBuffer buffer)
    {
-      buffer.IPKACDDIMGM();
+      buffer.Rewind();
       buffer.AEIIKPDGPHF(35);
       buffer.KDELCADJEHB(Id);
       buffer.PLCPKFPCCIH(Slot);
@@ -47,7 +47,7 @@ public struct SyncSnapshot
 
    public void WriteState05(NetworkBuffer buffer)
    {
-      buffer.IPKACDDIMGM();
+      buffer.Rewind();
       buffer.ODIIJGLBHHF(-4);
       buffer.PLCPKFPCCIH(Id);
       buffer.ODIIJGLBHHF(Slot);
@@ -57,7 +57,7 @@ public struct SyncSnapshot
 
    public void WriteState06(NetworkBuffer buffer)
    {
-      buffer.PKIBDDNPLBP();
+      buffer.Rewind();
       buffer.KDELCADJEHB(-89);
       buffer.AEIIKPDGPHF(Id);
       buffer.ODIIJGLBHHF(Slot);
@@ -67,7 +67,7 @@ public struct SyncSnapshot
 
    public void WriteState07(NetworkBuffer buffer)
    {
-      buffer.IPKACDDIMGM();
+      buffer.Rewind();
       buffer.ODIIJGLBHHF(79);
       buffer.ODIIJGLBHHF(Id);
       buffer.AEIIKPDGPHF(Slot);
@@ -77,7 +77,7 @@ public struct SyncSnapshot
 
    public void WriteState08(NetworkBuffer buffer)
    {
-      buffer.IPKACDDIMGM();
+      buffer.Rewind();
       buffer.KDELCADJEHB(22);
       buffer.KDELCADJEHB(Id);
       buffer.KDELCADJEHB(Slot);
@@ -95,7 +95,7 @@ public struct SyncSnapshot
 
    public void WriteState10(NetworkBuffer buffer)
    {
-      buffer.CBCCEBKLNJJ();
+      buffer.Rewind();
       buffer.APJCDEAHLHN(65);
       buffer.APJCDEAHLHN(Id);
       buffer.AEIIKPDGPHF(Slot);
@@ -105,7 +105,7 @@ public struct SyncSnapshot
 
    public void WriteState11(NetworkBuffer buffer)
    {
-      buffer.PKIBDDNPLBP();
+      buffer.Rewind();
       buffer.ODIIJGLBHHF(89);
       buffer.ODIIJGLBHHF(Id);
       buffer.KDELCADJEHB(Slot);
@@ -115,7 +115,7 @@ public struct SyncSnapshot
 
    public void WriteState12(NetworkBuffer buffer)
    {
-      buffer.PKIBDDNPLBP();
+      buffer.Rewind();
       buffer.ODIIJGLBHHF(-56);
       buffer.APJCDEAHLHN(Id);
       buffer.ODIIJGLBHHF(Slot);
@@ -149,7 +149,7 @@ public struct SyncSnapshot
 
    public void WriteState16(NetworkBuffer buffer)
    {
-      buffer.PKIBDDNPLBP();
+      buffer.Rewind();
       buffer.APJCDEAHLHN(-52);
       buffer.APJCDEAHLHN(Id);
       buffer.PLCPKFPCCIH(Slot);
@@ -175,7 +175,7 @@ public struct SyncSnapshot
 
    public void WriteState19(NetworkBuffer buffer)
    {
-      buffer.PKIBDDNPLBP();
+      buffer.Rewind();
       buffer.AEIIKPDGPHF(58);
       buffer.APJCDEAHLHN(Id);
       buffer.APJCDEAHLHN(Slot);
@@ -193,7 +193,7 @@ public struct SyncSnapshot
 
    public void WriteState21(NetworkBuffer buffer)
    {
-      buffer.CBCCEBKLNJJ();
+      buffer.Rewind();
       buffer.KDELCADJEHB(-96);
       buffer.APJCDEAHLHN(Id);
       buffer.KDELCADJEHB(Slot);
@@ -219,7 +219,7 @@ public struct SyncSnapshot
 
    public void WriteState24(NetworkBuffer buffer)
    {
-       buffer.PKIBDDNPLBP();
+       buffer.Rewind();
        buffer.APJCDEAHLHN(135);
        buffer.ODIIJGLBHHF(Id);
        buffer.PLCPKFPCCIH(Slot);
@@ -229,7 +229,7 @@ public struct SyncSnapshot
 
    public void WriteState25(NetworkBuffer buffer)
    {
-       buffer.CBCCEBKLNJJ();
+       buffer.Rewind();
        buffer.PLCPKFPCCIH(-87);
        buffer.ODIIJGLBHHF(Id);
        buffer.PLCPKFPCCIH(Slot);
@@ -239,7 +239,7 @@ public struct SyncSnapshot
 
    public void WriteState26(NetworkBuffer buffer)
    {
-       buffer.CBCCEBKLNJJ();
+       buffer.Rewind();
        buffer.PLCPKFPCCIH(166);
        buffer.AEIIKPDGPHF(Id);
        buffer.APJCDEAHLHN(Slot);
@@ -257,7 +257,7 @@ public struct SyncSnapshot
 
    public void WriteState28(NetworkBuffer buffer)
    {
-       buffer.PKIBDDNPLBP();
+       buffer.Rewind();
        buffer.APJCDEAHLHN(44);
        buffer.APJCDEAHLHN(Id);
        buffer.PLCPKFPCCIH(Slot);
@@ -267,7 +267,7 @@ public struct SyncSnapshot
 
    public void WriteState29(NetworkBuffer buffer)
    {
-       buffer.IPKACDDIMGM();
+       buffer.Rewind();
        buffer.APJCDEAHLHN(123);
        buffer.ODIIJGLBHHF(Id);
        buffer.AEIIKPDGPHF(Slot);
@@ -284,7 +284,7 @@ public struct SyncSnapshot
 
    public void WriteState31(NetworkBuffer buffer)
    {
-       buffer.IPKACDDIMGM();
+       buffer.Rewind();
        buffer.PLCPKFPCCIH(-91);
        buffer.AEIIKPDGPHF(Id);
        buffer.KDELCADJEHB(Slot);
@@ -302,7 +302,7 @@ public struct SyncSnapshot
 
    public void WriteState33(NetworkBuffer buffer)
    {
-       buffer.CBCCEBKLNJJ();
+       buffer.Rewind();
        buffer.PLCPKFPCCIH(7);
        buffer.APJCDEAHLHN(Id);
        buffer.AEIIKPDGPHF(Slot);
@@ -312,7 +312,7 @@ public struct SyncSnapshot
 
    public void WriteState34(NetworkBuffer buffer)
    {
-       buffer.CBCCEBKLNJJ();
+       buffer.Rewind();
        buffer.ODIIJGLBHHF(146);
        buffer.AEIIKPDGPHF(Id);
        buffer.APJCDEAHLHN(Slot);
@@ -322,7 +322,7 @@ public struct SyncSnapshot
 
    public void WriteState35(NetworkBuffer buffer)
    {
-       buffer.PKIBDDNPLBP();
+       buffer.Rewind();
        buffer.ODIIJGLBHHF(101);
        buffer.APJCDEAHLHN(Id);
        buffer.PLCPKFPCCIH(Slot);
@@ -332,7 +332,7 @@ public struct SyncSnapshot
 
    public void WriteState36(NetworkBuffer buffer)
    {
-       buffer.CBCCEBKLNJJ();
+       buffer.Rewind();
        buffer.APJCDEAHLHN(-162);
        buffer.ODIIJGLBHHF(Id);
        buffer.ODIIJGLBHHF(Slot);
@@ -342,7 +342,7 @@ public struct SyncSnapshot
 
    public void WriteState37(NetworkBuffer buffer)
    {
-       buffer.PKIBDDNPLBP();
+       buffer.Rewind();
        buffer.ODIIJGLBHHF(-165);
        buffer.KDELCADJEHB(Id);
        buffer.ODIIJGLBHHF(Slot);
@@ -352,7 +352,7 @@ public struct SyncSnapshot
 
    public void WriteState38(NetworkBuffer buffer)
    {
-       buffer.CBCCEBKLNJJ();
+       buffer.Rewind();
        buffer.APJCDEAHLHN(143);
        buffer.ODIIJGLBHHF(Id);
        buffer.KDELCADJEHB(Slot);
@@ -362,7 +362,7 @@ public struct SyncSnapshot
 
    public void WriteState39(NetworkBuffer buffer)
    {
-       buffer.PKIBDDNPLBP();
+       buffer.Rewind();
        buffer.KDELCADJEHB(111);
        buffer.ODIIJGLBHHF(Id);
        buffer.PLCPKFPCCIH(Slot);
@@ -380,7 +380,7 @@ public struct SyncSnapshot
 
    public void WriteState41(NetworkBuffer buffer)
    {
-       buffer.PKIBDDNPLBP();
+       buffer.Rewind();
        buffer.AEIIKPDGPHF(-178);
        buffer.PLCPKFPCCIH(Id);
        buffer.APJCDEAHLHN(Slot);
@@ -406,7 +406,7 @@ public struct SyncSnapshot
 
    public void WriteState44(NetworkBuffer buffer)
    {
-       buffer.IPKACDDIMGM();
+       buffer.Rewind();
        buffer.ODIIJGLBHHF(184);
        buffer.ODIIJGLBHHF(Id);
        buffer.KDELCADJEHB(Slot);
@@ -424,7 +424,7 @@ public struct SyncSnapshot
 
    public void WriteState46(NetworkBuffer buffer)
    {
-       buffer.IPKACDDIMGM();
+       buffer.Rewind();
        buffer.KDELCADJEHB(85);
        buffer.KDELCADJEHB(Id);
        buffer.APJCDEAHLHN(Slot);
@@ -434,7 +434,7 @@ public struct SyncSnapshot
 
    public void WriteState47(NetworkBuffer buffer)
    {
-       buffer.PKIBDDNPLBP();
+       buffer.Rewind();
        buffer.AEIIKPDGPHF(-84);
        buffer.KDELCADJEHB(Id);
        buffer.AEIIKPDGPHF(Slot);
@@ -468,7 +468,7 @@ public struct SyncSnapshot
 
    public void WriteState51(NetworkBuffer buffer)
    {
-       buffer.IPKACDDIMGM();
+       buffer.Rewind();
        buffer.PLCPKFPCCIH(-156);
        buffer.APJCDEAHLHN(Id);
        buffer.APJCDEAHLHN(Slot);
@@ -534,7 +534,7 @@ public struct SyncSnapshot
 
    public void WriteState59(NetworkBuffer buffer)
    {
-       buffer.IPKACDDIMGM();
+       buffer.Rewind();
        buffer.PLCPKFPCCIH(-133);
        buffer.PLCPKFPCCIH(Id);
        buffer.ODIIJGLBHHF(Slot);
@@ -544,7 +544,7 @@ public struct SyncSnapshot
 
    public void WriteState60(NetworkBuffer buffer)
    {
-       buffer.CBCCEBKLNJJ();
+       buffer.Rewind();
        buffer.KDELCADJEHB(181);
        buffer.KDELCADJEHB(Id);
        buffer.PLCPKFPCCIH(Slot);
@@ -554,7 +554,7 @@ public struct SyncSnapshot
 
    public void WriteState61(NetworkBuffer buffer)
    {
-       buffer.IPKACDDIMGM();
+       buffer.Rewind();
        buffer.PLCPKFPCCIH(156);
        buffer.AEIIKPDGPHF(Id);
        buffer.AEIIKPDGPHF(Slot);
@@ -564,7 +564,7 @@ public struct SyncSnapshot
 
    public void WriteState62(NetworkBuffer buffer)
    {
-       buffer.PKIBDDNPLBP();
+       buffer.Rewind();
        buffer.KDELCADJEHB(-178);
        buffer.AEIIKPDGPHF(Id);
        buffer.PLCPKFPCCIH(Slot);
@@ -574,7 +574,7 @@ public struct SyncSnapshot
 
    public void WriteState63(NetworkBuffer buffer)
    {
-       buffer.IPKACDDIMGM();
+       buffer.Rewind();
        buffer.KDELCADJEHB(1007);
        buffer.KDELCADJEHB(Id);
        buffer.KDELCADJEHB(Slot);
@@ -600,7 +600,7 @@ public struct SyncSnapshot
 
    public void WriteState66(NetworkBuffer buffer)
    {
-       buffer.IPKACDDIMGM();
+       buffer.Rewind();
        buffer.AEIIKPDGPHF(-175);
        buffer.PLCPKFPCCIH(Id);
        buffer.PLCPKFPCCIH(Slot);
@@ -666,7 +666,7 @@ public struct SyncSnapshot
 
    public void WriteState74(NetworkBuffer buffer)
    {
-       buffer.CBCCEBKLNJJ();
+       buffer.Rewind();
        buffer.PLCPKFPCCIH(41);
        buffer.APJCDEAHLHN(Id);
        buffer.PLCPKFPCCIH(Slot);
@@ -676,7 +676,7 @@ public struct SyncSnapshot
 
    public void WriteState75(NetworkBuffer buffer)
    {
-       buffer.PKIBDDNPLBP();
+       buffer.Rewind();
        buffer.AEIIKPDGPHF(24);
        buffer.AEIIKPDGPHF(Id);
        buffer.APJCDEAHLHN(Slot);
@@ -686,7 +686,7 @@ public struct SyncSnapshot
 
    public void WriteState76(NetworkBuffer buffer)
    {
-       buffer.IPKACDDIMGM();
+       buffer.Rewind();
        buffer.AEIIKPDGPHF(44);
        buffer.KDELCADJEHB(Id);
        buffer.ODIIJGLBHHF(Slot);
@@ -712,7 +712,7 @@ public struct SyncSnapshot
 
    public void WriteState79(NetworkBuffer buffer)
    {
-       buffer.CBCCEBKLNJJ();
+       buffer.Rewind();
        buffer.AEIIKPDGPHF(157);
        buffer.AEIIKPDGPHF(Id);
        buffer.PLCPKFPCCIH(Slot);
@@ -722,7 +722,7 @@ public struct SyncSnapshot
 
    public void WriteState80(NetworkBuffer buffer)
    {
-       buffer.CBCCEBKLNJJ();
+       buffer.Rewind();
        buffer.KDELCADJEHB(158);
        buffer.KDELCADJEHB(Id);
        buffer.KDELCADJEHB(Slot);
@@ -732,7 +732,7 @@ public struct SyncSnapshot
 
    public void WriteState81(NetworkBuffer buffer)
    {
-       buffer.IPKACDDIMGM();
+       buffer.Rewind();
        buffer.KDELCADJEHB(-33);
        buffer.PLCPKFPCCIH(Id);
        buffer.KDELCADJEHB(Slot);
@@ -742,7 +742,7 @@ public struct SyncSnapshot
 
    public void WriteState82(NetworkBuffer buffer)
    {
-       buffer.CBCCEBKLNJJ();
+       buffer.Rewind();
        buffer.APJCDEAHLHN(51);
        buffer.PLCPKFPCCIH(Id);
        buffer.PLCPKFPCCIH(Slot);

@@ -101,7 +101,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
 
     public override void OnData(int connectionId, int channelId, int receivedSize)
     {
-      SessionContext.CurrentSession.NetBuffer.IPKACDDIMGM();
+      SessionContext.CurrentSession.NetBuffer.Rewind();
 
       int nmId = SessionContext.CurrentSession.NetBuffer.IIIOOFEFGJK();
       if (nmId >= 0)
@@ -192,7 +192,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
           {
             if (us.Index == request.X)
             {
-              Session.NetBuffer.IPKACDDIMGM();
+              Session.NetBuffer.Rewind();
               Session.NetBuffer.KDELCADJEHB(PlayerCommandsMessageId);
               Session.NetBuffer.KDELCADJEHB(request.Y);
               Session.NetBuffer.KDELCADJEHB(us.Index);
@@ -622,7 +622,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
 
     private static void PackData(NetworkBuffer buffer, PC playerCommand, int commandTick, bool sendToServer)
     {
-      buffer.IPKACDDIMGM();
+      buffer.Rewind();
       buffer.KDELCADJEHB(PlayerCommandsMessageId);
       buffer.KDELCADJEHB(commandTick);
       buffer.KDELCADJEHB(playerCommand.GetId());
@@ -632,7 +632,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
     private static void PackData(NetworkBuffer buffer, ref TickSlot<CMD, WS> frame, int commandTick, bool sendToServer)
     {
       const int msgId = GlobalStateMessageId;
-      buffer.IPKACDDIMGM();
+      buffer.Rewind();
       buffer.KDELCADJEHB(msgId);
       buffer.KDELCADJEHB(commandTick);
       int iciCount = frame.ANKJCGAHABL.Entries.Count;

@@ -4,7 +4,7 @@ using System.Text;
 using UnityEngine;
 
 /// <summary>
-/// The bytes of one message. Writers append at the cursor, readers read from it, and the begin calls put the cursor
+/// The bytes of one message. Writers append at the cursor, readers read from it, and Rewind puts the cursor
 /// back at the start (to write a new message, or to read the one just received). Every int writer writes what the
 /// int reader reads, and so on for each kind: little-endian ints and floats, one byte per bool, UTF-8 strings after
 /// their length (-1 for null), vectors and quaternions as their floats.
@@ -15,9 +15,7 @@ public class NetworkBuffer
     public int Length;
     public int Cursor;
 
-    public void IPKACDDIMGM() { Cursor = 0; }
-    public void CBCCEBKLNJJ() { Cursor = 0; }
-    public void PKIBDDNPLBP() { Cursor = 0; }
+    public void Rewind() { Cursor = 0; }
 
     private Span<byte> Take(int count)
     {
