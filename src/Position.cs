@@ -5,150 +5,150 @@ public struct Position
 	public void WritePosition(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.AEIIKPDGPHF(-143);
-		buffer.ODIIJGLBHHF(X);
-		buffer.PLCPKFPCCIH(Y);
+		buffer.WriteInt(-143);
+		buffer.WriteInt(X);
+		buffer.WriteInt(Y);
 	}
 	public void ReadPosition(NetworkBuffer buffer)
 	{
-		X = buffer.IIIOOFEFGJK();
-		Y = buffer.IIIOOFEFGJK();
+		X = buffer.ReadInt();
+		Y = buffer.ReadInt();
 	}
 	public void ReadPositionFromStream(NetworkBuffer buffer)
 	{
-		X = buffer.IIIOOFEFGJK();
-		Y = buffer.IIIOOFEFGJK();
+		X = buffer.ReadInt();
+		Y = buffer.ReadInt();
 	}
 	public void WritePositionTagged(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.AEIIKPDGPHF(-196);
-		buffer.AEIIKPDGPHF(X);
-		buffer.ODIIJGLBHHF(Y);
+		buffer.WriteInt(-196);
+		buffer.WriteInt(X);
+		buffer.WriteInt(Y);
 	}
 	public void ReadPositionRaw(NetworkBuffer buffer)
 	{
-		X = buffer.IIIOOFEFGJK();
-		Y = buffer.IIIOOFEFGJK();
+		X = buffer.ReadInt();
+		Y = buffer.ReadInt();
 	}
 	public void ReadPositionBuffered(NetworkBuffer buffer)
 	{
-		X = buffer.IIIOOFEFGJK();
-		Y = buffer.IIIOOFEFGJK();
+		X = buffer.ReadInt();
+		Y = buffer.ReadInt();
 	}
 	public void WritePositionOffset(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.ODIIJGLBHHF(78);
-		buffer.APJCDEAHLHN(X);
-		buffer.ODIIJGLBHHF(Y);
+		buffer.WriteInt(78);
+		buffer.WriteInt(X);
+		buffer.WriteInt(Y);
 	}
 	public void WritePositionScaled(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.APJCDEAHLHN(93);
-		buffer.AEIIKPDGPHF(X);
-		buffer.ODIIJGLBHHF(Y);
+		buffer.WriteInt(93);
+		buffer.WriteInt(X);
+		buffer.WriteInt(Y);
 	}
 	public void WritePositionSwapped(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.APJCDEAHLHN(37);
-		buffer.ODIIJGLBHHF(X);
-		buffer.AEIIKPDGPHF(Y);
+		buffer.WriteInt(37);
+		buffer.WriteInt(X);
+		buffer.WriteInt(Y);
 	}
 	public void WritePositionPrefixed(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.APJCDEAHLHN(51);
-		buffer.APJCDEAHLHN(X);
-		buffer.KDELCADJEHB(Y);
+		buffer.WriteInt(51);
+		buffer.WriteInt(X);
+		buffer.WriteInt(Y);
 	}
 	public void ReadPositionPacked(NetworkBuffer buffer)
 	{
-		X = buffer.IIIOOFEFGJK();
-		Y = buffer.IIIOOFEFGJK();
+		X = buffer.ReadInt();
+		Y = buffer.ReadInt();
 	}
 	public void ReadPositionChecked(NetworkBuffer buffer)
 	{
-		X = buffer.IIIOOFEFGJK();
-		Y = buffer.IIIOOFEFGJK();
+		X = buffer.ReadInt();
+		Y = buffer.ReadInt();
 	}
 	public void WritePositionBatched(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.KDELCADJEHB(-998);
-		buffer.KDELCADJEHB(X);
-		buffer.KDELCADJEHB(Y);
+		buffer.WriteInt(-998);
+		buffer.WriteInt(X);
+		buffer.WriteInt(Y);
 	}
 	public void WritePositionShifted(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.AEIIKPDGPHF(15);
-		buffer.AEIIKPDGPHF(X);
-		buffer.PLCPKFPCCIH(Y);
+		buffer.WriteInt(15);
+		buffer.WriteInt(X);
+		buffer.WriteInt(Y);
 	}
 	public void WritePositionInverted(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.ODIIJGLBHHF(118);
-		buffer.ODIIJGLBHHF(X);
-		buffer.AEIIKPDGPHF(Y);
+		buffer.WriteInt(118);
+		buffer.WriteInt(X);
+		buffer.WriteInt(Y);
 	}
 	public void ReadPositionSigned(NetworkBuffer buffer)
 	{
-		X = buffer.IIIOOFEFGJK();
-		Y = buffer.IIIOOFEFGJK();
+		X = buffer.ReadInt();
+		Y = buffer.ReadInt();
 	}
 	public void ReadPositionLegacy(NetworkBuffer buffer)
 	{
-		X = buffer.IIIOOFEFGJK();
-		Y = buffer.IIIOOFEFGJK();
+		X = buffer.ReadInt();
+		Y = buffer.ReadInt();
 	}
 	public void ReadPositionDelta(NetworkBuffer buffer)
 	{
-		X = buffer.IIIOOFEFGJK();
-		Y = buffer.IIIOOFEFGJK();
+		X = buffer.ReadInt();
+		Y = buffer.ReadInt();
 	}
 	public void ReadPositionFixed(NetworkBuffer buffer)
 	{
-		X = buffer.IIIOOFEFGJK();
-		Y = buffer.IIIOOFEFGJK();
+		X = buffer.ReadInt();
+		Y = buffer.ReadInt();
 	}
 	public void WritePositionAligned(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.PLCPKFPCCIH(-40);
-		buffer.AEIIKPDGPHF(X);
-		buffer.ODIIJGLBHHF(Y);
+		buffer.WriteInt(-40);
+		buffer.WriteInt(X);
+		buffer.WriteInt(Y);
 	}
 	public void WritePositionPadded(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.PLCPKFPCCIH(-174);
-		buffer.AEIIKPDGPHF(X);
-		buffer.APJCDEAHLHN(Y);
+		buffer.WriteInt(-174);
+		buffer.WriteInt(X);
+		buffer.WriteInt(Y);
 	}
 	public void WritePositionWrapped(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.AEIIKPDGPHF(173);
-		buffer.APJCDEAHLHN(X);
-		buffer.AEIIKPDGPHF(Y);
+		buffer.WriteInt(173);
+		buffer.WriteInt(X);
+		buffer.WriteInt(Y);
 	}
 	public void ReadPositionStrict(NetworkBuffer buffer)
 	{
-		X = buffer.IIIOOFEFGJK();
-		Y = buffer.IIIOOFEFGJK();
+		X = buffer.ReadInt();
+		Y = buffer.ReadInt();
 	}
 	public void ReadPositionLoose(NetworkBuffer buffer)
 	{
-		X = buffer.IIIOOFEFGJK();
-		Y = buffer.IIIOOFEFGJK();
+		X = buffer.ReadInt();
+		Y = buffer.ReadInt();
 	}
 	public void ReadPositionCompact(NetworkBuffer buffer)
 	{
-		X = buffer.IIIOOFEFGJK();
-		Y = buffer.IIIOOFEFGJK();
+		X = buffer.ReadInt();
+		Y = buffer.ReadInt();
 	}
 }

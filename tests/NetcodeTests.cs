@@ -66,7 +66,7 @@ public class NetcodeTests : GameTest, System.IDisposable
     {
         var b = new NetworkBuffer();
         var q = new Quaternion(0.1f, 0.2f, 0.3f, 0.9f);
-        int Tag() { b.Rewind(); return b.IIIOOFEFGJK(); }
+        int Tag() { b.Rewind(); return b.ReadInt(); }
 
         new Position { X = 3, Y = -7 }.WritePositionBatched(b);
         Assert.Equal(-998, Tag());
@@ -139,9 +139,9 @@ public class NetcodeTests : GameTest, System.IDisposable
     {
         var b = new NetworkBuffer();
         b.Rewind();
-        b.KDELCADJEHB(-1000);
-        b.KDELCADJEHB(tick);
-        b.KDELCADJEHB(2);
+        b.WriteInt(-1000);
+        b.WriteInt(tick);
+        b.WriteInt(2);
         new PlayerSnapshot { PosX = 1f, Rotation = Quaternion.identity }.WriteSnapshotBaseline(b, false);
         udp.Send(b.Data, b.Length);
     }
@@ -190,7 +190,7 @@ public class NetcodeTests : GameTest, System.IDisposable
         var reply = new IPEndPoint(IPAddress.Any, 0);
         var b = new NetworkBuffer { Data = udp.Receive(ref reply) };
         b.Length = b.Data.Length;
-        Assert.Equal((-999, late), (b.IIIOOFEFGJK(), b.IIIOOFEFGJK()));
+        Assert.Equal((-999, late), (b.ReadInt(), b.ReadInt()));
     }
 
     [Fact]

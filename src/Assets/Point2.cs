@@ -6,14 +6,14 @@ public struct Point2
     public void SerializePoint(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.PLCPKFPCCIH(8);
-        buffer.KDELCADJEHB(X);
-        buffer.APJCDEAHLHN(Y);
+        buffer.WriteInt(8);
+        buffer.WriteInt(X);
+        buffer.WriteInt(Y);
     }
     
     public void DeserializePoint(NetworkBuffer buffer)
     {
-        X = buffer.IIIOOFEFGJK();
-        Y = buffer.IIIOOFEFGJK();
+        X = buffer.ReadInt();
+        Y = buffer.ReadInt();
     }
 }

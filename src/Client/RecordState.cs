@@ -9,7 +9,7 @@ public struct RecordState
     {
         IsEnabled = buffer.NBAEKOLJKEG();
         IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.NNCGAPBANKG();
     }
 
@@ -17,17 +17,17 @@ public struct RecordState
     {
         IsEnabled = buffer.JLFFCONPNLI();
         IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.NELADMBKAID();
     }
 
     public void SerializeVariant01(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.AEIIKPDGPHF(110);
+        buffer.WriteInt(110);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.AEIIKPDGPHF(Priority);
+        buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
@@ -35,7 +35,7 @@ public struct RecordState
     {
         IsEnabled = buffer.NBAEKOLJKEG();
         IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
 
@@ -43,7 +43,7 @@ public struct RecordState
     {
         IsEnabled = buffer.JLFFCONPNLI();
         IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.HJOFPAKEIBG();
     }
 
@@ -51,17 +51,17 @@ public struct RecordState
     {
         IsEnabled = buffer.JLFFCONPNLI();
         IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
 
     public void SerializeVariant02(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.PLCPKFPCCIH(158);
+        buffer.WriteInt(158);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
@@ -69,47 +69,47 @@ public struct RecordState
     {
         IsEnabled = buffer.NBAEKOLJKEG();
         IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
 
     public void SerializeVariant03(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.ODIIJGLBHHF(21);
+        buffer.WriteInt(21);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.AEIIKPDGPHF(Priority);
+        buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
     public void SerializeVariant04(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.ODIIJGLBHHF(-63);
+        buffer.WriteInt(-63);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant05(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.AEIIKPDGPHF(158);
+        buffer.WriteInt(158);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.ODIIJGLBHHF(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant06(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.KDELCADJEHB(65);
+        buffer.WriteInt(65);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
@@ -117,7 +117,7 @@ public struct RecordState
     {
         IsEnabled = buffer.JLFFCONPNLI();
         IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
 
@@ -125,97 +125,97 @@ public struct RecordState
     {
         IsEnabled = buffer.NBAEKOLJKEG();
         IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.NELADMBKAID();
     }
 
     public void SerializeVariant07(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.AEIIKPDGPHF(-167);
+        buffer.WriteInt(-167);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.ODIIJGLBHHF(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant08(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.APJCDEAHLHN(-2);
+        buffer.WriteInt(-2);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.APJCDEAHLHN(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant09(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.ODIIJGLBHHF(26);
+        buffer.WriteInt(26);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.AEIIKPDGPHF(Priority);
+        buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
     public void SerializeVariant10(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.PLCPKFPCCIH(93);
+        buffer.WriteInt(93);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant11(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.ODIIJGLBHHF(-182);
+        buffer.WriteInt(-182);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.ODIIJGLBHHF(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant12(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.AEIIKPDGPHF(140);
+        buffer.WriteInt(140);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant13(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.AEIIKPDGPHF(-135);
+        buffer.WriteInt(-135);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
+        buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
     public void SerializeVariant14(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.ODIIJGLBHHF(-58);
+        buffer.WriteInt(-58);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.ODIIJGLBHHF(Priority);
+        buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
     public void SerializeVariant15(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.AEIIKPDGPHF(-12);
+        buffer.WriteInt(-12);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.APJCDEAHLHN(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
@@ -223,47 +223,47 @@ public struct RecordState
     {
         IsEnabled = buffer.JLFFCONPNLI();
         IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
 
     public void SerializeVariant16(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.AEIIKPDGPHF(166);
+        buffer.WriteInt(166);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.AEIIKPDGPHF(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant17(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.ODIIJGLBHHF(92);
+        buffer.WriteInt(92);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.KDELCADJEHB(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant18(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.PLCPKFPCCIH(-147);
+        buffer.WriteInt(-147);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.KDELCADJEHB(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant19(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.KDELCADJEHB(-7);
+        buffer.WriteInt(-7);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
@@ -271,7 +271,7 @@ public struct RecordState
     {
         IsEnabled = buffer.NBAEKOLJKEG();
         IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.HJOFPAKEIBG();
     }
 
@@ -279,17 +279,17 @@ public struct RecordState
     {
         IsEnabled = buffer.NBAEKOLJKEG();
         IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.NNCGAPBANKG();
     }
 
     public void SerializeVariant20(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.APJCDEAHLHN(66);
+        buffer.WriteInt(66);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
+        buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
@@ -297,47 +297,47 @@ public struct RecordState
     {
         IsEnabled = buffer.JLFFCONPNLI();
         IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.NELADMBKAID();
     }
 
     public void SerializeVariant21(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.APJCDEAHLHN(-45);
+        buffer.WriteInt(-45);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.ODIIJGLBHHF(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant22(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.ODIIJGLBHHF(-27);
+        buffer.WriteInt(-27);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.ODIIJGLBHHF(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant23(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.PLCPKFPCCIH(-40);
+        buffer.WriteInt(-40);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.KDELCADJEHB(Priority);
+        buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
     public void SerializeVariant24(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.APJCDEAHLHN(-46);
+        buffer.WriteInt(-46);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.AEIIKPDGPHF(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
@@ -345,7 +345,7 @@ public struct RecordState
     {
         IsEnabled = buffer.JLFFCONPNLI();
         IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.HJOFPAKEIBG();
     }
 
@@ -353,7 +353,7 @@ public struct RecordState
     {
         IsEnabled = buffer.JLFFCONPNLI();
         IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
 
@@ -361,7 +361,7 @@ public struct RecordState
     {
         IsEnabled = buffer.JLFFCONPNLI();
         IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.HJOFPAKEIBG();
     }
 
@@ -369,37 +369,37 @@ public struct RecordState
     {
         IsEnabled = buffer.JLFFCONPNLI();
         IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.NELADMBKAID();
     }
 
     public void SerializeVariant25(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.AEIIKPDGPHF(-158);
+        buffer.WriteInt(-158);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.ODIIJGLBHHF(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant26(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.ODIIJGLBHHF(-80);
+        buffer.WriteInt(-80);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.APJCDEAHLHN(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant27(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.KDELCADJEHB(178);
+        buffer.WriteInt(178);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
+        buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
@@ -407,7 +407,7 @@ public struct RecordState
     {
         IsEnabled = buffer.JLFFCONPNLI();
         IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.NELADMBKAID();
     }
 
@@ -415,27 +415,27 @@ public struct RecordState
     {
         IsEnabled = buffer.JLFFCONPNLI();
         IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.HJOFPAKEIBG();
     }
 
     public void SerializeVariant28(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.APJCDEAHLHN(-17);
+        buffer.WriteInt(-17);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant29(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.APJCDEAHLHN(-149);
+        buffer.WriteInt(-149);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
+        buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
@@ -443,7 +443,7 @@ public struct RecordState
     {
         IsEnabled = buffer.JLFFCONPNLI();
         IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.NNCGAPBANKG();
     }
 
@@ -451,7 +451,7 @@ public struct RecordState
     {
         IsEnabled = buffer.NBAEKOLJKEG();
         IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.HJOFPAKEIBG();
     }
 
@@ -459,77 +459,77 @@ public struct RecordState
     {
         IsEnabled = buffer.JLFFCONPNLI();
         IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.NNCGAPBANKG();
     }
 
     public void SerializeVariant30(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.KDELCADJEHB(-100);
+        buffer.WriteInt(-100);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.AEIIKPDGPHF(Priority);
+        buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
     public void SerializeVariant31(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.KDELCADJEHB(119);
+        buffer.WriteInt(119);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant32(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.ODIIJGLBHHF(-135);
+        buffer.WriteInt(-135);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.AEIIKPDGPHF(Priority);
+        buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
     public void SerializeVariant33(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.ODIIJGLBHHF(86);
+        buffer.WriteInt(86);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
+        buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
     public void SerializeVariant34(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.APJCDEAHLHN(-93);
+        buffer.WriteInt(-93);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.AEIIKPDGPHF(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant35(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.APJCDEAHLHN(-148);
+        buffer.WriteInt(-148);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.APJCDEAHLHN(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant36(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.AEIIKPDGPHF(36);
+        buffer.WriteInt(36);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.ODIIJGLBHHF(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
@@ -537,27 +537,27 @@ public struct RecordState
     {
         IsEnabled = buffer.NBAEKOLJKEG();
         IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.NELADMBKAID();
     }
 
     public void SerializeVariant37(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.PLCPKFPCCIH(-45);
+        buffer.WriteInt(-45);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.APJCDEAHLHN(Priority);
+        buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
     public void SerializeVariant38(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.PLCPKFPCCIH(-79);
+        buffer.WriteInt(-79);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.APJCDEAHLHN(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
@@ -565,37 +565,37 @@ public struct RecordState
     {
         IsEnabled = buffer.JLFFCONPNLI();
         IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.HJOFPAKEIBG();
     }
 
     public void SerializeVariant39(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.KDELCADJEHB(-108);
+        buffer.WriteInt(-108);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.KDELCADJEHB(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant40(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.KDELCADJEHB(1001);
+        buffer.WriteInt(1001);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.KDELCADJEHB(Priority);
+        buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
     public void SerializeVariant41(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.ODIIJGLBHHF(186);
+        buffer.WriteInt(186);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.AEIIKPDGPHF(Priority);
+        buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
@@ -603,7 +603,7 @@ public struct RecordState
     {
         IsEnabled = buffer.NBAEKOLJKEG();
         IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
 
@@ -611,17 +611,17 @@ public struct RecordState
     {
         IsEnabled = buffer.NBAEKOLJKEG();
         IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.HJOFPAKEIBG();
     }
 
     public void SerializeVariant42(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.ODIIJGLBHHF(80);
+        buffer.WriteInt(80);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.KDELCADJEHB(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
@@ -629,7 +629,7 @@ public struct RecordState
     {
         IsEnabled = buffer.JLFFCONPNLI();
         IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.NELADMBKAID();
     }
 
@@ -637,7 +637,7 @@ public struct RecordState
     {
         IsEnabled = buffer.NBAEKOLJKEG();
         IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.NNCGAPBANKG();
     }
 
@@ -645,17 +645,17 @@ public struct RecordState
     {
         IsEnabled = buffer.NBAEKOLJKEG();
         IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
 
     public void SerializeVariant43(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.KDELCADJEHB(-88);
+        buffer.WriteInt(-88);
         buffer.BHJOGJIDHBK(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.ODIIJGLBHHF(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
@@ -663,37 +663,37 @@ public struct RecordState
     {
         IsEnabled = buffer.NBAEKOLJKEG();
         IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
 
     public void SerializeVariant44(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.KDELCADJEHB(-125);
+        buffer.WriteInt(-125);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant45(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.KDELCADJEHB(75);
+        buffer.WriteInt(75);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.KMEGNFHALKP(IsVisible);
-        buffer.APJCDEAHLHN(Priority);
+        buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void SerializeVariant46(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.APJCDEAHLHN(66);
+        buffer.WriteInt(66);
         buffer.KMEGNFHALKP(IsEnabled);
         buffer.BHJOGJIDHBK(IsVisible);
-        buffer.APJCDEAHLHN(Priority);
+        buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
@@ -701,7 +701,7 @@ public struct RecordState
     {
         IsEnabled = buffer.NBAEKOLJKEG();
         IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
 
@@ -709,7 +709,7 @@ public struct RecordState
     {
         IsEnabled = buffer.JLFFCONPNLI();
         IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
+        Priority = buffer.ReadInt();
         Title = buffer.HJOFPAKEIBG();
     }
 }

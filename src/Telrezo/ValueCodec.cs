@@ -35,14 +35,14 @@ public struct ValueCodec
     public void WriteValue01(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.AEIIKPDGPHF(8);
+        buffer.WriteInt(8);
         buffer.GEGLIHBMALO(Text);
     }
 
     public void WriteValue02(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.KDELCADJEHB(1002);
+        buffer.WriteInt(1002);
         buffer.KKAGBCIDEFO(Text);
     }
 
@@ -54,7 +54,7 @@ public struct ValueCodec
     public void WriteValue03(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.APJCDEAHLHN(65);
+        buffer.WriteInt(65);
         buffer.KKAGBCIDEFO(Text);
     }
 
@@ -81,21 +81,21 @@ public struct ValueCodec
     public void WriteValue04(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.APJCDEAHLHN(141);
+        buffer.WriteInt(141);
         buffer.GEGLIHBMALO(Text);
     }
 
     public void WriteValue05(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.AEIIKPDGPHF(70);
+        buffer.WriteInt(70);
         buffer.GEGLIHBMALO(Text);
     }
 
     public void WriteValue06(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.PLCPKFPCCIH(105);
+        buffer.WriteInt(105);
         buffer.GEGLIHBMALO(Text);
     }
 
@@ -107,7 +107,7 @@ public struct ValueCodec
     public void WriteValue07(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.KDELCADJEHB(62);
+        buffer.WriteInt(62);
         buffer.GEGLIHBMALO(Text);
     }
 
@@ -119,7 +119,7 @@ public struct ValueCodec
     public void WriteValue08(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.KDELCADJEHB(32);
+        buffer.WriteInt(32);
         buffer.GEGLIHBMALO(Text);
     }
 
@@ -136,21 +136,21 @@ public struct ValueCodec
     public void WriteValue09(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.APJCDEAHLHN(193);
+        buffer.WriteInt(193);
         buffer.KKAGBCIDEFO(Text);
     }
 
     public void WriteValue10(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.PLCPKFPCCIH(-50);
+        buffer.WriteInt(-50);
         buffer.KKAGBCIDEFO(Text);
     }
 
     public void WriteValue11(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.AEIIKPDGPHF(54);
+        buffer.WriteInt(54);
         buffer.KKAGBCIDEFO(Text);
     }
 
@@ -162,14 +162,14 @@ public struct ValueCodec
     public void WriteValue12(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.PLCPKFPCCIH(18);
+        buffer.WriteInt(18);
         buffer.GEGLIHBMALO(Text);
     }
 
     public void WriteValue13(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.ODIIJGLBHHF(62);
+        buffer.WriteInt(62);
         buffer.KKAGBCIDEFO(Text);
     }
 
@@ -186,7 +186,7 @@ public struct ValueCodec
     public void WriteValue14(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.ODIIJGLBHHF(-151);
+        buffer.WriteInt(-151);
         buffer.KKAGBCIDEFO(Text);
     }
 
@@ -198,7 +198,7 @@ public struct ValueCodec
     public void WriteValue15(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.ODIIJGLBHHF(-33);
+        buffer.WriteInt(-33);
         buffer.KKAGBCIDEFO(Text);
     }
 
@@ -210,14 +210,14 @@ public struct ValueCodec
     public void WriteValue16(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.AEIIKPDGPHF(169);
+        buffer.WriteInt(169);
         buffer.GEGLIHBMALO(Text);
     }
 
     public void WriteValue17(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.PLCPKFPCCIH(-164);
+        buffer.WriteInt(-164);
         buffer.GEGLIHBMALO(Text);
     }
 
@@ -234,14 +234,14 @@ public struct ValueCodec
     public void WriteValue18(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.APJCDEAHLHN(92);
+        buffer.WriteInt(92);
         buffer.KKAGBCIDEFO(Text);
     }
 
     public void WriteValue19(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.APJCDEAHLHN(-5);
+        buffer.WriteInt(-5);
         buffer.KKAGBCIDEFO(Text);
     }
 
@@ -258,7 +258,7 @@ public struct ValueCodec
     public void WriteValue20(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.AEIIKPDGPHF(-114);
+        buffer.WriteInt(-114);
         buffer.KKAGBCIDEFO(Text);
     }
 
@@ -280,14 +280,14 @@ public struct ValueCodec
     public void WriteValue21(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.ODIIJGLBHHF(-35);
+        buffer.WriteInt(-35);
         buffer.GEGLIHBMALO(Text);
     }
 
     public void WriteValue22(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.KDELCADJEHB(-65);
+        buffer.WriteInt(-65);
         buffer.KKAGBCIDEFO(Text);
     }
 
@@ -299,14 +299,14 @@ public struct ValueCodec
     public void WriteValue23(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.AEIIKPDGPHF(98);
+        buffer.WriteInt(98);
         buffer.KKAGBCIDEFO(Text);
     }
 
     public void WriteValue24(NetworkBuffer buffer)
     {
         buffer.Rewind();
-        buffer.ODIIJGLBHHF(137);
+        buffer.WriteInt(137);
         buffer.GEGLIHBMALO(Text);
     }
 

@@ -9,10 +9,10 @@ public struct EntityStateSnapshot {
 	// The characters (id, motor state, jump and stun state) and then the moving platforms (mover state, timeline time).
 	public void WriteEntityBatch23(NetworkBuffer buffer, bool fullSync)
 	{
-		buffer.KDELCADJEHB(Entities.Count);
+		buffer.WriteInt(Entities.Count);
 		foreach (IndexedValue<EntityBody> entity in Entities)
 		{
-			buffer.KDELCADJEHB(entity.Index);
+			buffer.WriteInt(entity.Index);
 			KinematicCharacterMotorState motor = entity.Value.MotorState;
 			buffer.JFPOAJHDLJI(motor.Position);
 			buffer.WriteQuaternion(motor.Rotation);
@@ -27,7 +27,7 @@ public struct EntityStateSnapshot {
 			buffer.WriteBool(entity.Value.IsStunned);
 			buffer.WriteFloat(entity.Value.StunTimeRemaining);
 		}
-		buffer.KDELCADJEHB(Sensors.Length);
+		buffer.WriteInt(Sensors.Length);
 		foreach (PlatformSnapshot platform in Sensors)
 		{
 			buffer.JFPOAJHDLJI(platform.MoverState.Position);
@@ -41,10 +41,10 @@ public struct EntityStateSnapshot {
 	public void ReadEntityBatch21(NetworkBuffer buffer)
 	{
 		Entities.Clear();
-		for (int i = buffer.IIIOOFEFGJK(); i > 0; i--)
+		for (int i = buffer.ReadInt(); i > 0; i--)
 		{
 			IndexedValue<EntityBody> entity = new IndexedValue<EntityBody>();
-			entity.Index = buffer.IIIOOFEFGJK();
+			entity.Index = buffer.ReadInt();
 			entity.Value.MotorState.Position = buffer.LBGKHKFFBEE();
 			entity.Value.MotorState.Rotation = buffer.ReadQuaternion();
 			entity.Value.MotorState.BaseVelocity = buffer.LBGKHKFFBEE();
@@ -59,7 +59,7 @@ public struct EntityStateSnapshot {
 			entity.Value.StunTimeRemaining = buffer.ReadFloat();
 			Entities.Add(entity);
 		}
-		int platforms = buffer.IIIOOFEFGJK();
+		int platforms = buffer.ReadInt();
 		if (Sensors == null || Sensors.Length != platforms)
 		{
 			Sensors = new PlatformSnapshot[platforms];

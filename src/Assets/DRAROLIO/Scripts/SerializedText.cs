@@ -5,7 +5,7 @@ public struct SerializedText
 	public void WriteBlockText(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.ODIIJGLBHHF(-156);
+		buffer.WriteInt(-156);
 		buffer.GEGLIHBMALO(Text);
 	}
 
@@ -27,7 +27,7 @@ public struct SerializedText
 	public void WriteBlockTextAlt(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.AEIIKPDGPHF(141);
+		buffer.WriteInt(141);
 		buffer.KKAGBCIDEFO(Text);
 	}
 
@@ -44,7 +44,7 @@ public struct SerializedText
 	public void WriteTextWithSize(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.ODIIJGLBHHF(-199);
+		buffer.WriteInt(-199);
 		buffer.KKAGBCIDEFO(Text);
 	}
 
@@ -61,7 +61,7 @@ public struct SerializedText
 	public void WriteTextWithLimit(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.KDELCADJEHB(1000);
+		buffer.WriteInt(1000);
 		buffer.KKAGBCIDEFO(Text);
 	}
 
@@ -73,14 +73,14 @@ public struct SerializedText
 	public void WriteTextAfterMarker(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.KDELCADJEHB(-133);
+		buffer.WriteInt(-133);
 		buffer.KKAGBCIDEFO(Text);
 	}
 
 	public void WriteBlockTextB(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.ODIIJGLBHHF(60);
+		buffer.WriteInt(60);
 		buffer.GEGLIHBMALO(Text);
 	}
 
@@ -92,14 +92,14 @@ public struct SerializedText
 	public void WriteBlockTextC(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.ODIIJGLBHHF(-31);
+		buffer.WriteInt(-31);
 		buffer.GEGLIHBMALO(Text);
 	}
 
 	public void WriteAlignedText(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.AEIIKPDGPHF(-38);
+		buffer.WriteInt(-38);
 		buffer.GEGLIHBMALO(Text);
 	}
 }

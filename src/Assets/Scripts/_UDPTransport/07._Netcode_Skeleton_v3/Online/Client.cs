@@ -103,7 +103,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
     {
       SessionContext.CurrentSession.NetBuffer.Rewind();
 
-      int nmId = SessionContext.CurrentSession.NetBuffer.IIIOOFEFGJK();
+      int nmId = SessionContext.CurrentSession.NetBuffer.ReadInt();
       if (nmId >= 0)
       {
         _State.OnData(connectionId, channelId, receivedSize, nmId);
@@ -193,9 +193,9 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
             if (us.Index == request.X)
             {
               Session.NetBuffer.Rewind();
-              Session.NetBuffer.KDELCADJEHB(PlayerCommandsMessageId);
-              Session.NetBuffer.KDELCADJEHB(request.Y);
-              Session.NetBuffer.KDELCADJEHB(us.Index);
+              Session.NetBuffer.WriteInt(PlayerCommandsMessageId);
+              Session.NetBuffer.WriteInt(request.Y);
+              Session.NetBuffer.WriteInt(us.Index);
               us.Value.WriteSnapshotBaseline(Session.NetBuffer, true);
               Session.SendBufferToServer(2);
               break;
@@ -623,9 +623,9 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
     private static void PackData(NetworkBuffer buffer, PC playerCommand, int commandTick, bool sendToServer)
     {
       buffer.Rewind();
-      buffer.KDELCADJEHB(PlayerCommandsMessageId);
-      buffer.KDELCADJEHB(commandTick);
-      buffer.KDELCADJEHB(playerCommand.GetId());
+      buffer.WriteInt(PlayerCommandsMessageId);
+      buffer.WriteInt(commandTick);
+      buffer.WriteInt(playerCommand.GetId());
       playerCommand.GetCommands().WriteSnapshotBaseline(buffer, sendToServer);
     }
 
@@ -633,13 +633,13 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
     {
       const int msgId = GlobalStateMessageId;
       buffer.Rewind();
-      buffer.KDELCADJEHB(msgId);
-      buffer.KDELCADJEHB(commandTick);
+      buffer.WriteInt(msgId);
+      buffer.WriteInt(commandTick);
       int iciCount = frame.ANKJCGAHABL.Entries.Count;
-      buffer.KDELCADJEHB(iciCount);
+      buffer.WriteInt(iciCount);
       for (int i = 0; i < iciCount; i++)
       {
-        buffer.KDELCADJEHB(frame.ANKJCGAHABL.Entries[i].Index);
+        buffer.WriteInt(frame.ANKJCGAHABL.Entries[i].Index);
         IndexedValue<CMD> cc = frame.ANKJCGAHABL.Entries[i];
         cc.Value.WriteSnapshotBaseline(buffer, sendToServer);
       }
@@ -649,18 +649,18 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
 
     private void OnGlobalStateReceived(NetworkBuffer reader, out int tick)
     {
-      tick = reader.IIIOOFEFGJK();
+      tick = reader.ReadInt();
       int index = GetSlotIndex(tick);
       if (index < 0)
       {
         return;
       }
-      int count = reader.IIIOOFEFGJK();
+      int count = reader.ReadInt();
       // Theoretically, we just need these for the explicit entities that are actively controlled by owners.
       // In practice, we're going to just do them for everyone outside of the state manager.
       for (int i = 0; i < count; i++)
       {
-        int eIndex = reader.IIIOOFEFGJK();
+        int eIndex = reader.ReadInt();
         IndexedValue<CMD> cc = new IndexedValue<CMD>();
         cc.Index = eIndex;
         cc.Value.ReadSnapshotBaseline(reader);
@@ -680,8 +680,8 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
     
     private void OnCommandsReceived(NetworkBuffer reader, ref CMD commands, out int tick, out int playerId)
     {
-      tick = reader.IIIOOFEFGJK();
-      playerId = reader.IIIOOFEFGJK();
+      tick = reader.ReadInt();
+      playerId = reader.ReadInt();
       commands.ReadSnapshotBaseline(reader);
     }
 

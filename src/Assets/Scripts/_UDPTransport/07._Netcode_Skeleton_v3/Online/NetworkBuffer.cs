@@ -39,15 +39,11 @@ public class NetworkBuffer
         return Data.AsSpan(Cursor - count, count);
     }
 
-    public void KDELCADJEHB(int value) { BinaryPrimitives.WriteInt32LittleEndian(Take(4), value); }
-    public void ODIIJGLBHHF(int value) { KDELCADJEHB(value); }
-    public void AEIIKPDGPHF(int value) { KDELCADJEHB(value); }
-    public void PLCPKFPCCIH(int value) { KDELCADJEHB(value); }
-    public void APJCDEAHLHN(int value) { KDELCADJEHB(value); }
-    public int IIIOOFEFGJK() { return BinaryPrimitives.ReadInt32LittleEndian(Next(4)); }
+    public void WriteInt(int value) { BinaryPrimitives.WriteInt32LittleEndian(Take(4), value); }
+    public int ReadInt() { return BinaryPrimitives.ReadInt32LittleEndian(Next(4)); }
 
-    public void WriteFloat(float value) { KDELCADJEHB(BitConverter.SingleToInt32Bits(value)); }
-    public float ReadFloat() { return BitConverter.Int32BitsToSingle(IIIOOFEFGJK()); }
+    public void WriteFloat(float value) { WriteInt(BitConverter.SingleToInt32Bits(value)); }
+    public float ReadFloat() { return BitConverter.Int32BitsToSingle(ReadInt()); }
     public float ReadFloatAlt() { return ReadFloat(); }
     public float ReadFloatPacked() { return ReadFloat(); }
     public float ReadFloatCompact() { return ReadFloat(); }
@@ -65,16 +61,16 @@ public class NetworkBuffer
     {
         if (value == null)
         {
-            KDELCADJEHB(-1);
+            WriteInt(-1);
             return;
         }
-        KDELCADJEHB(Encoding.UTF8.GetByteCount(value));
+        WriteInt(Encoding.UTF8.GetByteCount(value));
         Encoding.UTF8.GetBytes(value, Take(Encoding.UTF8.GetByteCount(value)));
     }
     public void KKAGBCIDEFO(string value) { GEGLIHBMALO(value); }
     public string FAPGKCCBEAB()
     {
-        int count = IIIOOFEFGJK();
+        int count = ReadInt();
         return count < 0 ? null : Encoding.UTF8.GetString(Next(count));
     }
     public string HJOFPAKEIBG() { return FAPGKCCBEAB(); }

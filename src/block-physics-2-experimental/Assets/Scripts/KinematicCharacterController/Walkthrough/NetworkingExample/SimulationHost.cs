@@ -111,12 +111,12 @@ namespace KinematicCharacterController.Walkthrough.NetworkingExample
                 if (packet.Kind == SyncPacket.PacketKind.InitiateGame)
                 {
                     new SyncPacket { Kind = SyncPacket.PacketKind.TickSynced }.WriteKind01(Session.NetBuffer);
-                    Session.NetBuffer.KDELCADJEHB(SimulationSystem.CurrentTick);
+                    Session.NetBuffer.WriteInt(SimulationSystem.CurrentTick);
                     Session.SendBufferToConnection(connectionId, 0);
                 }
                 else if (packet.Kind == SyncPacket.PacketKind.TickSynced)
                 {
-                    SimulationSystem.ResetTimelineZeroHistory(Session.NetBuffer.IIIOOFEFGJK() + SimulationSystem.CurrentTick);
+                    SimulationSystem.ResetTimelineZeroHistory(Session.NetBuffer.ReadInt() + SimulationSystem.CurrentTick);
                 }
             }
         }
