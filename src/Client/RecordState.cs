@@ -7,16 +7,16 @@ public struct RecordState
 
     public void DeserializeVariant01(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.JLFFCONPNLI();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.NNCGAPBANKG();
     }
 
     public void DeserializeVariant02(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.NBAEKOLJKEG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.NELADMBKAID();
     }
@@ -25,32 +25,32 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(110);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
     public void DeserializeVariant03(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.NBAEKOLJKEG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
 
     public void DeserializeVariant04(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.JLFFCONPNLI();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.HJOFPAKEIBG();
     }
 
     public void DeserializeVariant05(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.JLFFCONPNLI();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
@@ -59,16 +59,16 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(158);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void DeserializeVariant06(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.NBAEKOLJKEG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
@@ -77,8 +77,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(21);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
@@ -87,8 +87,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-63);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -97,8 +97,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(158);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -107,24 +107,24 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(65);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void DeserializeVariant07(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.JLFFCONPNLI();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
 
     public void DeserializeVariant08(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.JLFFCONPNLI();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.NELADMBKAID();
     }
@@ -133,8 +133,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-167);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -143,8 +143,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-2);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -153,8 +153,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(26);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
@@ -163,8 +163,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(93);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -173,8 +173,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-182);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -183,8 +183,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(140);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -193,8 +193,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-135);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
@@ -203,8 +203,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-58);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
@@ -213,16 +213,16 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-12);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void DeserializeVariant09(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.JLFFCONPNLI();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
@@ -231,8 +231,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(166);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -241,8 +241,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(92);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -251,8 +251,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-147);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -261,24 +261,24 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-7);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void DeserializeVariant10(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.JLFFCONPNLI();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.HJOFPAKEIBG();
     }
 
     public void DeserializeVariant11(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.JLFFCONPNLI();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.NNCGAPBANKG();
     }
@@ -287,16 +287,16 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(66);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
     public void DeserializeVariant12(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.NBAEKOLJKEG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.NELADMBKAID();
     }
@@ -305,8 +305,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-45);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -315,8 +315,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-27);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -325,8 +325,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-40);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
@@ -335,40 +335,40 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-46);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void DeserializeVariant13(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.JLFFCONPNLI();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.HJOFPAKEIBG();
     }
 
     public void DeserializeVariant14(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.JLFFCONPNLI();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
 
     public void DeserializeVariant15(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.NBAEKOLJKEG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.HJOFPAKEIBG();
     }
 
     public void DeserializeVariant16(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.NBAEKOLJKEG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.NELADMBKAID();
     }
@@ -377,8 +377,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-158);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -387,8 +387,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-80);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -397,24 +397,24 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(178);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
     public void DeserializeVariant17(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.NBAEKOLJKEG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.NELADMBKAID();
     }
 
     public void DeserializeVariant18(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.NBAEKOLJKEG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.HJOFPAKEIBG();
     }
@@ -423,8 +423,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-17);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -433,32 +433,32 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-149);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
     public void DeserializeVariant19(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.JLFFCONPNLI();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.NNCGAPBANKG();
     }
 
     public void DeserializeVariant20(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.JLFFCONPNLI();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.HJOFPAKEIBG();
     }
 
     public void DeserializeVariant21(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.JLFFCONPNLI();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.NNCGAPBANKG();
     }
@@ -467,8 +467,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-100);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
@@ -477,8 +477,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(119);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -487,8 +487,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-135);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
@@ -497,8 +497,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(86);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
@@ -507,8 +507,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-93);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -517,8 +517,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-148);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -527,16 +527,16 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(36);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void DeserializeVariant22(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.NBAEKOLJKEG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.NELADMBKAID();
     }
@@ -545,8 +545,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-45);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
@@ -555,16 +555,16 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-79);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void DeserializeVariant23(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.JLFFCONPNLI();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.HJOFPAKEIBG();
     }
@@ -573,8 +573,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-108);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -583,8 +583,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(1001);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
@@ -593,24 +593,24 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(186);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
     public void DeserializeVariant24(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.NBAEKOLJKEG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
 
     public void DeserializeVariant25(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.JLFFCONPNLI();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.HJOFPAKEIBG();
     }
@@ -619,32 +619,32 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(80);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void DeserializeVariant26(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.NBAEKOLJKEG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.NELADMBKAID();
     }
 
     public void DeserializeVariant27(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.NBAEKOLJKEG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.NNCGAPBANKG();
     }
 
     public void DeserializeVariant28(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.NBAEKOLJKEG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
@@ -653,16 +653,16 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-88);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
 
     public void DeserializeVariant29(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.NBAEKOLJKEG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
@@ -671,8 +671,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(-125);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -681,8 +681,8 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(75);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.GEGLIHBMALO(Title);
     }
@@ -691,24 +691,24 @@ public struct RecordState
     {
         buffer.Rewind();
         buffer.WriteInt(66);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
         buffer.KKAGBCIDEFO(Title);
     }
 
     public void DeserializeVariant30(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.JLFFCONPNLI();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.FAPGKCCBEAB();
     }
 
     public void DeserializeVariant31(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.NBAEKOLJKEG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
         Title = buffer.HJOFPAKEIBG();
     }

@@ -7,282 +7,282 @@ public struct SlotState
   public void ReadSlotState(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.NBAEKOLJKEG();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateTagged(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(-163);
     buffer.WriteInt(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateFromStream(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.NBAEKOLJKEG();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateShort(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(-40);
     buffer.WriteInt(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateWithCount(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(-56);
     buffer.WriteInt(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateBuffered(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.NBAEKOLJKEG();
+    Active = buffer.ReadBool();
   }
   public void ReadSlotStateAlternate(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.JLFFCONPNLI();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateWithHeader(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(-153);
     buffer.WriteInt(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateCompact(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.NBAEKOLJKEG();
+    Active = buffer.ReadBool();
   }
   public void ReadSlotStateVersioned(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.NBAEKOLJKEG();
+    Active = buffer.ReadBool();
   }
   public void ReadSlotStateLegacy(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.NBAEKOLJKEG();
+    Active = buffer.ReadBool();
   }
   public void ReadSlotStateExtended(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.JLFFCONPNLI();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateIndexed(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(-86);
     buffer.WriteInt(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateSized(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(-168);
     buffer.WriteInt(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateDelta(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(-19);
     buffer.WriteInt(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateFull(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(1005);
     buffer.WriteInt(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStatePadded(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(199);
     buffer.WriteInt(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateSimple(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.NBAEKOLJKEG();
+    Active = buffer.ReadBool();
   }
   public void ReadSlotStateMixed(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.JLFFCONPNLI();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateOffset(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(-64);
     buffer.WriteInt(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateGrouped(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.JLFFCONPNLI();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateNested(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(-33);
     buffer.WriteInt(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateRanged(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.NBAEKOLJKEG();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateAligned(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(-91);
     buffer.WriteInt(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateTrailer(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(-54);
     buffer.WriteInt(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateOrdered(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.NBAEKOLJKEG();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStatePrefixed(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(-140);
     buffer.WriteInt(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateMarked(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(95);
     buffer.WriteInt(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateIndexed(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.NBAEKOLJKEG();
+    Active = buffer.ReadBool();
   }
   public void ReadSlotStateReversed(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.NBAEKOLJKEG();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateBlock(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(132);
     buffer.WriteInt(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateRecord(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(189);
     buffer.WriteInt(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateGuarded(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(44);
     buffer.WriteInt(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateTagged(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.JLFFCONPNLI();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateWrapped(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(-52);
     buffer.WriteInt(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateChecked(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.NBAEKOLJKEG();
+    Active = buffer.ReadBool();
   }
   public void ReadSlotStateRaw(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.NBAEKOLJKEG();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateLinked(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(-90);
     buffer.WriteInt(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateCounted(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(96);
     buffer.WriteInt(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateEscaped(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(-158);
     buffer.WriteInt(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateSwapped(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(-88);
     buffer.WriteInt(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateFlagged(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.JLFFCONPNLI();
+    Active = buffer.ReadBool();
   }
   public void ReadSlotStateSequenced(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.NBAEKOLJKEG();
+    Active = buffer.ReadBool();
   }
   public void ReadSlotStateBounded(NetworkBuffer buffer)
   {
     Slot = buffer.ReadInt();
-    Active = buffer.JLFFCONPNLI();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateGrouped(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(76);
     buffer.WriteInt(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateFinal(NetworkBuffer buffer)
   {
     buffer.Rewind();
     buffer.WriteInt(189);
     buffer.WriteInt(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.WriteBool(Active);
   }
 }
 public struct PoseSnapshot

@@ -50,12 +50,8 @@ public class NetworkBuffer
 
     public void WriteBool(bool value) { Take(1)[0] = value ? (byte)1 : (byte)0; }
     public void WriteBoolAlt(bool value) { WriteBool(value); }
-    public void KMEGNFHALKP(bool value) { WriteBool(value); }
-    public void BHJOGJIDHBK(bool value) { WriteBool(value); }
     public bool ReadBool() { return Next(1)[0] != 0; }
     public bool ReadBoolAlt() { return ReadBool(); }
-    public bool NBAEKOLJKEG() { return ReadBool(); }
-    public bool JLFFCONPNLI() { return ReadBool(); }
 
     public void GEGLIHBMALO(string value)
     {
