@@ -10,7 +10,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.NNCGAPBANKG();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant02(NetworkBuffer buffer)
@@ -18,7 +18,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.NELADMBKAID();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant01(NetworkBuffer buffer)
@@ -28,7 +28,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant03(NetworkBuffer buffer)
@@ -36,7 +36,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.FAPGKCCBEAB();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant04(NetworkBuffer buffer)
@@ -44,7 +44,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.HJOFPAKEIBG();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant05(NetworkBuffer buffer)
@@ -52,7 +52,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.FAPGKCCBEAB();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant02(NetworkBuffer buffer)
@@ -62,7 +62,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant06(NetworkBuffer buffer)
@@ -70,7 +70,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.FAPGKCCBEAB();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant03(NetworkBuffer buffer)
@@ -80,7 +80,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant04(NetworkBuffer buffer)
@@ -90,7 +90,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant05(NetworkBuffer buffer)
@@ -100,7 +100,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant06(NetworkBuffer buffer)
@@ -110,7 +110,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant07(NetworkBuffer buffer)
@@ -118,7 +118,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.FAPGKCCBEAB();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant08(NetworkBuffer buffer)
@@ -126,7 +126,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.NELADMBKAID();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant07(NetworkBuffer buffer)
@@ -136,7 +136,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant08(NetworkBuffer buffer)
@@ -146,7 +146,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant09(NetworkBuffer buffer)
@@ -156,7 +156,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant10(NetworkBuffer buffer)
@@ -166,7 +166,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant11(NetworkBuffer buffer)
@@ -176,7 +176,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant12(NetworkBuffer buffer)
@@ -186,7 +186,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant13(NetworkBuffer buffer)
@@ -196,7 +196,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant14(NetworkBuffer buffer)
@@ -206,7 +206,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant15(NetworkBuffer buffer)
@@ -216,7 +216,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant09(NetworkBuffer buffer)
@@ -224,7 +224,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.FAPGKCCBEAB();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant16(NetworkBuffer buffer)
@@ -234,7 +234,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant17(NetworkBuffer buffer)
@@ -244,7 +244,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant18(NetworkBuffer buffer)
@@ -254,7 +254,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant19(NetworkBuffer buffer)
@@ -264,7 +264,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant10(NetworkBuffer buffer)
@@ -272,7 +272,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.HJOFPAKEIBG();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant11(NetworkBuffer buffer)
@@ -280,7 +280,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.NNCGAPBANKG();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant20(NetworkBuffer buffer)
@@ -290,7 +290,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant12(NetworkBuffer buffer)
@@ -298,7 +298,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.NELADMBKAID();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant21(NetworkBuffer buffer)
@@ -308,7 +308,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant22(NetworkBuffer buffer)
@@ -318,7 +318,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant23(NetworkBuffer buffer)
@@ -328,7 +328,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant24(NetworkBuffer buffer)
@@ -338,7 +338,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant13(NetworkBuffer buffer)
@@ -346,7 +346,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.HJOFPAKEIBG();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant14(NetworkBuffer buffer)
@@ -354,7 +354,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.FAPGKCCBEAB();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant15(NetworkBuffer buffer)
@@ -362,7 +362,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.HJOFPAKEIBG();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant16(NetworkBuffer buffer)
@@ -370,7 +370,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.NELADMBKAID();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant25(NetworkBuffer buffer)
@@ -380,7 +380,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant26(NetworkBuffer buffer)
@@ -390,7 +390,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant27(NetworkBuffer buffer)
@@ -400,7 +400,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant17(NetworkBuffer buffer)
@@ -408,7 +408,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.NELADMBKAID();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant18(NetworkBuffer buffer)
@@ -416,7 +416,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.HJOFPAKEIBG();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant28(NetworkBuffer buffer)
@@ -426,7 +426,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant29(NetworkBuffer buffer)
@@ -436,7 +436,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant19(NetworkBuffer buffer)
@@ -444,7 +444,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.NNCGAPBANKG();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant20(NetworkBuffer buffer)
@@ -452,7 +452,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.HJOFPAKEIBG();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant21(NetworkBuffer buffer)
@@ -460,7 +460,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.NNCGAPBANKG();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant30(NetworkBuffer buffer)
@@ -470,7 +470,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant31(NetworkBuffer buffer)
@@ -480,7 +480,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant32(NetworkBuffer buffer)
@@ -490,7 +490,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant33(NetworkBuffer buffer)
@@ -500,7 +500,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant34(NetworkBuffer buffer)
@@ -510,7 +510,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant35(NetworkBuffer buffer)
@@ -520,7 +520,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant36(NetworkBuffer buffer)
@@ -530,7 +530,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant22(NetworkBuffer buffer)
@@ -538,7 +538,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.NELADMBKAID();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant37(NetworkBuffer buffer)
@@ -548,7 +548,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant38(NetworkBuffer buffer)
@@ -558,7 +558,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant23(NetworkBuffer buffer)
@@ -566,7 +566,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.HJOFPAKEIBG();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant39(NetworkBuffer buffer)
@@ -576,7 +576,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant40(NetworkBuffer buffer)
@@ -586,7 +586,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant41(NetworkBuffer buffer)
@@ -596,7 +596,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant24(NetworkBuffer buffer)
@@ -604,7 +604,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.FAPGKCCBEAB();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant25(NetworkBuffer buffer)
@@ -612,7 +612,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.HJOFPAKEIBG();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant42(NetworkBuffer buffer)
@@ -622,7 +622,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant26(NetworkBuffer buffer)
@@ -630,7 +630,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.NELADMBKAID();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant27(NetworkBuffer buffer)
@@ -638,7 +638,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.NNCGAPBANKG();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant28(NetworkBuffer buffer)
@@ -646,7 +646,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.FAPGKCCBEAB();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant43(NetworkBuffer buffer)
@@ -656,7 +656,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant29(NetworkBuffer buffer)
@@ -664,7 +664,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.FAPGKCCBEAB();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant44(NetworkBuffer buffer)
@@ -674,7 +674,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant45(NetworkBuffer buffer)
@@ -684,7 +684,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant46(NetworkBuffer buffer)
@@ -694,7 +694,7 @@ public struct RecordState
         buffer.WriteBool(IsEnabled);
         buffer.WriteBool(IsVisible);
         buffer.WriteInt(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant30(NetworkBuffer buffer)
@@ -702,7 +702,7 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.FAPGKCCBEAB();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant31(NetworkBuffer buffer)
@@ -710,6 +710,6 @@ public struct RecordState
         IsEnabled = buffer.ReadBool();
         IsVisible = buffer.ReadBool();
         Priority = buffer.ReadInt();
-        Title = buffer.HJOFPAKEIBG();
+        Title = buffer.ReadString();
     }
 }

@@ -53,7 +53,7 @@ public class NetworkBuffer
     public bool ReadBool() { return Next(1)[0] != 0; }
     public bool ReadBoolAlt() { return ReadBool(); }
 
-    public void GEGLIHBMALO(string value)
+    public void WriteString(string value)
     {
         if (value == null)
         {
@@ -63,15 +63,11 @@ public class NetworkBuffer
         WriteInt(Encoding.UTF8.GetByteCount(value));
         Encoding.UTF8.GetBytes(value, Take(Encoding.UTF8.GetByteCount(value)));
     }
-    public void KKAGBCIDEFO(string value) { GEGLIHBMALO(value); }
-    public string FAPGKCCBEAB()
+    public string ReadString()
     {
         int count = ReadInt();
         return count < 0 ? null : Encoding.UTF8.GetString(Next(count));
     }
-    public string HJOFPAKEIBG() { return FAPGKCCBEAB(); }
-    public string NELADMBKAID() { return FAPGKCCBEAB(); }
-    public string NNCGAPBANKG() { return FAPGKCCBEAB(); }
 
     public void JFPOAJHDLJI(Vector3 value) { WriteFloat(value.x); WriteFloat(value.y); WriteFloat(value.z); }
     public Vector3 LBGKHKFFBEE() { return new Vector3(ReadFloat(), ReadFloat(), ReadFloat()); }
