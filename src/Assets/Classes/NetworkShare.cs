@@ -297,7 +297,7 @@ public struct PoseSnapshot
     buffer.WriteInt(-76);
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
-    buffer.JFPOAJHDLJI(Position);
+    buffer.WriteVector3(Position);
     buffer.OPONIKGIHCC(Rotation);
   }
   public void WritePoseSnapshotShort(NetworkBuffer buffer)
@@ -306,7 +306,7 @@ public struct PoseSnapshot
     buffer.WriteInt(-177);
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
-    buffer.JFPOAJHDLJI(Position);
+    buffer.WriteVector3(Position);
     buffer.OPONIKGIHCC(Rotation);
   }
   public void WritePoseSnapshotPrefixed(NetworkBuffer buffer)
@@ -315,7 +315,7 @@ public struct PoseSnapshot
     buffer.WriteInt(130);
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
-    buffer.JFPOAJHDLJI(Position);
+    buffer.WriteVector3(Position);
     buffer.MMOCHBBEDMF(Rotation);
   }
   public void WritePoseSnapshotHeader(NetworkBuffer buffer)
@@ -324,7 +324,7 @@ public struct PoseSnapshot
     buffer.WriteInt(63);
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
-    buffer.JFPOAJHDLJI(Position);
+    buffer.WriteVector3(Position);
     buffer.BIJCFNFOCNP(Rotation);
   }
   public void WritePoseSnapshotMarked(NetworkBuffer buffer)
@@ -333,21 +333,21 @@ public struct PoseSnapshot
     buffer.WriteInt(61);
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
-    buffer.JFPOAJHDLJI(Position);
+    buffer.WriteVector3(Position);
     buffer.MMOCHBBEDMF(Rotation);
   }
   public void ReadPoseSnapshot(NetworkBuffer buffer)
   {
     Id = buffer.ReadInt();
     Flags = buffer.ReadInt();
-    Position = buffer.LBGKHKFFBEE();
+    Position = buffer.ReadVector3();
     Rotation = buffer.KGDHBJABJEJ();
   }
   public void ReadPoseSnapshotFromStream(NetworkBuffer buffer)
   {
     Id = buffer.ReadInt();
     Flags = buffer.ReadInt();
-    Position = buffer.JNGOKDJNFGM();
+    Position = buffer.ReadVector3();
     Rotation = buffer.KGDHBJABJEJ();
   }
   public void WritePoseSnapshotFull(NetworkBuffer buffer)
@@ -356,21 +356,21 @@ public struct PoseSnapshot
     buffer.WriteInt(1006);
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
-    buffer.JFPOAJHDLJI(Position);
+    buffer.WriteVector3(Position);
     buffer.GPMNFEHPGGL(Rotation);
   }
   public void ReadPoseSnapshotBuffered(NetworkBuffer buffer)
   {
     Id = buffer.ReadInt();
     Flags = buffer.ReadInt();
-    Position = buffer.GADHCEOPCPL();
+    Position = buffer.ReadVector3();
     Rotation = buffer.KGDHBJABJEJ();
   }
   public void ReadPoseSnapshotAlternate(NetworkBuffer buffer)
   {
     Id = buffer.ReadInt();
     Flags = buffer.ReadInt();
-    Position = buffer.JNGOKDJNFGM();
+    Position = buffer.ReadVector3();
     Rotation = buffer.KGDHBJABJEJ();
   }
   public void WritePoseSnapshotIndexed(NetworkBuffer buffer)
@@ -379,7 +379,7 @@ public struct PoseSnapshot
     buffer.WriteInt(143);
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
-    buffer.JFPOAJHDLJI(Position);
+    buffer.WriteVector3(Position);
     buffer.MMOCHBBEDMF(Rotation);
   }
   public void WritePoseSnapshotSized(NetworkBuffer buffer)
@@ -388,7 +388,7 @@ public struct PoseSnapshot
     buffer.WriteInt(138);
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
-    buffer.JFPOAJHDLJI(Position);
+    buffer.WriteVector3(Position);
     buffer.GPMNFEHPGGL(Rotation);
   }
   public void WritePoseSnapshotDelta(NetworkBuffer buffer)
@@ -397,7 +397,7 @@ public struct PoseSnapshot
     buffer.WriteInt(86);
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
-    buffer.JFPOAJHDLJI(Position);
+    buffer.WriteVector3(Position);
     buffer.MMOCHBBEDMF(Rotation);
   }
   public void WritePoseSnapshotNested(NetworkBuffer buffer)
@@ -406,14 +406,14 @@ public struct PoseSnapshot
     buffer.WriteInt(118);
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
-    buffer.JFPOAJHDLJI(Position);
+    buffer.WriteVector3(Position);
     buffer.MMOCHBBEDMF(Rotation);
   }
   public void ReadPoseSnapshotCompact(NetworkBuffer buffer)
   {
     Id = buffer.ReadInt();
     Flags = buffer.ReadInt();
-    Position = buffer.JNGOKDJNFGM();
+    Position = buffer.ReadVector3();
     Rotation = buffer.DMKMJHGDJHJ();
   }
   public void WritePoseSnapshotBlock(NetworkBuffer buffer)
@@ -422,14 +422,14 @@ public struct PoseSnapshot
     buffer.WriteInt(122);
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
-    buffer.JFPOAJHDLJI(Position);
+    buffer.WriteVector3(Position);
     buffer.GPMNFEHPGGL(Rotation);
   }
   public void ReadPoseSnapshotVersioned(NetworkBuffer buffer)
   {
     Id = buffer.ReadInt();
     Flags = buffer.ReadInt();
-    Position = buffer.JNGOKDJNFGM();
+    Position = buffer.ReadVector3();
     Rotation = buffer.DMKMJHGDJHJ();
   }
   public void WritePoseSnapshotWrapped(NetworkBuffer buffer)
@@ -438,14 +438,14 @@ public struct PoseSnapshot
     buffer.WriteInt(-164);
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
-    buffer.JFPOAJHDLJI(Position);
+    buffer.WriteVector3(Position);
     buffer.OPONIKGIHCC(Rotation);
   }
   public void ReadPoseSnapshotSimple(NetworkBuffer buffer)
   {
     Id = buffer.ReadInt();
     Flags = buffer.ReadInt();
-    Position = buffer.LBGKHKFFBEE();
+    Position = buffer.ReadVector3();
     Rotation = buffer.KGDHBJABJEJ();
   }
   public void WritePoseSnapshotGuarded(NetworkBuffer buffer)
@@ -454,7 +454,7 @@ public struct PoseSnapshot
     buffer.WriteInt(-70);
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
-    buffer.JFPOAJHDLJI(Position);
+    buffer.WriteVector3(Position);
     buffer.MMOCHBBEDMF(Rotation);
   }
   public void WritePoseSnapshotOffset(NetworkBuffer buffer)
@@ -463,7 +463,7 @@ public struct PoseSnapshot
     buffer.WriteInt(43);
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
-    buffer.JFPOAJHDLJI(Position);
+    buffer.WriteVector3(Position);
     buffer.BIJCFNFOCNP(Rotation);
   }
   public void WritePoseSnapshotTrailer(NetworkBuffer buffer)
@@ -472,7 +472,7 @@ public struct PoseSnapshot
     buffer.WriteInt(-51);
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
-    buffer.JFPOAJHDLJI(Position);
+    buffer.WriteVector3(Position);
     buffer.MMOCHBBEDMF(Rotation);
   }
 }

@@ -14,13 +14,13 @@ public struct EntityStateSnapshot {
 		{
 			buffer.WriteInt(entity.Index);
 			KinematicCharacterMotorState motor = entity.Value.MotorState;
-			buffer.JFPOAJHDLJI(motor.Position);
+			buffer.WriteVector3(motor.Position);
 			buffer.WriteQuaternion(motor.Rotation);
-			buffer.JFPOAJHDLJI(motor.BaseVelocity);
+			buffer.WriteVector3(motor.BaseVelocity);
 			buffer.WriteFloat(motor.MustUngroundTime);
 			buffer.WriteBool(motor.GroundingStatus.FoundAnyGround);
 			buffer.WriteBool(motor.GroundingStatus.IsStableOnGround);
-			buffer.JFPOAJHDLJI(motor.GroundingStatus.GroundNormal);
+			buffer.WriteVector3(motor.GroundingStatus.GroundNormal);
 			buffer.WriteBool(entity.Value.JumpConsumed);
 			buffer.WriteFloat(entity.Value.TimeSinceJumpRequested);
 			buffer.WriteFloat(entity.Value.TimeSinceLastAbleToJump);
@@ -30,10 +30,10 @@ public struct EntityStateSnapshot {
 		buffer.WriteInt(Sensors.Length);
 		foreach (PlatformSnapshot platform in Sensors)
 		{
-			buffer.JFPOAJHDLJI(platform.MoverState.Position);
+			buffer.WriteVector3(platform.MoverState.Position);
 			buffer.WriteQuaternion(platform.MoverState.Rotation);
-			buffer.JFPOAJHDLJI(platform.MoverState.Velocity);
-			buffer.JFPOAJHDLJI(platform.MoverState.AngularVelocity);
+			buffer.WriteVector3(platform.MoverState.Velocity);
+			buffer.WriteVector3(platform.MoverState.AngularVelocity);
 			buffer.WriteFloat(platform.DirectorTime);
 		}
 	}
@@ -45,13 +45,13 @@ public struct EntityStateSnapshot {
 		{
 			IndexedValue<EntityBody> entity = new IndexedValue<EntityBody>();
 			entity.Index = buffer.ReadInt();
-			entity.Value.MotorState.Position = buffer.LBGKHKFFBEE();
+			entity.Value.MotorState.Position = buffer.ReadVector3();
 			entity.Value.MotorState.Rotation = buffer.ReadQuaternion();
-			entity.Value.MotorState.BaseVelocity = buffer.LBGKHKFFBEE();
+			entity.Value.MotorState.BaseVelocity = buffer.ReadVector3();
 			entity.Value.MotorState.MustUngroundTime = buffer.ReadFloat();
 			entity.Value.MotorState.GroundingStatus.FoundAnyGround = buffer.ReadBool();
 			entity.Value.MotorState.GroundingStatus.IsStableOnGround = buffer.ReadBool();
-			entity.Value.MotorState.GroundingStatus.GroundNormal = buffer.LBGKHKFFBEE();
+			entity.Value.MotorState.GroundingStatus.GroundNormal = buffer.ReadVector3();
 			entity.Value.JumpConsumed = buffer.ReadBool();
 			entity.Value.TimeSinceJumpRequested = buffer.ReadFloat();
 			entity.Value.TimeSinceLastAbleToJump = buffer.ReadFloat();
@@ -66,10 +66,10 @@ public struct EntityStateSnapshot {
 		}
 		for (int i = 0; i < platforms; i++)
 		{
-			Sensors[i].MoverState.Position = buffer.LBGKHKFFBEE();
+			Sensors[i].MoverState.Position = buffer.ReadVector3();
 			Sensors[i].MoverState.Rotation = buffer.ReadQuaternion();
-			Sensors[i].MoverState.Velocity = buffer.LBGKHKFFBEE();
-			Sensors[i].MoverState.AngularVelocity = buffer.LBGKHKFFBEE();
+			Sensors[i].MoverState.Velocity = buffer.ReadVector3();
+			Sensors[i].MoverState.AngularVelocity = buffer.ReadVector3();
 			Sensors[i].DirectorTime = buffer.ReadFloat();
 		}
 	}

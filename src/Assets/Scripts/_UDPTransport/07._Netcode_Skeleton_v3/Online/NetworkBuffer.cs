@@ -69,10 +69,8 @@ public class NetworkBuffer
         return count < 0 ? null : Encoding.UTF8.GetString(Next(count));
     }
 
-    public void JFPOAJHDLJI(Vector3 value) { WriteFloat(value.x); WriteFloat(value.y); WriteFloat(value.z); }
-    public Vector3 LBGKHKFFBEE() { return new Vector3(ReadFloat(), ReadFloat(), ReadFloat()); }
-    public Vector3 JNGOKDJNFGM() { return LBGKHKFFBEE(); }
-    public Vector3 GADHCEOPCPL() { return LBGKHKFFBEE(); }
+    public void WriteVector3(Vector3 value) { WriteFloat(value.x); WriteFloat(value.y); WriteFloat(value.z); }
+    public Vector3 ReadVector3() { return new Vector3(ReadFloat(), ReadFloat(), ReadFloat()); }
 
     public void WriteQuaternion(Quaternion value) { WriteFloat(value.x); WriteFloat(value.y); WriteFloat(value.z); WriteFloat(value.w); }
     public void WriteQuaternionAlt(Quaternion value) { WriteQuaternion(value); }
