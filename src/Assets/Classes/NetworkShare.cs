@@ -298,7 +298,7 @@ public struct PoseSnapshot
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
     buffer.WriteVector3(Position);
-    buffer.OPONIKGIHCC(Rotation);
+    buffer.WriteQuaternion(Rotation);
   }
   public void WritePoseSnapshotShort(NetworkBuffer buffer)
   {
@@ -307,7 +307,7 @@ public struct PoseSnapshot
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
     buffer.WriteVector3(Position);
-    buffer.OPONIKGIHCC(Rotation);
+    buffer.WriteQuaternion(Rotation);
   }
   public void WritePoseSnapshotPrefixed(NetworkBuffer buffer)
   {
@@ -316,7 +316,7 @@ public struct PoseSnapshot
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
     buffer.WriteVector3(Position);
-    buffer.MMOCHBBEDMF(Rotation);
+    buffer.WriteQuaternion(Rotation);
   }
   public void WritePoseSnapshotHeader(NetworkBuffer buffer)
   {
@@ -325,7 +325,7 @@ public struct PoseSnapshot
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
     buffer.WriteVector3(Position);
-    buffer.BIJCFNFOCNP(Rotation);
+    buffer.WriteQuaternion(Rotation);
   }
   public void WritePoseSnapshotMarked(NetworkBuffer buffer)
   {
@@ -334,21 +334,21 @@ public struct PoseSnapshot
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
     buffer.WriteVector3(Position);
-    buffer.MMOCHBBEDMF(Rotation);
+    buffer.WriteQuaternion(Rotation);
   }
   public void ReadPoseSnapshot(NetworkBuffer buffer)
   {
     Id = buffer.ReadInt();
     Flags = buffer.ReadInt();
     Position = buffer.ReadVector3();
-    Rotation = buffer.KGDHBJABJEJ();
+    Rotation = buffer.ReadQuaternion();
   }
   public void ReadPoseSnapshotFromStream(NetworkBuffer buffer)
   {
     Id = buffer.ReadInt();
     Flags = buffer.ReadInt();
     Position = buffer.ReadVector3();
-    Rotation = buffer.KGDHBJABJEJ();
+    Rotation = buffer.ReadQuaternion();
   }
   public void WritePoseSnapshotFull(NetworkBuffer buffer)
   {
@@ -357,21 +357,21 @@ public struct PoseSnapshot
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
     buffer.WriteVector3(Position);
-    buffer.GPMNFEHPGGL(Rotation);
+    buffer.WriteQuaternion(Rotation);
   }
   public void ReadPoseSnapshotBuffered(NetworkBuffer buffer)
   {
     Id = buffer.ReadInt();
     Flags = buffer.ReadInt();
     Position = buffer.ReadVector3();
-    Rotation = buffer.KGDHBJABJEJ();
+    Rotation = buffer.ReadQuaternion();
   }
   public void ReadPoseSnapshotAlternate(NetworkBuffer buffer)
   {
     Id = buffer.ReadInt();
     Flags = buffer.ReadInt();
     Position = buffer.ReadVector3();
-    Rotation = buffer.KGDHBJABJEJ();
+    Rotation = buffer.ReadQuaternion();
   }
   public void WritePoseSnapshotIndexed(NetworkBuffer buffer)
   {
@@ -380,7 +380,7 @@ public struct PoseSnapshot
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
     buffer.WriteVector3(Position);
-    buffer.MMOCHBBEDMF(Rotation);
+    buffer.WriteQuaternion(Rotation);
   }
   public void WritePoseSnapshotSized(NetworkBuffer buffer)
   {
@@ -389,7 +389,7 @@ public struct PoseSnapshot
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
     buffer.WriteVector3(Position);
-    buffer.GPMNFEHPGGL(Rotation);
+    buffer.WriteQuaternion(Rotation);
   }
   public void WritePoseSnapshotDelta(NetworkBuffer buffer)
   {
@@ -398,7 +398,7 @@ public struct PoseSnapshot
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
     buffer.WriteVector3(Position);
-    buffer.MMOCHBBEDMF(Rotation);
+    buffer.WriteQuaternion(Rotation);
   }
   public void WritePoseSnapshotNested(NetworkBuffer buffer)
   {
@@ -407,14 +407,14 @@ public struct PoseSnapshot
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
     buffer.WriteVector3(Position);
-    buffer.MMOCHBBEDMF(Rotation);
+    buffer.WriteQuaternion(Rotation);
   }
   public void ReadPoseSnapshotCompact(NetworkBuffer buffer)
   {
     Id = buffer.ReadInt();
     Flags = buffer.ReadInt();
     Position = buffer.ReadVector3();
-    Rotation = buffer.DMKMJHGDJHJ();
+    Rotation = buffer.ReadQuaternion();
   }
   public void WritePoseSnapshotBlock(NetworkBuffer buffer)
   {
@@ -423,14 +423,14 @@ public struct PoseSnapshot
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
     buffer.WriteVector3(Position);
-    buffer.GPMNFEHPGGL(Rotation);
+    buffer.WriteQuaternion(Rotation);
   }
   public void ReadPoseSnapshotVersioned(NetworkBuffer buffer)
   {
     Id = buffer.ReadInt();
     Flags = buffer.ReadInt();
     Position = buffer.ReadVector3();
-    Rotation = buffer.DMKMJHGDJHJ();
+    Rotation = buffer.ReadQuaternion();
   }
   public void WritePoseSnapshotWrapped(NetworkBuffer buffer)
   {
@@ -439,14 +439,14 @@ public struct PoseSnapshot
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
     buffer.WriteVector3(Position);
-    buffer.OPONIKGIHCC(Rotation);
+    buffer.WriteQuaternion(Rotation);
   }
   public void ReadPoseSnapshotSimple(NetworkBuffer buffer)
   {
     Id = buffer.ReadInt();
     Flags = buffer.ReadInt();
     Position = buffer.ReadVector3();
-    Rotation = buffer.KGDHBJABJEJ();
+    Rotation = buffer.ReadQuaternion();
   }
   public void WritePoseSnapshotGuarded(NetworkBuffer buffer)
   {
@@ -455,7 +455,7 @@ public struct PoseSnapshot
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
     buffer.WriteVector3(Position);
-    buffer.MMOCHBBEDMF(Rotation);
+    buffer.WriteQuaternion(Rotation);
   }
   public void WritePoseSnapshotOffset(NetworkBuffer buffer)
   {
@@ -464,7 +464,7 @@ public struct PoseSnapshot
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
     buffer.WriteVector3(Position);
-    buffer.BIJCFNFOCNP(Rotation);
+    buffer.WriteQuaternion(Rotation);
   }
   public void WritePoseSnapshotTrailer(NetworkBuffer buffer)
   {
@@ -473,6 +473,6 @@ public struct PoseSnapshot
     buffer.WriteInt(Id);
     buffer.WriteInt(Flags);
     buffer.WriteVector3(Position);
-    buffer.MMOCHBBEDMF(Rotation);
+    buffer.WriteQuaternion(Rotation);
   }
 }

@@ -13,7 +13,7 @@ public struct SyncSnapshot
       buffer.WriteInt(-89);
       buffer.WriteInt(Id);
       buffer.WriteInt(Slot);
-      buffer.GPMNFEHPGGL(Rotation);
+      buffer.WriteQuaternion(Rotation);
       buffer.WriteInt(Flags);
    }
 
@@ -21,7 +21,7 @@ public struct SyncSnapshot
    {
       Id = buffer.ReadInt();
       Slot = buffer.ReadInt();
-      Rotation = buffer.KGDHBJABJEJ();
+      Rotation = buffer.ReadQuaternion();
       Flags = buffer.ReadInt();
    }
 
@@ -31,7 +31,7 @@ public struct SyncSnapshot
       buffer.WriteInt(93);
       buffer.WriteInt(Id);
       buffer.WriteInt(Slot);
-      buffer.OPONIKGIHCC(Rotation);
+      buffer.WriteQuaternion(Rotation);
       buffer.WriteInt(Flags);
    }
 
@@ -41,7 +41,7 @@ public struct SyncSnapshot
       buffer.WriteInt(35);
       buffer.WriteInt(Id);
       buffer.WriteInt(Slot);
-      buffer.OPONIKGIHCC(Rotation);
+      buffer.WriteQuaternion(Rotation);
       buffer.WriteInt(Flags);
    }
 
@@ -51,7 +51,7 @@ public struct SyncSnapshot
       buffer.WriteInt(-4);
       buffer.WriteInt(Id);
       buffer.WriteInt(Slot);
-      buffer.MMOCHBBEDMF(Rotation);
+      buffer.WriteQuaternion(Rotation);
       buffer.WriteInt(Flags);
    }
 
@@ -61,7 +61,7 @@ public struct SyncSnapshot
       buffer.WriteInt(-89);
       buffer.WriteInt(Id);
       buffer.WriteInt(Slot);
-      buffer.OPONIKGIHCC(Rotation);
+      buffer.WriteQuaternion(Rotation);
       buffer.WriteInt(Flags);
    }
 
@@ -71,7 +71,7 @@ public struct SyncSnapshot
       buffer.WriteInt(79);
       buffer.WriteInt(Id);
       buffer.WriteInt(Slot);
-      buffer.GPMNFEHPGGL(Rotation);
+      buffer.WriteQuaternion(Rotation);
       buffer.WriteInt(Flags);
    }
 
@@ -81,7 +81,7 @@ public struct SyncSnapshot
       buffer.WriteInt(22);
       buffer.WriteInt(Id);
       buffer.WriteInt(Slot);
-      buffer.BIJCFNFOCNP(Rotation);
+      buffer.WriteQuaternion(Rotation);
       buffer.WriteInt(Flags);
    }
 
@@ -89,7 +89,7 @@ public struct SyncSnapshot
    {
       Id = buffer.ReadInt();
       Slot = buffer.ReadInt();
-      Rotation = buffer.KGDHBJABJEJ();
+      Rotation = buffer.ReadQuaternion();
       Flags = buffer.ReadInt();
    }
 
@@ -99,7 +99,7 @@ public struct SyncSnapshot
       buffer.WriteInt(65);
       buffer.WriteInt(Id);
       buffer.WriteInt(Slot);
-      buffer.MMOCHBBEDMF(Rotation);
+      buffer.WriteQuaternion(Rotation);
       buffer.WriteInt(Flags);
    }
 
@@ -109,7 +109,7 @@ public struct SyncSnapshot
       buffer.WriteInt(89);
       buffer.WriteInt(Id);
       buffer.WriteInt(Slot);
-      buffer.MMOCHBBEDMF(Rotation);
+      buffer.WriteQuaternion(Rotation);
       buffer.WriteInt(Flags);
    }
 
@@ -119,7 +119,7 @@ public struct SyncSnapshot
       buffer.WriteInt(-56);
       buffer.WriteInt(Id);
       buffer.WriteInt(Slot);
-      buffer.MMOCHBBEDMF(Rotation);
+      buffer.WriteQuaternion(Rotation);
       buffer.WriteInt(Flags);
    }
 
@@ -127,7 +127,7 @@ public struct SyncSnapshot
    {
       Id = buffer.ReadInt();
       Slot = buffer.ReadInt();
-      Rotation = buffer.KGDHBJABJEJ();
+      Rotation = buffer.ReadQuaternion();
       Flags = buffer.ReadInt();
    }
 
@@ -135,7 +135,7 @@ public struct SyncSnapshot
    {
       Id = buffer.ReadInt();
       Slot = buffer.ReadInt();
-      Rotation = buffer.DMKMJHGDJHJ();
+      Rotation = buffer.ReadQuaternion();
       Flags = buffer.ReadInt();
    }
 
@@ -143,7 +143,7 @@ public struct SyncSnapshot
    {
       Id = buffer.ReadInt();
       Slot = buffer.ReadInt();
-      Rotation = buffer.KGDHBJABJEJ();
+      Rotation = buffer.ReadQuaternion();
       Flags = buffer.ReadInt();
    }
 
@@ -153,7 +153,7 @@ public struct SyncSnapshot
       buffer.WriteInt(-52);
       buffer.WriteInt(Id);
       buffer.WriteInt(Slot);
-      buffer.BIJCFNFOCNP(Rotation);
+      buffer.WriteQuaternion(Rotation);
       buffer.WriteInt(Flags);
    }
 
@@ -161,7 +161,7 @@ public struct SyncSnapshot
    {
       Id = buffer.ReadInt();
       Slot = buffer.ReadInt();
-      Rotation = buffer.DMKMJHGDJHJ();
+      Rotation = buffer.ReadQuaternion();
       Flags = buffer.ReadInt();
    }
 
@@ -169,7 +169,7 @@ public struct SyncSnapshot
    {
       Id = buffer.ReadInt();
       Slot = buffer.ReadInt();
-      Rotation = buffer.KGDHBJABJEJ();
+      Rotation = buffer.ReadQuaternion();
       Flags = buffer.ReadInt();
    }
 
@@ -179,7 +179,7 @@ public struct SyncSnapshot
       buffer.WriteInt(58);
       buffer.WriteInt(Id);
       buffer.WriteInt(Slot);
-      buffer.BIJCFNFOCNP(Rotation);
+      buffer.WriteQuaternion(Rotation);
       buffer.WriteInt(Flags);
    }
 
@@ -187,7 +187,7 @@ public struct SyncSnapshot
    {
       Id = buffer.ReadInt();
       Slot = buffer.ReadInt();
-      Rotation = buffer.KGDHBJABJEJ();
+      Rotation = buffer.ReadQuaternion();
       Flags = buffer.ReadInt();
    }
 
@@ -197,7 +197,7 @@ public struct SyncSnapshot
       buffer.WriteInt(-96);
       buffer.WriteInt(Id);
       buffer.WriteInt(Slot);
-      buffer.MMOCHBBEDMF(Rotation);
+      buffer.WriteQuaternion(Rotation);
       buffer.WriteInt(Flags);
    }
 
@@ -205,7 +205,7 @@ public struct SyncSnapshot
    {
       Id = buffer.ReadInt();
       Slot = buffer.ReadInt();
-      Rotation = buffer.DMKMJHGDJHJ();
+      Rotation = buffer.ReadQuaternion();
       Flags = buffer.ReadInt();
    }
 
@@ -213,7 +213,7 @@ public struct SyncSnapshot
    {
       Id = buffer.ReadInt();
       Slot = buffer.ReadInt();
-      Rotation = buffer.DMKMJHGDJHJ();
+      Rotation = buffer.ReadQuaternion();
       Flags = buffer.ReadInt();
    }
 
@@ -223,7 +223,7 @@ public struct SyncSnapshot
        buffer.WriteInt(135);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.GPMNFEHPGGL(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -233,7 +233,7 @@ public struct SyncSnapshot
        buffer.WriteInt(-87);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.MMOCHBBEDMF(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -243,7 +243,7 @@ public struct SyncSnapshot
        buffer.WriteInt(166);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.OPONIKGIHCC(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -251,7 +251,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.KGDHBJABJEJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -261,7 +261,7 @@ public struct SyncSnapshot
        buffer.WriteInt(44);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.OPONIKGIHCC(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -271,14 +271,14 @@ public struct SyncSnapshot
        buffer.WriteInt(123);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.GPMNFEHPGGL(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
    public void ReadState30(NetworkBuffer buffer)
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.KGDHBJABJEJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -288,7 +288,7 @@ public struct SyncSnapshot
        buffer.WriteInt(-91);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.MMOCHBBEDMF(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -296,7 +296,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.KGDHBJABJEJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -306,7 +306,7 @@ public struct SyncSnapshot
        buffer.WriteInt(7);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.GPMNFEHPGGL(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -316,7 +316,7 @@ public struct SyncSnapshot
        buffer.WriteInt(146);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.BIJCFNFOCNP(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -326,7 +326,7 @@ public struct SyncSnapshot
        buffer.WriteInt(101);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.OPONIKGIHCC(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -336,7 +336,7 @@ public struct SyncSnapshot
        buffer.WriteInt(-162);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.GPMNFEHPGGL(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -346,7 +346,7 @@ public struct SyncSnapshot
        buffer.WriteInt(-165);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.BIJCFNFOCNP(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -356,7 +356,7 @@ public struct SyncSnapshot
        buffer.WriteInt(143);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.BIJCFNFOCNP(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -366,7 +366,7 @@ public struct SyncSnapshot
        buffer.WriteInt(111);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.BIJCFNFOCNP(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -374,7 +374,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.DMKMJHGDJHJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -384,7 +384,7 @@ public struct SyncSnapshot
        buffer.WriteInt(-178);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.OPONIKGIHCC(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -392,7 +392,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.DMKMJHGDJHJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -400,7 +400,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.KGDHBJABJEJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -410,7 +410,7 @@ public struct SyncSnapshot
        buffer.WriteInt(184);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.GPMNFEHPGGL(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -418,7 +418,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.KGDHBJABJEJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -428,7 +428,7 @@ public struct SyncSnapshot
        buffer.WriteInt(85);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.BIJCFNFOCNP(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -438,7 +438,7 @@ public struct SyncSnapshot
        buffer.WriteInt(-84);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.OPONIKGIHCC(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -446,7 +446,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.DMKMJHGDJHJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -454,7 +454,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.DMKMJHGDJHJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -462,7 +462,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.KGDHBJABJEJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -472,7 +472,7 @@ public struct SyncSnapshot
        buffer.WriteInt(-156);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.BIJCFNFOCNP(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -480,7 +480,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.KGDHBJABJEJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -488,7 +488,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.KGDHBJABJEJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -496,7 +496,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.KGDHBJABJEJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -504,7 +504,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.KGDHBJABJEJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -512,7 +512,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.KGDHBJABJEJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -520,7 +520,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.DMKMJHGDJHJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -528,7 +528,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.DMKMJHGDJHJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -538,7 +538,7 @@ public struct SyncSnapshot
        buffer.WriteInt(-133);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.GPMNFEHPGGL(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -548,7 +548,7 @@ public struct SyncSnapshot
        buffer.WriteInt(181);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.GPMNFEHPGGL(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -558,7 +558,7 @@ public struct SyncSnapshot
        buffer.WriteInt(156);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.MMOCHBBEDMF(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -568,7 +568,7 @@ public struct SyncSnapshot
        buffer.WriteInt(-178);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.BIJCFNFOCNP(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -578,7 +578,7 @@ public struct SyncSnapshot
        buffer.WriteInt(1007);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.GPMNFEHPGGL(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -586,7 +586,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.KGDHBJABJEJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -594,7 +594,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.DMKMJHGDJHJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -604,7 +604,7 @@ public struct SyncSnapshot
        buffer.WriteInt(-175);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.BIJCFNFOCNP(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -612,7 +612,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.DMKMJHGDJHJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -620,7 +620,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.KGDHBJABJEJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -628,7 +628,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.DMKMJHGDJHJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -636,7 +636,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.DMKMJHGDJHJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -644,7 +644,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.DMKMJHGDJHJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -652,7 +652,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.KGDHBJABJEJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -660,7 +660,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.DMKMJHGDJHJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -670,7 +670,7 @@ public struct SyncSnapshot
        buffer.WriteInt(41);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.OPONIKGIHCC(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -680,7 +680,7 @@ public struct SyncSnapshot
        buffer.WriteInt(24);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.GPMNFEHPGGL(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -690,7 +690,7 @@ public struct SyncSnapshot
        buffer.WriteInt(44);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.OPONIKGIHCC(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -698,7 +698,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.KGDHBJABJEJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -706,7 +706,7 @@ public struct SyncSnapshot
    {
        Id = buffer.ReadInt();
        Slot = buffer.ReadInt();
-       Rotation = buffer.KGDHBJABJEJ();
+       Rotation = buffer.ReadQuaternion();
        Flags = buffer.ReadInt();
    }
 
@@ -716,7 +716,7 @@ public struct SyncSnapshot
        buffer.WriteInt(157);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.OPONIKGIHCC(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -726,7 +726,7 @@ public struct SyncSnapshot
        buffer.WriteInt(158);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.BIJCFNFOCNP(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -736,7 +736,7 @@ public struct SyncSnapshot
        buffer.WriteInt(-33);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.OPONIKGIHCC(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 
@@ -746,7 +746,7 @@ public struct SyncSnapshot
        buffer.WriteInt(51);
        buffer.WriteInt(Id);
        buffer.WriteInt(Slot);
-       buffer.OPONIKGIHCC(Rotation);
+       buffer.WriteQuaternion(Rotation);
        buffer.WriteInt(Flags);
    }
 }

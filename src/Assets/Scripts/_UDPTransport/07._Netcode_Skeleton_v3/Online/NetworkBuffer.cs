@@ -76,12 +76,6 @@ public class NetworkBuffer
     public void WriteQuaternionAlt(Quaternion value) { WriteQuaternion(value); }
     public void WriteQuaternionPacked(Quaternion value) { WriteQuaternion(value); }
     public void WriteQuaternionCompact(Quaternion value) { WriteQuaternion(value); }
-    public void OPONIKGIHCC(Quaternion value) { WriteQuaternion(value); }
-    public void MMOCHBBEDMF(Quaternion value) { WriteQuaternion(value); }
-    public void BIJCFNFOCNP(Quaternion value) { WriteQuaternion(value); }
-    public void GPMNFEHPGGL(Quaternion value) { WriteQuaternion(value); }
     public Quaternion ReadQuaternion() { return new Quaternion(ReadFloat(), ReadFloat(), ReadFloat(), ReadFloat()); }
     public Quaternion ReadQuaternionAlt() { return ReadQuaternion(); }
-    public Quaternion KGDHBJABJEJ() { return ReadQuaternion(); }
-    public Quaternion DMKMJHGDJHJ() { return ReadQuaternion(); }
 }
