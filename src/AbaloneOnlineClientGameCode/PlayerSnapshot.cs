@@ -21,9 +21,9 @@ public struct PlayerSnapshot : ICommand
     {
         buffer.WriteFloat(PosX);
         buffer.WriteFloat(PosY);
-        buffer.WriteQuaternionAlt(Rotation);
+        buffer.WriteQuaternion(Rotation);
         buffer.WriteBool(IsGrounded);
-        buffer.WriteBoolAlt(IsCrouching);
+        buffer.WriteBool(IsCrouching);
     }
 
     public void ReadSnapshotBaseline(NetworkBuffer buffer)
@@ -40,8 +40,8 @@ public struct PlayerSnapshot : ICommand
         buffer.WriteFloat(PosX);
         buffer.WriteFloat(PosY);
         buffer.WriteQuaternion(Rotation);
-        buffer.WriteBoolAlt(IsGrounded);
-        buffer.WriteBoolAlt(IsCrouching);
+        buffer.WriteBool(IsGrounded);
+        buffer.WriteBool(IsCrouching);
     }
 
     public void WriteSnapshotGroundOnly(NetworkBuffer buffer, bool fullSync)
@@ -50,7 +50,7 @@ public struct PlayerSnapshot : ICommand
         buffer.WriteFloat(PosY);
         buffer.WriteQuaternion(Rotation);
         buffer.WriteBool(IsGrounded);
-        buffer.WriteBoolAlt(IsCrouching);
+        buffer.WriteBool(IsCrouching);
     }
 
     public void WriteSnapshotPlainFlags(NetworkBuffer buffer, bool fullSync)
@@ -66,17 +66,17 @@ public struct PlayerSnapshot : ICommand
     {
         buffer.WriteFloat(PosX);
         buffer.WriteFloat(PosY);
-        buffer.WriteQuaternionAlt(Rotation);
-        buffer.WriteBoolAlt(IsGrounded);
-        buffer.WriteBoolAlt(IsCrouching);
+        buffer.WriteQuaternion(Rotation);
+        buffer.WriteBool(IsGrounded);
+        buffer.WriteBool(IsCrouching);
     }
 
     public void ReadSnapshotRotatedFlags(NetworkBuffer buffer)
     {
         PosX = buffer.ReadFloat();
-        PosY = buffer.ReadFloatAlt();
+        PosY = buffer.ReadFloat();
         Rotation = buffer.ReadQuaternion();
-        IsGrounded = buffer.ReadBoolAlt();
+        IsGrounded = buffer.ReadBool();
         IsCrouching = buffer.ReadBool();
     }
 
@@ -86,52 +86,52 @@ public struct PlayerSnapshot : ICommand
         buffer.WriteFloat(PosY);
         buffer.WriteQuaternion(Rotation);
         buffer.WriteBool(IsGrounded);
-        buffer.WriteBoolAlt(IsCrouching);
+        buffer.WriteBool(IsCrouching);
     }
 
     public void WriteSnapshotRotatedGround(NetworkBuffer buffer, bool fullSync)
     {
         buffer.WriteFloat(PosX);
         buffer.WriteFloat(PosY);
-        buffer.WriteQuaternionAlt(Rotation);
-        buffer.WriteBoolAlt(IsGrounded);
-        buffer.WriteBoolAlt(IsCrouching);
+        buffer.WriteQuaternion(Rotation);
+        buffer.WriteBool(IsGrounded);
+        buffer.WriteBool(IsCrouching);
     }
 
     public void WriteSnapshotRotatedFlags(NetworkBuffer buffer, bool fullSync)
     {
         buffer.WriteFloat(PosX);
         buffer.WriteFloat(PosY);
-        buffer.WriteQuaternionPacked(Rotation);
-        buffer.WriteBoolAlt(IsGrounded);
-        buffer.WriteBoolAlt(IsCrouching);
+        buffer.WriteQuaternion(Rotation);
+        buffer.WriteBool(IsGrounded);
+        buffer.WriteBool(IsCrouching);
     }
 
     public void ReadSnapshotPosYFlags(NetworkBuffer buffer)
     {
         PosX = buffer.ReadFloat();
-        PosY = buffer.ReadFloatPacked();
+        PosY = buffer.ReadFloat();
         Rotation = buffer.ReadQuaternion();
-        IsGrounded = buffer.ReadBoolAlt();
-        IsCrouching = buffer.ReadBoolAlt();
+        IsGrounded = buffer.ReadBool();
+        IsCrouching = buffer.ReadBool();
     }
 
     public void ReadSnapshotPosXFlags(NetworkBuffer buffer)
     {
-        PosX = buffer.ReadFloatCompact();
-        PosY = buffer.ReadFloatAlt();
+        PosX = buffer.ReadFloat();
+        PosY = buffer.ReadFloat();
         Rotation = buffer.ReadQuaternion();
-        IsGrounded = buffer.ReadBoolAlt();
+        IsGrounded = buffer.ReadBool();
         IsCrouching = buffer.ReadBool();
     }
 
     public void ReadSnapshotSwappedPos(NetworkBuffer buffer)
     {
-        PosX = buffer.ReadFloatPacked();
+        PosX = buffer.ReadFloat();
         PosY = buffer.ReadFloat();
         Rotation = buffer.ReadQuaternion();
-        IsGrounded = buffer.ReadBoolAlt();
-        IsCrouching = buffer.ReadBoolAlt();
+        IsGrounded = buffer.ReadBool();
+        IsCrouching = buffer.ReadBool();
     }
 
     public void WriteSnapshotCrouchMixed(NetworkBuffer buffer, bool fullSync)
@@ -139,7 +139,7 @@ public struct PlayerSnapshot : ICommand
         buffer.WriteFloat(PosX);
         buffer.WriteFloat(PosY);
         buffer.WriteQuaternion(Rotation);
-        buffer.WriteBoolAlt(IsGrounded);
+        buffer.WriteBool(IsGrounded);
         buffer.WriteBool(IsCrouching);
     }
 
@@ -147,9 +147,9 @@ public struct PlayerSnapshot : ICommand
     {
         buffer.WriteFloat(PosX);
         buffer.WriteFloat(PosY);
-        buffer.WriteQuaternionCompact(Rotation);
+        buffer.WriteQuaternion(Rotation);
         buffer.WriteBool(IsGrounded);
-        buffer.WriteBoolAlt(IsCrouching);
+        buffer.WriteBool(IsCrouching);
     }
 
     public void WriteSnapshotRotatedCrouch(NetworkBuffer buffer, bool fullSync)
@@ -157,7 +157,7 @@ public struct PlayerSnapshot : ICommand
         buffer.WriteFloat(PosX);
         buffer.WriteFloat(PosY);
         buffer.WriteQuaternion(Rotation);
-        buffer.WriteBoolAlt(IsGrounded);
+        buffer.WriteBool(IsGrounded);
         buffer.WriteBool(IsCrouching);
     }
 
@@ -174,9 +174,9 @@ public struct PlayerSnapshot : ICommand
     {
         buffer.WriteFloat(PosX);
         buffer.WriteFloat(PosY);
-        buffer.WriteQuaternionAlt(Rotation);
+        buffer.WriteQuaternion(Rotation);
         buffer.WriteBool(IsGrounded);
-        buffer.WriteBoolAlt(IsCrouching);
+        buffer.WriteBool(IsCrouching);
     }
 
     public void WriteSnapshotPlainMixed(NetworkBuffer buffer, bool fullSync)
@@ -185,33 +185,33 @@ public struct PlayerSnapshot : ICommand
         buffer.WriteFloat(PosY);
         buffer.WriteQuaternion(Rotation);
         buffer.WriteBool(IsGrounded);
-        buffer.WriteBoolAlt(IsCrouching);
+        buffer.WriteBool(IsCrouching);
     }
 
     public void ReadSnapshotGroundCrouch(NetworkBuffer buffer)
     {
-        PosX = buffer.ReadFloatPacked();
-        PosY = buffer.ReadFloatAlt();
+        PosX = buffer.ReadFloat();
+        PosY = buffer.ReadFloat();
         Rotation = buffer.ReadQuaternion();
         IsGrounded = buffer.ReadBool();
-        IsCrouching = buffer.ReadBoolAlt();
+        IsCrouching = buffer.ReadBool();
     }
 
     public void ReadSnapshotRotatedGroundCrouch(NetworkBuffer buffer)
     {
-        PosX = buffer.ReadFloatPacked();
-        PosY = buffer.ReadFloatAlt();
-        Rotation = buffer.ReadQuaternionAlt();
+        PosX = buffer.ReadFloat();
+        PosY = buffer.ReadFloat();
+        Rotation = buffer.ReadQuaternion();
         IsGrounded = buffer.ReadBool();
-        IsCrouching = buffer.ReadBoolAlt();
+        IsCrouching = buffer.ReadBool();
     }
 
     public void ReadSnapshotRotatedPosY(NetworkBuffer buffer)
     {
-        PosX = buffer.ReadFloatPacked();
-        PosY = buffer.ReadFloatCompact();
-        Rotation = buffer.ReadQuaternionAlt();
-        IsGrounded = buffer.ReadBoolAlt();
+        PosX = buffer.ReadFloat();
+        PosY = buffer.ReadFloat();
+        Rotation = buffer.ReadQuaternion();
+        IsGrounded = buffer.ReadBool();
         IsCrouching = buffer.ReadBool();
     }
 
@@ -219,35 +219,35 @@ public struct PlayerSnapshot : ICommand
     {
         buffer.WriteFloat(PosX);
         buffer.WriteFloat(PosY);
-        buffer.WriteQuaternionPacked(Rotation);
-        buffer.WriteBoolAlt(IsGrounded);
-        buffer.WriteBoolAlt(IsCrouching);
+        buffer.WriteQuaternion(Rotation);
+        buffer.WriteBool(IsGrounded);
+        buffer.WriteBool(IsCrouching);
     }
 
     public void WriteSnapshotPosRotatedCrouch(NetworkBuffer buffer, bool fullSync)
     {
         buffer.WriteFloat(PosX);
         buffer.WriteFloat(PosY);
-        buffer.WriteQuaternionPacked(Rotation);
-        buffer.WriteBoolAlt(IsGrounded);
+        buffer.WriteQuaternion(Rotation);
+        buffer.WriteBool(IsGrounded);
         buffer.WriteBool(IsCrouching);
     }
 
     public void ReadSnapshotPosBoth(NetworkBuffer buffer)
     {
-        PosX = buffer.ReadFloatPacked();
-        PosY = buffer.ReadFloatPacked();
-        Rotation = buffer.ReadQuaternionAlt();
-        IsGrounded = buffer.ReadBoolAlt();
-        IsCrouching = buffer.ReadBoolAlt();
+        PosX = buffer.ReadFloat();
+        PosY = buffer.ReadFloat();
+        Rotation = buffer.ReadQuaternion();
+        IsGrounded = buffer.ReadBool();
+        IsCrouching = buffer.ReadBool();
     }
 
     public void ReadSnapshotPosXGround(NetworkBuffer buffer)
     {
-        PosX = buffer.ReadFloatCompact();
-        PosY = buffer.ReadFloatAlt();
+        PosX = buffer.ReadFloat();
+        PosY = buffer.ReadFloat();
         Rotation = buffer.ReadQuaternion();
-        IsGrounded = buffer.ReadBoolAlt();
+        IsGrounded = buffer.ReadBool();
         IsCrouching = buffer.ReadBool();
     }
 
@@ -255,8 +255,8 @@ public struct PlayerSnapshot : ICommand
     {
         buffer.WriteFloat(PosX);
         buffer.WriteFloat(PosY);
-        buffer.WriteQuaternionCompact(Rotation);
-        buffer.WriteBoolAlt(IsGrounded);
+        buffer.WriteQuaternion(Rotation);
+        buffer.WriteBool(IsGrounded);
         buffer.WriteBool(IsCrouching);
     }
 
@@ -264,17 +264,17 @@ public struct PlayerSnapshot : ICommand
     {
         buffer.WriteFloat(PosX);
         buffer.WriteFloat(PosY);
-        buffer.WriteQuaternionPacked(Rotation);
-        buffer.WriteBoolAlt(IsGrounded);
-        buffer.WriteBoolAlt(IsCrouching);
+        buffer.WriteQuaternion(Rotation);
+        buffer.WriteBool(IsGrounded);
+        buffer.WriteBool(IsCrouching);
     }
 
     public void ReadSnapshotRotatedAll(NetworkBuffer buffer)
     {
-        PosX = buffer.ReadFloatPacked();
+        PosX = buffer.ReadFloat();
         PosY = buffer.ReadFloat();
-        Rotation = buffer.ReadQuaternionAlt();
-        IsGrounded = buffer.ReadBoolAlt();
+        Rotation = buffer.ReadQuaternion();
+        IsGrounded = buffer.ReadBool();
         IsCrouching = buffer.ReadBool();
     }
 }

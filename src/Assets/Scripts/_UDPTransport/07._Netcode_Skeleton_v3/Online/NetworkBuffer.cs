@@ -44,14 +44,9 @@ public class NetworkBuffer
 
     public void WriteFloat(float value) { WriteInt(BitConverter.SingleToInt32Bits(value)); }
     public float ReadFloat() { return BitConverter.Int32BitsToSingle(ReadInt()); }
-    public float ReadFloatAlt() { return ReadFloat(); }
-    public float ReadFloatPacked() { return ReadFloat(); }
-    public float ReadFloatCompact() { return ReadFloat(); }
 
     public void WriteBool(bool value) { Take(1)[0] = value ? (byte)1 : (byte)0; }
-    public void WriteBoolAlt(bool value) { WriteBool(value); }
     public bool ReadBool() { return Next(1)[0] != 0; }
-    public bool ReadBoolAlt() { return ReadBool(); }
 
     public void WriteString(string value)
     {
@@ -73,9 +68,5 @@ public class NetworkBuffer
     public Vector3 ReadVector3() { return new Vector3(ReadFloat(), ReadFloat(), ReadFloat()); }
 
     public void WriteQuaternion(Quaternion value) { WriteFloat(value.x); WriteFloat(value.y); WriteFloat(value.z); WriteFloat(value.w); }
-    public void WriteQuaternionAlt(Quaternion value) { WriteQuaternion(value); }
-    public void WriteQuaternionPacked(Quaternion value) { WriteQuaternion(value); }
-    public void WriteQuaternionCompact(Quaternion value) { WriteQuaternion(value); }
     public Quaternion ReadQuaternion() { return new Quaternion(ReadFloat(), ReadFloat(), ReadFloat(), ReadFloat()); }
-    public Quaternion ReadQuaternionAlt() { return ReadQuaternion(); }
 }
