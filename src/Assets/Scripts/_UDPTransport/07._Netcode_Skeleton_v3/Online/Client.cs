@@ -187,7 +187,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
           {
             break;
           }
-          var usList = TickSlots[requestSlot].ANKJCGAHABL.Entries;
+          var usList = TickSlots[requestSlot].Commands.Entries;
           foreach (var us in usList)
           {
             if (us.Index == request.X)
@@ -250,9 +250,9 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
       TickSlots = new TickSlot<CMD, WS>[HistorySize];
       for (int i = 0; i < HistorySize; i++)
       {
-        TickSlots[i].IACLABDFGIP = new List<IStunnable>();
-        TickSlots[i].ANKJCGAHABL.ReserveEntries01(playerInputCommandQueueCount);
-        _State.InitializeSnapshot(ref TickSlots[i].AKFJKJGLOPG);
+        TickSlots[i].TickCallbacks = new List<IStunnable>();
+        TickSlots[i].Commands.ReserveEntries01(playerInputCommandQueueCount);
+        _State.InitializeSnapshot(ref TickSlots[i].WorldState);
       }
 
       processedTickPerConnection = new Dictionary<int, int>(playerInputCommandQueueCount);
@@ -316,7 +316,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
         Session.ReceiveIncomingMessages();
       }
 
-      TickSlots[GetSlotIndex(CurrentTick)].IACLABDFGIP.Clear();
+      TickSlots[GetSlotIndex(CurrentTick)].TickCallbacks.Clear();
 
       // tell our local and replicated players what they should be commanded to do
       ClientSimulationFrame(deltaTime);
@@ -345,7 +345,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
       }
 
       // In this phase we first create the command history for each component, then provide them to our World Simulation
-      List<IStunnable> usList = TickSlots[GetSlotIndex(CurrentTick)].IACLABDFGIP;
+      List<IStunnable> usList = TickSlots[GetSlotIndex(CurrentTick)].TickCallbacks;
       for (int i = 0; i < usList.Count; i++)
       {
         usList[i].StunApplyStoredVelocity1();
@@ -431,7 +431,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
                   player.ApplyCommands(updateSimulatedPlayersList.Contains(player.GetId()));
                 }
 
-                List<IStunnable> stateList = TickSlots[GetSlotIndex(ReplayTick)].IACLABDFGIP;
+                List<IStunnable> stateList = TickSlots[GetSlotIndex(ReplayTick)].TickCallbacks;
                 for (int i = 0; i < stateList.Count; i++)
                 {
                   stateList[i].StunApplyStoredVelocity1();
@@ -491,7 +491,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
                 player.ApplyCommands(false);
               }
 
-              List<IStunnable> stateList = TickSlots[GetSlotIndex(ReplayTick)].IACLABDFGIP;
+              List<IStunnable> stateList = TickSlots[GetSlotIndex(ReplayTick)].TickCallbacks;
               for (int i = 0; i < stateList.Count; i++)
               {
                 stateList[i].StunApplyStoredVelocity1();
@@ -536,7 +536,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
       int timeIndex = GetSlotIndex(tick);
       if (timeIndex >= 0)
       {
-        foreach (var uc in TickSlots[timeIndex].ANKJCGAHABL.Entries)
+        foreach (var uc in TickSlots[timeIndex].Commands.Entries)
         {
           if (uc.Index == playerId)
           {
@@ -557,13 +557,13 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
       int timeIndex = GetSlotIndex(tick);
       if (timeIndex >= 0)
       {
-        TickSlots[timeIndex].ANKJCGAHABL.Entries.Clear();
+        TickSlots[timeIndex].Commands.Entries.Clear();
         foreach (var player in Players.Values)
         {
           IndexedValue<CMD> clientCommand = new IndexedValue<CMD>(player.GetId(), player.GetCommands());
-          TickSlots[timeIndex].ANKJCGAHABL.Entries.Add(clientCommand);
+          TickSlots[timeIndex].Commands.Entries.Add(clientCommand);
         }
-        _State.SaveStateToSnapshot(ref TickSlots[timeIndex].AKFJKJGLOPG);
+        _State.SaveStateToSnapshot(ref TickSlots[timeIndex].WorldState);
         return true;
       }
       return false;
@@ -574,7 +574,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
     /// </summary>
     public void ApplySlotCommands(int timeIndex)
     {
-      foreach (var clientCommand in TickSlots[timeIndex].ANKJCGAHABL.Entries)
+      foreach (var clientCommand in TickSlots[timeIndex].Commands.Entries)
       {
         PC prs = GetPlayer(clientCommand.Index);
         if (prs != null)
@@ -589,7 +589,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
     /// </summary>
     public void RestoreSlotState(int timeIndex)
     {
-      _State.RestoreStateFromSnapshot(ref TickSlots[timeIndex].AKFJKJGLOPG);
+      _State.RestoreStateFromSnapshot(ref TickSlots[timeIndex].WorldState);
     }
 
     /// <summary>
@@ -635,16 +635,16 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
       buffer.Rewind();
       buffer.WriteInt(msgId);
       buffer.WriteInt(commandTick);
-      int iciCount = frame.ANKJCGAHABL.Entries.Count;
+      int iciCount = frame.Commands.Entries.Count;
       buffer.WriteInt(iciCount);
       for (int i = 0; i < iciCount; i++)
       {
-        buffer.WriteInt(frame.ANKJCGAHABL.Entries[i].Index);
-        IndexedValue<CMD> cc = frame.ANKJCGAHABL.Entries[i];
+        buffer.WriteInt(frame.Commands.Entries[i].Index);
+        IndexedValue<CMD> cc = frame.Commands.Entries[i];
         cc.Value.WriteSnapshotBaseline(buffer, sendToServer);
       }
 
-      frame.AKFJKJGLOPG.WriteFlagged(buffer, sendToServer);
+      frame.WorldState.WriteFlagged(buffer, sendToServer);
     }
 
     private void OnGlobalStateReceived(NetworkBuffer reader, out int tick)
@@ -664,7 +664,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
         IndexedValue<CMD> cc = new IndexedValue<CMD>();
         cc.Index = eIndex;
         cc.Value.ReadSnapshotBaseline(reader);
-        List<IndexedValue<CMD>> list = TickSlots[index].ANKJCGAHABL.Entries;
+        List<IndexedValue<CMD>> list = TickSlots[index].Commands.Entries;
         for (int j = 0; j < list.Count; j++)
         {
           if (list[j].Index == eIndex)
@@ -675,7 +675,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
         }
       }
 
-      TickSlots[index].AKFJKJGLOPG.ReadHeader(reader);
+      TickSlots[index].WorldState.ReadHeader(reader);
     }
     
     private void OnCommandsReceived(NetworkBuffer reader, ref CMD commands, out int tick, out int playerId)
@@ -716,7 +716,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
     /// </summary>
     public void AddTickCallback(IStunnable entityState, int tick)
     {
-      TickSlots[GetSlotIndex(tick)].IACLABDFGIP.Add(entityState);
+      TickSlots[GetSlotIndex(tick)].TickCallbacks.Add(entityState);
     }
 
     public bool IsTickInHistoryWindow(int tick)

@@ -55,9 +55,9 @@ public interface ISimulationHost<WS> where WS : struct
 /// </summary>
 public struct TickSlot<CMD, WS> where CMD : struct, ICommand where WS : struct
 {
-    public System.Collections.Generic.List<IStunnable> IACLABDFGIP;
-    public CommandBatch<CMD> ANKJCGAHABL;
-    public WS AKFJKJGLOPG;
+    public System.Collections.Generic.List<IStunnable> TickCallbacks;
+    public CommandBatch<CMD> Commands;
+    public WS WorldState;
 }
 
 public enum MessageKind
