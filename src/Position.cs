@@ -77,7 +77,7 @@ public struct Position
 	public void WritePositionBatched(NetworkBuffer buffer)
 	{
 		buffer.Rewind();
-		buffer.WriteInt(-998);
+		buffer.WriteInt((int)MessageKind.CommandRequest);
 		buffer.WriteInt(X);
 		buffer.WriteInt(Y);
 	}
