@@ -5,15 +5,15 @@ public struct Point2
 
     public void SerializePoint(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
-        buffer.PLCPKFPCCIH(8);
-        buffer.KDELCADJEHB(X);
-        buffer.APJCDEAHLHN(Y);
+        buffer.Rewind();
+        buffer.WriteInt(8);
+        buffer.WriteInt(X);
+        buffer.WriteInt(Y);
     }
     
     public void DeserializePoint(NetworkBuffer buffer)
     {
-        X = buffer.IIIOOFEFGJK();
-        Y = buffer.IIIOOFEFGJK();
+        X = buffer.ReadInt();
+        Y = buffer.ReadInt();
     }
 }

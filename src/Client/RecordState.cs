@@ -7,709 +7,709 @@ public struct RecordState
 
     public void DeserializeVariant01(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.NNCGAPBANKG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant02(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.NELADMBKAID();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant01(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.AEIIKPDGPHF(110);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.AEIIKPDGPHF(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(110);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant03(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.FAPGKCCBEAB();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant04(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.HJOFPAKEIBG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant05(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.FAPGKCCBEAB();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant02(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
-        buffer.PLCPKFPCCIH(158);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(158);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant06(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.FAPGKCCBEAB();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant03(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
-        buffer.ODIIJGLBHHF(21);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.AEIIKPDGPHF(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(21);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant04(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
-        buffer.ODIIJGLBHHF(-63);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-63);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant05(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
-        buffer.AEIIKPDGPHF(158);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.ODIIJGLBHHF(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(158);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant06(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
-        buffer.KDELCADJEHB(65);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(65);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant07(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.FAPGKCCBEAB();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant08(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.NELADMBKAID();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant07(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
-        buffer.AEIIKPDGPHF(-167);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.ODIIJGLBHHF(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-167);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant08(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.APJCDEAHLHN(-2);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.APJCDEAHLHN(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-2);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant09(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.ODIIJGLBHHF(26);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.AEIIKPDGPHF(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(26);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant10(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
-        buffer.PLCPKFPCCIH(93);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(93);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant11(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.ODIIJGLBHHF(-182);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.ODIIJGLBHHF(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-182);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant12(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
-        buffer.AEIIKPDGPHF(140);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(140);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant13(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
-        buffer.AEIIKPDGPHF(-135);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-135);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant14(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
-        buffer.ODIIJGLBHHF(-58);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.ODIIJGLBHHF(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-58);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant15(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
-        buffer.AEIIKPDGPHF(-12);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.APJCDEAHLHN(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-12);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant09(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.FAPGKCCBEAB();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant16(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.AEIIKPDGPHF(166);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.AEIIKPDGPHF(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(166);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant17(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.ODIIJGLBHHF(92);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.KDELCADJEHB(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(92);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant18(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.PLCPKFPCCIH(-147);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.KDELCADJEHB(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-147);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant19(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
-        buffer.KDELCADJEHB(-7);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-7);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant10(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.HJOFPAKEIBG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant11(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.NNCGAPBANKG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant20(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.APJCDEAHLHN(66);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(66);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant12(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.NELADMBKAID();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant21(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
-        buffer.APJCDEAHLHN(-45);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.ODIIJGLBHHF(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-45);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant22(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
-        buffer.ODIIJGLBHHF(-27);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.ODIIJGLBHHF(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-27);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant23(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.PLCPKFPCCIH(-40);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.KDELCADJEHB(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-40);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant24(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.APJCDEAHLHN(-46);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.AEIIKPDGPHF(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-46);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant13(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.HJOFPAKEIBG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant14(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.FAPGKCCBEAB();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant15(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.HJOFPAKEIBG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant16(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.NELADMBKAID();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant25(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.AEIIKPDGPHF(-158);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.ODIIJGLBHHF(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-158);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant26(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.ODIIJGLBHHF(-80);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.APJCDEAHLHN(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-80);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant27(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.KDELCADJEHB(178);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(178);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant17(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.NELADMBKAID();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant18(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.HJOFPAKEIBG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant28(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.APJCDEAHLHN(-17);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-17);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant29(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
-        buffer.APJCDEAHLHN(-149);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-149);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant19(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.NNCGAPBANKG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant20(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.HJOFPAKEIBG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant21(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.NNCGAPBANKG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant30(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
-        buffer.KDELCADJEHB(-100);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.AEIIKPDGPHF(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-100);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant31(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
-        buffer.KDELCADJEHB(119);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(119);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant32(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
-        buffer.ODIIJGLBHHF(-135);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.AEIIKPDGPHF(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-135);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant33(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
-        buffer.ODIIJGLBHHF(86);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(86);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant34(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
-        buffer.APJCDEAHLHN(-93);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.AEIIKPDGPHF(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-93);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant35(NetworkBuffer buffer)
     {
-        buffer.CBCCEBKLNJJ();
-        buffer.APJCDEAHLHN(-148);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.APJCDEAHLHN(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-148);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant36(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.AEIIKPDGPHF(36);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.ODIIJGLBHHF(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(36);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant22(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.NELADMBKAID();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant37(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.PLCPKFPCCIH(-45);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.APJCDEAHLHN(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-45);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant38(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.PLCPKFPCCIH(-79);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.APJCDEAHLHN(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-79);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant23(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.HJOFPAKEIBG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant39(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.KDELCADJEHB(-108);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.KDELCADJEHB(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-108);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant40(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
-        buffer.KDELCADJEHB(1001);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.KDELCADJEHB(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(1001);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant41(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.ODIIJGLBHHF(186);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.AEIIKPDGPHF(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(186);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant24(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.FAPGKCCBEAB();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant25(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.HJOFPAKEIBG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant42(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.ODIIJGLBHHF(80);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.KDELCADJEHB(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(80);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant26(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.NELADMBKAID();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant27(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.NNCGAPBANKG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant28(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.FAPGKCCBEAB();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant43(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
-        buffer.KDELCADJEHB(-88);
-        buffer.BHJOGJIDHBK(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.ODIIJGLBHHF(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-88);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant29(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.FAPGKCCBEAB();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void SerializeVariant44(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.KDELCADJEHB(-125);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.PLCPKFPCCIH(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(-125);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant45(NetworkBuffer buffer)
     {
-        buffer.PKIBDDNPLBP();
-        buffer.KDELCADJEHB(75);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.KMEGNFHALKP(IsVisible);
-        buffer.APJCDEAHLHN(Priority);
-        buffer.GEGLIHBMALO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(75);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void SerializeVariant46(NetworkBuffer buffer)
     {
-        buffer.IPKACDDIMGM();
-        buffer.APJCDEAHLHN(66);
-        buffer.KMEGNFHALKP(IsEnabled);
-        buffer.BHJOGJIDHBK(IsVisible);
-        buffer.APJCDEAHLHN(Priority);
-        buffer.KKAGBCIDEFO(Title);
+        buffer.Rewind();
+        buffer.WriteInt(66);
+        buffer.WriteBool(IsEnabled);
+        buffer.WriteBool(IsVisible);
+        buffer.WriteInt(Priority);
+        buffer.WriteString(Title);
     }
 
     public void DeserializeVariant30(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.NBAEKOLJKEG();
-        IsVisible = buffer.JLFFCONPNLI();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.FAPGKCCBEAB();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 
     public void DeserializeVariant31(NetworkBuffer buffer)
     {
-        IsEnabled = buffer.JLFFCONPNLI();
-        IsVisible = buffer.NBAEKOLJKEG();
-        Priority = buffer.IIIOOFEFGJK();
-        Title = buffer.HJOFPAKEIBG();
+        IsEnabled = buffer.ReadBool();
+        IsVisible = buffer.ReadBool();
+        Priority = buffer.ReadInt();
+        Title = buffer.ReadString();
     }
 }

@@ -6,283 +6,283 @@ public struct SlotState
   public bool Active;
   public void ReadSlotState(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.NBAEKOLJKEG();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateTagged(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
-    buffer.KDELCADJEHB(-163);
-    buffer.KDELCADJEHB(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.Rewind();
+    buffer.WriteInt(-163);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateFromStream(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.NBAEKOLJKEG();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateShort(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
-    buffer.KDELCADJEHB(-40);
-    buffer.KDELCADJEHB(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.Rewind();
+    buffer.WriteInt(-40);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateWithCount(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
-    buffer.KDELCADJEHB(-56);
-    buffer.AEIIKPDGPHF(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.Rewind();
+    buffer.WriteInt(-56);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateBuffered(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.NBAEKOLJKEG();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void ReadSlotStateAlternate(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.JLFFCONPNLI();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateWithHeader(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
-    buffer.ODIIJGLBHHF(-153);
-    buffer.APJCDEAHLHN(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.Rewind();
+    buffer.WriteInt(-153);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateCompact(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.NBAEKOLJKEG();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void ReadSlotStateVersioned(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.NBAEKOLJKEG();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void ReadSlotStateLegacy(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.NBAEKOLJKEG();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void ReadSlotStateExtended(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.JLFFCONPNLI();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateIndexed(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
-    buffer.KDELCADJEHB(-86);
-    buffer.PLCPKFPCCIH(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.Rewind();
+    buffer.WriteInt(-86);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateSized(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
-    buffer.KDELCADJEHB(-168);
-    buffer.KDELCADJEHB(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.Rewind();
+    buffer.WriteInt(-168);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateDelta(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
-    buffer.AEIIKPDGPHF(-19);
-    buffer.PLCPKFPCCIH(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.Rewind();
+    buffer.WriteInt(-19);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateFull(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
-    buffer.KDELCADJEHB(1005);
-    buffer.KDELCADJEHB(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.Rewind();
+    buffer.WriteInt(1005);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStatePadded(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
-    buffer.AEIIKPDGPHF(199);
-    buffer.APJCDEAHLHN(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.Rewind();
+    buffer.WriteInt(199);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateSimple(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.NBAEKOLJKEG();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void ReadSlotStateMixed(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.JLFFCONPNLI();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateOffset(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
-    buffer.APJCDEAHLHN(-64);
-    buffer.APJCDEAHLHN(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.Rewind();
+    buffer.WriteInt(-64);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateGrouped(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.JLFFCONPNLI();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateNested(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
-    buffer.APJCDEAHLHN(-33);
-    buffer.ODIIJGLBHHF(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.Rewind();
+    buffer.WriteInt(-33);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateRanged(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.NBAEKOLJKEG();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateAligned(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
-    buffer.KDELCADJEHB(-91);
-    buffer.AEIIKPDGPHF(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.Rewind();
+    buffer.WriteInt(-91);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateTrailer(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
-    buffer.AEIIKPDGPHF(-54);
-    buffer.AEIIKPDGPHF(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.Rewind();
+    buffer.WriteInt(-54);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateOrdered(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.NBAEKOLJKEG();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStatePrefixed(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
-    buffer.ODIIJGLBHHF(-140);
-    buffer.ODIIJGLBHHF(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.Rewind();
+    buffer.WriteInt(-140);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateMarked(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
-    buffer.ODIIJGLBHHF(95);
-    buffer.APJCDEAHLHN(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.Rewind();
+    buffer.WriteInt(95);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateIndexed(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.NBAEKOLJKEG();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void ReadSlotStateReversed(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.NBAEKOLJKEG();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateBlock(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
-    buffer.PLCPKFPCCIH(132);
-    buffer.ODIIJGLBHHF(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.Rewind();
+    buffer.WriteInt(132);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateRecord(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
-    buffer.PLCPKFPCCIH(189);
-    buffer.KDELCADJEHB(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.Rewind();
+    buffer.WriteInt(189);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateGuarded(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
-    buffer.KDELCADJEHB(44);
-    buffer.APJCDEAHLHN(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.Rewind();
+    buffer.WriteInt(44);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateTagged(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.JLFFCONPNLI();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateWrapped(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
-    buffer.PLCPKFPCCIH(-52);
-    buffer.PLCPKFPCCIH(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.Rewind();
+    buffer.WriteInt(-52);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateChecked(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.NBAEKOLJKEG();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void ReadSlotStateRaw(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.NBAEKOLJKEG();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateLinked(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
-    buffer.PLCPKFPCCIH(-90);
-    buffer.KDELCADJEHB(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.Rewind();
+    buffer.WriteInt(-90);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateCounted(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
-    buffer.KDELCADJEHB(96);
-    buffer.PLCPKFPCCIH(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.Rewind();
+    buffer.WriteInt(96);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateEscaped(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
-    buffer.APJCDEAHLHN(-158);
-    buffer.ODIIJGLBHHF(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.Rewind();
+    buffer.WriteInt(-158);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateSwapped(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
-    buffer.KDELCADJEHB(-88);
-    buffer.KDELCADJEHB(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.Rewind();
+    buffer.WriteInt(-88);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void ReadSlotStateFlagged(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.JLFFCONPNLI();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void ReadSlotStateSequenced(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.NBAEKOLJKEG();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void ReadSlotStateBounded(NetworkBuffer buffer)
   {
-    Slot = buffer.IIIOOFEFGJK();
-    Active = buffer.JLFFCONPNLI();
+    Slot = buffer.ReadInt();
+    Active = buffer.ReadBool();
   }
   public void WriteSlotStateGrouped(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
-    buffer.KDELCADJEHB(76);
-    buffer.KDELCADJEHB(Slot);
-    buffer.BHJOGJIDHBK(Active);
+    buffer.Rewind();
+    buffer.WriteInt(76);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
   public void WriteSlotStateFinal(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
-    buffer.AEIIKPDGPHF(189);
-    buffer.AEIIKPDGPHF(Slot);
-    buffer.KMEGNFHALKP(Active);
+    buffer.Rewind();
+    buffer.WriteInt(189);
+    buffer.WriteInt(Slot);
+    buffer.WriteBool(Active);
   }
 }
 public struct PoseSnapshot
@@ -293,186 +293,186 @@ public struct PoseSnapshot
   public UnityEngine.Quaternion Rotation;
   public void WritePoseSnapshotTagged(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
-    buffer.ODIIJGLBHHF(-76);
-    buffer.KDELCADJEHB(Id);
-    buffer.AEIIKPDGPHF(Flags);
-    buffer.JFPOAJHDLJI(Position);
-    buffer.OPONIKGIHCC(Rotation);
+    buffer.Rewind();
+    buffer.WriteInt(-76);
+    buffer.WriteInt(Id);
+    buffer.WriteInt(Flags);
+    buffer.WriteVector3(Position);
+    buffer.WriteQuaternion(Rotation);
   }
   public void WritePoseSnapshotShort(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
-    buffer.ODIIJGLBHHF(-177);
-    buffer.AEIIKPDGPHF(Id);
-    buffer.PLCPKFPCCIH(Flags);
-    buffer.JFPOAJHDLJI(Position);
-    buffer.OPONIKGIHCC(Rotation);
+    buffer.Rewind();
+    buffer.WriteInt(-177);
+    buffer.WriteInt(Id);
+    buffer.WriteInt(Flags);
+    buffer.WriteVector3(Position);
+    buffer.WriteQuaternion(Rotation);
   }
   public void WritePoseSnapshotPrefixed(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
-    buffer.ODIIJGLBHHF(130);
-    buffer.APJCDEAHLHN(Id);
-    buffer.APJCDEAHLHN(Flags);
-    buffer.JFPOAJHDLJI(Position);
-    buffer.MMOCHBBEDMF(Rotation);
+    buffer.Rewind();
+    buffer.WriteInt(130);
+    buffer.WriteInt(Id);
+    buffer.WriteInt(Flags);
+    buffer.WriteVector3(Position);
+    buffer.WriteQuaternion(Rotation);
   }
   public void WritePoseSnapshotHeader(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
-    buffer.PLCPKFPCCIH(63);
-    buffer.AEIIKPDGPHF(Id);
-    buffer.APJCDEAHLHN(Flags);
-    buffer.JFPOAJHDLJI(Position);
-    buffer.BIJCFNFOCNP(Rotation);
+    buffer.Rewind();
+    buffer.WriteInt(63);
+    buffer.WriteInt(Id);
+    buffer.WriteInt(Flags);
+    buffer.WriteVector3(Position);
+    buffer.WriteQuaternion(Rotation);
   }
   public void WritePoseSnapshotMarked(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
-    buffer.ODIIJGLBHHF(61);
-    buffer.APJCDEAHLHN(Id);
-    buffer.KDELCADJEHB(Flags);
-    buffer.JFPOAJHDLJI(Position);
-    buffer.MMOCHBBEDMF(Rotation);
+    buffer.Rewind();
+    buffer.WriteInt(61);
+    buffer.WriteInt(Id);
+    buffer.WriteInt(Flags);
+    buffer.WriteVector3(Position);
+    buffer.WriteQuaternion(Rotation);
   }
   public void ReadPoseSnapshot(NetworkBuffer buffer)
   {
-    Id = buffer.IIIOOFEFGJK();
-    Flags = buffer.IIIOOFEFGJK();
-    Position = buffer.LBGKHKFFBEE();
-    Rotation = buffer.KGDHBJABJEJ();
+    Id = buffer.ReadInt();
+    Flags = buffer.ReadInt();
+    Position = buffer.ReadVector3();
+    Rotation = buffer.ReadQuaternion();
   }
   public void ReadPoseSnapshotFromStream(NetworkBuffer buffer)
   {
-    Id = buffer.IIIOOFEFGJK();
-    Flags = buffer.IIIOOFEFGJK();
-    Position = buffer.JNGOKDJNFGM();
-    Rotation = buffer.KGDHBJABJEJ();
+    Id = buffer.ReadInt();
+    Flags = buffer.ReadInt();
+    Position = buffer.ReadVector3();
+    Rotation = buffer.ReadQuaternion();
   }
   public void WritePoseSnapshotFull(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
-    buffer.KDELCADJEHB(1006);
-    buffer.KDELCADJEHB(Id);
-    buffer.KDELCADJEHB(Flags);
-    buffer.JFPOAJHDLJI(Position);
-    buffer.GPMNFEHPGGL(Rotation);
+    buffer.Rewind();
+    buffer.WriteInt(1006);
+    buffer.WriteInt(Id);
+    buffer.WriteInt(Flags);
+    buffer.WriteVector3(Position);
+    buffer.WriteQuaternion(Rotation);
   }
   public void ReadPoseSnapshotBuffered(NetworkBuffer buffer)
   {
-    Id = buffer.IIIOOFEFGJK();
-    Flags = buffer.IIIOOFEFGJK();
-    Position = buffer.GADHCEOPCPL();
-    Rotation = buffer.KGDHBJABJEJ();
+    Id = buffer.ReadInt();
+    Flags = buffer.ReadInt();
+    Position = buffer.ReadVector3();
+    Rotation = buffer.ReadQuaternion();
   }
   public void ReadPoseSnapshotAlternate(NetworkBuffer buffer)
   {
-    Id = buffer.IIIOOFEFGJK();
-    Flags = buffer.IIIOOFEFGJK();
-    Position = buffer.JNGOKDJNFGM();
-    Rotation = buffer.KGDHBJABJEJ();
+    Id = buffer.ReadInt();
+    Flags = buffer.ReadInt();
+    Position = buffer.ReadVector3();
+    Rotation = buffer.ReadQuaternion();
   }
   public void WritePoseSnapshotIndexed(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
-    buffer.ODIIJGLBHHF(143);
-    buffer.ODIIJGLBHHF(Id);
-    buffer.KDELCADJEHB(Flags);
-    buffer.JFPOAJHDLJI(Position);
-    buffer.MMOCHBBEDMF(Rotation);
+    buffer.Rewind();
+    buffer.WriteInt(143);
+    buffer.WriteInt(Id);
+    buffer.WriteInt(Flags);
+    buffer.WriteVector3(Position);
+    buffer.WriteQuaternion(Rotation);
   }
   public void WritePoseSnapshotSized(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
-    buffer.PLCPKFPCCIH(138);
-    buffer.KDELCADJEHB(Id);
-    buffer.PLCPKFPCCIH(Flags);
-    buffer.JFPOAJHDLJI(Position);
-    buffer.GPMNFEHPGGL(Rotation);
+    buffer.Rewind();
+    buffer.WriteInt(138);
+    buffer.WriteInt(Id);
+    buffer.WriteInt(Flags);
+    buffer.WriteVector3(Position);
+    buffer.WriteQuaternion(Rotation);
   }
   public void WritePoseSnapshotDelta(NetworkBuffer buffer)
   {
-    buffer.PKIBDDNPLBP();
-    buffer.AEIIKPDGPHF(86);
-    buffer.PLCPKFPCCIH(Id);
-    buffer.PLCPKFPCCIH(Flags);
-    buffer.JFPOAJHDLJI(Position);
-    buffer.MMOCHBBEDMF(Rotation);
+    buffer.Rewind();
+    buffer.WriteInt(86);
+    buffer.WriteInt(Id);
+    buffer.WriteInt(Flags);
+    buffer.WriteVector3(Position);
+    buffer.WriteQuaternion(Rotation);
   }
   public void WritePoseSnapshotNested(NetworkBuffer buffer)
   {
-    buffer.CBCCEBKLNJJ();
-    buffer.ODIIJGLBHHF(118);
-    buffer.PLCPKFPCCIH(Id);
-    buffer.KDELCADJEHB(Flags);
-    buffer.JFPOAJHDLJI(Position);
-    buffer.MMOCHBBEDMF(Rotation);
+    buffer.Rewind();
+    buffer.WriteInt(118);
+    buffer.WriteInt(Id);
+    buffer.WriteInt(Flags);
+    buffer.WriteVector3(Position);
+    buffer.WriteQuaternion(Rotation);
   }
   public void ReadPoseSnapshotCompact(NetworkBuffer buffer)
   {
-    Id = buffer.IIIOOFEFGJK();
-    Flags = buffer.IIIOOFEFGJK();
-    Position = buffer.JNGOKDJNFGM();
-    Rotation = buffer.DMKMJHGDJHJ();
+    Id = buffer.ReadInt();
+    Flags = buffer.ReadInt();
+    Position = buffer.ReadVector3();
+    Rotation = buffer.ReadQuaternion();
   }
   public void WritePoseSnapshotBlock(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
-    buffer.ODIIJGLBHHF(122);
-    buffer.APJCDEAHLHN(Id);
-    buffer.PLCPKFPCCIH(Flags);
-    buffer.JFPOAJHDLJI(Position);
-    buffer.GPMNFEHPGGL(Rotation);
+    buffer.Rewind();
+    buffer.WriteInt(122);
+    buffer.WriteInt(Id);
+    buffer.WriteInt(Flags);
+    buffer.WriteVector3(Position);
+    buffer.WriteQuaternion(Rotation);
   }
   public void ReadPoseSnapshotVersioned(NetworkBuffer buffer)
   {
-    Id = buffer.IIIOOFEFGJK();
-    Flags = buffer.IIIOOFEFGJK();
-    Position = buffer.JNGOKDJNFGM();
-    Rotation = buffer.DMKMJHGDJHJ();
+    Id = buffer.ReadInt();
+    Flags = buffer.ReadInt();
+    Position = buffer.ReadVector3();
+    Rotation = buffer.ReadQuaternion();
   }
   public void WritePoseSnapshotWrapped(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
-    buffer.APJCDEAHLHN(-164);
-    buffer.AEIIKPDGPHF(Id);
-    buffer.APJCDEAHLHN(Flags);
-    buffer.JFPOAJHDLJI(Position);
-    buffer.OPONIKGIHCC(Rotation);
+    buffer.Rewind();
+    buffer.WriteInt(-164);
+    buffer.WriteInt(Id);
+    buffer.WriteInt(Flags);
+    buffer.WriteVector3(Position);
+    buffer.WriteQuaternion(Rotation);
   }
   public void ReadPoseSnapshotSimple(NetworkBuffer buffer)
   {
-    Id = buffer.IIIOOFEFGJK();
-    Flags = buffer.IIIOOFEFGJK();
-    Position = buffer.LBGKHKFFBEE();
-    Rotation = buffer.KGDHBJABJEJ();
+    Id = buffer.ReadInt();
+    Flags = buffer.ReadInt();
+    Position = buffer.ReadVector3();
+    Rotation = buffer.ReadQuaternion();
   }
   public void WritePoseSnapshotGuarded(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
-    buffer.PLCPKFPCCIH(-70);
-    buffer.ODIIJGLBHHF(Id);
-    buffer.AEIIKPDGPHF(Flags);
-    buffer.JFPOAJHDLJI(Position);
-    buffer.MMOCHBBEDMF(Rotation);
+    buffer.Rewind();
+    buffer.WriteInt(-70);
+    buffer.WriteInt(Id);
+    buffer.WriteInt(Flags);
+    buffer.WriteVector3(Position);
+    buffer.WriteQuaternion(Rotation);
   }
   public void WritePoseSnapshotOffset(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
-    buffer.AEIIKPDGPHF(43);
-    buffer.PLCPKFPCCIH(Id);
-    buffer.ODIIJGLBHHF(Flags);
-    buffer.JFPOAJHDLJI(Position);
-    buffer.BIJCFNFOCNP(Rotation);
+    buffer.Rewind();
+    buffer.WriteInt(43);
+    buffer.WriteInt(Id);
+    buffer.WriteInt(Flags);
+    buffer.WriteVector3(Position);
+    buffer.WriteQuaternion(Rotation);
   }
   public void WritePoseSnapshotTrailer(NetworkBuffer buffer)
   {
-    buffer.IPKACDDIMGM();
-    buffer.ODIIJGLBHHF(-51);
-    buffer.AEIIKPDGPHF(Id);
-    buffer.ODIIJGLBHHF(Flags);
-    buffer.JFPOAJHDLJI(Position);
-    buffer.MMOCHBBEDMF(Rotation);
+    buffer.Rewind();
+    buffer.WriteInt(-51);
+    buffer.WriteInt(Id);
+    buffer.WriteInt(Flags);
+    buffer.WriteVector3(Position);
+    buffer.WriteQuaternion(Rotation);
   }
 }

@@ -101,9 +101,9 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
 
     public override void OnData(int connectionId, int channelId, int receivedSize)
     {
-      SessionContext.CurrentSession.NetBuffer.IPKACDDIMGM();
+      SessionContext.CurrentSession.NetBuffer.Rewind();
 
-      int nmId = SessionContext.CurrentSession.NetBuffer.IIIOOFEFGJK();
+      int nmId = SessionContext.CurrentSession.NetBuffer.ReadInt();
       if (nmId >= 0)
       {
         _State.OnData(connectionId, channelId, receivedSize, nmId);
@@ -187,15 +187,15 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
           {
             break;
           }
-          var usList = TickSlots[requestSlot].ANKJCGAHABL.Entries;
+          var usList = TickSlots[requestSlot].Commands.Entries;
           foreach (var us in usList)
           {
             if (us.Index == request.X)
             {
-              Session.NetBuffer.IPKACDDIMGM();
-              Session.NetBuffer.KDELCADJEHB(PlayerCommandsMessageId);
-              Session.NetBuffer.KDELCADJEHB(request.Y);
-              Session.NetBuffer.KDELCADJEHB(us.Index);
+              Session.NetBuffer.Rewind();
+              Session.NetBuffer.WriteInt(PlayerCommandsMessageId);
+              Session.NetBuffer.WriteInt(request.Y);
+              Session.NetBuffer.WriteInt(us.Index);
               us.Value.WriteSnapshotBaseline(Session.NetBuffer, true);
               Session.SendBufferToServer(2);
               break;
@@ -250,9 +250,9 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
       TickSlots = new TickSlot<CMD, WS>[HistorySize];
       for (int i = 0; i < HistorySize; i++)
       {
-        TickSlots[i].IACLABDFGIP = new List<IStunnable>();
-        TickSlots[i].ANKJCGAHABL.ReserveEntries01(playerInputCommandQueueCount);
-        _State.InitializeSnapshot(ref TickSlots[i].AKFJKJGLOPG);
+        TickSlots[i].TickCallbacks = new List<IStunnable>();
+        TickSlots[i].Commands.ReserveEntries01(playerInputCommandQueueCount);
+        _State.InitializeSnapshot(ref TickSlots[i].WorldState);
       }
 
       processedTickPerConnection = new Dictionary<int, int>(playerInputCommandQueueCount);
@@ -316,7 +316,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
         Session.ReceiveIncomingMessages();
       }
 
-      TickSlots[GetSlotIndex(CurrentTick)].IACLABDFGIP.Clear();
+      TickSlots[GetSlotIndex(CurrentTick)].TickCallbacks.Clear();
 
       // tell our local and replicated players what they should be commanded to do
       ClientSimulationFrame(deltaTime);
@@ -345,7 +345,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
       }
 
       // In this phase we first create the command history for each component, then provide them to our World Simulation
-      List<IStunnable> usList = TickSlots[GetSlotIndex(CurrentTick)].IACLABDFGIP;
+      List<IStunnable> usList = TickSlots[GetSlotIndex(CurrentTick)].TickCallbacks;
       for (int i = 0; i < usList.Count; i++)
       {
         usList[i].StunApplyStoredVelocity1();
@@ -431,7 +431,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
                   player.ApplyCommands(updateSimulatedPlayersList.Contains(player.GetId()));
                 }
 
-                List<IStunnable> stateList = TickSlots[GetSlotIndex(ReplayTick)].IACLABDFGIP;
+                List<IStunnable> stateList = TickSlots[GetSlotIndex(ReplayTick)].TickCallbacks;
                 for (int i = 0; i < stateList.Count; i++)
                 {
                   stateList[i].StunApplyStoredVelocity1();
@@ -491,7 +491,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
                 player.ApplyCommands(false);
               }
 
-              List<IStunnable> stateList = TickSlots[GetSlotIndex(ReplayTick)].IACLABDFGIP;
+              List<IStunnable> stateList = TickSlots[GetSlotIndex(ReplayTick)].TickCallbacks;
               for (int i = 0; i < stateList.Count; i++)
               {
                 stateList[i].StunApplyStoredVelocity1();
@@ -536,7 +536,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
       int timeIndex = GetSlotIndex(tick);
       if (timeIndex >= 0)
       {
-        foreach (var uc in TickSlots[timeIndex].ANKJCGAHABL.Entries)
+        foreach (var uc in TickSlots[timeIndex].Commands.Entries)
         {
           if (uc.Index == playerId)
           {
@@ -557,13 +557,13 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
       int timeIndex = GetSlotIndex(tick);
       if (timeIndex >= 0)
       {
-        TickSlots[timeIndex].ANKJCGAHABL.Entries.Clear();
+        TickSlots[timeIndex].Commands.Entries.Clear();
         foreach (var player in Players.Values)
         {
           IndexedValue<CMD> clientCommand = new IndexedValue<CMD>(player.GetId(), player.GetCommands());
-          TickSlots[timeIndex].ANKJCGAHABL.Entries.Add(clientCommand);
+          TickSlots[timeIndex].Commands.Entries.Add(clientCommand);
         }
-        _State.SaveStateToSnapshot(ref TickSlots[timeIndex].AKFJKJGLOPG);
+        _State.SaveStateToSnapshot(ref TickSlots[timeIndex].WorldState);
         return true;
       }
       return false;
@@ -574,7 +574,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
     /// </summary>
     public void ApplySlotCommands(int timeIndex)
     {
-      foreach (var clientCommand in TickSlots[timeIndex].ANKJCGAHABL.Entries)
+      foreach (var clientCommand in TickSlots[timeIndex].Commands.Entries)
       {
         PC prs = GetPlayer(clientCommand.Index);
         if (prs != null)
@@ -589,7 +589,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
     /// </summary>
     public void RestoreSlotState(int timeIndex)
     {
-      _State.RestoreStateFromSnapshot(ref TickSlots[timeIndex].AKFJKJGLOPG);
+      _State.RestoreStateFromSnapshot(ref TickSlots[timeIndex].WorldState);
     }
 
     /// <summary>
@@ -622,49 +622,49 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
 
     private static void PackData(NetworkBuffer buffer, PC playerCommand, int commandTick, bool sendToServer)
     {
-      buffer.IPKACDDIMGM();
-      buffer.KDELCADJEHB(PlayerCommandsMessageId);
-      buffer.KDELCADJEHB(commandTick);
-      buffer.KDELCADJEHB(playerCommand.GetId());
+      buffer.Rewind();
+      buffer.WriteInt(PlayerCommandsMessageId);
+      buffer.WriteInt(commandTick);
+      buffer.WriteInt(playerCommand.GetId());
       playerCommand.GetCommands().WriteSnapshotBaseline(buffer, sendToServer);
     }
 
     private static void PackData(NetworkBuffer buffer, ref TickSlot<CMD, WS> frame, int commandTick, bool sendToServer)
     {
       const int msgId = GlobalStateMessageId;
-      buffer.IPKACDDIMGM();
-      buffer.KDELCADJEHB(msgId);
-      buffer.KDELCADJEHB(commandTick);
-      int iciCount = frame.ANKJCGAHABL.Entries.Count;
-      buffer.KDELCADJEHB(iciCount);
+      buffer.Rewind();
+      buffer.WriteInt(msgId);
+      buffer.WriteInt(commandTick);
+      int iciCount = frame.Commands.Entries.Count;
+      buffer.WriteInt(iciCount);
       for (int i = 0; i < iciCount; i++)
       {
-        buffer.KDELCADJEHB(frame.ANKJCGAHABL.Entries[i].Index);
-        IndexedValue<CMD> cc = frame.ANKJCGAHABL.Entries[i];
+        buffer.WriteInt(frame.Commands.Entries[i].Index);
+        IndexedValue<CMD> cc = frame.Commands.Entries[i];
         cc.Value.WriteSnapshotBaseline(buffer, sendToServer);
       }
 
-      frame.AKFJKJGLOPG.WriteFlagged(buffer, sendToServer);
+      frame.WorldState.WriteFlagged(buffer, sendToServer);
     }
 
     private void OnGlobalStateReceived(NetworkBuffer reader, out int tick)
     {
-      tick = reader.IIIOOFEFGJK();
+      tick = reader.ReadInt();
       int index = GetSlotIndex(tick);
       if (index < 0)
       {
         return;
       }
-      int count = reader.IIIOOFEFGJK();
+      int count = reader.ReadInt();
       // Theoretically, we just need these for the explicit entities that are actively controlled by owners.
       // In practice, we're going to just do them for everyone outside of the state manager.
       for (int i = 0; i < count; i++)
       {
-        int eIndex = reader.IIIOOFEFGJK();
+        int eIndex = reader.ReadInt();
         IndexedValue<CMD> cc = new IndexedValue<CMD>();
         cc.Index = eIndex;
         cc.Value.ReadSnapshotBaseline(reader);
-        List<IndexedValue<CMD>> list = TickSlots[index].ANKJCGAHABL.Entries;
+        List<IndexedValue<CMD>> list = TickSlots[index].Commands.Entries;
         for (int j = 0; j < list.Count; j++)
         {
           if (list[j].Index == eIndex)
@@ -675,13 +675,13 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
         }
       }
 
-      TickSlots[index].AKFJKJGLOPG.ReadHeader(reader);
+      TickSlots[index].WorldState.ReadHeader(reader);
     }
     
     private void OnCommandsReceived(NetworkBuffer reader, ref CMD commands, out int tick, out int playerId)
     {
-      tick = reader.IIIOOFEFGJK();
-      playerId = reader.IIIOOFEFGJK();
+      tick = reader.ReadInt();
+      playerId = reader.ReadInt();
       commands.ReadSnapshotBaseline(reader);
     }
 
@@ -716,7 +716,7 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
     /// </summary>
     public void AddTickCallback(IStunnable entityState, int tick)
     {
-      TickSlots[GetSlotIndex(tick)].IACLABDFGIP.Add(entityState);
+      TickSlots[GetSlotIndex(tick)].TickCallbacks.Add(entityState);
     }
 
     public bool IsTickInHistoryWindow(int tick)
