@@ -33,8 +33,8 @@ namespace SmartFPController
         public BuildController m_BuildController;
 
         // Look X/Y, move X/Y (sideways, forward) and run, as FirstPersonController reads them.
-        internal float EEOFGPKGEMN, FPCDPEDHDPO, CCDHGLICKGN, COFELGDMPFC;
-        internal bool DOCGBLEDLGN;
+        internal float lookHorizontal, lookVertical, moveHorizontal, moveVertical;
+        internal bool runHeld;
 
         FirstPersonController controller;
 
@@ -47,11 +47,11 @@ namespace SmartFPController
         {
             Vector2 look = new Vector2(Input.GetAxis("Mouse X"), Input.GetAxis("Mouse Y")) + TCKInput.GetAxis(axes.lookTouchpad);
             Vector2 move = new Vector2(Input.GetAxis("Horizontal"), Input.GetAxis("Vertical")) + TCKInput.GetAxis(axes.moveJoystick);
-            EEOFGPKGEMN = look.x * GameSettings.GetLookSensitivityByInvert_X;
-            FPCDPEDHDPO = look.y * GameSettings.GetLookSensitivityByInvert_Y;
-            CCDHGLICKGN = Mathf.Clamp(move.x, -1f, 1f);
-            COFELGDMPFC = Mathf.Clamp(move.y, -1f, 1f);
-            DOCGBLEDLGN = Input.GetKey(KeyCode.LeftShift) || TCKInput.GetAction(actions.run, InputPhase.Press);
+            lookHorizontal = look.x * GameSettings.GetLookSensitivityByInvert_X;
+            lookVertical = look.y * GameSettings.GetLookSensitivityByInvert_Y;
+            moveHorizontal = Mathf.Clamp(move.x, -1f, 1f);
+            moveVertical = Mathf.Clamp(move.y, -1f, 1f);
+            runHeld = Input.GetKey(KeyCode.LeftShift) || TCKInput.GetAction(actions.run, InputPhase.Press);
 
             if (!controller.enabled || Time.timeScale == 0f)
             {

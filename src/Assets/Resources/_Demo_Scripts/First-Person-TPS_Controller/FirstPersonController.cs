@@ -220,8 +220,8 @@ namespace SmartFPController
         //! Controls the input method.
         void UpdateLook()
         {
-            float lookX = inputManager.EEOFGPKGEMN * Time.timeScale;
-            float lookY = inputManager.FPCDPEDHDPO * Time.timeScale;
+            float lookX = inputManager.lookHorizontal * Time.timeScale;
+            float lookY = inputManager.lookVertical * Time.timeScale;
             lookAngles.x += lookX;
             lookAngles.y += lookY;
             lookAngles.y = Mathf.Clamp(lookAngles.y, -maxLookAngleY, maxLookAngleY);
@@ -291,14 +291,14 @@ namespace SmartFPController
 
         void UpdateMovement()
         {
-            float inputHorizontal = inputManager.CCDHGLICKGN * Time.timeScale;
-            float inputVertical = inputManager.COFELGDMPFC * Time.timeScale;
+            float inputHorizontal = inputManager.moveHorizontal * Time.timeScale;
+            float inputVertical = inputManager.moveVertical * Time.timeScale;
 
             bool isMovingForward = inputVertical > -.1f;
             IsMovingForward = isMovingForward;
 
             bool isRunningForward = canRun && !IsCrouching && isMovingForward;
-            IsRunning = inputManager.DOCGBLEDLGN && isRunningForward;
+            IsRunning = inputManager.runHeld && isRunningForward;
 
             float targetSpeed = GetTargetSpeed();
 
