@@ -123,8 +123,8 @@ namespace SmartFPController
                 this.normalizedSpeed = Mathf.Lerp(this.normalizedSpeed, 0f, lerpP);
             }
 
-            radians = MathLimiter.BBBLBLKAFLN(radians, 1.0E-4f);
-            this.normalizedSpeed = MathLimiter.BBBLBLKAFLN(this.normalizedSpeed, 1.0E-4f);
+            radians = MathLimiter.ZeroWithin(radians, 1.0E-4f);
+            this.normalizedSpeed = MathLimiter.ZeroWithin(this.normalizedSpeed, 1.0E-4f);
         }
 
         private void UpdateState() {
@@ -145,7 +145,7 @@ namespace SmartFPController
                 var _ = Mathf.DeltaAngle(rotation, rotationPreviews);
                 turn = Mathf.Lerp(turn, _, Time.smoothDeltaTime * 10f);
                 
-                turn = Mathf.Clamp(MathLimiter.BBBLBLKAFLN(turn, 0.01f), -2f, 2f);
+                turn = Mathf.Clamp(MathLimiter.ZeroWithin(turn, 0.01f), -2f, 2f);
             }
         }
     }

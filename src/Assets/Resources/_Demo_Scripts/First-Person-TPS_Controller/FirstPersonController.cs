@@ -347,7 +347,7 @@ namespace SmartFPController
                 moveDirection += Physics.gravity * gravityMultiplier * Time.fixedDeltaTime;
                 if (Physics.Raycast(cachedTransform.position, Vector3.down, out groundHit))
                 {
-                    FallDistance = MathLimiter.BBBLBLKAFLN(groundHit.distance, 0.0001f);
+                    FallDistance = MathLimiter.ZeroWithin(groundHit.distance, 0.0001f);
                 }
             }
 
@@ -393,8 +393,8 @@ namespace SmartFPController
             localVelocity.x = Vector3.Dot(cachedTransform.right, velocity);
             localVelocity.y = Vector3.Dot(cachedTransform.forward, velocity);
             MoveAngle = Mathf.Atan2(localVelocity.x, localVelocity.y);
-            sideFactor = MathLimiter.BBBLBLKAFLN(Mathf.Sin(MoveAngle), 0.0001f);
-            forwardFactor = MathLimiter.BBBLBLKAFLN(Mathf.Cos(MoveAngle), 0.0001f);
+            sideFactor = MathLimiter.ZeroWithin(Mathf.Sin(MoveAngle), 0.0001f);
+            forwardFactor = MathLimiter.ZeroWithin(Mathf.Cos(MoveAngle), 0.0001f);
         }
 
         float GetTargetSpeed()
@@ -409,9 +409,9 @@ namespace SmartFPController
                 speed *= inAirSpeed;
 
             if (forwardFactor < 0f)
-                speed *= MathLimiter.GBBOODLCFFB(backwardsSpeed, forwardFactor);
+                speed *= MathLimiter.DirectionFactor(backwardsSpeed, forwardFactor);
 
-            speed *= MathLimiter.GBBOODLCFFB(sidewaysSpeed, sideFactor);
+            speed *= MathLimiter.DirectionFactor(sidewaysSpeed, sideFactor);
 
             return speed;
         }
@@ -505,8 +505,8 @@ namespace SmartFPController
             float fraction = Time.fixedDeltaTime * 5f;
             controller.height = Mathf.SmoothDamp(controller.height, targetHeight, ref heightVelocity, fraction);
             controller.center = Vector3.SmoothDamp(controller.center, targetCenter, ref centerVelocity, fraction);
-            float currentMagnitude = MathLimiter.LPDONFLKJPB(controller.center.magnitude, 3);
-            float targetMagnitude = MathLimiter.LPDONFLKJPB(targetCenter.magnitude, 3);
+            float currentMagnitude = MathLimiter.Round(controller.center.magnitude, 3);
+            float targetMagnitude = MathLimiter.Round(targetCenter.magnitude, 3);
             return currentMagnitude != targetMagnitude;
         }
 

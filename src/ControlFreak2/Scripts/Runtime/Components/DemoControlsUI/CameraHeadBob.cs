@@ -188,7 +188,7 @@ namespace SmartFPController
             
             // Dampen head bob if velocity is too low, to emulate player coming to rest
             fxStrength = Mathf.Lerp(fxStrength, speed < 0.1f ? 0f : 1f, deltaTime);
-            fxStrength = MathLimiter.BBBLBLKAFLN(fxStrength, 0.0001f);
+            fxStrength = MathLimiter.ZeroWithin(fxStrength, 0.0001f);
 
             // Factor for pushing it seems that player moves faster/slower
             var speedHeightFactor = 1f + hvelocity * bobHeightSpeedMultiplier;
