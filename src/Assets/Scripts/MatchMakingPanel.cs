@@ -149,7 +149,7 @@ public class MatchMakingPanel : MonoBehaviourPunCallbacks {
         yield return www;
 
         if (www.error == null) {
-            IPJNIGLFJGB(www.text);
+            ApplySettings(www.text);
         }
         else {
             Debug.Log("ERROR: " + www.error);
@@ -191,7 +191,7 @@ public class MatchMakingPanel : MonoBehaviourPunCallbacks {
         Application.OpenURL(GameConfig.StoreListingUrl);
     }
 
-    private void IPJNIGLFJGB(string json) {
+    private void ApplySettings(string json) {
         BuildBattleSettings settings = JsonConvert.DeserializeObject<BuildBattleSettings>(json);
         BuildBattleManager.Instance.BuildTime = settings.buildtime;
         BuildBattleManager.Instance.ReviewTime = settings.reviewtime;
