@@ -146,8 +146,8 @@ namespace TouchControlsKit {
       base.ReturnToCenterL();
 
       if(smoothReturn) {
-        StopCoroutine("ACANHAPAOBO");
-        StartCoroutine("ACANHAPAOBO");
+        StopCoroutine("SmoothReturnRun");
+        StartCoroutine("SmoothReturnRun");
       } else { // Instant Position Joystick
         bool flag = isStatic;
 
@@ -189,7 +189,7 @@ namespace TouchControlsKit {
       joystickRT.position = (Vector3)touchPosition;
     }
 
-    IEnumerator ACANHAPAOBO() {
+    IEnumerator SmoothReturnRun() {
       int calculation = Mathf.RoundToInt(handleCenter.sqrMagnitude);
       bool complete = false;
       float speed;
