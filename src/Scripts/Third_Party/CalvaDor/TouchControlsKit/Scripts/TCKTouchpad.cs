@@ -180,7 +180,7 @@ namespace TouchControlsKit
 			}
 		}
 		
-		IEnumerator BFLEEJPBNHI( Vector2 _position )
+		IEnumerator UpdateEndPosition( Vector2 _position )
 		{
 			float delay = 0f;
 			while( delay < 0.0025f )
@@ -709,8 +709,8 @@ namespace TouchControlsKit
 			if( Input.touchCount >= _touchId && _isDragging )
 			{
 				ApplyMovedAxisDeltaH( _.position );
-				StopCoroutine( "BFLEEJPBNHI" );
-				StartCoroutine( "BFLEEJPBNHI", _.position );
+				StopCoroutine( "UpdateEndPosition" );
+				StartCoroutine( "UpdateEndPosition", _.position );
 			}
 		}
 
