@@ -37,8 +37,8 @@ public class LB_LightingTrigger_Direct
     {
         if (col.tag == cameraTag)
         {
-            StopCoroutine("JCILBIMDLAB");
-            StartCoroutine("JCILBIMDLAB");
+            StopCoroutine("BlendForDuration");
+            StartCoroutine("BlendForDuration");
             isInside = true;
         }
     }
@@ -46,12 +46,12 @@ public class LB_LightingTrigger_Direct
     {
         if (col.tag == cameraTag)
         {
-            StopCoroutine("JCILBIMDLAB");
-            StartCoroutine("JCILBIMDLAB");
+            StopCoroutine("BlendForDuration");
+            StartCoroutine("BlendForDuration");
             isInside = false;
         }
     }
-    IEnumerator JCILBIMDLAB()
+    IEnumerator BlendForDuration()
     {
         isBlending = true;
         yield return new WaitForSeconds(blendDuration);
