@@ -21,10 +21,10 @@ public class BlockPlacementHandler : ChainedPartBase
             {
                 model.gameObject.SetActive(false);
             }
-            GameObject Http = ModBlocksManager.Instance.GetPreview(modBlockUuid, previewObject);
-            if (Http != null)
+            GameObject modPreview = ModBlocksManager.Instance.GetPreview(modBlockUuid, previewObject);
+            if (modPreview != null)
             {
-                Http.SetActive(true);
+                modPreview.SetActive(true);
             }
         }
     }
@@ -182,9 +182,9 @@ public class BlockPlacementHandler : ChainedPartBase
             MultiBlockComponent.Root.PutAndRecalculateMassNetwork(MultiBlockComponent, true);
             if (MultiBlockComponent.ItemType == BlockType.SimpleModBlock || MultiBlockComponent.ItemType == BlockType.WheelModBlock)
             {
-                SimpleModBlock Http = MultiBlockComponent.GetComponent<SimpleModBlock>();
-                Http.UUID = modBlockUuid;
-                Http.Init();
+                SimpleModBlock modBlock = MultiBlockComponent.GetComponent<SimpleModBlock>();
+                modBlock.UUID = modBlockUuid;
+                modBlock.Init();
                 LuaScriptHolder LuaScripts = MultiBlockComponent.GetComponent<LuaScriptHolder>();
                 if (LuaScripts)
                 {
