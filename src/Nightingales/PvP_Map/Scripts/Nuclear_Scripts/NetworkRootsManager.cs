@@ -90,7 +90,7 @@ public class NetworkRootsManager : MonoBehaviour
 
         BlockState item = new BlockState().RestoreStateG(args.Data);
 
-        TransformPoseArgs aba = new TransformPoseArgs
+        TransformPoseArgs buildArgs = new TransformPoseArgs
         {
             AttachPoint = item.ItemType,
             Target = r.transform,
@@ -101,7 +101,7 @@ public class NetworkRootsManager : MonoBehaviour
             IsActive = true
         };
 
-        EventBus.DispatchEvent("OnBuildFromNetwork", aba);
+        EventBus.DispatchEvent("OnBuildFromNetwork", buildArgs);
     }
 
     private void OnAddManyMultiblocksFrameReceived(StateChangeArgs args)
@@ -116,7 +116,7 @@ public class NetworkRootsManager : MonoBehaviour
         int i = 0;
         foreach (BlockState item in serializableCollection.Nodes)
         {
-            TransformPoseArgs aba = new TransformPoseArgs
+            TransformPoseArgs buildArgs = new TransformPoseArgs
             {
                 AttachPoint = item.ItemType,
                 Target = r.transform,
@@ -127,7 +127,7 @@ public class NetworkRootsManager : MonoBehaviour
                 IsActive = i == collectionLength - 1
             };
 
-            EventBus.DispatchEvent("OnBuildFromNetwork", aba);
+            EventBus.DispatchEvent("OnBuildFromNetwork", buildArgs);
 
             i++;
         }
@@ -142,13 +142,13 @@ public class NetworkRootsManager : MonoBehaviour
 
         Debug.Log("command state id: " + args.NewState + ", root state id: " + root.StateID);
 
-        RootPointSelectArgs aba = new RootPointSelectArgs
+        RootPointSelectArgs deleteArgs = new RootPointSelectArgs
         {
             HitPoint = item.Snapshot,
             Target = r
         };
 
-        EventBus.DispatchEvent("OnDeleteFromNetwork", aba);
+        EventBus.DispatchEvent("OnDeleteFromNetwork", deleteArgs);
     }
 
     #region networkRoot Managment
