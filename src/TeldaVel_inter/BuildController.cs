@@ -638,21 +638,21 @@ public class BuildController : MonoBehaviour
         }
     }
 
-    public void DeleteFixedCommon(Transform hitInfo, float distance, float force)
+    public void DeleteFixedCommon(Transform origin, float distance, float force)
     {
-        Vector3 fwd = hitInfo.TransformDirection(Vector3.forward);
+        Vector3 fwd = origin.TransformDirection(Vector3.forward);
         RaycastHit raycastHit;
-        if (Physics.Raycast(hitInfo.position, fwd, out raycastHit, distance, LayerMask.GetMask("Default", "Bearing", "PaintTrigger")))
+        if (Physics.Raycast(origin.position, fwd, out raycastHit, distance, LayerMask.GetMask("Default", "Bearing", "PaintTrigger")))
         {
             if (IsDeleting)
             {
                 Debug.Log("added delete requests " + DeleteByHitInfoRequests.Count);
                 DeleteByHitInfoRequests.Add(new DeleteByHitInfoRequest(raycastHit,
-                    hitInfo.forward, force));
+                    origin.forward, force));
             }
             else
             {
-                DeleteByHitInfo(raycastHit, hitInfo.forward, force);
+                DeleteByHitInfo(raycastHit, origin.forward, force);
             }
         }
     }
