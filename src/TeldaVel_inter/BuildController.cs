@@ -337,7 +337,7 @@ public class BuildController : MonoBehaviour
     private void DeleteAtAim()
     {
         deleteRequested = false;
-        DeleteFixedCommon(transform, 8f, 0f);
+        DeleteFixedCommon(transform, raycastDistance, 0f);
     }
 
     private void CancelDeleteRequest()
