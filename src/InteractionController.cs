@@ -33,7 +33,7 @@ public class InteractionController : ChainedPartBase
             Rigidbody rb = hit.rigidbody;
 
             if (rb != null) {
-                float pushForce = Mathf.Pow(rb.mass, 8f/10) * GameConfig.DefaultMass;
+                float pushForce = Mathf.Pow(rb.mass, 8f/10) * GameConfig.PushForceScale;
                 rb.AddForceAtPosition(AimTransform.forward * pushForce, hit.point);
             }
 

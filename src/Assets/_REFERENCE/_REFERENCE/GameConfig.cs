@@ -67,9 +67,9 @@ public static class GameConfig
 
     public static readonly JointDrive HeavyJointDrive = new JointDrive { positionSpring = 2000000f, positionDamper = 5000f, maximumForce = 5000f };
 
-    public static readonly float DefaultMass = 1000f;
+    public static readonly float PushForceScale = 1000f;
 
-    public static readonly float DefaultDrag = 0.5f;
+    public static readonly float DoubleClickSeconds = 0.5f;
 
     public static readonly Color LightGrayColor = new Color(0.67f, 0.67f, 0.67f);
 

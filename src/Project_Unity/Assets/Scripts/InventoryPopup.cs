@@ -138,7 +138,7 @@ public class InventoryPopup : MonoBehaviour
 
 	public void OnItemClick(int id)
 	{
-		if (this._lastID == id && this._lastItemClickTime + GameConfig.DefaultDrag > Time.time)
+		if (this._lastID == id && this._lastItemClickTime + GameConfig.DoubleClickSeconds > Time.time)
 		{
 			this.OnAddToQuickAccessClick();
 		}
