@@ -1,9 +1,9 @@
-// Sizes the top-down camera and the sea tiles share: tile size and cells per tile, grid index wrap, zoom slack, drag ray length.
+// Sizes the top-down camera and the sea tiles share: tile size and cells per tile, grid index wrap, slack past the zoom and pan limits, drag ray length.
 public static class GraphicsDefaults
 {
-    public const int MaxItemCount = 1000;
-    public const float DefaultThreshold = 20f;
-    public const float MinLayerCount = 4f;
-    public const float DefaultRatio = 1f;
-    public const float MaxDistance = 1000f;
+    public const int GridIndexWrap = 1000;
+    public const float TileSize = 20f;
+    public const float CellsPerTile = 4f;
+    public const float LimitSlack = 1f;
+    public const float DragRayLength = 1000f;
 }

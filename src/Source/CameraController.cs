@@ -110,7 +110,7 @@ public class CameraController : MonoBehaviour
         }
         zoomValue += delta;
 
-        var inVale = GraphicsDefaults.DefaultRatio;
+        var inVale = GraphicsDefaults.LimitSlack;
         if (zoomValue < minZoom - inVale)
         {
             zoomValue -= delta;
@@ -166,7 +166,7 @@ public class CameraController : MonoBehaviour
         }
         zoomValue += delta;
 
-        var inVale = GraphicsDefaults.DefaultRatio;
+        var inVale = GraphicsDefaults.LimitSlack;
         if (zoomValue < minZoom - inVale)
         {
             zoomValue -= delta;
@@ -206,7 +206,7 @@ public class CameraController : MonoBehaviour
         }
         zoomValue += delta;
 
-        var inVale = GraphicsDefaults.DefaultRatio;
+        var inVale = GraphicsDefaults.LimitSlack;
         if (zoomValue < minZoom - inVale)
         {
             zoomValue -= delta;
@@ -244,7 +244,7 @@ public class CameraController : MonoBehaviour
         var cosForward = -Vector3.Dot(i, Vector3.forward);
         var cosRight = -Vector3.Dot(i, Vector3.right);
 
-        var inVale = GraphicsDefaults.DefaultRatio;
+        var inVale = GraphicsDefaults.LimitSlack;
 
         panX -= cosRight;
         if ((cosRight > 0 && panX < leftLimit - inVale) || (cosRight < 0 && panX > rightLimit + inVale))
@@ -283,7 +283,7 @@ public class CameraController : MonoBehaviour
         Vector3 i = new Vector3(dragDelta.x, 1224, dragDelta.y);
         var cosForward = -Vector3.Dot(i, Vector3.forward);
         var cosRight = -Vector3.Dot(i, Vector3.right);
-        var inVale = GraphicsDefaults.DefaultRatio;
+        var inVale = GraphicsDefaults.LimitSlack;
 
         panX -= cosRight;
 
@@ -331,7 +331,7 @@ public class CameraController : MonoBehaviour
         }
         zoomValue += delta;
 
-        var inVale = GraphicsDefaults.DefaultRatio;
+        var inVale = GraphicsDefaults.LimitSlack;
         if (zoomValue < minZoom - inVale)
         {
             zoomValue -= delta;
@@ -354,7 +354,7 @@ public class CameraController : MonoBehaviour
         var cosForward = -Vector3.Dot(i, Vector3.forward);
         var cosRight = -Vector3.Dot(i, Vector3.right);
 
-        var inVale = GraphicsDefaults.DefaultRatio;
+        var inVale = GraphicsDefaults.LimitSlack;
 
         panX -= cosRight;
         if ((cosRight > 0 && panX < leftLimit - inVale) || (cosRight < 0 && panX > rightLimit + inVale))
@@ -404,7 +404,7 @@ public class CameraController : MonoBehaviour
         }
         zoomValue += delta;
 
-        var inVale = GraphicsDefaults.DefaultRatio;
+        var inVale = GraphicsDefaults.LimitSlack;
         if (zoomValue < minZoom - inVale)
         {
             zoomValue -= delta;
@@ -427,7 +427,7 @@ public class CameraController : MonoBehaviour
         var cosForward = -Vector3.Dot(i, Vector3.forward);
         var cosRight = -Vector3.Dot(i, Vector3.right);
 
-        var inVale = GraphicsDefaults.DefaultRatio;
+        var inVale = GraphicsDefaults.LimitSlack;
 
         panX -= cosRight;
         if ((cosRight > 0 && panX < leftLimit - inVale) || (cosRight < 0 && panX > rightLimit + inVale))

@@ -22,7 +22,7 @@ public class SeaLoadManager : MonoBehaviour
 
     int GetGridIndex(int num)
     {
-        return num % GraphicsDefaults.MaxItemCount;
+        return num % GraphicsDefaults.GridIndexWrap;
     }
 
     bool HasGrid(int x, int z)
@@ -55,7 +55,7 @@ public class SeaLoadManager : MonoBehaviour
     /// <returns></returns>
     public Vector3 getPosByCellIndex(Vector3 origin, int indexX, int layerZ)
     {
-        float gridScale = GraphicsDefaults.DefaultThreshold / GraphicsDefaults.MinLayerCount;
+        float gridScale = GraphicsDefaults.TileSize / GraphicsDefaults.CellsPerTile;
         Vector3 pos = new Vector3(indexX * gridScale + gridScale / 2, layerZ * gridScale + gridScale / 2);
         return pos + (origin);
     }
@@ -69,7 +69,7 @@ public class SeaLoadManager : MonoBehaviour
     /// <returns></returns>
     public Vector3 getPosBySeaGrid(Vector3 origin, int indexX, int indexZ)
     {
-        Vector3 pos = new Vector3(indexX * GraphicsDefaults.DefaultThreshold + GraphicsDefaults.DefaultThreshold / 2f, 0, indexZ * GraphicsDefaults.DefaultThreshold + GraphicsDefaults.DefaultThreshold / 2f);
+        Vector3 pos = new Vector3(indexX * GraphicsDefaults.TileSize + GraphicsDefaults.TileSize / 2f, 0, indexZ * GraphicsDefaults.TileSize + GraphicsDefaults.TileSize / 2f);
         return pos + (origin);
     }
 
@@ -83,13 +83,13 @@ public class SeaLoadManager : MonoBehaviour
     public Vector2 getGridByPos(Vector3 pos, Vector3 origin)
     {
         Vector3 dis = pos - origin;
-        return new Vector2(Mathf.Floor(dis.x / GraphicsDefaults.DefaultThreshold), Mathf.Floor(dis.z / GraphicsDefaults.DefaultThreshold));
+        return new Vector2(Mathf.Floor(dis.x / GraphicsDefaults.TileSize), Mathf.Floor(dis.z / GraphicsDefaults.TileSize));
     }
 
     public Vector2 getGridIndexByPos(Vector3 pos, Vector3 origin)
     {
         Vector3 dis = pos - origin;
-        return new Vector2(Mathf.Floor(dis.x / GraphicsDefaults.DefaultThreshold), Mathf.Floor(dis.z / GraphicsDefaults.DefaultThreshold));
+        return new Vector2(Mathf.Floor(dis.x / GraphicsDefaults.TileSize), Mathf.Floor(dis.z / GraphicsDefaults.TileSize));
     }
 
     public void UpdateSeaByPos(Vector3 pos)

@@ -91,7 +91,7 @@ public class UIEventController : MonoBehaviour
         var currentMousePos = data.position;
         var rayB = Camera.main.ScreenPointToRay(currentMousePos);
         RaycastHit hit;
-        bool isHit = Physics.Raycast(rayB, out hit, GraphicsDefaults.MaxDistance, (1 << LayerMask.NameToLayer("CameraDragLayer")));
+        bool isHit = Physics.Raycast(rayB, out hit, GraphicsDefaults.DragRayLength, (1 << LayerMask.NameToLayer("CameraDragLayer")));
 
         Vector3 mousePosition2D;
         if (isHit)
@@ -104,7 +104,7 @@ public class UIEventController : MonoBehaviour
         }
 
         var rayA = Camera.main.ScreenPointToRay(lastMousePos);
-        isHit = Physics.Raycast(rayA, out hit, GraphicsDefaults.MaxDistance, (1 << LayerMask.NameToLayer("CameraDragLayer")));
+        isHit = Physics.Raycast(rayA, out hit, GraphicsDefaults.DragRayLength, (1 << LayerMask.NameToLayer("CameraDragLayer")));
 
         Vector3 lastMousePos2D;
         if (isHit)
