@@ -110,14 +110,14 @@ public class CameraController : MonoBehaviour
         }
         zoomValue += delta;
 
-        var inVale = GraphicsDefaults.LimitSlack;
-        if (zoomValue < minZoom - inVale)
+        var slack = GraphicsDefaults.LimitSlack;
+        if (zoomValue < minZoom - slack)
         {
             zoomValue -= delta;
             return;
         }
 
-        if (zoomValue > maxZoom + inVale)
+        if (zoomValue > maxZoom + slack)
         {
             zoomValue -= delta;
             return;
@@ -166,14 +166,14 @@ public class CameraController : MonoBehaviour
         }
         zoomValue += delta;
 
-        var inVale = GraphicsDefaults.LimitSlack;
-        if (zoomValue < minZoom - inVale)
+        var slack = GraphicsDefaults.LimitSlack;
+        if (zoomValue < minZoom - slack)
         {
             zoomValue -= delta;
             return;
         }
 
-        if (zoomValue > maxZoom + inVale)
+        if (zoomValue > maxZoom + slack)
         {
             zoomValue -= delta;
             return;
@@ -206,14 +206,14 @@ public class CameraController : MonoBehaviour
         }
         zoomValue += delta;
 
-        var inVale = GraphicsDefaults.LimitSlack;
-        if (zoomValue < minZoom - inVale)
+        var slack = GraphicsDefaults.LimitSlack;
+        if (zoomValue < minZoom - slack)
         {
             zoomValue -= delta;
             return;
         }
 
-        if (zoomValue > maxZoom + inVale)
+        if (zoomValue > maxZoom + slack)
         {
             zoomValue -= delta;
             return;
@@ -244,17 +244,17 @@ public class CameraController : MonoBehaviour
         var cosForward = -Vector3.Dot(i, Vector3.forward);
         var cosRight = -Vector3.Dot(i, Vector3.right);
 
-        var inVale = GraphicsDefaults.LimitSlack;
+        var slack = GraphicsDefaults.LimitSlack;
 
         panX -= cosRight;
-        if ((cosRight > 0 && panX < leftLimit - inVale) || (cosRight < 0 && panX > rightLimit + inVale))
+        if ((cosRight > 0 && panX < leftLimit - slack) || (cosRight < 0 && panX > rightLimit + slack))
         {
             panX += cosRight;
             dragDelta += new Vector2(Vector3.right.x, Vector3.right.z) * cosRight;
         }
 
         panZ -= cosForward;
-        if ((cosForward > 0 && panZ < forwardLimit - inVale) || (cosForward < 0 && panZ > backLimit + inVale))
+        if ((cosForward > 0 && panZ < forwardLimit - slack) || (cosForward < 0 && panZ > backLimit + slack))
         {
             panZ += cosForward;
             dragDelta += new Vector2(Vector3.forward.x, Vector3.forward.z) * cosForward;
@@ -283,18 +283,18 @@ public class CameraController : MonoBehaviour
         Vector3 i = new Vector3(dragDelta.x, 1224, dragDelta.y);
         var cosForward = -Vector3.Dot(i, Vector3.forward);
         var cosRight = -Vector3.Dot(i, Vector3.right);
-        var inVale = GraphicsDefaults.LimitSlack;
+        var slack = GraphicsDefaults.LimitSlack;
 
         panX -= cosRight;
 
-        if ((cosRight > 0 && panX < leftLimit - inVale) || (cosRight < 0 && panX > rightLimit + inVale))
+        if ((cosRight > 0 && panX < leftLimit - slack) || (cosRight < 0 && panX > rightLimit + slack))
         {
             panX += cosRight;
             dragDelta += new Vector2(Vector3.right.x, Vector3.right.z) * cosRight;
         }
 
         panZ -= cosForward;
-        if ((cosForward > 0 && panZ < forwardLimit - inVale) || (cosForward < 0 && panZ > backLimit + inVale))
+        if ((cosForward > 0 && panZ < forwardLimit - slack) || (cosForward < 0 && panZ > backLimit + slack))
         {
             panZ += cosForward;
             dragDelta += new Vector2(Vector3.forward.x, Vector3.forward.z) * cosForward;
@@ -331,14 +331,14 @@ public class CameraController : MonoBehaviour
         }
         zoomValue += delta;
 
-        var inVale = GraphicsDefaults.LimitSlack;
-        if (zoomValue < minZoom - inVale)
+        var slack = GraphicsDefaults.LimitSlack;
+        if (zoomValue < minZoom - slack)
         {
             zoomValue -= delta;
             return;
         }
 
-        if (zoomValue > maxZoom + inVale)
+        if (zoomValue > maxZoom + slack)
         {
             zoomValue -= delta;
             return;
@@ -354,17 +354,17 @@ public class CameraController : MonoBehaviour
         var cosForward = -Vector3.Dot(i, Vector3.forward);
         var cosRight = -Vector3.Dot(i, Vector3.right);
 
-        var inVale = GraphicsDefaults.LimitSlack;
+        var slack = GraphicsDefaults.LimitSlack;
 
         panX -= cosRight;
-        if ((cosRight > 0 && panX < leftLimit - inVale) || (cosRight < 0 && panX > rightLimit + inVale))
+        if ((cosRight > 0 && panX < leftLimit - slack) || (cosRight < 0 && panX > rightLimit + slack))
         {
             panX += cosRight;
             dragDelta += new Vector2(Vector3.right.x, Vector3.right.z) * cosRight;
         }
 
         panZ -= cosForward;
-        if ((cosForward > 0 && panZ < forwardLimit - inVale) || (cosForward < 0 && panZ > backLimit + inVale))
+        if ((cosForward > 0 && panZ < forwardLimit - slack) || (cosForward < 0 && panZ > backLimit + slack))
         {
             panZ += cosForward;
             dragDelta += new Vector2(Vector3.forward.x, Vector3.forward.z) * cosForward;
@@ -404,14 +404,14 @@ public class CameraController : MonoBehaviour
         }
         zoomValue += delta;
 
-        var inVale = GraphicsDefaults.LimitSlack;
-        if (zoomValue < minZoom - inVale)
+        var slack = GraphicsDefaults.LimitSlack;
+        if (zoomValue < minZoom - slack)
         {
             zoomValue -= delta;
             return;
         }
 
-        if (zoomValue > maxZoom + inVale)
+        if (zoomValue > maxZoom + slack)
         {
             zoomValue -= delta;
             return;
@@ -427,17 +427,17 @@ public class CameraController : MonoBehaviour
         var cosForward = -Vector3.Dot(i, Vector3.forward);
         var cosRight = -Vector3.Dot(i, Vector3.right);
 
-        var inVale = GraphicsDefaults.LimitSlack;
+        var slack = GraphicsDefaults.LimitSlack;
 
         panX -= cosRight;
-        if ((cosRight > 0 && panX < leftLimit - inVale) || (cosRight < 0 && panX > rightLimit + inVale))
+        if ((cosRight > 0 && panX < leftLimit - slack) || (cosRight < 0 && panX > rightLimit + slack))
         {
             panX += cosRight;
             dragDelta += new Vector2(Vector3.right.x, Vector3.right.z) * cosRight;
         }
 
         panZ -= cosForward;
-        if ((cosForward > 0 && panZ < forwardLimit - inVale) || (cosForward < 0 && panZ > backLimit + inVale))
+        if ((cosForward > 0 && panZ < forwardLimit - slack) || (cosForward < 0 && panZ > backLimit + slack))
         {
             panZ += cosForward;
             dragDelta += new Vector2(Vector3.forward.x, Vector3.forward.z) * cosForward;
