@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using Caldanor.Klattersynth;
-using Caldanor.Klattersynth.Examples;
+using Strobotnik.Klattersynth;
+using Strobotnik.Klattersynth.Examples;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

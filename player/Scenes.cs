@@ -4,7 +4,7 @@ using Assets.MobileOptimizedWater.Scripts;
 using SmartFPController;
 using TouchControlsKit;
 using System.Collections.Generic;
-using Caldanor.Klattersynth;
+using Strobotnik.Klattersynth;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;

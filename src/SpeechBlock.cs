@@ -1,5 +1,5 @@
 using UnityEngine;
-using Caldanor.Klattersynth;
+using Strobotnik.Klattersynth;
 
 public class SpeechBlock : MonoBehaviour
 {

@@ -1,5 +1,5 @@
 using System.Linq;
-using Caldanor.Klattersynth;
+using Strobotnik.Klattersynth;
 using UnityEngine;
 using Xunit;
 

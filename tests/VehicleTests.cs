@@ -207,7 +207,7 @@ public class VehicleTests : GameTest
         speechPopup.VoiceDropDown.value = 2;
         Assert.Equal(("good morning", 300, 2), (speech.Text, speech.BaseFrequency, speech.Voice));
         speech.SignalReceiver.InvokeSignalReceived(true, System.Guid.NewGuid());
-        Assert.Equal("good morning", Caldanor.Klattersynth.SpeechSynth.Spoken.Last());
+        Assert.Equal("good morning", Strobotnik.Klattersynth.SpeechSynth.Spoken.Last());
         Assert.True(Program.Click("Canvas/SpeechSetupPopup/CloseButton"));
         Assert.False(speechPopup.gameObject.activeSelf);
 

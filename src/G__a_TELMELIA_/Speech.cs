@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace Caldanor.Klattersynth
+namespace Strobotnik.Klattersynth
 {
 public class Speech : MonoBehaviour
 {

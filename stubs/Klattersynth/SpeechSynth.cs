@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
-namespace Caldanor.Klattersynth
+namespace Strobotnik.Klattersynth
 {
     public class SpeechClip
     {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Caldanor.Klattersynth.Examples {
+namespace Strobotnik.Klattersynth.Examples {
 
 public class KlattersynthTTS_Example_TalkingRobots_Controller : MonoBehaviour {
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Caldanor.Klattersynth.Examples {
+namespace Strobotnik.Klattersynth.Examples {
 
 /// <summary>
 /// Example controller for the TextEntry scene.

@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
 
-namespace Caldanor.Klattersynth.Examples
+namespace Strobotnik.Klattersynth.Examples
 {
 	public class KlattersynthTTS_Example_TalkingRobot : MonoBehaviour
 	{
