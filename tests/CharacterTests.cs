@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Job 18: the KCC characters move through the motor stand-in, the orbit and top-down cameras follow.
+// The KCC characters move through the motor stand-in, the orbit and top-down cameras follow.
 public class CharacterTests : GameTest
 {
     public CharacterTests()

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text;
 using Xunit;
 
-// Job 34: save-file compression, DEFLATE stored blocks, and zip/gzip/buffers through the native zipw stand-in.
+// Save-file compression, DEFLATE stored blocks, and zip/gzip/buffers through the native zipw stand-in.
 public class CompressionTests : GameTest
 {
     static byte[] Read(Stream stream)

@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
-// Jobs 33, 35 and the settings of 19: encrypted prefs, the event bus, the JSON converters and settings kept in PlayerPrefs.
+// Encrypted prefs, the event bus, the JSON converters and settings kept in PlayerPrefs.
 public class LibraryTests : GameTest
 {
     [Fact]

@@ -10,7 +10,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 21-23: the mods catalogue from a server on this machine, loading mods, their Lua scripts.
+// The mods catalogue from a server on this machine, loading mods, their Lua scripts.
 public class ModsTests : GameTest
 {
     // Serves the files given (path -> bytes) on 127.0.0.1 at a free port until disposed; the mods address points at it.

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The rollback netcode (job 28): a server and a client of the networking example on this machine's loopback.
+// The rollback netcode: a server and a client of the networking example on this machine's loopback.
 public class NetcodeTests : GameTest, System.IDisposable
 {
     public new void Dispose()

@@ -12,7 +12,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Save and load (jobs 14, 15, 16, 2): LevelSaver's file, the slot list, the shared levels, the new-world screen.
+// Save and load: LevelSaver's file, the slot list, the shared levels, the new-world screen.
 public class SavingTests : GameTest, IDisposable
 {
     // LevelSaver is a plain singleton: a level left loaded here would be rebuilt by the next test's world scene.
