@@ -216,8 +216,8 @@ public class VehicleTests : GameTest
         sign.BackgroundColor = Color.yellow;
         Open<SignSetupPopup>(sign, "SetupSignButton");
         Program.Click("Canvas/SignSetupPopup/BackgroundColorButton");
-        Assert.Equal((Color32)Color.yellow, CyraVia.UI.UI_ColorPicker.ShownColor);
-        CyraVia.UI.UI_ColorPicker.Choose(Color.cyan);
+        Assert.Equal((Color32)Color.yellow, SixThreeZero.UI.UI_ColorPicker.ShownColor);
+        SixThreeZero.UI.UI_ColorPicker.Choose(Color.cyan);
         Assert.Equal(Color.cyan, sign.BackgroundColor);
         Assert.Equal(Color.black, sign.TextColor);
         Program.Type("Canvas/SignSetupPopup/InputField", "no entry");

@@ -3,7 +3,7 @@
 using System;
 using UnityEngine;
 
-namespace CyraVia.UI
+namespace SixThreeZero.UI
 {
     public static class UI_ColorPicker
     {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CyraVia.UI;
+using SixThreeZero.UI;
 
 public class SignSetupPopup : MonoBehaviour{
     

@@ -55,19 +55,19 @@ public class ColorPickerDemo : MonoBehaviour
 	public void btnSelectColor_Click()
 	{
 		Color32 originalColor = this._vertexColor;
-		CyraVia.UI.UI_ColorPicker.Display(this._vertexColor, false , false, this.SetMeshVertexColor   ,  this.SetMeshVertexColor ,  ()=>{this.SetMeshVertexColor(originalColor);} );
+		SixThreeZero.UI.UI_ColorPicker.Display(this._vertexColor, false , false, this.SetMeshVertexColor   ,  this.SetMeshVertexColor ,  ()=>{this.SetMeshVertexColor(originalColor);} );
 	}
 
 	public void btnSelectColorWChart_Click()
 	{
 		Color32 originalColor = this._vertexColor;
-		CyraVia.UI.UI_ColorPicker.Display(this._vertexColor,true, false ,  this.SetMeshVertexColor, this.SetMeshVertexColor ,()=>{this.SetMeshVertexColor(originalColor);}  );
+		SixThreeZero.UI.UI_ColorPicker.Display(this._vertexColor,true, false ,  this.SetMeshVertexColor, this.SetMeshVertexColor ,()=>{this.SetMeshVertexColor(originalColor);}  );
 	}
 
 	public void btnSelectColorWChatAndHistory_Click()
 	{
 		Color32 originalColor = this._vertexColor;
-		CyraVia.UI.UI_ColorPicker.Display(this._vertexColor,  true, true, this.SetMeshVertexColor, this.SetMeshVertexColor ,()=>{this.SetMeshVertexColor(originalColor);} );
+		SixThreeZero.UI.UI_ColorPicker.Display(this._vertexColor,  true, true, this.SetMeshVertexColor, this.SetMeshVertexColor ,()=>{this.SetMeshVertexColor(originalColor);} );
 	}
 
 }
