@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-namespace LansaBex.TerrainAssets
+namespace WahnStudio.TerrainAssets
 {
 	[Serializable]
 	public class HeightShaderLevel

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 
-namespace LansaBex.TerrainAssets
+namespace WahnStudio.TerrainAssets
 {
 	[Serializable]
 	public class HeightShaderProperties

@@ -1,4 +1,4 @@
-namespace LansaBex.TerrainAssets
+namespace WahnStudio.TerrainAssets
 {
     using UnityEngine;
 
