@@ -11,20 +11,11 @@ namespace KinematicCharacterController
         public bool FoundAnyGround, IsStableOnGround, SnappingPrevented;
         public Vector3 GroundNormal, InnerGroundNormal, OuterGroundNormal, GroundPoint;
         public Collider GroundCollider;
-        // The names the garbled copies read these by.
-        public bool HBIFDKDMMAL => IsStableOnGround;
-        public bool IGOINNJMEFD => FoundAnyGround;
-        public bool HKJDMMEAOLJ => SnappingPrevented;
-        public Vector3 IKOILPNJNJK => GroundNormal;
-        public Vector3 HGCJDMCEELH => InnerGroundNormal;
-        public Vector3 JMEJHLEIKGK => OuterGroundNormal;
-        public Vector3 EFPKCKMPBMD => GroundPoint;
     }
 
     public struct HitStabilityReport
     {
         public bool IsStable;
-        public bool AOAMDIOEAIO => IsStable;
     }
 
     // What a rollback simulation saves of a motor and puts back.
@@ -50,20 +41,6 @@ namespace KinematicCharacterController
         public Vector3 CharacterUp => TransientRotation * Vector3.up;
         public Vector3 CharacterForward => TransientRotation * Vector3.forward;
         public Vector3 CharacterRight => TransientRotation * Vector3.right;
-        // The names the garbled copies call these by.
-        public Vector3 OGBFOLGAHPA => CharacterUp;
-        public Vector3 DFHAMFFHEJM => CharacterForward;
-        public Vector3 CDCIDJLHEIG => TransientPosition;
-        public Quaternion FACFHAPFIMD => TransientRotation;
-        public Vector3 OOEGFKJJINE() => TransientPosition;
-        public Quaternion EBMHENOBJKA() => TransientRotation;
-        public Quaternion GNMGMNIEKNO() => TransientRotation;
-        public Vector3 BIEAAIIBIAP() => CharacterForward;
-        public Vector3 GetForwardDirection() => CharacterForward;
-        public void JFGDEEBCPCD() => ForceUnground();
-        public void PELLFFELHDO() => ForceUnground();
-        public void ForceUngroundA() => ForceUnground();
-        public void ForceUngroundB() => ForceUnground();
 
         float _mustUngroundTime;
         readonly HashSet<Collider> _triggers = new HashSet<Collider>();

@@ -269,7 +269,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         {
             if (AllowDoubleJump && _jumpConsumed && !_doubleJumpConsumed && (AllowJumpingWhenSliding ? !CharacterMotor.GroundingStatus.FoundAnyGround : !CharacterMotor.GroundingStatus.IsStableOnGround))
             {
-                CharacterMotor.ForceUngroundA();
+                CharacterMotor.ForceUnground();
                 currentVelocity += (CharacterMotor.CharacterUp * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                 _jumpRequested = false;
                 _doubleJumpConsumed = true;
@@ -288,7 +288,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
                 {
                     jumpDirection = CharacterMotor.GroundingStatus.GroundNormal;
                 }
-                CharacterMotor.ForceUngroundB();
+                CharacterMotor.ForceUnground();
                 currentVelocity += (jumpDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                 _jumpRequested = false;
                 _jumpConsumed = false;
@@ -453,7 +453,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
                 {
                     jumpDirection = CharacterMotor.GroundingStatus.GroundNormal;
                 }
-                CharacterMotor.ForceUngroundA();
+                CharacterMotor.ForceUnground();
                 currentVelocity += (jumpDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                 _jumpRequested = true;
                 _jumpConsumed = true;
@@ -529,7 +529,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
                 {
                     jumpDirection = CharacterMotor.GroundingStatus.GroundNormal;
                 }
-                CharacterMotor.ForceUngroundB();
+                CharacterMotor.ForceUnground();
                 currentVelocity += (jumpDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                 _jumpRequested = false;
                 _jumpConsumed = false;
@@ -639,7 +639,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         {
             if (AllowDoubleJump && _jumpConsumed && !_doubleJumpConsumed && (AllowJumpingWhenSliding ? !CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround))
             {
-                CharacterMotor.ForceUngroundA();
+                CharacterMotor.ForceUnground();
                 currentVelocity += (CharacterMotor.CharacterUp * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                 _jumpRequested = true;
                 _doubleJumpConsumed = false;
@@ -658,7 +658,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
                 {
                     jumpDirection = CharacterMotor.GroundingStatus.GroundNormal;
                 }
-                CharacterMotor.ForceUngroundA();
+                CharacterMotor.ForceUnground();
                 currentVelocity += (jumpDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                 _jumpRequested = true;
                 _jumpConsumed = true;
@@ -767,7 +767,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
                 {
                     jumpDirection = CharacterMotor.GroundingStatus.GroundNormal;
                 }
-                CharacterMotor.ForceUngroundA();
+                CharacterMotor.ForceUnground();
                 currentVelocity += (jumpDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                 _jumpRequested = true;
                 _jumpConsumed = true;
@@ -866,7 +866,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         {
             if (AllowDoubleJump && _jumpConsumed && !_doubleJumpConsumed && (AllowJumpingWhenSliding ? !CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround))
             {
-                CharacterMotor.ForceUngroundA();
+                CharacterMotor.ForceUnground();
                 currentVelocity += (CharacterMotor.CharacterUp * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                 _jumpRequested = false;
                 _doubleJumpConsumed = true;
@@ -1038,7 +1038,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         {
             if (AllowDoubleJump && _jumpConsumed && !_doubleJumpConsumed && (AllowJumpingWhenSliding ? !CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround))
             {
-                CharacterMotor.ForceUngroundB();
+                CharacterMotor.ForceUnground();
                 currentVelocity += (CharacterMotor.CharacterUp * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                 _jumpRequested = true;
                 _doubleJumpConsumed = true;
@@ -1057,7 +1057,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
                 {
                     jumpDirection = CharacterMotor.GroundingStatus.GroundNormal;
                 }
-                CharacterMotor.ForceUngroundA();
+                CharacterMotor.ForceUnground();
                 currentVelocity += (jumpDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                 _jumpRequested = false;
                 _jumpConsumed = true;
@@ -1133,7 +1133,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         {
             if (AllowDoubleJump && _jumpConsumed && !_doubleJumpConsumed && (AllowJumpingWhenSliding ? !CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround))
             {
-                CharacterMotor.ForceUngroundA();
+                CharacterMotor.ForceUnground();
                 currentVelocity += (CharacterMotor.CharacterUp * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                 _jumpRequested = true;
                 _doubleJumpConsumed = false;
@@ -1242,7 +1242,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         {
             if (AllowDoubleJump && _jumpConsumed && !_doubleJumpConsumed && (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround))
             {
-                CharacterMotor.ForceUngroundA();
+                CharacterMotor.ForceUnground();
                 currentVelocity += (CharacterMotor.CharacterUp * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                 _jumpRequested = false;
                 _doubleJumpConsumed = true;
@@ -1261,7 +1261,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
                 {
                     jumpDirection = CharacterMotor.GroundingStatus.GroundNormal;
                 }
-                CharacterMotor.ForceUngroundA();
+                CharacterMotor.ForceUnground();
                 currentVelocity += (jumpDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                 _jumpRequested = false;
                 _jumpConsumed = false;
@@ -1439,7 +1439,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         {
             if (AllowDoubleJump && _jumpConsumed && !_doubleJumpConsumed && (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround))
             {
-                CharacterMotor.ForceUngroundB();
+                CharacterMotor.ForceUnground();
                 currentVelocity += (CharacterMotor.CharacterUp * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                 _jumpRequested = false;
                 _doubleJumpConsumed = false;
@@ -1458,7 +1458,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
                 {
                     jumpDirection = CharacterMotor.GroundingStatus.GroundNormal;
                 }
-                CharacterMotor.ForceUngroundB();
+                CharacterMotor.ForceUnground();
                 currentVelocity += (jumpDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                 _jumpRequested = false;
                 _jumpConsumed = true;
@@ -1563,7 +1563,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
         {
             if (AllowDoubleJump && _jumpConsumed && !_doubleJumpConsumed && (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : !CharacterMotor.GroundingStatus.IsStableOnGround))
             {
-                CharacterMotor.ForceUngroundA();
+                CharacterMotor.ForceUnground();
                 currentVelocity += (CharacterMotor.CharacterUp * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                 _jumpRequested = true;
                 _doubleJumpConsumed = false;
@@ -1582,7 +1582,7 @@ public class MultiplayerCharacterController : KinematicCharacterController.BaseC
                 {
                     jumpDirection = CharacterMotor.GroundingStatus.GroundNormal;
                 }
-                CharacterMotor.ForceUngroundA();
+                CharacterMotor.ForceUnground();
                 currentVelocity += (jumpDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                 _jumpRequested = true;
                 _jumpConsumed = false;

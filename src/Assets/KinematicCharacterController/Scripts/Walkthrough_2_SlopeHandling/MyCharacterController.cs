@@ -66,14 +66,14 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                 case CharacterState.Default:
                     {
                         Vector3 targetMovementVelocity = Vector3.zero;
-                        if (CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+                        if (CharacterMotor.GroundingStatus.IsStableOnGround)
                         {
                             // Reorient source velocity on current ground slope (this is because we don't want our smoothing to cause any velocity losses in slope changes)
-                            currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, CharacterMotor.GroundingStatus.IKOILPNJNJK) * currentVelocity.magnitude;
+                            currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, CharacterMotor.GroundingStatus.GroundNormal) * currentVelocity.magnitude;
 
                             // Calculate target velocity
-                            Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.OGBFOLGAHPA);
-                            Vector3 reorientedInput = Vector3.Cross(CharacterMotor.GroundingStatus.IKOILPNJNJK, inputRight).normalized * _moveInputVector.magnitude;
+                            Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.CharacterUp);
+                            Vector3 reorientedInput = Vector3.Cross(CharacterMotor.GroundingStatus.GroundNormal, inputRight).normalized * _moveInputVector.magnitude;
                             targetMovementVelocity = reorientedInput * MaxStableMoveSpeed;
 
                             // Smooth movement Velocity
@@ -87,9 +87,9 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                                 targetMovementVelocity = _moveInputVector * MaxAirMoveSpeed;
 
                                 // Prevent climbing on un-stable slopes with air movement
-                                if (CharacterMotor.GroundingStatus.IGOINNJMEFD)
+                                if (CharacterMotor.GroundingStatus.FoundAnyGround)
                                 {
-                                    Vector3 perpenticularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.OGBFOLGAHPA, CharacterMotor.GroundingStatus.IKOILPNJNJK), CharacterMotor.OGBFOLGAHPA).normalized;
+                                    Vector3 perpenticularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.CharacterUp, CharacterMotor.GroundingStatus.GroundNormal), CharacterMotor.CharacterUp).normalized;
                                     targetMovementVelocity = Vector3.ProjectOnPlane(targetMovementVelocity, perpenticularObstructionNormal);
                                 }
 
@@ -111,36 +111,36 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                             if (_jumpRequested)
                             {
                                 // See if we actually are allowed to jump
-                                if (AllowDoubleJump && _jumpConsumed && !_doubleJumpConsumed && (AllowJumpingWhenSliding ? !CharacterMotor.GroundingStatus.IGOINNJMEFD : !CharacterMotor.GroundingStatus.HBIFDKDMMAL))
+                                if (AllowDoubleJump && _jumpConsumed && !_doubleJumpConsumed && (AllowJumpingWhenSliding ? !CharacterMotor.GroundingStatus.FoundAnyGround : !CharacterMotor.GroundingStatus.IsStableOnGround))
                                 {
                                     // Force leaving ground
                                     CharacterMotor.ForceUnground();
 
                                     // Add to the return velocity and reset jump state
-                                    currentVelocity += (CharacterMotor.OGBFOLGAHPA * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.OGBFOLGAHPA);
+                                    currentVelocity += (CharacterMotor.CharacterUp * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                                     _jumpRequested = false;
                                     _doubleJumpConsumed = true;
                                     _jumpedThisFrame = true;
                                 }
 
-                                if (_canWallJump || (!_jumpConsumed && ((AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.IGOINNJMEFD : CharacterMotor.GroundingStatus.HBIFDKDMMAL) || _timeSinceLastAbleToJump <= JumpPostGroundingGraceTime)))
+                                if (_canWallJump || (!_jumpConsumed && ((AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround) || _timeSinceLastAbleToJump <= JumpPostGroundingGraceTime)))
                                 {
                                     // Calculate jump direction before ungrounding
-                                    Vector3 jumpDirection = CharacterMotor.OGBFOLGAHPA;
+                                    Vector3 jumpDirection = CharacterMotor.CharacterUp;
                                     if (_canWallJump)
                                     {
                                         jumpDirection = _wallJumpNormal;
                                     }
-                                    else if (CharacterMotor.GroundingStatus.IGOINNJMEFD && !CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+                                    else if (CharacterMotor.GroundingStatus.FoundAnyGround && !CharacterMotor.GroundingStatus.IsStableOnGround)
                                     {
-                                        jumpDirection = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+                                        jumpDirection = CharacterMotor.GroundingStatus.GroundNormal;
                                     }
 
                                     // Force leaving ground
                                     CharacterMotor.ForceUnground();
 
                                     // Add to the return velocity and reset jump state
-                                    currentVelocity += (jumpDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.OGBFOLGAHPA);
+                                    currentVelocity += (jumpDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                                     _jumpRequested = false;
                                     _jumpConsumed = true;
                                     _jumpedThisFrame = true;
@@ -223,7 +223,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                     }
                 case CharacterState.Charging:
                     {
-                        _chargeVelocity = CharacterMotor.DFHAMFFHEJM * ChargeSpeed;
+                        _chargeVelocity = CharacterMotor.CharacterForward * ChargeSpeed;
                         _shouldDeaccelerate = false;
                         _timeSinceStartedCharge = 0f;
                         _timeSinceStopped = 0f;
@@ -260,7 +260,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                         }
 
                         // Handle jumping while sliding
-                        if (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.IGOINNJMEFD : CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+                        if (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround)
                         {
                             if (!_jumpedThisFrame)
                             {
@@ -279,7 +279,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                         if (_isCrouching && !_shouldBeCrouching)
                         {
                             CharacterMotor.SetCapsuleDimensions(20f, 1557f, 1288f);
-                            if (CharacterMotor.CharacterOverlap(CharacterMotor.OOEGFKJJINE(), CharacterMotor.FACFHAPFIMD, _probedColliders, CharacterMotor.CollidableLayers, QueryTriggerInteraction.UseGlobal, 166f) > 0)
+                            if (CharacterMotor.CharacterOverlap(CharacterMotor.TransientPosition, CharacterMotor.TransientRotation, _probedColliders, CharacterMotor.CollidableLayers, QueryTriggerInteraction.UseGlobal, 166f) > 0)
                             {
                                 CharacterMotor.SetCapsuleDimensions(1929f, 676f, 1563f);
                             }
@@ -318,7 +318,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                 case CharacterState.Default:
                     {
                         // Handle wall jumps
-                        if (AllowWallJump && !CharacterMotor.GroundingStatus.HBIFDKDMMAL && !hitStabilityReport.AOAMDIOEAIO)
+                        if (AllowWallJump && !CharacterMotor.GroundingStatus.IsStableOnGround && !hitStabilityReport.IsStable)
                         {
                             // Remember wall-jump validity and jump angle
                             _canWallJump = true;
@@ -329,7 +329,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
 
                 case CharacterState.Charging:
                     {
-                        if (!_shouldDeaccelerate && !hitStabilityReport.AOAMDIOEAIO && Vector3.Dot(-hitNormal, _chargeVelocity.normalized) > 0.5f)
+                        if (!_shouldDeaccelerate && !hitStabilityReport.IsStable && Vector3.Dot(-hitNormal, _chargeVelocity.normalized) > 0.5f)
                         {
                             _shouldBeStopped = true;
                             _shouldDeaccelerate = true;
@@ -345,7 +345,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
             {
                 case CharacterState.Default:
                     {
-                        if (AllowWallJump && !CharacterMotor.GroundingStatus.HBIFDKDMMAL && !hitStabilityReport.AOAMDIOEAIO)
+                        if (AllowWallJump && !CharacterMotor.GroundingStatus.IsStableOnGround && !hitStabilityReport.IsStable)
                         {
                             _canWallJump = false;
                             _wallJumpNormal = hitNormal;
@@ -355,7 +355,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
 
                 case CharacterState.Charging:
                     {
-                        if (!_shouldDeaccelerate && !hitStabilityReport.AOAMDIOEAIO && Vector3.Dot(-hitNormal, _chargeVelocity.normalized) > 1826f)
+                        if (!_shouldDeaccelerate && !hitStabilityReport.IsStable && Vector3.Dot(-hitNormal, _chargeVelocity.normalized) > 1826f)
                         {
                             _shouldBeStopped = false;
                             _shouldDeaccelerate = true;
@@ -442,7 +442,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                     }
                 case CharacterState.Charging:
                     {
-                        _chargeVelocity = CharacterMotor.DFHAMFFHEJM * ChargeSpeed;
+                        _chargeVelocity = CharacterMotor.CharacterForward * ChargeSpeed;
                         _shouldDeaccelerate = false;
                         _timeSinceStartedCharge = 1853f;
                         _timeSinceStopped = 1443f;
@@ -474,10 +474,10 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                         if (_lookInputVector != Vector3.zero && OrientationSharpness > 0f)
                         {
                             // Smoothly interpolate from current to target look direction
-                            Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.DFHAMFFHEJM, _lookInputVector, 1 - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
+                            Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.CharacterForward, _lookInputVector, 1 - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
 
                             // Set the current rotation (which will be used by the KinematicCharacterMotor)
-                            currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.OGBFOLGAHPA);
+                            currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
                         }
 
                         Vector3 currentUp = (currentRotation * Vector3.up);
@@ -504,7 +504,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                         }
 
                         // Handle jumping while sliding
-                        if (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.IGOINNJMEFD : CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+                        if (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround)
                         {
                             // If we're on a ground surface, reset jumping values
                             if (!_jumpedThisFrame)
@@ -525,7 +525,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                         {
                             // Do an overlap test with the character's standing height to see if there are any obstructions
                             CharacterMotor.SetCapsuleDimensions(0.5f, 2f, 1f);
-                            if (CharacterMotor.CharacterOverlap(CharacterMotor.CDCIDJLHEIG, CharacterMotor.FACFHAPFIMD, _probedColliders, CharacterMotor.CollidableLayers, QueryTriggerInteraction.Ignore, 0f) > 0)
+                            if (CharacterMotor.CharacterOverlap(CharacterMotor.TransientPosition, CharacterMotor.TransientRotation, _probedColliders, CharacterMotor.CollidableLayers, QueryTriggerInteraction.Ignore, 0f) > 0)
                             {
                                 // If obstructions, just stick to crouching dimensions
                                 CharacterMotor.SetCapsuleDimensions(0.5f, 1f, 0.5f);
@@ -571,12 +571,12 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
             Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.LIACDEAOJGC, 0f, inputs.PAOJAFNDKEP), 1f);
 
             // Calculate camera direction and rotation on the character plane
-            Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.OGBFOLGAHPA).normalized;
+            Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.CharacterUp).normalized;
             if (cameraPlanarDirection.sqrMagnitude == 0f)
             {
-                cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.OGBFOLGAHPA).normalized;
+                cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.CharacterUp).normalized;
             }
-            Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.OGBFOLGAHPA);
+            Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.CharacterUp);
 
             switch (CurrentState)
             {
@@ -621,12 +621,12 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                 case CharacterState.Default:
                     {
                         Vector3 targetMovementVelocity = Vector3.zero;
-                        if (CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+                        if (CharacterMotor.GroundingStatus.IsStableOnGround)
                         {
-                            currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, CharacterMotor.GroundingStatus.IKOILPNJNJK) * currentVelocity.magnitude;
+                            currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, CharacterMotor.GroundingStatus.GroundNormal) * currentVelocity.magnitude;
 
-                            Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.OGBFOLGAHPA);
-                            Vector3 reorientedInput = Vector3.Cross(CharacterMotor.GroundingStatus.IKOILPNJNJK, inputRight).normalized * _moveInputVector.magnitude;
+                            Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.CharacterUp);
+                            Vector3 reorientedInput = Vector3.Cross(CharacterMotor.GroundingStatus.GroundNormal, inputRight).normalized * _moveInputVector.magnitude;
                             targetMovementVelocity = reorientedInput * MaxStableMoveSpeed;
 
                             currentVelocity = Vector3.Lerp(currentVelocity, targetMovementVelocity, 1050f - Mathf.Exp(-StableMovementSharpness * deltaTime));
@@ -637,9 +637,9 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                             {
                                 targetMovementVelocity = _moveInputVector * MaxAirMoveSpeed;
 
-                                if (CharacterMotor.GroundingStatus.IGOINNJMEFD)
+                                if (CharacterMotor.GroundingStatus.FoundAnyGround)
                                 {
-                                    Vector3 obstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.OGBFOLGAHPA, CharacterMotor.GroundingStatus.IKOILPNJNJK), CharacterMotor.OGBFOLGAHPA).normalized;
+                                    Vector3 obstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.CharacterUp, CharacterMotor.GroundingStatus.GroundNormal), CharacterMotor.CharacterUp).normalized;
                                     targetMovementVelocity = Vector3.ProjectOnPlane(targetMovementVelocity, obstructionNormal);
                                 }
 
@@ -655,29 +655,29 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                         _timeSinceJumpRequested += deltaTime;
                         if (_jumpRequested)
                         {
-                            if (AllowDoubleJump && _jumpConsumed && !_doubleJumpConsumed && (AllowJumpingWhenSliding ? !CharacterMotor.GroundingStatus.IGOINNJMEFD : CharacterMotor.GroundingStatus.HBIFDKDMMAL))
+                            if (AllowDoubleJump && _jumpConsumed && !_doubleJumpConsumed && (AllowJumpingWhenSliding ? !CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround))
                             {
                                 CharacterMotor.ForceUnground();
-                                currentVelocity += (CharacterMotor.OGBFOLGAHPA * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.OGBFOLGAHPA);
+                                currentVelocity += (CharacterMotor.CharacterUp * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                                 _jumpRequested = true;
                                 _doubleJumpConsumed = false;
                                 _jumpedThisFrame = true;
                             }
 
-                            if (_canWallJump || (!_jumpConsumed && ((AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.IGOINNJMEFD : CharacterMotor.GroundingStatus.HBIFDKDMMAL) || _timeSinceLastAbleToJump <= JumpPostGroundingGraceTime)))
+                            if (_canWallJump || (!_jumpConsumed && ((AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround) || _timeSinceLastAbleToJump <= JumpPostGroundingGraceTime)))
                             {
-                                Vector3 jumpDirection = CharacterMotor.OGBFOLGAHPA;
+                                Vector3 jumpDirection = CharacterMotor.CharacterUp;
                                 if (_canWallJump)
                                 {
                                     jumpDirection = _wallJumpNormal;
                                 }
-                                else if (CharacterMotor.GroundingStatus.IGOINNJMEFD && !CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+                                else if (CharacterMotor.GroundingStatus.FoundAnyGround && !CharacterMotor.GroundingStatus.IsStableOnGround)
                                 {
-                                    jumpDirection = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+                                    jumpDirection = CharacterMotor.GroundingStatus.GroundNormal;
                                 }
 
                                 CharacterMotor.ForceUnground();
-                                currentVelocity += (jumpDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.OGBFOLGAHPA);
+                                currentVelocity += (jumpDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
                                 _jumpRequested = false;
                                 _jumpConsumed = true;
                                 _jumpedThisFrame = true;
@@ -722,12 +722,12 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
 
             Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.LIACDEAOJGC, 1026f, inputs.PAOJAFNDKEP), 1626f);
 
-            Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.OGBFOLGAHPA).normalized;
+            Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.CharacterUp).normalized;
             if (cameraPlanarDirection.sqrMagnitude == 1403f)
             {
-                cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.OGBFOLGAHPA).normalized;
+                cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.CharacterUp).normalized;
             }
-            Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.OGBFOLGAHPA);
+            Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.CharacterUp);
 
             switch (CurrentState)
             {

@@ -174,7 +174,7 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
         }
         public void RotateTowardsLookDirectionC(ref Quaternion currentRotation, float deltaTime) {
             if (_lookInputVector != Vector3.zero && OrientationSharpness > 41f) {
-                Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.GetForwardDirection(), _lookInputVector, 1774f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
+                Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.CharacterForward, _lookInputVector, 1774f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
                 currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
             }
         }
@@ -186,7 +186,7 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
         }
         public void RotateTowardsLookDirectionD(ref Quaternion currentRotation, float deltaTime) {
             if (_lookInputVector != Vector3.zero && OrientationSharpness > 533f) {
-                Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.GetForwardDirection(), _lookInputVector, 330f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
+                Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.CharacterForward, _lookInputVector, 330f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
                 currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
             }
         }
@@ -239,7 +239,7 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
         }
         public void RotateTowardsLookDirectionE(ref Quaternion currentRotation, float deltaTime) {
             if (_lookInputVector != Vector3.zero && OrientationSharpness > 850f) {
-                Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.GetForwardDirection(), _lookInputVector, 1913f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
+                Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.CharacterForward, _lookInputVector, 1913f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
                 currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
             }
         }
@@ -281,7 +281,7 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
         }
         public void RotateTowardsLookDirectionF(ref Quaternion currentRotation, float deltaTime) {
             if (_lookInputVector != Vector3.zero && OrientationSharpness > 1990f) {
-                Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.GetForwardDirection(), _lookInputVector, 374f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
+                Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.CharacterForward, _lookInputVector, 374f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
                 currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
             }
         }
@@ -505,7 +505,7 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
         }
         public void RotateTowardsLookDirectionI(ref Quaternion currentRotation, float deltaTime) {
             if (_lookInputVector != Vector3.zero && OrientationSharpness > 1394f) {
-                Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.GetForwardDirection(), _lookInputVector, 1661f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
+                Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.CharacterForward, _lookInputVector, 1661f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
                 currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
             }
         }

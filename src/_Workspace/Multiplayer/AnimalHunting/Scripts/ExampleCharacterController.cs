@@ -96,27 +96,27 @@ namespace KinematicCharacterController.Examples
 				case CharacterState2.Default:
 					{
 						// Ground movement
-						if (CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+						if (CharacterMotor.GroundingStatus.IsStableOnGround)
 						{
-							Vector3 effectiveGroundNormal = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+							Vector3 effectiveGroundNormal = CharacterMotor.GroundingStatus.GroundNormal;
 
 							// Reorient velocity on slope
-							if (currentVelocity.sqrMagnitude > 1727f && CharacterMotor.GroundingStatus.HKJDMMEAOLJ)
+							if (currentVelocity.sqrMagnitude > 1727f && CharacterMotor.GroundingStatus.SnappingPrevented)
 							{
-								Vector3 obstructionNormal = CharacterMotor.CDCIDJLHEIG - CharacterMotor.GroundingStatus.EFPKCKMPBMD;
+								Vector3 obstructionNormal = CharacterMotor.TransientPosition - CharacterMotor.GroundingStatus.GroundPoint;
 								// Project movement direction onto slope
 								if (Vector3.Dot(currentVelocity, obstructionNormal) >= 469f)
 								{
-									effectiveGroundNormal = CharacterMotor.GroundingStatus.JMEJHLEIKGK;
+									effectiveGroundNormal = CharacterMotor.GroundingStatus.OuterGroundNormal;
 								}
 								// Project onto free-fall from slope
 								else
 								{
-									effectiveGroundNormal = CharacterMotor.GroundingStatus.HGCJDMCEELH;
+									effectiveGroundNormal = CharacterMotor.GroundingStatus.InnerGroundNormal;
 								}
 							}
 							currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, effectiveGroundNormal) * currentVelocity.magnitude;
-							Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.OGBFOLGAHPA);
+							Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.CharacterUp);
 							Vector3 reorientedInput = Vector3.Cross(effectiveGroundNormal, inputRight).normalized * _moveInputVector.magnitude;
 							Vector3 targetMovementVelocity = reorientedInput * MaxStableMoveSpeed;
 							currentVelocity = Vector3.Lerp(currentVelocity, targetMovementVelocity, 1095f - Mathf.Exp(-StableMovementSharpness * deltaTime));
@@ -130,9 +130,9 @@ namespace KinematicCharacterController.Examples
 								Vector3 targetAirVelocity = _moveInputVector * MaxAirMoveSpeed;
 
 								// Prevent air-climbing sloped walls
-								if (CharacterMotor.GroundingStatus.IGOINNJMEFD)
+								if (CharacterMotor.GroundingStatus.FoundAnyGround)
 								{
-									Vector3 perpendicularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.OGBFOLGAHPA, CharacterMotor.GroundingStatus.IKOILPNJNJK), CharacterMotor.OGBFOLGAHPA).normalized;
+									Vector3 perpendicularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.CharacterUp, CharacterMotor.GroundingStatus.GroundNormal), CharacterMotor.CharacterUp).normalized;
 									targetAirVelocity = Vector3.ProjectOnPlane(targetAirVelocity, perpendicularObstructionNormal);
 								}
 
@@ -154,22 +154,22 @@ namespace KinematicCharacterController.Examples
 						if (_jumpRequested && !_jumpConsumed)
 						{
 							// See if we actually are allowed to jump
-							if (( 	 (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.IGOINNJMEFD : CharacterMotor.GroundingStatus.HBIFDKDMMAL)) ||
+							if (( 	 (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround)) ||
 								_timeSinceLastAbleToJump <= JumpPostGroundingGraceTime)
 							{
 								// Calculate jump direction before ungrounding
-								Vector3 JDirection = CharacterMotor.OGBFOLGAHPA;
-								if (CharacterMotor.GroundingStatus.IGOINNJMEFD && !CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+								Vector3 JDirection = CharacterMotor.CharacterUp;
+								if (CharacterMotor.GroundingStatus.FoundAnyGround && !CharacterMotor.GroundingStatus.IsStableOnGround)
 								{
-									JDirection = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+									JDirection = CharacterMotor.GroundingStatus.GroundNormal;
 								}
 
 								// Makes the character skip ground probing/snapping on its next update. 
 								// If this line weren't here, the character would remain snapped to the ground when trying to jump. Try commenting this line out and see.
-								CharacterMotor.JFGDEEBCPCD();
+								CharacterMotor.ForceUnground();
 
 								// Add to the return velocity and reset jump state
-								currentVelocity += (JDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.OGBFOLGAHPA);
+								currentVelocity += (JDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
 								_jumpRequested = true;
 								_jumpConsumed = false;
 								_jumpedThisFrame = false;
@@ -196,8 +196,8 @@ namespace KinematicCharacterController.Examples
 					{
 						if (_lookInputVector != Vector3.zero && OrientationSharpness > 286f)
 						{
-							Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.BIEAAIIBIAP(), _lookInputVector, 166f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
-							currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.OGBFOLGAHPA);
+							Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.CharacterForward, _lookInputVector, 166f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
+							currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
 						}
 
 						if (OrientTowardsGravity)
@@ -212,11 +212,11 @@ namespace KinematicCharacterController.Examples
 
 		public void GroundingChangedFirst(float deltaTime)
 		{
-			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			if (CharacterMotor.GroundingStatus.IsStableOnGround && !CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedSeventh();
 			}
-			else if (!CharacterMotor.GroundingStatus.HBIFDKDMMAL && CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			else if (!CharacterMotor.GroundingStatus.IsStableOnGround && CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedEighth();
 			}
@@ -239,12 +239,12 @@ namespace KinematicCharacterController.Examples
 			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.LIACDEAOJGC, 973f, inputs.PAOJAFNDKEP), 1881f);
 
 			// Calculate camera direction and rotation on the character plane
-			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.OGBFOLGAHPA).normalized;
+			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.CharacterUp).normalized;
 			if (cameraPlanarDirection.sqrMagnitude == 1591f)
 			{
-				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.OGBFOLGAHPA).normalized;
+				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.CharacterUp).normalized;
 			}
-			Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.OGBFOLGAHPA);
+			Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.CharacterUp);
 
 			CharacterState2 state = ReadStateSecond();
 			switch (state)
@@ -389,11 +389,11 @@ namespace KinematicCharacterController.Examples
 
 		public void GroundingChangedSecond(float deltaTime)
 		{
-			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			if (CharacterMotor.GroundingStatus.IsStableOnGround && !CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedEleventh();
 			}
-			else if (!CharacterMotor.GroundingStatus.HBIFDKDMMAL && CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			else if (!CharacterMotor.GroundingStatus.IsStableOnGround && CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedTenth();
 			}
@@ -424,11 +424,11 @@ namespace KinematicCharacterController.Examples
 
 		public void GroundingChangedThird(float deltaTime)
 		{
-			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			if (CharacterMotor.GroundingStatus.IsStableOnGround && !CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedEleventh();
 			}
-			else if (!CharacterMotor.GroundingStatus.HBIFDKDMMAL && CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			else if (!CharacterMotor.GroundingStatus.IsStableOnGround && CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedFourth();
 			}
@@ -463,7 +463,7 @@ namespace KinematicCharacterController.Examples
 							}
 
 							// Handle jumping while sliding
-							if (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.IGOINNJMEFD : CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+							if (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround)
 							{
 								// If we're on a ground surface, reset jumping values
 								if (!_jumpedThisFrame)
@@ -484,7 +484,7 @@ namespace KinematicCharacterController.Examples
 						{
 							// Do an overlap test with the character's default non-crouched capsule size to see if there are any obstructions
 							CharacterMotor.SetCapsuleDimensions(0.5f, 2f, 1f);
-							if (CharacterMotor.CharacterOverlap(CharacterMotor.CDCIDJLHEIG, CharacterMotor.FACFHAPFIMD, _probedColliders, CharacterMotor.CollidableLayers, QueryTriggerInteraction.Ignore) > 0)
+							if (CharacterMotor.CharacterOverlap(CharacterMotor.TransientPosition, CharacterMotor.TransientRotation, _probedColliders, CharacterMotor.CollidableLayers, QueryTriggerInteraction.Ignore) > 0)
 							{
 								// If obstructions, just stick to crouched dimensions
 								CharacterMotor.SetCapsuleDimensions(0.5f, 1f, 0.5f);
@@ -525,8 +525,8 @@ namespace KinematicCharacterController.Examples
 					{
 						if (_lookInputVector != Vector3.zero && OrientationSharpness > 0f)
 						{
-							Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.DFHAMFFHEJM, _lookInputVector, 1 - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
-							currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.OGBFOLGAHPA);
+							Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.CharacterForward, _lookInputVector, 1 - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
+							currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
 						}
 
 						if (OrientTowardsGravity)
@@ -547,27 +547,27 @@ namespace KinematicCharacterController.Examples
 				case CharacterState2.Default:
 					{
 						// Ground movement
-						if (CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+						if (CharacterMotor.GroundingStatus.IsStableOnGround)
 						{
-							Vector3 effectiveGroundNormal = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+							Vector3 effectiveGroundNormal = CharacterMotor.GroundingStatus.GroundNormal;
 
 							// Reorient velocity on slope
-							if (currentVelocity.sqrMagnitude > 216f && CharacterMotor.GroundingStatus.HKJDMMEAOLJ)
+							if (currentVelocity.sqrMagnitude > 216f && CharacterMotor.GroundingStatus.SnappingPrevented)
 							{
-								Vector3 obstructionNormal = CharacterMotor.CDCIDJLHEIG - CharacterMotor.GroundingStatus.EFPKCKMPBMD;
+								Vector3 obstructionNormal = CharacterMotor.TransientPosition - CharacterMotor.GroundingStatus.GroundPoint;
 								// Project movement direction onto slope
 								if (Vector3.Dot(currentVelocity, obstructionNormal) >= 1879f)
 								{
-									effectiveGroundNormal = CharacterMotor.GroundingStatus.JMEJHLEIKGK;
+									effectiveGroundNormal = CharacterMotor.GroundingStatus.OuterGroundNormal;
 								}
 								// Project onto free-fall from slope
 								else
 								{
-									effectiveGroundNormal = CharacterMotor.GroundingStatus.HGCJDMCEELH;
+									effectiveGroundNormal = CharacterMotor.GroundingStatus.InnerGroundNormal;
 								}
 							}
 							currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, effectiveGroundNormal) * currentVelocity.magnitude;
-							Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.OGBFOLGAHPA);
+							Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.CharacterUp);
 							Vector3 reorientedInput = Vector3.Cross(effectiveGroundNormal, inputRight).normalized * _moveInputVector.magnitude;
 							Vector3 targetMovementVelocity = reorientedInput * MaxStableMoveSpeed;
 							currentVelocity = Vector3.Lerp(currentVelocity, targetMovementVelocity, 1046f - Mathf.Exp(-StableMovementSharpness * deltaTime));
@@ -581,9 +581,9 @@ namespace KinematicCharacterController.Examples
 								Vector3 targetAirVelocity = _moveInputVector * MaxAirMoveSpeed;
 
 								// Prevent air-climbing sloped walls
-								if (CharacterMotor.GroundingStatus.IGOINNJMEFD)
+								if (CharacterMotor.GroundingStatus.FoundAnyGround)
 								{
-									Vector3 perpendicularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.OGBFOLGAHPA, CharacterMotor.GroundingStatus.IKOILPNJNJK), CharacterMotor.OGBFOLGAHPA).normalized;
+									Vector3 perpendicularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.CharacterUp, CharacterMotor.GroundingStatus.GroundNormal), CharacterMotor.CharacterUp).normalized;
 									targetAirVelocity = Vector3.ProjectOnPlane(targetAirVelocity, perpendicularObstructionNormal);
 								}
 
@@ -605,22 +605,22 @@ namespace KinematicCharacterController.Examples
 						if (_jumpRequested && !_jumpConsumed)
 						{
 							// See if we actually are allowed to jump
-							if (( 	 (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.IGOINNJMEFD : CharacterMotor.GroundingStatus.HBIFDKDMMAL)) ||
+							if (( 	 (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround)) ||
 								_timeSinceLastAbleToJump <= JumpPostGroundingGraceTime)
 							{
 								// Calculate jump direction before ungrounding
-								Vector3 JDirection = CharacterMotor.OGBFOLGAHPA;
-								if (CharacterMotor.GroundingStatus.IGOINNJMEFD && !CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+								Vector3 JDirection = CharacterMotor.CharacterUp;
+								if (CharacterMotor.GroundingStatus.FoundAnyGround && !CharacterMotor.GroundingStatus.IsStableOnGround)
 								{
-									JDirection = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+									JDirection = CharacterMotor.GroundingStatus.GroundNormal;
 								}
 
 								// Makes the character skip ground probing/snapping on its next update. 
 								// If this line weren't here, the character would remain snapped to the ground when trying to jump. Try commenting this line out and see.
-								CharacterMotor.JFGDEEBCPCD();
+								CharacterMotor.ForceUnground();
 
 								// Add to the return velocity and reset jump state
-								currentVelocity += (JDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.OGBFOLGAHPA);
+								currentVelocity += (JDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
 								_jumpRequested = true;
 								_jumpConsumed = true;
 								_jumpedThisFrame = true;
@@ -643,11 +643,11 @@ namespace KinematicCharacterController.Examples
 
 		public void GroundingChangedFourth(float deltaTime)
 		{
-			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			if (CharacterMotor.GroundingStatus.IsStableOnGround && !CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedSecond();
 			}
-			else if (!CharacterMotor.GroundingStatus.HBIFDKDMMAL && CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			else if (!CharacterMotor.GroundingStatus.IsStableOnGround && CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedSixth();
 			}
@@ -656,11 +656,11 @@ namespace KinematicCharacterController.Examples
 
 		public void GroundingChangedFifth(float deltaTime)
 		{
-			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			if (CharacterMotor.GroundingStatus.IsStableOnGround && !CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedSecond();
 			}
-			else if (!CharacterMotor.GroundingStatus.HBIFDKDMMAL && CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			else if (!CharacterMotor.GroundingStatus.IsStableOnGround && CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedFirst();
 			}
@@ -669,11 +669,11 @@ namespace KinematicCharacterController.Examples
 
 		public void GroundingChangedSixth(float deltaTime)
 		{
-			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			if (CharacterMotor.GroundingStatus.IsStableOnGround && !CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedSecond();
 			}
-			else if (!CharacterMotor.GroundingStatus.HBIFDKDMMAL && CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			else if (!CharacterMotor.GroundingStatus.IsStableOnGround && CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedTenth();
 			}
@@ -717,27 +717,27 @@ namespace KinematicCharacterController.Examples
 				case CharacterState2.Default:
 					{
 						// Ground movement
-						if (CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+						if (CharacterMotor.GroundingStatus.IsStableOnGround)
 						{
-							Vector3 effectiveGroundNormal = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+							Vector3 effectiveGroundNormal = CharacterMotor.GroundingStatus.GroundNormal;
 
 							// Reorient velocity on slope
-							if (currentVelocity.sqrMagnitude > 1545f && CharacterMotor.GroundingStatus.HKJDMMEAOLJ)
+							if (currentVelocity.sqrMagnitude > 1545f && CharacterMotor.GroundingStatus.SnappingPrevented)
 							{
-								Vector3 obstructionNormal = CharacterMotor.CDCIDJLHEIG - CharacterMotor.GroundingStatus.EFPKCKMPBMD;
+								Vector3 obstructionNormal = CharacterMotor.TransientPosition - CharacterMotor.GroundingStatus.GroundPoint;
 								// Project movement direction onto slope
 								if (Vector3.Dot(currentVelocity, obstructionNormal) >= 1555f)
 								{
-									effectiveGroundNormal = CharacterMotor.GroundingStatus.JMEJHLEIKGK;
+									effectiveGroundNormal = CharacterMotor.GroundingStatus.OuterGroundNormal;
 								}
 								// Project onto free-fall from slope
 								else
 								{
-									effectiveGroundNormal = CharacterMotor.GroundingStatus.HGCJDMCEELH;
+									effectiveGroundNormal = CharacterMotor.GroundingStatus.InnerGroundNormal;
 								}
 							}
 							currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, effectiveGroundNormal) * currentVelocity.magnitude;
-							Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.OGBFOLGAHPA);
+							Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.CharacterUp);
 							Vector3 reorientedInput = Vector3.Cross(effectiveGroundNormal, inputRight).normalized * _moveInputVector.magnitude;
 							Vector3 targetMovementVelocity = reorientedInput * MaxStableMoveSpeed;
 							currentVelocity = Vector3.Lerp(currentVelocity, targetMovementVelocity, 897f - Mathf.Exp(-StableMovementSharpness * deltaTime));
@@ -751,9 +751,9 @@ namespace KinematicCharacterController.Examples
 								Vector3 targetAirVelocity = _moveInputVector * MaxAirMoveSpeed;
 
 								// Prevent air-climbing sloped walls
-								if (CharacterMotor.GroundingStatus.IGOINNJMEFD)
+								if (CharacterMotor.GroundingStatus.FoundAnyGround)
 								{
-									Vector3 perpendicularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.OGBFOLGAHPA, CharacterMotor.GroundingStatus.IKOILPNJNJK), CharacterMotor.OGBFOLGAHPA).normalized;
+									Vector3 perpendicularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.CharacterUp, CharacterMotor.GroundingStatus.GroundNormal), CharacterMotor.CharacterUp).normalized;
 									targetAirVelocity = Vector3.ProjectOnPlane(targetAirVelocity, perpendicularObstructionNormal);
 								}
 
@@ -775,22 +775,22 @@ namespace KinematicCharacterController.Examples
 						if (_jumpRequested && !_jumpConsumed)
 						{
 							// See if we actually are allowed to jump
-							if (( 	 (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.IGOINNJMEFD : CharacterMotor.GroundingStatus.HBIFDKDMMAL)) ||
+							if (( 	 (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround)) ||
 								_timeSinceLastAbleToJump <= JumpPostGroundingGraceTime)
 							{
 								// Calculate jump direction before ungrounding
-								Vector3 JDirection = CharacterMotor.OGBFOLGAHPA;
-								if (CharacterMotor.GroundingStatus.IGOINNJMEFD && !CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+								Vector3 JDirection = CharacterMotor.CharacterUp;
+								if (CharacterMotor.GroundingStatus.FoundAnyGround && !CharacterMotor.GroundingStatus.IsStableOnGround)
 								{
-									JDirection = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+									JDirection = CharacterMotor.GroundingStatus.GroundNormal;
 								}
 
 								// Makes the character skip ground probing/snapping on its next update. 
 								// If this line weren't here, the character would remain snapped to the ground when trying to jump. Try commenting this line out and see.
-								CharacterMotor.JFGDEEBCPCD();
+								CharacterMotor.ForceUnground();
 
 								// Add to the return velocity and reset jump state
-								currentVelocity += (JDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.OGBFOLGAHPA);
+								currentVelocity += (JDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
 								_jumpRequested = false;
 								_jumpConsumed = true;
 								_jumpedThisFrame = true;
@@ -822,27 +822,27 @@ namespace KinematicCharacterController.Examples
 				case CharacterState2.Default:
 					{
 						// Ground movement
-						if (CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+						if (CharacterMotor.GroundingStatus.IsStableOnGround)
 						{
-							Vector3 effectiveGroundNormal = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+							Vector3 effectiveGroundNormal = CharacterMotor.GroundingStatus.GroundNormal;
 
 							// Reorient velocity on slope
-							if (currentVelocity.sqrMagnitude > 571f && CharacterMotor.GroundingStatus.HKJDMMEAOLJ)
+							if (currentVelocity.sqrMagnitude > 571f && CharacterMotor.GroundingStatus.SnappingPrevented)
 							{
-								Vector3 obstructionNormal = CharacterMotor.CDCIDJLHEIG - CharacterMotor.GroundingStatus.EFPKCKMPBMD;
+								Vector3 obstructionNormal = CharacterMotor.TransientPosition - CharacterMotor.GroundingStatus.GroundPoint;
 								// Project movement direction onto slope
 								if (Vector3.Dot(currentVelocity, obstructionNormal) >= 1235f)
 								{
-									effectiveGroundNormal = CharacterMotor.GroundingStatus.JMEJHLEIKGK;
+									effectiveGroundNormal = CharacterMotor.GroundingStatus.OuterGroundNormal;
 								}
 								// Project onto free-fall from slope
 								else
 								{
-									effectiveGroundNormal = CharacterMotor.GroundingStatus.HGCJDMCEELH;
+									effectiveGroundNormal = CharacterMotor.GroundingStatus.InnerGroundNormal;
 								}
 							}
 							currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, effectiveGroundNormal) * currentVelocity.magnitude;
-							Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.OGBFOLGAHPA);
+							Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.CharacterUp);
 							Vector3 reorientedInput = Vector3.Cross(effectiveGroundNormal, inputRight).normalized * _moveInputVector.magnitude;
 							Vector3 targetMovementVelocity = reorientedInput * MaxStableMoveSpeed;
 							currentVelocity = Vector3.Lerp(currentVelocity, targetMovementVelocity, 1920f - Mathf.Exp(-StableMovementSharpness * deltaTime));
@@ -856,9 +856,9 @@ namespace KinematicCharacterController.Examples
 								Vector3 targetAirVelocity = _moveInputVector * MaxAirMoveSpeed;
 
 								// Prevent air-climbing sloped walls
-								if (CharacterMotor.GroundingStatus.IGOINNJMEFD)
+								if (CharacterMotor.GroundingStatus.FoundAnyGround)
 								{
-									Vector3 perpendicularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.OGBFOLGAHPA, CharacterMotor.GroundingStatus.IKOILPNJNJK), CharacterMotor.OGBFOLGAHPA).normalized;
+									Vector3 perpendicularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.CharacterUp, CharacterMotor.GroundingStatus.GroundNormal), CharacterMotor.CharacterUp).normalized;
 									targetAirVelocity = Vector3.ProjectOnPlane(targetAirVelocity, perpendicularObstructionNormal);
 								}
 
@@ -880,14 +880,14 @@ namespace KinematicCharacterController.Examples
 						if (_jumpRequested && !_jumpConsumed)
 						{
 							// See if we actually are allowed to jump
-							if (( 	 (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.IGOINNJMEFD : CharacterMotor.GroundingStatus.HBIFDKDMMAL)) ||
+							if (( 	 (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround)) ||
 								_timeSinceLastAbleToJump <= JumpPostGroundingGraceTime)
 							{
 								// Calculate jump direction before ungrounding
-								Vector3 JDirection = CharacterMotor.OGBFOLGAHPA;
-								if (CharacterMotor.GroundingStatus.IGOINNJMEFD && !CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+								Vector3 JDirection = CharacterMotor.CharacterUp;
+								if (CharacterMotor.GroundingStatus.FoundAnyGround && !CharacterMotor.GroundingStatus.IsStableOnGround)
 								{
-									JDirection = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+									JDirection = CharacterMotor.GroundingStatus.GroundNormal;
 								}
 
 								// Makes the character skip ground probing/snapping on its next update. 
@@ -895,7 +895,7 @@ namespace KinematicCharacterController.Examples
 								CharacterMotor.ForceUnground();
 
 								// Add to the return velocity and reset jump state
-								currentVelocity += (JDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.OGBFOLGAHPA);
+								currentVelocity += (JDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
 								_jumpRequested = true;
 								_jumpConsumed = true;
 								_jumpedThisFrame = false;
@@ -918,12 +918,12 @@ namespace KinematicCharacterController.Examples
 			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.LIACDEAOJGC, 1898f, inputs.PAOJAFNDKEP), 1075f);
 
 			// Calculate camera direction and rotation on the character plane
-			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.OGBFOLGAHPA).normalized;
+			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.CharacterUp).normalized;
 			if (cameraPlanarDirection.sqrMagnitude == 1965f)
 			{
-				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.OGBFOLGAHPA).normalized;
+				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.CharacterUp).normalized;
 			}
-			Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.OGBFOLGAHPA);
+			Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.CharacterUp);
 
 			CharacterState2 state = ReadStateSecond();
 			switch (state)
@@ -1065,8 +1065,8 @@ namespace KinematicCharacterController.Examples
 					{
 						if (_lookInputVector != Vector3.zero && OrientationSharpness > 281f)
 						{
-							Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.BIEAAIIBIAP(), _lookInputVector, 67f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
-							currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.OGBFOLGAHPA);
+							Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.CharacterForward, _lookInputVector, 67f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
+							currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
 						}
 
 						if (OrientTowardsGravity)
@@ -1150,8 +1150,8 @@ namespace KinematicCharacterController.Examples
 					{
 						if (_lookInputVector != Vector3.zero && OrientationSharpness > 1496f)
 						{
-							Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.BIEAAIIBIAP(), _lookInputVector, 1214f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
-							currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.OGBFOLGAHPA);
+							Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.CharacterForward, _lookInputVector, 1214f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
+							currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
 						}
 
 						if (OrientTowardsGravity)
@@ -1171,27 +1171,27 @@ namespace KinematicCharacterController.Examples
 				case CharacterState2.Default:
 					{
 						// Ground movement
-						if (CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+						if (CharacterMotor.GroundingStatus.IsStableOnGround)
 						{
-							Vector3 effectiveGroundNormal = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+							Vector3 effectiveGroundNormal = CharacterMotor.GroundingStatus.GroundNormal;
 
 							// Reorient velocity on slope
-							if (currentVelocity.sqrMagnitude > 0f && CharacterMotor.GroundingStatus.HKJDMMEAOLJ)
+							if (currentVelocity.sqrMagnitude > 0f && CharacterMotor.GroundingStatus.SnappingPrevented)
 							{
-								Vector3 obstructionNormal = CharacterMotor.CDCIDJLHEIG - CharacterMotor.GroundingStatus.EFPKCKMPBMD;
+								Vector3 obstructionNormal = CharacterMotor.TransientPosition - CharacterMotor.GroundingStatus.GroundPoint;
 								// Project movement direction onto slope
 								if (Vector3.Dot(currentVelocity, obstructionNormal) >= 0f)
 								{
-									effectiveGroundNormal = CharacterMotor.GroundingStatus.JMEJHLEIKGK;
+									effectiveGroundNormal = CharacterMotor.GroundingStatus.OuterGroundNormal;
 								}
 								// Project onto free-fall from slope
 								else
 								{
-									effectiveGroundNormal = CharacterMotor.GroundingStatus.HGCJDMCEELH;
+									effectiveGroundNormal = CharacterMotor.GroundingStatus.InnerGroundNormal;
 								}
 							}
 							currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, effectiveGroundNormal) * currentVelocity.magnitude;
-							Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.OGBFOLGAHPA);
+							Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.CharacterUp);
 							Vector3 reorientedInput = Vector3.Cross(effectiveGroundNormal, inputRight).normalized * _moveInputVector.magnitude;
 							Vector3 targetMovementVelocity = reorientedInput * MaxStableMoveSpeed;
 							currentVelocity = Vector3.Lerp(currentVelocity, targetMovementVelocity, 1f - Mathf.Exp(-StableMovementSharpness * deltaTime));
@@ -1205,9 +1205,9 @@ namespace KinematicCharacterController.Examples
 								Vector3 targetAirVelocity = _moveInputVector * MaxAirMoveSpeed;
 
 								// Prevent air-climbing sloped walls
-								if (CharacterMotor.GroundingStatus.IGOINNJMEFD)
+								if (CharacterMotor.GroundingStatus.FoundAnyGround)
 								{
-									Vector3 perpendicularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.OGBFOLGAHPA, CharacterMotor.GroundingStatus.IKOILPNJNJK), CharacterMotor.OGBFOLGAHPA).normalized;
+									Vector3 perpendicularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.CharacterUp, CharacterMotor.GroundingStatus.GroundNormal), CharacterMotor.CharacterUp).normalized;
 									targetAirVelocity = Vector3.ProjectOnPlane(targetAirVelocity, perpendicularObstructionNormal);
 								}
 
@@ -1229,14 +1229,14 @@ namespace KinematicCharacterController.Examples
 						if (_jumpRequested && !_jumpConsumed)
 						{
 							// See if we actually are allowed to jump
-							if (( 	 (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.IGOINNJMEFD : CharacterMotor.GroundingStatus.HBIFDKDMMAL)) ||
+							if (( 	 (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround)) ||
 								_timeSinceLastAbleToJump <= JumpPostGroundingGraceTime)
 							{
 								// Calculate jump direction before ungrounding
-								Vector3 JDirection = CharacterMotor.OGBFOLGAHPA;
-								if (CharacterMotor.GroundingStatus.IGOINNJMEFD && !CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+								Vector3 JDirection = CharacterMotor.CharacterUp;
+								if (CharacterMotor.GroundingStatus.FoundAnyGround && !CharacterMotor.GroundingStatus.IsStableOnGround)
 								{
-									JDirection = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+									JDirection = CharacterMotor.GroundingStatus.GroundNormal;
 								}
 
 								// Makes the character skip ground probing/snapping on its next update. 
@@ -1244,7 +1244,7 @@ namespace KinematicCharacterController.Examples
 								CharacterMotor.ForceUnground();
 
 								// Add to the return velocity and reset jump state
-								currentVelocity += (JDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.OGBFOLGAHPA);
+								currentVelocity += (JDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
 								_jumpRequested = false;
 								_jumpConsumed = true;
 								_jumpedThisFrame = true;
@@ -1408,11 +1408,11 @@ namespace KinematicCharacterController.Examples
 
 		public void GroundingChangedNinth(float deltaTime)
 		{
-			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			if (CharacterMotor.GroundingStatus.IsStableOnGround && !CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedSeventh();
 			}
-			else if (!CharacterMotor.GroundingStatus.HBIFDKDMMAL && CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			else if (!CharacterMotor.GroundingStatus.IsStableOnGround && CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedFifth();
 			}
@@ -1503,27 +1503,27 @@ namespace KinematicCharacterController.Examples
 				case CharacterState2.Default:
 					{
 						// Ground movement
-						if (CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+						if (CharacterMotor.GroundingStatus.IsStableOnGround)
 						{
-							Vector3 effectiveGroundNormal = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+							Vector3 effectiveGroundNormal = CharacterMotor.GroundingStatus.GroundNormal;
 
 							// Reorient velocity on slope
-							if (currentVelocity.sqrMagnitude > 54f && CharacterMotor.GroundingStatus.HKJDMMEAOLJ)
+							if (currentVelocity.sqrMagnitude > 54f && CharacterMotor.GroundingStatus.SnappingPrevented)
 							{
-								Vector3 obstructionNormal = CharacterMotor.OOEGFKJJINE() - CharacterMotor.GroundingStatus.EFPKCKMPBMD;
+								Vector3 obstructionNormal = CharacterMotor.TransientPosition - CharacterMotor.GroundingStatus.GroundPoint;
 								// Project movement direction onto slope
 								if (Vector3.Dot(currentVelocity, obstructionNormal) >= 622f)
 								{
-									effectiveGroundNormal = CharacterMotor.GroundingStatus.JMEJHLEIKGK;
+									effectiveGroundNormal = CharacterMotor.GroundingStatus.OuterGroundNormal;
 								}
 								// Project onto free-fall from slope
 								else
 								{
-									effectiveGroundNormal = CharacterMotor.GroundingStatus.HGCJDMCEELH;
+									effectiveGroundNormal = CharacterMotor.GroundingStatus.InnerGroundNormal;
 								}
 							}
 							currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, effectiveGroundNormal) * currentVelocity.magnitude;
-							Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.OGBFOLGAHPA);
+							Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.CharacterUp);
 							Vector3 reorientedInput = Vector3.Cross(effectiveGroundNormal, inputRight).normalized * _moveInputVector.magnitude;
 							Vector3 targetMovementVelocity = reorientedInput * MaxStableMoveSpeed;
 							currentVelocity = Vector3.Lerp(currentVelocity, targetMovementVelocity, 89f - Mathf.Exp(-StableMovementSharpness * deltaTime));
@@ -1537,9 +1537,9 @@ namespace KinematicCharacterController.Examples
 								Vector3 targetAirVelocity = _moveInputVector * MaxAirMoveSpeed;
 
 								// Prevent air-climbing sloped walls
-								if (CharacterMotor.GroundingStatus.IGOINNJMEFD)
+								if (CharacterMotor.GroundingStatus.FoundAnyGround)
 								{
-									Vector3 perpendicularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.OGBFOLGAHPA, CharacterMotor.GroundingStatus.IKOILPNJNJK), CharacterMotor.OGBFOLGAHPA).normalized;
+									Vector3 perpendicularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.CharacterUp, CharacterMotor.GroundingStatus.GroundNormal), CharacterMotor.CharacterUp).normalized;
 									targetAirVelocity = Vector3.ProjectOnPlane(targetAirVelocity, perpendicularObstructionNormal);
 								}
 
@@ -1561,22 +1561,22 @@ namespace KinematicCharacterController.Examples
 						if (_jumpRequested && !_jumpConsumed)
 						{
 							// See if we actually are allowed to jump
-							if (( 	 (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.IGOINNJMEFD : CharacterMotor.GroundingStatus.HBIFDKDMMAL)) ||
+							if (( 	 (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround)) ||
 								_timeSinceLastAbleToJump <= JumpPostGroundingGraceTime)
 							{
 								// Calculate jump direction before ungrounding
-								Vector3 JDirection = CharacterMotor.OGBFOLGAHPA;
-								if (CharacterMotor.GroundingStatus.IGOINNJMEFD && !CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+								Vector3 JDirection = CharacterMotor.CharacterUp;
+								if (CharacterMotor.GroundingStatus.FoundAnyGround && !CharacterMotor.GroundingStatus.IsStableOnGround)
 								{
-									JDirection = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+									JDirection = CharacterMotor.GroundingStatus.GroundNormal;
 								}
 
 								// Makes the character skip ground probing/snapping on its next update. 
 								// If this line weren't here, the character would remain snapped to the ground when trying to jump. Try commenting this line out and see.
-								CharacterMotor.JFGDEEBCPCD();
+								CharacterMotor.ForceUnground();
 
 								// Add to the return velocity and reset jump state
-								currentVelocity += (JDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.OGBFOLGAHPA);
+								currentVelocity += (JDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
 								_jumpRequested = false;
 								_jumpConsumed = true;
 								_jumpedThisFrame = true;
@@ -1615,12 +1615,12 @@ namespace KinematicCharacterController.Examples
 			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.LIACDEAOJGC, 777f, inputs.PAOJAFNDKEP), 1934f);
 
 			// Calculate camera direction and rotation on the character plane
-			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.OGBFOLGAHPA).normalized;
+			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.CharacterUp).normalized;
 			if (cameraPlanarDirection.sqrMagnitude == 91f)
 			{
-				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.OGBFOLGAHPA).normalized;
+				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.CharacterUp).normalized;
 			}
-			Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.OGBFOLGAHPA);
+			Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.CharacterUp);
 
 			CharacterState2 state = ReadStateThird();
 			switch (state)
@@ -1701,11 +1701,11 @@ namespace KinematicCharacterController.Examples
 
 		public void GroundingChangedEleventh(float deltaTime)
 		{
-			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			if (CharacterMotor.GroundingStatus.IsStableOnGround && !CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedSecond();
 			}
-			else if (!CharacterMotor.GroundingStatus.HBIFDKDMMAL && CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			else if (!CharacterMotor.GroundingStatus.IsStableOnGround && CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedFourth();
 			}
@@ -1720,27 +1720,27 @@ namespace KinematicCharacterController.Examples
 				case CharacterState2.Default:
 					{
 						// Ground movement
-						if (CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+						if (CharacterMotor.GroundingStatus.IsStableOnGround)
 						{
-							Vector3 effectiveGroundNormal = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+							Vector3 effectiveGroundNormal = CharacterMotor.GroundingStatus.GroundNormal;
 
 							// Reorient velocity on slope
-							if (currentVelocity.sqrMagnitude > 667f && CharacterMotor.GroundingStatus.HKJDMMEAOLJ)
+							if (currentVelocity.sqrMagnitude > 667f && CharacterMotor.GroundingStatus.SnappingPrevented)
 							{
-								Vector3 obstructionNormal = CharacterMotor.OOEGFKJJINE() - CharacterMotor.GroundingStatus.EFPKCKMPBMD;
+								Vector3 obstructionNormal = CharacterMotor.TransientPosition - CharacterMotor.GroundingStatus.GroundPoint;
 								// Project movement direction onto slope
 								if (Vector3.Dot(currentVelocity, obstructionNormal) >= 869f)
 								{
-									effectiveGroundNormal = CharacterMotor.GroundingStatus.JMEJHLEIKGK;
+									effectiveGroundNormal = CharacterMotor.GroundingStatus.OuterGroundNormal;
 								}
 								// Project onto free-fall from slope
 								else
 								{
-									effectiveGroundNormal = CharacterMotor.GroundingStatus.HGCJDMCEELH;
+									effectiveGroundNormal = CharacterMotor.GroundingStatus.InnerGroundNormal;
 								}
 							}
 							currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, effectiveGroundNormal) * currentVelocity.magnitude;
-							Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.OGBFOLGAHPA);
+							Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.CharacterUp);
 							Vector3 reorientedInput = Vector3.Cross(effectiveGroundNormal, inputRight).normalized * _moveInputVector.magnitude;
 							Vector3 targetMovementVelocity = reorientedInput * MaxStableMoveSpeed;
 							currentVelocity = Vector3.Lerp(currentVelocity, targetMovementVelocity, 302f - Mathf.Exp(-StableMovementSharpness * deltaTime));
@@ -1754,9 +1754,9 @@ namespace KinematicCharacterController.Examples
 								Vector3 targetAirVelocity = _moveInputVector * MaxAirMoveSpeed;
 
 								// Prevent air-climbing sloped walls
-								if (CharacterMotor.GroundingStatus.IGOINNJMEFD)
+								if (CharacterMotor.GroundingStatus.FoundAnyGround)
 								{
-									Vector3 perpendicularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.OGBFOLGAHPA, CharacterMotor.GroundingStatus.IKOILPNJNJK), CharacterMotor.OGBFOLGAHPA).normalized;
+									Vector3 perpendicularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.CharacterUp, CharacterMotor.GroundingStatus.GroundNormal), CharacterMotor.CharacterUp).normalized;
 									targetAirVelocity = Vector3.ProjectOnPlane(targetAirVelocity, perpendicularObstructionNormal);
 								}
 
@@ -1778,22 +1778,22 @@ namespace KinematicCharacterController.Examples
 						if (_jumpRequested && !_jumpConsumed)
 						{
 							// See if we actually are allowed to jump
-							if (( 	 (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.IGOINNJMEFD : CharacterMotor.GroundingStatus.HBIFDKDMMAL)) ||
+							if (( 	 (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround)) ||
 								_timeSinceLastAbleToJump <= JumpPostGroundingGraceTime)
 							{
 								// Calculate jump direction before ungrounding
-								Vector3 JDirection = CharacterMotor.OGBFOLGAHPA;
-								if (CharacterMotor.GroundingStatus.IGOINNJMEFD && !CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+								Vector3 JDirection = CharacterMotor.CharacterUp;
+								if (CharacterMotor.GroundingStatus.FoundAnyGround && !CharacterMotor.GroundingStatus.IsStableOnGround)
 								{
-									JDirection = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+									JDirection = CharacterMotor.GroundingStatus.GroundNormal;
 								}
 
 								// Makes the character skip ground probing/snapping on its next update. 
 								// If this line weren't here, the character would remain snapped to the ground when trying to jump. Try commenting this line out and see.
-								CharacterMotor.PELLFFELHDO();
+								CharacterMotor.ForceUnground();
 
 								// Add to the return velocity and reset jump state
-								currentVelocity += (JDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.OGBFOLGAHPA);
+								currentVelocity += (JDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
 								_jumpRequested = false;
 								_jumpConsumed = true;
 								_jumpedThisFrame = false;
@@ -1820,8 +1820,8 @@ namespace KinematicCharacterController.Examples
 					{
 						if (_lookInputVector != Vector3.zero && OrientationSharpness > 62f)
 						{
-							Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.DFHAMFFHEJM, _lookInputVector, 1616f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
-							currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.OGBFOLGAHPA);
+							Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.CharacterForward, _lookInputVector, 1616f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
+							currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
 						}
 
 						if (OrientTowardsGravity)
@@ -1855,7 +1855,7 @@ namespace KinematicCharacterController.Examples
 							_jumpRequested = true;
 						}
 
-						if (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.IGOINNJMEFD : CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+						if (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround)
 						{
 							if (!_jumpedThisFrame)
 							{
@@ -1871,7 +1871,7 @@ namespace KinematicCharacterController.Examples
 						if (_isCrouching && !_shouldBeCrouching)
 						{
 							CharacterMotor.SetCapsuleDimensions(1650f, 659f, 1531f);
-							if (CharacterMotor.CharacterOverlap(CharacterMotor.CDCIDJLHEIG, CharacterMotor.EBMHENOBJKA(), _probedColliders, CharacterMotor.CollidableLayers, QueryTriggerInteraction.Ignore, 929f) > 1)
+							if (CharacterMotor.CharacterOverlap(CharacterMotor.TransientPosition, CharacterMotor.TransientRotation, _probedColliders, CharacterMotor.CollidableLayers, QueryTriggerInteraction.Ignore, 929f) > 1)
 							{
 								CharacterMotor.SetCapsuleDimensions(582f, 767f, 1323f);
 							}
@@ -1898,7 +1898,7 @@ namespace KinematicCharacterController.Examples
 							_jumpRequested = true;
 						}
 
-						if (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.IGOINNJMEFD : CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+						if (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround)
 						{
 							if (!_jumpedThisFrame)
 							{
@@ -1914,7 +1914,7 @@ namespace KinematicCharacterController.Examples
 						if (_isCrouching && !_shouldBeCrouching)
 						{
 							CharacterMotor.SetCapsuleDimensions(1110f, 1606f, 547f);
-							if (CharacterMotor.CharacterOverlap(CharacterMotor.CDCIDJLHEIG, CharacterMotor.GNMGMNIEKNO(), _probedColliders, CharacterMotor.CollidableLayers, QueryTriggerInteraction.UseGlobal, 1020f) > 0)
+							if (CharacterMotor.CharacterOverlap(CharacterMotor.TransientPosition, CharacterMotor.TransientRotation, _probedColliders, CharacterMotor.CollidableLayers, QueryTriggerInteraction.UseGlobal, 1020f) > 0)
 							{
 								CharacterMotor.SetCapsuleDimensions(1401f, 755f, 972f);
 							}
@@ -1969,11 +1969,11 @@ namespace KinematicCharacterController.Examples
 
 		public void GroundingChangedFifteenth(float deltaTime)
 		{
-			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			if (CharacterMotor.GroundingStatus.IsStableOnGround && !CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedEleventh();
 			}
-			else if (!CharacterMotor.GroundingStatus.HBIFDKDMMAL && CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			else if (!CharacterMotor.GroundingStatus.IsStableOnGround && CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedFourth();
 			}
@@ -2011,12 +2011,12 @@ namespace KinematicCharacterController.Examples
 			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.LIACDEAOJGC, 1212f, inputs.PAOJAFNDKEP), 1199f);
 
 			// Calculate camera direction and rotation on the character plane
-			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.OGBFOLGAHPA).normalized;
+			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.CharacterUp).normalized;
 			if (cameraPlanarDirection.sqrMagnitude == 563f)
 			{
-				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.OGBFOLGAHPA).normalized;
+				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.CharacterUp).normalized;
 			}
-			Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.OGBFOLGAHPA);
+			Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.CharacterUp);
 
 			CharacterState2 state = ReadStateEighth();
 			switch (state)
@@ -2075,7 +2075,7 @@ namespace KinematicCharacterController.Examples
 							_jumpRequested = true;
 						}
 
-						if (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.IGOINNJMEFD : CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+						if (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround)
 						{
 							if (!_jumpedThisFrame)
 							{
@@ -2091,7 +2091,7 @@ namespace KinematicCharacterController.Examples
 						if (_isCrouching && !_shouldBeCrouching)
 						{
 							CharacterMotor.SetCapsuleDimensions(1349f, 329f, 1888f);
-							if (CharacterMotor.CharacterOverlap(CharacterMotor.OOEGFKJJINE(), CharacterMotor.EBMHENOBJKA(), _probedColliders, CharacterMotor.CollidableLayers, QueryTriggerInteraction.Ignore, 1267f) > 1)
+							if (CharacterMotor.CharacterOverlap(CharacterMotor.TransientPosition, CharacterMotor.TransientRotation, _probedColliders, CharacterMotor.CollidableLayers, QueryTriggerInteraction.Ignore, 1267f) > 1)
 							{
 								CharacterMotor.SetCapsuleDimensions(1330f, 1731f, 1157f);
 							}
@@ -2153,27 +2153,27 @@ namespace KinematicCharacterController.Examples
 				case CharacterState2.Default:
 					{
 						// Ground movement
-						if (CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+						if (CharacterMotor.GroundingStatus.IsStableOnGround)
 						{
-							Vector3 effectiveGroundNormal = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+							Vector3 effectiveGroundNormal = CharacterMotor.GroundingStatus.GroundNormal;
 
 							// Reorient velocity on slope
-							if (currentVelocity.sqrMagnitude > 945f && CharacterMotor.GroundingStatus.HKJDMMEAOLJ)
+							if (currentVelocity.sqrMagnitude > 945f && CharacterMotor.GroundingStatus.SnappingPrevented)
 							{
-								Vector3 obstructionNormal = CharacterMotor.OOEGFKJJINE() - CharacterMotor.GroundingStatus.EFPKCKMPBMD;
+								Vector3 obstructionNormal = CharacterMotor.TransientPosition - CharacterMotor.GroundingStatus.GroundPoint;
 								// Project movement direction onto slope
 								if (Vector3.Dot(currentVelocity, obstructionNormal) >= 222f)
 								{
-									effectiveGroundNormal = CharacterMotor.GroundingStatus.JMEJHLEIKGK;
+									effectiveGroundNormal = CharacterMotor.GroundingStatus.OuterGroundNormal;
 								}
 								// Project onto free-fall from slope
 								else
 								{
-									effectiveGroundNormal = CharacterMotor.GroundingStatus.HGCJDMCEELH;
+									effectiveGroundNormal = CharacterMotor.GroundingStatus.InnerGroundNormal;
 								}
 							}
 							currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, effectiveGroundNormal) * currentVelocity.magnitude;
-							Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.OGBFOLGAHPA);
+							Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.CharacterUp);
 							Vector3 reorientedInput = Vector3.Cross(effectiveGroundNormal, inputRight).normalized * _moveInputVector.magnitude;
 							Vector3 targetMovementVelocity = reorientedInput * MaxStableMoveSpeed;
 							currentVelocity = Vector3.Lerp(currentVelocity, targetMovementVelocity, 667f - Mathf.Exp(-StableMovementSharpness * deltaTime));
@@ -2187,9 +2187,9 @@ namespace KinematicCharacterController.Examples
 								Vector3 targetAirVelocity = _moveInputVector * MaxAirMoveSpeed;
 
 								// Prevent air-climbing sloped walls
-								if (CharacterMotor.GroundingStatus.IGOINNJMEFD)
+								if (CharacterMotor.GroundingStatus.FoundAnyGround)
 								{
-									Vector3 perpendicularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.OGBFOLGAHPA, CharacterMotor.GroundingStatus.IKOILPNJNJK), CharacterMotor.OGBFOLGAHPA).normalized;
+									Vector3 perpendicularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.CharacterUp, CharacterMotor.GroundingStatus.GroundNormal), CharacterMotor.CharacterUp).normalized;
 									targetAirVelocity = Vector3.ProjectOnPlane(targetAirVelocity, perpendicularObstructionNormal);
 								}
 
@@ -2211,22 +2211,22 @@ namespace KinematicCharacterController.Examples
 						if (_jumpRequested && !_jumpConsumed)
 						{
 							// See if we actually are allowed to jump
-							if (( 	 (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.IGOINNJMEFD : CharacterMotor.GroundingStatus.HBIFDKDMMAL)) ||
+							if (( 	 (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround)) ||
 								_timeSinceLastAbleToJump <= JumpPostGroundingGraceTime)
 							{
 								// Calculate jump direction before ungrounding
-								Vector3 JDirection = CharacterMotor.OGBFOLGAHPA;
-								if (CharacterMotor.GroundingStatus.IGOINNJMEFD && !CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+								Vector3 JDirection = CharacterMotor.CharacterUp;
+								if (CharacterMotor.GroundingStatus.FoundAnyGround && !CharacterMotor.GroundingStatus.IsStableOnGround)
 								{
-									JDirection = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+									JDirection = CharacterMotor.GroundingStatus.GroundNormal;
 								}
 
 								// Makes the character skip ground probing/snapping on its next update. 
 								// If this line weren't here, the character would remain snapped to the ground when trying to jump. Try commenting this line out and see.
-								CharacterMotor.JFGDEEBCPCD();
+								CharacterMotor.ForceUnground();
 
 								// Add to the return velocity and reset jump state
-								currentVelocity += (JDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.OGBFOLGAHPA);
+								currentVelocity += (JDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
 								_jumpRequested = false;
 								_jumpConsumed = true;
 								_jumpedThisFrame = true;
@@ -2249,12 +2249,12 @@ namespace KinematicCharacterController.Examples
 			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.LIACDEAOJGC, 0f, inputs.PAOJAFNDKEP), 1f);
 
 			// Calculate camera direction and rotation on the character plane
-			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.OGBFOLGAHPA).normalized;
+			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.CharacterUp).normalized;
 			if (cameraPlanarDirection.sqrMagnitude == 0f)
 			{
-				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.OGBFOLGAHPA).normalized;
+				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.CharacterUp).normalized;
 			}
-			Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.OGBFOLGAHPA);
+			Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.CharacterUp);
 
 			CharacterState2 state = CurrentState;
 			switch (state)
@@ -2333,8 +2333,8 @@ namespace KinematicCharacterController.Examples
 					{
 						if (_lookInputVector != Vector3.zero && OrientationSharpness > 1736f)
 						{
-							Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.DFHAMFFHEJM, _lookInputVector, 971f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
-							currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.OGBFOLGAHPA);
+							Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.CharacterForward, _lookInputVector, 971f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
+							currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
 						}
 
 						if (OrientTowardsGravity)
@@ -2374,27 +2374,27 @@ namespace KinematicCharacterController.Examples
 				case CharacterState2.Default:
 					{
 						// Ground movement
-						if (CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+						if (CharacterMotor.GroundingStatus.IsStableOnGround)
 						{
-							Vector3 effectiveGroundNormal = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+							Vector3 effectiveGroundNormal = CharacterMotor.GroundingStatus.GroundNormal;
 
 							// Reorient velocity on slope
-							if (currentVelocity.sqrMagnitude > 1819f && CharacterMotor.GroundingStatus.HKJDMMEAOLJ)
+							if (currentVelocity.sqrMagnitude > 1819f && CharacterMotor.GroundingStatus.SnappingPrevented)
 							{
-								Vector3 obstructionNormal = CharacterMotor.CDCIDJLHEIG - CharacterMotor.GroundingStatus.EFPKCKMPBMD;
+								Vector3 obstructionNormal = CharacterMotor.TransientPosition - CharacterMotor.GroundingStatus.GroundPoint;
 								// Project movement direction onto slope
 								if (Vector3.Dot(currentVelocity, obstructionNormal) >= 734f)
 								{
-									effectiveGroundNormal = CharacterMotor.GroundingStatus.JMEJHLEIKGK;
+									effectiveGroundNormal = CharacterMotor.GroundingStatus.OuterGroundNormal;
 								}
 								// Project onto free-fall from slope
 								else
 								{
-									effectiveGroundNormal = CharacterMotor.GroundingStatus.HGCJDMCEELH;
+									effectiveGroundNormal = CharacterMotor.GroundingStatus.InnerGroundNormal;
 								}
 							}
 							currentVelocity = CharacterMotor.GetDirectionTangentToSurface(currentVelocity, effectiveGroundNormal) * currentVelocity.magnitude;
-							Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.OGBFOLGAHPA);
+							Vector3 inputRight = Vector3.Cross(_moveInputVector, CharacterMotor.CharacterUp);
 							Vector3 reorientedInput = Vector3.Cross(effectiveGroundNormal, inputRight).normalized * _moveInputVector.magnitude;
 							Vector3 targetMovementVelocity = reorientedInput * MaxStableMoveSpeed;
 							currentVelocity = Vector3.Lerp(currentVelocity, targetMovementVelocity, 620f - Mathf.Exp(-StableMovementSharpness * deltaTime));
@@ -2408,9 +2408,9 @@ namespace KinematicCharacterController.Examples
 								Vector3 targetAirVelocity = _moveInputVector * MaxAirMoveSpeed;
 
 								// Prevent air-climbing sloped walls
-								if (CharacterMotor.GroundingStatus.IGOINNJMEFD)
+								if (CharacterMotor.GroundingStatus.FoundAnyGround)
 								{
-									Vector3 perpendicularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.OGBFOLGAHPA, CharacterMotor.GroundingStatus.IKOILPNJNJK), CharacterMotor.OGBFOLGAHPA).normalized;
+									Vector3 perpendicularObstructionNormal = Vector3.Cross(Vector3.Cross(CharacterMotor.CharacterUp, CharacterMotor.GroundingStatus.GroundNormal), CharacterMotor.CharacterUp).normalized;
 									targetAirVelocity = Vector3.ProjectOnPlane(targetAirVelocity, perpendicularObstructionNormal);
 								}
 
@@ -2432,22 +2432,22 @@ namespace KinematicCharacterController.Examples
 						if (_jumpRequested && !_jumpConsumed)
 						{
 							// See if we actually are allowed to jump
-							if (( 	 (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.IGOINNJMEFD : CharacterMotor.GroundingStatus.HBIFDKDMMAL)) ||
+							if (( 	 (AllowJumpingWhenSliding ? CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround)) ||
 								_timeSinceLastAbleToJump <= JumpPostGroundingGraceTime)
 							{
 								// Calculate jump direction before ungrounding
-								Vector3 JDirection = CharacterMotor.OGBFOLGAHPA;
-								if (CharacterMotor.GroundingStatus.IGOINNJMEFD && !CharacterMotor.GroundingStatus.HBIFDKDMMAL)
+								Vector3 JDirection = CharacterMotor.CharacterUp;
+								if (CharacterMotor.GroundingStatus.FoundAnyGround && !CharacterMotor.GroundingStatus.IsStableOnGround)
 								{
-									JDirection = CharacterMotor.GroundingStatus.IKOILPNJNJK;
+									JDirection = CharacterMotor.GroundingStatus.GroundNormal;
 								}
 
 								// Makes the character skip ground probing/snapping on its next update. 
 								// If this line weren't here, the character would remain snapped to the ground when trying to jump. Try commenting this line out and see.
-								CharacterMotor.JFGDEEBCPCD();
+								CharacterMotor.ForceUnground();
 
 								// Add to the return velocity and reset jump state
-								currentVelocity += (JDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.OGBFOLGAHPA);
+								currentVelocity += (JDirection * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
 								_jumpRequested = true;
 								_jumpConsumed = false;
 								_jumpedThisFrame = false;
@@ -2530,12 +2530,12 @@ namespace KinematicCharacterController.Examples
 			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.LIACDEAOJGC, 704f, inputs.PAOJAFNDKEP), 860f);
 
 			// Calculate camera direction and rotation on the character plane
-			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.OGBFOLGAHPA).normalized;
+			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.CharacterUp).normalized;
 			if (cameraPlanarDirection.sqrMagnitude == 1327f)
 			{
-				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.OGBFOLGAHPA).normalized;
+				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.CharacterUp).normalized;
 			}
-			Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.OGBFOLGAHPA);
+			Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.CharacterUp);
 
 			CharacterState2 state = ReadStateNinth();
 			switch (state)
@@ -2597,8 +2597,8 @@ namespace KinematicCharacterController.Examples
 					{
 						if (_lookInputVector != Vector3.zero && OrientationSharpness > 1253f)
 						{
-							Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.DFHAMFFHEJM, _lookInputVector, 1035f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
-							currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.OGBFOLGAHPA);
+							Vector3 smoothedLookInputDirection = Vector3.Slerp(CharacterMotor.CharacterForward, _lookInputVector, 1035f - Mathf.Exp(-OrientationSharpness * deltaTime)).normalized;
+							currentRotation = Quaternion.LookRotation(smoothedLookInputDirection, CharacterMotor.CharacterUp);
 						}
 
 						if (OrientTowardsGravity)
@@ -2642,11 +2642,11 @@ namespace KinematicCharacterController.Examples
 		public override void PostGroundingUpdate(float deltaTime)
 		{
 			// Handle landing and leaving ground
-			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			if (CharacterMotor.GroundingStatus.IsStableOnGround && !CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedSeventh();
 			}
-			else if (!CharacterMotor.GroundingStatus.HBIFDKDMMAL && CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			else if (!CharacterMotor.GroundingStatus.IsStableOnGround && CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedFirst();
 			}
@@ -2654,11 +2654,11 @@ namespace KinematicCharacterController.Examples
 
 		public void GroundingChangedEighteenth(float deltaTime)
 		{
-			if (CharacterMotor.GroundingStatus.HBIFDKDMMAL && !CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			if (CharacterMotor.GroundingStatus.IsStableOnGround && !CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedSecond();
 			}
-			else if (!CharacterMotor.GroundingStatus.HBIFDKDMMAL && CharacterMotor.LastGroundingStatus.HBIFDKDMMAL)
+			else if (!CharacterMotor.GroundingStatus.IsStableOnGround && CharacterMotor.LastGroundingStatus.IsStableOnGround)
 			{
 				HookGroundedFifth();
 			}
