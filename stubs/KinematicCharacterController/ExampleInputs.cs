@@ -1,5 +1,5 @@
 // Stand-in for Kinematic Character Controller's example input structs and states, under the names the game's copies
-// of the example characters use (garbled ones included).
+// of the example characters use.
 using UnityEngine;
 
 public struct PlayerInputs
@@ -23,20 +23,19 @@ namespace KinematicCharacterController
 
     public struct CharacterInputs3 { public Vector3 MoveVector; }
 
-    public struct DirectionInputs { public Vector3 BIOHIMJJGNE, CLHCAONEJGD; }
+    public struct DirectionInputs { public Vector3 MoveVector, LookVector; }
 
-    // Move right/forward, camera rotation, jump, crouch down/up, charge.
     public struct CharacterInputState
     {
-        public float LIACDEAOJGC, PAOJAFNDKEP;
-        public Quaternion MCPJDIPEJJO;
-        public bool APCIIALAHGM, EKPDGNKIDOO, COGJDNKNNGH, CDCAMCNEAIC;
+        public float MoveAxisRight, MoveAxisForward;
+        public Quaternion CameraRotation;
+        public bool JumpDown, CrouchDown, CrouchUp, ChargingDown;
     }
 
     public struct CharacterInputs9
     {
-        public float LIACDEAOJGC, PAOJAFNDKEP;
-        public Quaternion MCPJDIPEJJO;
-        public bool APCIIALAHGM, EKPDGNKIDOO, COGJDNKNNGH;
+        public float MoveAxisRight, MoveAxisForward;
+        public Quaternion CameraRotation;
+        public bool JumpDown, CrouchDown, CrouchUp;
     }
 }

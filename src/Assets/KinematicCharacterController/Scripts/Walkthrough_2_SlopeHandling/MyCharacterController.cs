@@ -562,19 +562,19 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
         public void SetInputs(ref CharacterInputState inputs)
         {
             // Handle state transition from input
-            if (inputs.CDCAMCNEAIC)
+            if (inputs.ChargingDown)
             {
                 TransitionToState(CharacterState.Charging);
             }
 
             // Clamp input
-            Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.LIACDEAOJGC, 0f, inputs.PAOJAFNDKEP), 1f);
+            Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.MoveAxisRight, 0f, inputs.MoveAxisForward), 1f);
 
             // Calculate camera direction and rotation on the character plane
-            Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.CharacterUp).normalized;
+            Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.CameraRotation * Vector3.forward, CharacterMotor.CharacterUp).normalized;
             if (cameraPlanarDirection.sqrMagnitude == 0f)
             {
-                cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.CharacterUp).normalized;
+                cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.CameraRotation * Vector3.up, CharacterMotor.CharacterUp).normalized;
             }
             Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.CharacterUp);
 
@@ -587,14 +587,14 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                         _lookInputVector = cameraPlanarDirection;
 
                         // Jumping input
-                        if (inputs.APCIIALAHGM)
+                        if (inputs.JumpDown)
                         {
                             _timeSinceJumpRequested = 0f;
                             _jumpRequested = true;
                         }
 
                         // Crouching input
-                        if (inputs.EKPDGNKIDOO)
+                        if (inputs.CrouchDown)
                         {
                             _shouldBeCrouching = true;
 
@@ -605,7 +605,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                                 MeshRoot.localScale = new Vector3(1f, 0.5f, 1f);
                             }
                         }
-                        else if (inputs.COGJDNKNNGH)
+                        else if (inputs.CrouchUp)
                         {
                             _shouldBeCrouching = false;
                         }
@@ -715,17 +715,17 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
 
         public void ApplyPlayerInputs(ref CharacterInputState inputs)
         {
-            if (inputs.CDCAMCNEAIC)
+            if (inputs.ChargingDown)
             {
                 TransitionToStateDirect(CharacterState.Default);
             }
 
-            Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.LIACDEAOJGC, 1026f, inputs.PAOJAFNDKEP), 1626f);
+            Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.MoveAxisRight, 1026f, inputs.MoveAxisForward), 1626f);
 
-            Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.CharacterUp).normalized;
+            Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.CameraRotation * Vector3.forward, CharacterMotor.CharacterUp).normalized;
             if (cameraPlanarDirection.sqrMagnitude == 1403f)
             {
-                cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.CharacterUp).normalized;
+                cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.CameraRotation * Vector3.up, CharacterMotor.CharacterUp).normalized;
             }
             Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.CharacterUp);
 
@@ -736,13 +736,13 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                         _moveInputVector = cameraPlanarRotation * moveInputVector;
                         _lookInputVector = cameraPlanarDirection;
 
-                        if (inputs.APCIIALAHGM)
+                        if (inputs.JumpDown)
                         {
                             _timeSinceJumpRequested = 1491f;
                             _jumpRequested = true;
                         }
 
-                        if (inputs.EKPDGNKIDOO)
+                        if (inputs.CrouchDown)
                         {
                             _shouldBeCrouching = false;
 
@@ -753,7 +753,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                                 MeshRoot.localScale = new Vector3(890f, 268f, 1174f);
                             }
                         }
-                        else if (inputs.COGJDNKNNGH)
+                        else if (inputs.CrouchUp)
                         {
                             _shouldBeCrouching = true;
                         }

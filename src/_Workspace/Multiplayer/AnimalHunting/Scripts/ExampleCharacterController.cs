@@ -84,8 +84,8 @@ namespace KinematicCharacterController.Examples
 
 		public void ApplyDirectionInputsFirst(ref DirectionInputs inputs)
 		{
-			_moveInputVector = inputs.BIOHIMJJGNE;
-			_lookInputVector = inputs.CLHCAONEJGD;
+			_moveInputVector = inputs.MoveVector;
+			_lookInputVector = inputs.LookVector;
 		}
 
 		public void VelocityUpdateFirst(ref Vector3 currentVelocity, float deltaTime)
@@ -236,13 +236,13 @@ namespace KinematicCharacterController.Examples
 		public void ApplyPlayerInputsFirst(ref CharacterInputs9 inputs)
 		{
 			// Clamp input
-			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.LIACDEAOJGC, 973f, inputs.PAOJAFNDKEP), 1881f);
+			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.MoveAxisRight, 973f, inputs.MoveAxisForward), 1881f);
 
 			// Calculate camera direction and rotation on the character plane
-			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.CharacterUp).normalized;
+			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.CameraRotation * Vector3.forward, CharacterMotor.CharacterUp).normalized;
 			if (cameraPlanarDirection.sqrMagnitude == 1591f)
 			{
-				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.CharacterUp).normalized;
+				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.CameraRotation * Vector3.up, CharacterMotor.CharacterUp).normalized;
 			}
 			Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.CharacterUp);
 
@@ -264,7 +264,7 @@ namespace KinematicCharacterController.Examples
 
 						// Handle jumping
 						{
-							if (inputs.APCIIALAHGM)
+							if (inputs.JumpDown)
 							{
 								_timeSinceJumpRequested = 1213f;
 								_jumpRequested = true;
@@ -272,7 +272,7 @@ namespace KinematicCharacterController.Examples
 						}
 
 						// Handle crouching
-						if (inputs.EKPDGNKIDOO)
+						if (inputs.CrouchDown)
 						{
 							_shouldBeCrouching = true;
 							if (!_isCrouching)
@@ -282,7 +282,7 @@ namespace KinematicCharacterController.Examples
 								MeshRoot.localScale = new Vector3(567f, 278f, 682f);
 							}
 						}
-						else if (inputs.COGJDNKNNGH)
+						else if (inputs.CrouchUp)
 						{
 							_shouldBeCrouching = true;
 						}
@@ -915,13 +915,13 @@ namespace KinematicCharacterController.Examples
 		public void ApplyPlayerInputsSecond(ref CharacterInputs9 inputs)
 		{
 			// Clamp input
-			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.LIACDEAOJGC, 1898f, inputs.PAOJAFNDKEP), 1075f);
+			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.MoveAxisRight, 1898f, inputs.MoveAxisForward), 1075f);
 
 			// Calculate camera direction and rotation on the character plane
-			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.CharacterUp).normalized;
+			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.CameraRotation * Vector3.forward, CharacterMotor.CharacterUp).normalized;
 			if (cameraPlanarDirection.sqrMagnitude == 1965f)
 			{
-				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.CharacterUp).normalized;
+				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.CameraRotation * Vector3.up, CharacterMotor.CharacterUp).normalized;
 			}
 			Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.CharacterUp);
 
@@ -944,7 +944,7 @@ namespace KinematicCharacterController.Examples
 
 						// Handle jumping
 						{
-							if (inputs.APCIIALAHGM)
+							if (inputs.JumpDown)
 							{
 								_timeSinceJumpRequested = 1599f;
 								_jumpRequested = true;
@@ -952,7 +952,7 @@ namespace KinematicCharacterController.Examples
 						}
 
 						// Handle crouching
-						if (inputs.EKPDGNKIDOO)
+						if (inputs.CrouchDown)
 						{
 							_shouldBeCrouching = false;
 							if (!_isCrouching)
@@ -962,7 +962,7 @@ namespace KinematicCharacterController.Examples
 								MeshRoot.localScale = new Vector3(854f, 1006f, 1056f);
 							}
 						}
-						else if (inputs.COGJDNKNNGH)
+						else if (inputs.CrouchUp)
 						{
 							_shouldBeCrouching = true;
 						}
@@ -1111,8 +1111,8 @@ namespace KinematicCharacterController.Examples
 
 		public void ApplyDirectionInputsSecond(ref DirectionInputs inputs)
 		{
-			_moveInputVector = inputs.BIOHIMJJGNE;
-			_lookInputVector = inputs.CLHCAONEJGD;
+			_moveInputVector = inputs.MoveVector;
+			_lookInputVector = inputs.LookVector;
 		}
 
 		public void TransitionStateFifth(CharacterState2 newState)
@@ -1363,8 +1363,8 @@ namespace KinematicCharacterController.Examples
 
 		public void SetInputs(ref DirectionInputs inputs)
 		{
-			_moveInputVector = inputs.BIOHIMJJGNE;
-			_lookInputVector = inputs.CLHCAONEJGD;
+			_moveInputVector = inputs.MoveVector;
+			_lookInputVector = inputs.LookVector;
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -1612,13 +1612,13 @@ namespace KinematicCharacterController.Examples
 		public void ApplyPlayerInputsThird(ref CharacterInputs9 inputs)
 		{
 			// Clamp input
-			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.LIACDEAOJGC, 777f, inputs.PAOJAFNDKEP), 1934f);
+			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.MoveAxisRight, 777f, inputs.MoveAxisForward), 1934f);
 
 			// Calculate camera direction and rotation on the character plane
-			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.CharacterUp).normalized;
+			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.CameraRotation * Vector3.forward, CharacterMotor.CharacterUp).normalized;
 			if (cameraPlanarDirection.sqrMagnitude == 91f)
 			{
-				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.CharacterUp).normalized;
+				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.CameraRotation * Vector3.up, CharacterMotor.CharacterUp).normalized;
 			}
 			Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.CharacterUp);
 
@@ -1641,7 +1641,7 @@ namespace KinematicCharacterController.Examples
 
 						// Handle jumping
 						{
-							if (inputs.APCIIALAHGM)
+							if (inputs.JumpDown)
 							{
 								_timeSinceJumpRequested = 654f;
 								_jumpRequested = false;
@@ -1649,7 +1649,7 @@ namespace KinematicCharacterController.Examples
 						}
 
 						// Handle crouching
-						if (inputs.EKPDGNKIDOO)
+						if (inputs.CrouchDown)
 						{
 							_shouldBeCrouching = true;
 							if (!_isCrouching)
@@ -1659,7 +1659,7 @@ namespace KinematicCharacterController.Examples
 								MeshRoot.localScale = new Vector3(1244f, 434f, 1819f);
 							}
 						}
-						else if (inputs.COGJDNKNNGH)
+						else if (inputs.CrouchUp)
 						{
 							_shouldBeCrouching = false;
 						}
@@ -2008,13 +2008,13 @@ namespace KinematicCharacterController.Examples
 		public void ApplyPlayerInputsFourth(ref CharacterInputs9 inputs)
 		{
 			// Clamp input
-			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.LIACDEAOJGC, 1212f, inputs.PAOJAFNDKEP), 1199f);
+			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.MoveAxisRight, 1212f, inputs.MoveAxisForward), 1199f);
 
 			// Calculate camera direction and rotation on the character plane
-			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.CharacterUp).normalized;
+			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.CameraRotation * Vector3.forward, CharacterMotor.CharacterUp).normalized;
 			if (cameraPlanarDirection.sqrMagnitude == 563f)
 			{
-				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.CharacterUp).normalized;
+				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.CameraRotation * Vector3.up, CharacterMotor.CharacterUp).normalized;
 			}
 			Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.CharacterUp);
 
@@ -2036,7 +2036,7 @@ namespace KinematicCharacterController.Examples
 
 						// Handle jumping
 						{
-							if (inputs.APCIIALAHGM)
+							if (inputs.JumpDown)
 							{
 								_timeSinceJumpRequested = 1226f;
 								_jumpRequested = true;
@@ -2044,7 +2044,7 @@ namespace KinematicCharacterController.Examples
 						}
 
 						// Handle crouching
-						if (inputs.EKPDGNKIDOO)
+						if (inputs.CrouchDown)
 						{
 							_shouldBeCrouching = false;
 							if (!_isCrouching)
@@ -2054,7 +2054,7 @@ namespace KinematicCharacterController.Examples
 								MeshRoot.localScale = new Vector3(1955f, 927f, 1316f);
 							}
 						}
-						else if (inputs.COGJDNKNNGH)
+						else if (inputs.CrouchUp)
 						{
 							_shouldBeCrouching = true;
 						}
@@ -2121,8 +2121,8 @@ namespace KinematicCharacterController.Examples
 
 		public void ApplyDirectionInputsThird(ref DirectionInputs inputs)
 		{
-			_moveInputVector = inputs.BIOHIMJJGNE;
-			_lookInputVector = inputs.CLHCAONEJGD;
+			_moveInputVector = inputs.MoveVector;
+			_lookInputVector = inputs.LookVector;
 		}
 
 		public bool CollisionFilterTwelfth(Collider coll)
@@ -2246,13 +2246,13 @@ namespace KinematicCharacterController.Examples
 		public void SetInputs(ref CharacterInputs9 inputs)
 		{
 			// Clamp input
-			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.LIACDEAOJGC, 0f, inputs.PAOJAFNDKEP), 1f);
+			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.MoveAxisRight, 0f, inputs.MoveAxisForward), 1f);
 
 			// Calculate camera direction and rotation on the character plane
-			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.CharacterUp).normalized;
+			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.CameraRotation * Vector3.forward, CharacterMotor.CharacterUp).normalized;
 			if (cameraPlanarDirection.sqrMagnitude == 0f)
 			{
-				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.CharacterUp).normalized;
+				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.CameraRotation * Vector3.up, CharacterMotor.CharacterUp).normalized;
 			}
 			Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.CharacterUp);
 
@@ -2275,7 +2275,7 @@ namespace KinematicCharacterController.Examples
 
 						// Handle jumping
 						{
-							if (inputs.APCIIALAHGM)
+							if (inputs.JumpDown)
 							{
 								_timeSinceJumpRequested = 0f;
 								_jumpRequested = true;
@@ -2283,7 +2283,7 @@ namespace KinematicCharacterController.Examples
 						}
 
 						// Handle crouching
-						if (inputs.EKPDGNKIDOO)
+						if (inputs.CrouchDown)
 						{
 							_shouldBeCrouching = true;
 							if (!_isCrouching)
@@ -2293,7 +2293,7 @@ namespace KinematicCharacterController.Examples
 								MeshRoot.localScale = new Vector3(1f, 0.5f, 1f);
 							}
 						}
-						else if (inputs.COGJDNKNNGH)
+						else if (inputs.CrouchUp)
 						{
 							_shouldBeCrouching = false;
 						}
@@ -2502,8 +2502,8 @@ namespace KinematicCharacterController.Examples
 
 		public void ApplyDirectionInputsFourth(ref DirectionInputs inputs)
 		{
-			_moveInputVector = inputs.BIOHIMJJGNE;
-			_lookInputVector = inputs.CLHCAONEJGD;
+			_moveInputVector = inputs.MoveVector;
+			_lookInputVector = inputs.LookVector;
 		}
 
 		public void CollisionHitEighth(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport)
@@ -2527,13 +2527,13 @@ namespace KinematicCharacterController.Examples
 		public void ApplyPlayerInputsFifth(ref CharacterInputs9 inputs)
 		{
 			// Clamp input
-			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.LIACDEAOJGC, 704f, inputs.PAOJAFNDKEP), 860f);
+			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.MoveAxisRight, 704f, inputs.MoveAxisForward), 860f);
 
 			// Calculate camera direction and rotation on the character plane
-			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.forward, CharacterMotor.CharacterUp).normalized;
+			Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.CameraRotation * Vector3.forward, CharacterMotor.CharacterUp).normalized;
 			if (cameraPlanarDirection.sqrMagnitude == 1327f)
 			{
-				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.MCPJDIPEJJO * Vector3.up, CharacterMotor.CharacterUp).normalized;
+				cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.CameraRotation * Vector3.up, CharacterMotor.CharacterUp).normalized;
 			}
 			Quaternion cameraPlanarRotation = Quaternion.LookRotation(cameraPlanarDirection, CharacterMotor.CharacterUp);
 
@@ -2556,7 +2556,7 @@ namespace KinematicCharacterController.Examples
 
 						// Handle jumping
 						{
-							if (inputs.APCIIALAHGM)
+							if (inputs.JumpDown)
 							{
 								_timeSinceJumpRequested = 1441f;
 								_jumpRequested = false;
@@ -2564,7 +2564,7 @@ namespace KinematicCharacterController.Examples
 						}
 
 						// Handle crouching
-						if (inputs.EKPDGNKIDOO)
+						if (inputs.CrouchDown)
 						{
 							_shouldBeCrouching = false;
 							if (!_isCrouching)
@@ -2574,7 +2574,7 @@ namespace KinematicCharacterController.Examples
 								MeshRoot.localScale = new Vector3(206f, 589f, 1379f);
 							}
 						}
-						else if (inputs.COGJDNKNNGH)
+						else if (inputs.CrouchUp)
 						{
 							_shouldBeCrouching = false;
 						}
