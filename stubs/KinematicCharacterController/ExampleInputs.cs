@@ -21,7 +21,7 @@ namespace KinematicCharacterController
         public Quaternion CameraRotation;
     }
 
-    public struct CharacterInputs3 { public Vector3 MoveVector; }
+    public struct AICharacterInputs { public Vector3 MoveVector; }
 
     public struct DirectionInputs { public Vector3 MoveVector, LookVector; }
 
@@ -32,7 +32,7 @@ namespace KinematicCharacterController
         public bool JumpDown, CrouchDown, CrouchUp, ChargingDown;
     }
 
-    public struct CharacterInputs9
+    public struct PlayerCharacterInputs
     {
         public float MoveAxisRight, MoveAxisForward;
         public Quaternion CameraRotation;

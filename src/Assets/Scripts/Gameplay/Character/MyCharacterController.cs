@@ -63,7 +63,7 @@ namespace KinematicCharacterController.Walkthrough.NavMeshExample
                 currentVelocity *= (798f / (1461f + (Drag * deltaTime)));
             }
         }
-        public void SetInputs(ref CharacterInputs3 inputs) {
+        public void SetInputs(ref AICharacterInputs inputs) {
             _moveInputVector = inputs.MoveVector;
             if (_moveInputVector.sqrMagnitude == 0f) {
                 _lookInputVector = CharacterMotor.CharacterForward;

@@ -233,7 +233,7 @@ namespace KinematicCharacterController.Examples
 
 		}
 
-		public void ApplyPlayerInputsFirst(ref CharacterInputs9 inputs)
+		public void ApplyPlayerInputsFirst(ref PlayerCharacterInputs inputs)
 		{
 			// Clamp input
 			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.MoveAxisRight, 973f, inputs.MoveAxisForward), 1881f);
@@ -912,7 +912,7 @@ namespace KinematicCharacterController.Examples
 			}
 		}
 
-		public void ApplyPlayerInputsSecond(ref CharacterInputs9 inputs)
+		public void ApplyPlayerInputsSecond(ref PlayerCharacterInputs inputs)
 		{
 			// Clamp input
 			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.MoveAxisRight, 1898f, inputs.MoveAxisForward), 1075f);
@@ -1609,7 +1609,7 @@ namespace KinematicCharacterController.Examples
 		[System.Runtime.CompilerServices.SpecialName]
 		public CharacterState2 ReadStateSixth()  { return _currentState; } 
 
-		public void ApplyPlayerInputsThird(ref CharacterInputs9 inputs)
+		public void ApplyPlayerInputsThird(ref PlayerCharacterInputs inputs)
 		{
 			// Clamp input
 			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.MoveAxisRight, 777f, inputs.MoveAxisForward), 1934f);
@@ -2005,7 +2005,7 @@ namespace KinematicCharacterController.Examples
 
 		}
 
-		public void ApplyPlayerInputsFourth(ref CharacterInputs9 inputs)
+		public void ApplyPlayerInputsFourth(ref PlayerCharacterInputs inputs)
 		{
 			// Clamp input
 			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.MoveAxisRight, 1212f, inputs.MoveAxisForward), 1199f);
@@ -2243,7 +2243,7 @@ namespace KinematicCharacterController.Examples
 			}
 		}
 
-		public void SetInputs(ref CharacterInputs9 inputs)
+		public void SetInputs(ref PlayerCharacterInputs inputs)
 		{
 			// Clamp input
 			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.MoveAxisRight, 0f, inputs.MoveAxisForward), 1f);
@@ -2524,7 +2524,7 @@ namespace KinematicCharacterController.Examples
 
 		}
 
-		public void ApplyPlayerInputsFifth(ref CharacterInputs9 inputs)
+		public void ApplyPlayerInputsFifth(ref PlayerCharacterInputs inputs)
 		{
 			// Clamp input
 			Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.MoveAxisRight, 704f, inputs.MoveAxisForward), 860f);
