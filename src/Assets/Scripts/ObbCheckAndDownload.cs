@@ -18,12 +18,12 @@ public class ObbCheckAndDownload : MonoBehaviour {
             LoadMenu();
             return;
         }
-        if (!GooglePlayDownloader2.RunningOnAndroid()) {
+        if (!GooglePlayDownloader.RunningOnAndroid()) {
             Debug.Log("Use GooglePlayDownloader only on Android device!");
             Message.text = "Use GooglePlayDownloader only on Android device!";
             return;
         }
-        expansionPath = GooglePlayDownloader2.GetExpansionFilePath();
+        expansionPath = GooglePlayDownloader.GetExpansionFilePath();
 
         if (expansionPath == null) {
             Debug.LogError("External storage is not available!");
@@ -36,13 +36,13 @@ public class ObbCheckAndDownload : MonoBehaviour {
         foundOnStart = (expPath != null) ? true : false;
 
         if (expPath == null) {
-            GooglePlayDownloader2.FetchOBB();
+            GooglePlayDownloader.FetchOBB();
         }
         StartCoroutine(WaitForObbStartup());
     }
 
     string GetMainPath(string expansionPath) {
-        return GooglePlayDownloader2.GetMainOBBPath(expansionPath);
+        return GooglePlayDownloader.GetMainOBBPath(expansionPath);
     }
 
     void LoadMenu() {
@@ -52,7 +52,7 @@ public class ObbCheckAndDownload : MonoBehaviour {
 
     void OnApplicationPause(bool pauseStatus) {
         if (!pauseStatus && !foundOnStart && expansionPath != null && GetMainPath(expansionPath) == null) {
-            GooglePlayDownloader2.ShowDownloaderUI();
+            GooglePlayDownloader.ShowDownloaderUI();
         }
     }
 

@@ -3,7 +3,7 @@
 using System.IO;
 using UnityEngine;
 
-public static class GooglePlayDownloader2
+public static class GooglePlayDownloader
 {
     public static bool RunningOnAndroid() => Application.platform == RuntimePlatform.Android;
 
