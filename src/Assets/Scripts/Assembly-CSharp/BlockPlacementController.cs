@@ -248,12 +248,12 @@ public class BlockPlacementController : ChainedPartBase
             parent = ((UnityEngine.Component)_B.Root).transform;
         }
         PlacedPreview.SetActive(false);
-        MultiBlock _NMoCom = firstBlock.GetComponent<MultiBlock>();
+        MultiBlock firstMultiBlock = firstBlock.GetComponent<MultiBlock>();
         foreach (GameObject gameObject in blocks)
         {
             gameObject.transform.parent = parent;
         }
-        PlaceAudio.clip = _NMoCom.PlaceSound;
+        PlaceAudio.clip = firstMultiBlock.PlaceSound;
         PlaceAudio.Play();
         if (_B != null)
         {
@@ -261,8 +261,8 @@ public class BlockPlacementController : ChainedPartBase
             {
                 foreach (GameObject gameObject3 in blocks)
                 {
-                    MultiBlock _MommponentInChildren = gameObject3.GetComponent<MultiBlock>();
-                    _MommponentInChildren.SetRoot(_B.Root);
+                    MultiBlock multiBlock = gameObject3.GetComponent<MultiBlock>();
+                    multiBlock.SetRoot(_B.Root);
                 }
             } else {
                 GameObject gameObject = new GameObject("object");
@@ -275,91 +275,91 @@ public class BlockPlacementController : ChainedPartBase
                 foreach (GameObject gameObject3 in blocks)
                 {
                     gameObject3.transform.parent = ((UnityEngine.Component)_R).transform;
-                    MultiBlock _MommponentInChildren = gameObject3.GetComponent<MultiBlock>();
-                    _MommponentInChildren.SetRoot(_R);
+                    MultiBlock multiBlock = gameObject3.GetComponent<MultiBlock>();
+                    multiBlock.SetRoot(_R);
                 }
-                ConfigurableJoint _Cointoint = gameObject.AddComponent<ConfigurableJoint>();
-                ((UnityEngine.Joint)_Cointoint).massScale = 1f;
-                _R.MultiblockAttachedToBearing = _NMoCom;
+                ConfigurableJoint joint = gameObject.AddComponent<ConfigurableJoint>();
+                ((UnityEngine.Joint)joint).massScale = 1f;
+                _R.MultiblockAttachedToBearing = firstMultiBlock;
                 if ((UnityEngine.Object)((UnityEngine.Component)_B.Root).GetComponent<Rigidbody>() != (UnityEngine.Object)null)
                 {
                     Rigidbody rigidbody = ((UnityEngine.Component)_B.Root).GetComponent<Rigidbody>();
-                    ((UnityEngine.Joint)_Cointoint).connectedBody = rigidbody;
+                    ((UnityEngine.Joint)joint).connectedBody = rigidbody;
                     if (rigidbody.isKinematic) {
                         PartChainController.Instance.AddStaticPart(rb);
                     }
                 }
                 else
                 {
-                    ((UnityEngine.Joint)_Cointoint).connectedBody = (Rigidbody)null;
+                    ((UnityEngine.Joint)joint).connectedBody = (Rigidbody)null;
                 }
-                GameObject _NamentInChildren = _B.GetBearing(Placer.HitPoint + Placer.HitNormal);
+                GameObject bearingObject = _B.GetBearing(Placer.HitPoint + Placer.HitNormal);
                 
-                _Cointoint.angularXMotion = ConfigurableJointMotion.Locked;
-                _Cointoint.angularYMotion = ConfigurableJointMotion.Locked;
-                _Cointoint.angularZMotion = ConfigurableJointMotion.Locked;
+                joint.angularXMotion = ConfigurableJointMotion.Locked;
+                joint.angularYMotion = ConfigurableJointMotion.Locked;
+                joint.angularZMotion = ConfigurableJointMotion.Locked;
                 switch (_B.GetSideByPosition(Placer.HitPoint + Placer.HitNormal))
                 {
                     case BearingSide.Forward:
-                        _Cointoint.angularZMotion = ConfigurableJointMotion.Free;
-                        _B.ForwardBearingJoint = _Cointoint;
-                        _B.Root.BearingJoints.Add(_Cointoint);
+                        joint.angularZMotion = ConfigurableJointMotion.Free;
+                        _B.ForwardBearingJoint = joint;
+                        _B.Root.BearingJoints.Add(joint);
                         break;
                     case BearingSide.Back:
-                        _Cointoint.angularZMotion = ConfigurableJointMotion.Free;
-                        _B.BackBearingJoint = _Cointoint;
-                        _B.Root.BearingJoints.Add(_Cointoint);
+                        joint.angularZMotion = ConfigurableJointMotion.Free;
+                        _B.BackBearingJoint = joint;
+                        _B.Root.BearingJoints.Add(joint);
                         break;
                     case BearingSide.Right:
-                        _Cointoint.angularXMotion = ConfigurableJointMotion.Free;
-                        _B.RightBearingJoint = _Cointoint;
-                        _B.Root.BearingJoints.Add(_Cointoint);
+                        joint.angularXMotion = ConfigurableJointMotion.Free;
+                        _B.RightBearingJoint = joint;
+                        _B.Root.BearingJoints.Add(joint);
                         break;
                     case BearingSide.Left:
-                        _Cointoint.angularXMotion = ConfigurableJointMotion.Free;
-                        _B.LeftBearingJoint = _Cointoint;
-                        _B.Root.BearingJoints.Add(_Cointoint);
+                        joint.angularXMotion = ConfigurableJointMotion.Free;
+                        _B.LeftBearingJoint = joint;
+                        _B.Root.BearingJoints.Add(joint);
                         break;
                     case BearingSide.Up:
-                        _Cointoint.angularYMotion = ConfigurableJointMotion.Free;
-                        _B.UpBearingJoint = _Cointoint;
-                        _B.Root.BearingJoints.Add(_Cointoint);
+                        joint.angularYMotion = ConfigurableJointMotion.Free;
+                        _B.UpBearingJoint = joint;
+                        _B.Root.BearingJoints.Add(joint);
                         break;
                     case BearingSide.Bottom:
-                        _Cointoint.angularYMotion = ConfigurableJointMotion.Free;
-                        _B.DownBearingJoint = _Cointoint;
-                        _B.Root.BearingJoints.Add(_Cointoint);
+                        joint.angularYMotion = ConfigurableJointMotion.Free;
+                        _B.DownBearingJoint = joint;
+                        _B.Root.BearingJoints.Add(joint);
                         break;
                 }
-                _Cointoint.xMotion = (_Cointoint.yMotion = (_Cointoint.zMotion = ConfigurableJointMotion.Locked));
-                _Cointoint.angularXDrive = GameConfig.LooseJointDrive;
-                _Cointoint.angularYZDrive = GameConfig.LooseJointDrive;
-                Bearing _Nemponent = _NamentInChildren.GetComponentInChildren<Bearing>();
-                if (_Nemponent.IsControlledByEngine)
+                joint.xMotion = (joint.yMotion = (joint.zMotion = ConfigurableJointMotion.Locked));
+                joint.angularXDrive = GameConfig.LooseJointDrive;
+                joint.angularYZDrive = GameConfig.LooseJointDrive;
+                Bearing bearing = bearingObject.GetComponentInChildren<Bearing>();
+                if (bearing.IsControlledByEngine)
                 {
-                    _Cointoint.angularXDrive = GameConfig.StiffJointDrive;
-                    _Cointoint.angularYZDrive = GameConfig.StiffJointDrive;
+                    joint.angularXDrive = GameConfig.StiffJointDrive;
+                    joint.angularYZDrive = GameConfig.StiffJointDrive;
                 }
-                else if (_Nemponent.IsControlledBySeat)
+                else if (bearing.IsControlledBySeat)
                 {
-                    _Cointoint.angularXDrive = GameConfig.SpringJointDrive;
-                    _Cointoint.angularYZDrive = GameConfig.SpringJointDrive;
+                    joint.angularXDrive = GameConfig.SpringJointDrive;
+                    joint.angularYZDrive = GameConfig.SpringJointDrive;
                 }
-                else if (_Nemponent.IsControlledByController)
+                else if (bearing.IsControlledByController)
                 {
-                    _Cointoint.angularXDrive = GameConfig.HeavyJointDrive;
-                    _Cointoint.angularYZDrive = GameConfig.HeavyJointDrive;
+                    joint.angularXDrive = GameConfig.HeavyJointDrive;
+                    joint.angularYZDrive = GameConfig.HeavyJointDrive;
                 }
-                ((UnityEngine.Joint)_Cointoint).enableCollision = true;
+                ((UnityEngine.Joint)joint).enableCollision = true;
                 Vector3 anchor = gameObject.transform.InverseTransformPoint(((UnityEngine.Component)_B).transform.position);
-                ((UnityEngine.Joint)_Cointoint).anchor = anchor;
-                InitialRotation _IationtialRotation = gameObject.AddComponent<InitialRotation>();
-                if ((UnityEngine.Object)((UnityEngine.Joint)_Cointoint).connectedBody == (UnityEngine.Object)null) {
-                    _IationtialRotation.Rotation = gameObject.transform.localRotation;
-                    _IationtialRotation.Position = gameObject.transform.localPosition;
+                ((UnityEngine.Joint)joint).anchor = anchor;
+                InitialRotation initialRotation = gameObject.AddComponent<InitialRotation>();
+                if ((UnityEngine.Object)((UnityEngine.Joint)joint).connectedBody == (UnityEngine.Object)null) {
+                    initialRotation.Rotation = gameObject.transform.localRotation;
+                    initialRotation.Position = gameObject.transform.localPosition;
                 } else {
-                    _IationtialRotation.Position = ((UnityEngine.Component )((UnityEngine.Joint)_Cointoint).connectedBody).transform.InverseTransformPoint(gameObject.transform.position);
-                    _IationtialRotation.Rotation = UnityEngine.Quaternion.Inverse(((UnityEngine.Component)((UnityEngine.Joint)_Cointoint).connectedBody).transform.rotation) * gameObject.transform.rotation;
+                    initialRotation.Position = ((UnityEngine.Component )((UnityEngine.Joint)joint).connectedBody).transform.InverseTransformPoint(gameObject.transform.position);
+                    initialRotation.Rotation = UnityEngine.Quaternion.Inverse(((UnityEngine.Component)((UnityEngine.Joint)joint).connectedBody).transform.rotation) * gameObject.transform.rotation;
                 }
             }
         }
@@ -367,27 +367,27 @@ public class BlockPlacementController : ChainedPartBase
         {
             if (((UnityEngine.Component)Placer.AttachedTransform).tag.Equals("Terrain"))
             {
-                _NMoCom.SetGrounded(true);
+                firstMultiBlock.SetGrounded(true);
                 foreach (GameObject gameObject4 in blocks)
                 {
-                    MultiBlock _MommponentInChildren = gameObject4.GetComponent<MultiBlock>();
-                    _MommponentInChildren.SetRoot(((UnityEngine.Component)Placer.AttachedTransform).GetComponent<TerrainRootProxy>().Root.GetComponent<Root>());
+                    MultiBlock multiBlock = gameObject4.GetComponent<MultiBlock>();
+                    multiBlock.SetRoot(((UnityEngine.Component)Placer.AttachedTransform).GetComponent<TerrainRootProxy>().Root.GetComponent<Root>());
                 }
             }
         }
-        Root _Rrit = _NMoCom.Root;
+        Root root = firstMultiBlock.Root;
         UnityEngine.Debug.Log("put in root");
-        HashSet<BlockMeshController> _UnityGitHashSet = new HashSet<BlockMeshController>();
+        HashSet<BlockMeshController> chunks = new HashSet<BlockMeshController>();
         List<MultiBlock> _List = new List<MultiBlock>();
         foreach (GameObject gameObject5 in blocks)
         {
-            MultiBlock _MommponentInChildren2 = gameObject5.GetComponent<MultiBlock>();
-            _List.Add(_MommponentInChildren2);
-            (_Rrit).Put(_MommponentInChildren2, false);
-            BlockMeshController _Chunk = _Rrit.MeshCombiner.GetChunkOfMultiBlock(_MommponentInChildren2);
+            MultiBlock multiBlock = gameObject5.GetComponent<MultiBlock>();
+            _List.Add(multiBlock);
+            (root).Put(multiBlock, false);
+            BlockMeshController _Chunk = root.MeshCombiner.GetChunkOfMultiBlock(multiBlock);
             if (_Chunk != null)
             {
-                _UnityGitHashSet.Add(_Chunk);
+                chunks.Add(_Chunk);
             }
             else
             {
@@ -395,14 +395,14 @@ public class BlockPlacementController : ChainedPartBase
             }
         }
         if (MultiplayerManager.Instance) {
-            _Rrit.GetComponent<NetworkRoot>().SendSyncCommandAddManyMultiblocks(_List.ToArray());
+            root.GetComponent<NetworkRoot>().SendSyncCommandAddManyMultiblocks(_List.ToArray());
         }
-        foreach (BlockMeshController _Chunk2 in _UnityGitHashSet)
+        foreach (BlockMeshController _Chunk2 in chunks)
         {
             _Chunk2.RebuildEveryTypeMesh();
         }
-        (_Rrit).RecalculateMass();
-        (_Rrit).RecetCenterOfMass();
+        (root).RecalculateMass();
+        (root).RecetCenterOfMass();
     }
 
     public override void HandleFixedUpdate()
