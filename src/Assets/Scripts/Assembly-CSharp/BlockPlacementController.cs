@@ -100,7 +100,7 @@ public class BlockPlacementController : ChainedPartBase
     {
         if (IsDragging)
         {
-            if (!(bool)((UnityEngine.Object)LineRoot))
+            if (!LineRoot)
             {
                 SetDragging(false);
             }
@@ -124,8 +124,8 @@ public class BlockPlacementController : ChainedPartBase
 
     private UnityEngine.GameObject[] SpawnBlocks(out UnityEngine.GameObject firstBlock, bool singleBlock)
     {
-        UnityEngine.Vector3 a = ((UnityEngine.Component)LineRoot).transform.InverseTransformPoint(DragStart);
-        UnityEngine.Vector3 b = ((UnityEngine.Component)LineRoot).transform.InverseTransformPoint(DragEnd);
+        UnityEngine.Vector3 a = LineRoot.transform.InverseTransformPoint(DragStart);
+        UnityEngine.Vector3 b = LineRoot.transform.InverseTransformPoint(DragEnd);
         float _SubX = b.x - a.x;
         float _NumCols = Mathf.Abs(b.x - a.x);
         if (_NumCols == 0) {
@@ -161,8 +161,8 @@ public class BlockPlacementController : ChainedPartBase
                         float _Y = a.y + (_CountRow * _StepY);
                         Vector3 point = new Vector3(_X, _Y, _Z);
                         UnityEngine.Debug.Log("point: " + point);
-                        Vector3 worldPoint = ((UnityEngine.Component)LineRoot).transform.TransformPoint(point);
-                        UnityEngine.GameObject neww = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(BlockPrefab, worldPoint, ((UnityEngine.Component)LineRoot).transform.rotation);
+                        Vector3 worldPoint = LineRoot.transform.TransformPoint(point);
+                        UnityEngine.GameObject neww = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(BlockPrefab, worldPoint, LineRoot.transform.rotation);
                         spawned.Add(neww); // add spawned cube to array list
                         if (_CountX == 0 && _CountZ == 0 && _CountRow == 0)
                         {
@@ -175,8 +175,8 @@ public class BlockPlacementController : ChainedPartBase
         else
         {
             Vector3 _X = a;
-            Vector3 worldPoint = ((UnityEngine.Component)LineRoot).transform.TransformPoint(_X);
-            UnityEngine.GameObject neww = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(BlockPrefab, worldPoint, ((UnityEngine.Component)LineRoot).transform.rotation);
+            Vector3 worldPoint = LineRoot.transform.TransformPoint(_X);
+            UnityEngine.GameObject neww = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(BlockPrefab, worldPoint, LineRoot.transform.rotation);
             spawned.Add(neww); // add spawned cube to array list
             firstBlock = neww;
         }
@@ -188,25 +188,25 @@ public class BlockPlacementController : ChainedPartBase
         IsDragging = dragging;
         if (dragging == true)
         {
-            if ((bool)((UnityEngine.Object)Placer.AttachedTransform))
+            if (Placer.AttachedTransform)
             {
                 PlacementPreview.SetActive(false);
                 LineRoot = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(PlacementPreview, PlacementPreview.transform.position, PlacementPreview.transform.rotation).transform;
-                TerrainRootProxy component = ((UnityEngine.Component)Placer.AttachedTransform).GetComponent<TerrainRootProxy>();
-                if (!(bool)((UnityEngine.Object)component))
+                TerrainRootProxy component = Placer.AttachedTransform.GetComponent<TerrainRootProxy>();
+                if (!component)
                 {
-                    ((UnityEngine.Component)LineRoot).transform.parent = ((UnityEngine.Component)Placer.AttachedTransform).transform;
+                    LineRoot.transform.parent = Placer.AttachedTransform.transform;
                 }
-                MirrorProxy.GetComponent<MirrorPositionRotation>().Target = ((UnityEngine.Component)LineRoot).transform;
+                MirrorProxy.GetComponent<MirrorPositionRotation>().Target = LineRoot.transform;
             }
         }
         else
         {
             PlacedPreview.SetActive(false);
             MirrorProxy.GetComponent<MirrorPositionRotation>().Target = PlacementPreview.transform;
-            if ((bool)((UnityEngine.Object)LineRoot))
+            if (LineRoot)
             {
-                UnityEngine.Object.Destroy((UnityEngine.Object)((UnityEngine.Component)LineRoot).gameObject);
+                UnityEngine.Object.Destroy(LineRoot.gameObject);
             }
         }
         MirrorProxy.SetActive(dragging);
@@ -234,18 +234,18 @@ public class BlockPlacementController : ChainedPartBase
             return;
         }
         UnityEngine.Transform parent = Placer.AttachedTransform;
-        if (((UnityEngine.Object)Placer.AttachedTransform) == (UnityEngine.Object)null)
+        if (Placer.AttachedTransform == null)
         {
             return;
         }
 
-        if (((UnityEngine.Component)parent).tag.Equals("Terrain")) {
-            parent = ((UnityEngine.Component)parent).GetComponent<TerrainRootProxy>().Root.transform;
+        if (parent.tag.Equals("Terrain")) {
+            parent = parent.GetComponent<TerrainRootProxy>().Root.transform;
         }
-        Block _B = ((UnityEngine.Component)Placer.AttachedTransform).GetComponent<Block>();
+        Block _B = Placer.AttachedTransform.GetComponent<Block>();
         if (_B != null)
         {
-            parent = ((UnityEngine.Component)_B.Root).transform;
+            parent = _B.Root.transform;
         }
         PlacedPreview.SetActive(false);
         MultiBlock firstMultiBlock = firstBlock.GetComponent<MultiBlock>();
@@ -269,29 +269,29 @@ public class BlockPlacementController : ChainedPartBase
                 Root _R = gameObject.AddComponent<Root>();
                 EventBus.DispatchEvent("OnNewRootCreated", new GameObjectArgs { Prefab = gameObject });
                 Rigidbody rb = gameObject.AddComponent<Rigidbody>();
-                gameObject.transform.position = ((UnityEngine.Component)_B.Root).transform.position;
-                gameObject.transform.rotation = ((UnityEngine.Component)_B).transform.rotation;
-                firstBlock.transform.parent = ((UnityEngine.Component)_R).transform;
+                gameObject.transform.position = _B.Root.transform.position;
+                gameObject.transform.rotation = _B.transform.rotation;
+                firstBlock.transform.parent = _R.transform;
                 foreach (GameObject gameObject3 in blocks)
                 {
-                    gameObject3.transform.parent = ((UnityEngine.Component)_R).transform;
+                    gameObject3.transform.parent = _R.transform;
                     MultiBlock multiBlock = gameObject3.GetComponent<MultiBlock>();
                     multiBlock.SetRoot(_R);
                 }
                 ConfigurableJoint joint = gameObject.AddComponent<ConfigurableJoint>();
-                ((UnityEngine.Joint)joint).massScale = 1f;
+                joint.massScale = 1f;
                 _R.MultiblockAttachedToBearing = firstMultiBlock;
-                if ((UnityEngine.Object)((UnityEngine.Component)_B.Root).GetComponent<Rigidbody>() != (UnityEngine.Object)null)
+                if (_B.Root.GetComponent<Rigidbody>() != null)
                 {
-                    Rigidbody rigidbody = ((UnityEngine.Component)_B.Root).GetComponent<Rigidbody>();
-                    ((UnityEngine.Joint)joint).connectedBody = rigidbody;
+                    Rigidbody rigidbody = _B.Root.GetComponent<Rigidbody>();
+                    joint.connectedBody = rigidbody;
                     if (rigidbody.isKinematic) {
                         PartChainController.Instance.AddStaticPart(rb);
                     }
                 }
                 else
                 {
-                    ((UnityEngine.Joint)joint).connectedBody = (Rigidbody)null;
+                    joint.connectedBody = null;
                 }
                 GameObject bearingObject = _B.GetBearing(Placer.HitPoint + Placer.HitNormal);
                 
@@ -350,28 +350,27 @@ public class BlockPlacementController : ChainedPartBase
                     joint.angularXDrive = GameConfig.HeavyJointDrive;
                     joint.angularYZDrive = GameConfig.HeavyJointDrive;
                 }
-                ((UnityEngine.Joint)joint).enableCollision = true;
-                Vector3 anchor = gameObject.transform.InverseTransformPoint(((UnityEngine.Component)_B).transform.position);
-                ((UnityEngine.Joint)joint).anchor = anchor;
+                joint.enableCollision = true;
+                joint.anchor = gameObject.transform.InverseTransformPoint(_B.transform.position);
                 InitialRotation initialRotation = gameObject.AddComponent<InitialRotation>();
-                if ((UnityEngine.Object)((UnityEngine.Joint)joint).connectedBody == (UnityEngine.Object)null) {
+                if (joint.connectedBody == null) {
                     initialRotation.Rotation = gameObject.transform.localRotation;
                     initialRotation.Position = gameObject.transform.localPosition;
                 } else {
-                    initialRotation.Position = ((UnityEngine.Component )((UnityEngine.Joint)joint).connectedBody).transform.InverseTransformPoint(gameObject.transform.position);
-                    initialRotation.Rotation = UnityEngine.Quaternion.Inverse(((UnityEngine.Component)((UnityEngine.Joint)joint).connectedBody).transform.rotation) * gameObject.transform.rotation;
+                    initialRotation.Position = joint.connectedBody.transform.InverseTransformPoint(gameObject.transform.position);
+                    initialRotation.Rotation = UnityEngine.Quaternion.Inverse(joint.connectedBody.transform.rotation) * gameObject.transform.rotation;
                 }
             }
         }
         else
         {
-            if (((UnityEngine.Component)Placer.AttachedTransform).tag.Equals("Terrain"))
+            if (Placer.AttachedTransform.tag.Equals("Terrain"))
             {
                 firstMultiBlock.SetGrounded(true);
                 foreach (GameObject gameObject4 in blocks)
                 {
                     MultiBlock multiBlock = gameObject4.GetComponent<MultiBlock>();
-                    multiBlock.SetRoot(((UnityEngine.Component)Placer.AttachedTransform).GetComponent<TerrainRootProxy>().Root.GetComponent<Root>());
+                    multiBlock.SetRoot(Placer.AttachedTransform.GetComponent<TerrainRootProxy>().Root.GetComponent<Root>());
                 }
             }
         }
@@ -383,7 +382,7 @@ public class BlockPlacementController : ChainedPartBase
         {
             MultiBlock multiBlock = gameObject5.GetComponent<MultiBlock>();
             _List.Add(multiBlock);
-            (root).Put(multiBlock, false);
+            root.Put(multiBlock, false);
             BlockMeshController _Chunk = root.MeshCombiner.GetChunkOfMultiBlock(multiBlock);
             if (_Chunk != null)
             {
@@ -401,15 +400,15 @@ public class BlockPlacementController : ChainedPartBase
         {
             _Chunk2.RebuildEveryTypeMesh();
         }
-        (root).RecalculateMass();
-        (root).RecetCenterOfMass();
+        root.RecalculateMass();
+        root.RecetCenterOfMass();
     }
 
     public override void HandleFixedUpdate()
     {
         if (IsDragging)
         {
-            if (!(bool)((UnityEngine.Object)LineRoot))
+            if (!LineRoot)
             {
                 SetDragging(false);
             }
