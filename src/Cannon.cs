@@ -67,7 +67,7 @@ public class Cannon : MonoBehaviour
 		StartCoroutine(ShootCooldown());
 		MultiBlock component = GetComponent<MultiBlock>();
 		Rigidbody component2 = component.Root.GetComponent<Rigidbody>();
-		if ((bool)component2)
+		if (component2)
 		{
 			component2.AddForceAtPosition(-base.transform.forward * RecoilForce, Muzzle.transform.position);
 		}

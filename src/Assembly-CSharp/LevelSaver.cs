@@ -69,7 +69,7 @@ public partial class LevelSaver
 				continue;
 			}
 			Root component2 = gameObject.GetComponent<Root>();
-			if ((bool)component2)
+			if (component2)
 			{
 				levelSave.DynamicRoots.Add(BuildRootWithJointAlt(component2));
 			}
@@ -152,7 +152,7 @@ public partial class LevelSaver
 				continue;
 			}
 			Root component2 = gameObject.GetComponent<Root>();
-			if ((bool)component2)
+			if (component2)
 			{
 				levelSave.DynamicRoots.Add(BuildRootWithJointAlt(component2));
 			}
@@ -222,31 +222,31 @@ public partial class LevelSaver
 		foreach (Point key in blocksContainer.Keys)
 		{
 			Block block = blocksContainer[key];
-			if ((bool)block.MultiBlock && !list.Contains(block.MultiBlock))
+			if (block.MultiBlock && !list.Contains(block.MultiBlock))
 			{
 				list.Add(block.MultiBlock);
 			}
-			if ((bool)block.BackBearing)
+			if (block.BackBearing)
 			{
 				SaveWeightedBearing(block.BackBearing, BearingSide.Back, block, rootSave);
 			}
-			if ((bool)block.ForwardBearing)
+			if (block.ForwardBearing)
 			{
 				SaveBearing(block.ForwardBearing, BearingSide.Forward, block, rootSave);
 			}
-			if ((bool)block.LeftBearing)
+			if (block.LeftBearing)
 			{
 				SaveWeightedBearing(block.LeftBearing, BearingSide.Left, block, rootSave);
 			}
-			if ((bool)block.RightBearing)
+			if (block.RightBearing)
 			{
 				SaveWeightedBearing(block.RightBearing, BearingSide.Right, block, rootSave);
 			}
-			if ((bool)block.UpBearing)
+			if (block.UpBearing)
 			{
 				SaveBearing(block.UpBearing, BearingSide.Up, block, rootSave);
 			}
-			if ((bool)block.DownBearing)
+			if (block.DownBearing)
 			{
 				SaveIndexedBearing(block.DownBearing, BearingSide.Bottom, block, rootSave);
 			}
@@ -720,9 +720,9 @@ public partial class LevelSaver
 		Rigidbody component = root.GetComponent<Rigidbody>();
 		rootSave.Mass = component.mass;
 		ConfigurableJoint component2 = root.GetComponent<ConfigurableJoint>();
-		if ((bool)component2)
+		if (component2)
 		{
-			if ((bool)root.MultiblockAttachedToBearing)
+			if (root.MultiblockAttachedToBearing)
 			{
 				rootSave.MultiblockAttachedToBearingGUID = root.MultiblockAttachedToBearing.GUID.ToString();
 			}
@@ -741,10 +741,10 @@ public partial class LevelSaver
 				InitialRotation = component2.GetComponent<InitialRotation>().Rotation,
 				InitialPosition = component2.GetComponent<InitialRotation>().Position
 			};
-			if ((bool)component2.connectedBody)
+			if (component2.connectedBody)
 			{
 				Root component3 = component2.connectedBody.GetComponent<Root>();
-				if ((bool)component3)
+				if (component3)
 				{
 					rootSave.Joint.ConnectedBodyGUID = component3.GUID.ToString();
 				}

@@ -29,27 +29,27 @@ public partial class LevelSaver
             {
                 list.Add(block.MultiBlock);
             }
-            if ((bool)block.BackBearing)
+            if (block.BackBearing)
             {
                 SaveBearing(block.BackBearing, BearingSide.Backward, block, rootSave);
             }
-            if ((bool)block.ForwardBearing)
+            if (block.ForwardBearing)
             {
                 SaveBearing(block.ForwardBearing, BearingSide.Forward, block, rootSave);
             }
-            if ((bool)block.LeftBearing)
+            if (block.LeftBearing)
             {
                 SaveIndexedBearing(block.LeftBearing, BearingSide.Left, block, rootSave);
             }
-            if ((bool)block.RightBearing)
+            if (block.RightBearing)
             {
                 SaveBearing(block.RightBearing, BearingSide.Right, block, rootSave);
             }
-            if ((bool)block.UpBearing)
+            if (block.UpBearing)
             {
                 SaveWeightedBearing(block.UpBearing, BearingSide.Up, block, rootSave);
             }
-            if ((bool)block.DownBearing)
+            if (block.DownBearing)
             {
                 SaveBearing(block.DownBearing, BearingSide.Bottom, block, rootSave);
             }
@@ -412,7 +412,7 @@ public partial class LevelSaver
         for (int i = 0; i < array.Length; i++)
         {
             GameObject gameObject = array[i];
-            if (gameObject.name == "Object disposed" && (bool)gameObject.GetComponent<Root>())
+            if (gameObject.name == "Object disposed" && gameObject.GetComponent<Root>())
             {
                 levelSave.DynamicRoots.Add(CreateRootSaveWithPose(gameObject.GetComponent<Root>()));
             }
@@ -467,27 +467,27 @@ public partial class LevelSaver
             {
                 list.Add(block.MultiBlock);
             }
-            if ((bool)block.BackBearing)
+            if (block.BackBearing)
             {
                 SaveIndexedBearing(block.BackBearing, BearingSide.Back, block, rootSave);
             }
-            if ((bool)block.ForwardBearing)
+            if (block.ForwardBearing)
             {
                 SaveIndexedBearing(block.ForwardBearing, BearingSide.Forward, block, rootSave);
             }
-            if ((bool)block.LeftBearing)
+            if (block.LeftBearing)
             {
                 SaveBearing(block.LeftBearing, BearingSide.Left, block, rootSave);
             }
-            if ((bool)block.RightBearing)
+            if (block.RightBearing)
             {
                 AddBearingSave(block.RightBearing, BearingSide.Right, block, rootSave);
             }
-            if ((bool)block.UpBearing)
+            if (block.UpBearing)
             {
                 SaveBearing(block.UpBearing, BearingSide.Up, block, rootSave);
             }
-            if ((bool)block.DownBearing)
+            if (block.DownBearing)
             {
                 SaveBearing(block.DownBearing, BearingSide.Bottom, block, rootSave);
             }

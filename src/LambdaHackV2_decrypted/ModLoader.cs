@@ -158,7 +158,7 @@ public static class ModLoader
 							Material[] materials = meshRenderer.materials;
 							foreach (Material material in materials)
 							{
-								if ((bool)material)
+								if (material)
 								{
 									material.mainTexture = texture;
 								}
@@ -174,7 +174,7 @@ public static class ModLoader
 				if (File.Exists(filepath2))
 				{
 					Texture2D texture2 = ModBlocksManager.Instance.LoadNormTexture(filepath2);
-					if ((bool)texture2)
+					if (texture2)
 					{
                         keywords.Add("_NORMALMAP");
 						MeshRenderer[] componentsInChildren2 = go.GetComponentsInChildren<MeshRenderer>();
@@ -183,7 +183,7 @@ public static class ModLoader
 							Material[] materials = meshRenderer2.materials;
 							foreach (Material material2 in materials)
 							{
-								if ((bool)material2)
+								if (material2)
 								{
 									material2.SetTexture("_BumpMap", texture2);
                                     material2.shaderKeywords = keywords.ToArray();
@@ -200,7 +200,7 @@ public static class ModLoader
 				{
 					Texture2D texture3 = ModBlocksManager.Instance.LoadTexture(filepath3);
 					float smoothness = js.smoothness;
-					if ((bool)texture3)
+					if (texture3)
 					{
                         keywords.Add("_METALLICGLOSSMAP");
 						MeshRenderer[] componentsInChildren3 = go.GetComponentsInChildren<MeshRenderer>();
@@ -209,7 +209,7 @@ public static class ModLoader
 							Material[] materials = meshRenderer3.materials;
 							foreach (Material material3 in materials)
 							{
-								if ((bool)material3)
+								if (material3)
 								{
 									material3.SetTexture("_MetallicGlossMap", texture3);
 									material3.SetFloat("_Glossiness", smoothness);
@@ -228,7 +228,7 @@ public static class ModLoader
 					Material[] materials = meshRenderer4.materials;
 					foreach (Material material4 in materials)
 					{
-						if ((bool)material4)
+						if (material4)
 						{
 							material4.SetFloat("_Glossiness", js.smoothness);
 							material4.shaderKeywords = keywords.ToArray();

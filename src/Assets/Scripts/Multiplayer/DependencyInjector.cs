@@ -170,7 +170,7 @@ public partial class DependencyInjector : MonoBehaviour
 		{
 			Rigidbody spawnRoot = spawnedRoots[i];
 			RestoreRotation component = spawnRoot.GetComponent<RestoreRotation>();
-			if ((bool)component)
+			if (component)
 			{
 				component.RestoreLocalPose04();
 			}

@@ -60,7 +60,7 @@ public partial class Root : MonoBehaviour
 				}
 				return true;
 			case 2:
-				if ((bool)Target && (bool)Target.gameObject)
+				if (Target && Target.gameObject)
 				{
 					UnityEngine.Object.Destroy(Target.gameObject);
 				}
@@ -81,7 +81,7 @@ public partial class Root : MonoBehaviour
 				if (Owner.bearingDirty)
 				{
 					Debug.Log("sep grav con");
-					if ((bool)Body)
+					if (Body)
 					{
 						Debug.Log("sep grav con rigid true");
 						PartChainController.Instance.FindBestChainThree();
