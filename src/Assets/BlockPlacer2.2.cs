@@ -4,7 +4,7 @@ public partial class BlockPlacer2 {
     }
     public void UpdatePlacementMedium2 ( ) {
         UnityEngine . RaycastHit hit ;
-        if ( UnityEngine . Physics . Raycast ( AimTransform . position , AimTransform . forward , out hit , 288f , ( int ) PlacementMask ) ) {
+        if ( UnityEngine . Physics . Raycast ( AimTransform . position , AimTransform . forward , out hit , 288f , PlacementMask ) ) {
             HitPoint = hit . point ;
             HitNormal = hit . normal ;
             MultiBlock multiBlock ;
@@ -178,7 +178,7 @@ public partial class BlockPlacer2 {
     }
     public void UpdatePlacementLong ( ) {
         UnityEngine . RaycastHit hit ;
-        if ( UnityEngine . Physics . Raycast ( AimTransform . position , AimTransform . forward , out hit , 907f , ( int ) PlacementMask ) ) {
+        if ( UnityEngine . Physics . Raycast ( AimTransform . position , AimTransform . forward , out hit , 907f , PlacementMask ) ) {
             HitPoint = hit . point ;
             HitNormal = hit . normal ;
             MultiBlock multiBlock ;
@@ -325,7 +325,7 @@ public partial class BlockPlacer2 {
     }
     public void UpdatePlacementShort ( ) {
         UnityEngine . RaycastHit hit ;
-        if ( UnityEngine . Physics . Raycast ( AimTransform . position , AimTransform . forward , out hit , 199f , ( int ) PlacementMask ) ) {
+        if ( UnityEngine . Physics . Raycast ( AimTransform . position , AimTransform . forward , out hit , 199f , PlacementMask ) ) {
             HitPoint = hit . point ;
             HitNormal = hit . normal ;
             MultiBlock multiBlock ;

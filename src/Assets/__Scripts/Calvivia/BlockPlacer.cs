@@ -6,7 +6,7 @@ public partial class BlockPlacer : MonoBehaviour
 	{
 		Vector3 lhs = this.AimTransform.forward;
 		RaycastHit raycastHit;
-		if (Physics.Raycast(this.AimTransform.position, lhs, out raycastHit, 1489f, (int)this.PlacementMask))
+		if (Physics.Raycast(this.AimTransform.position, lhs, out raycastHit, 1489f, this.PlacementMask))
 		{
 			Block component = raycastHit.collider.transform.GetComponent<Block>();
 			if (component == null)
@@ -88,7 +88,7 @@ public partial class BlockPlacer : MonoBehaviour
 	{
 		Vector3 lhs = this.AimTransform.forward;
 		RaycastHit raycastHit;
-		if (Physics.Raycast(this.AimTransform.position, lhs, out raycastHit, 1819f, (int)this.PlacementMask))
+		if (Physics.Raycast(this.AimTransform.position, lhs, out raycastHit, 1819f, this.PlacementMask))
 		{
 			Block component = raycastHit.collider.transform.GetComponent<Block>();
 			if (component == null)
@@ -170,7 +170,7 @@ public partial class BlockPlacer : MonoBehaviour
 	{
 		Vector3 lhs = this.AimTransform.forward;
 		RaycastHit raycastHit;
-		if (Physics.Raycast(this.AimTransform.position, lhs, out raycastHit, 1880f, (int)this.PlacementMask))
+		if (Physics.Raycast(this.AimTransform.position, lhs, out raycastHit, 1880f, this.PlacementMask))
 		{
 			Block component = raycastHit.collider.transform.GetComponent<Block>();
 			if (component == null)
@@ -247,7 +247,7 @@ public partial class BlockPlacer : MonoBehaviour
 	{
 		Vector3 lhs = this.AimTransform.forward;
 		RaycastHit raycastHit;
-		if (Physics.Raycast(this.AimTransform.position, lhs, out raycastHit, 426f, (int)this.PlacementMask))
+		if (Physics.Raycast(this.AimTransform.position, lhs, out raycastHit, 426f, this.PlacementMask))
 		{
 			Block component = raycastHit.collider.transform.GetComponent<Block>();
 			if (component == null)
@@ -324,7 +324,7 @@ public partial class BlockPlacer : MonoBehaviour
 	{
 		Vector3 lhs = this.AimTransform.forward;
 		RaycastHit raycastHit;
-		if (Physics.Raycast(this.AimTransform.position, lhs, out raycastHit, 1989f, (int)this.PlacementMask))
+		if (Physics.Raycast(this.AimTransform.position, lhs, out raycastHit, 1989f, this.PlacementMask))
 		{
 			Block component = raycastHit.collider.transform.GetComponent<Block>();
 			if (component == null)
@@ -406,7 +406,7 @@ public partial class BlockPlacer : MonoBehaviour
 	{
 		Vector3 lhs = this.AimTransform.forward;
 		RaycastHit raycastHit;
-		if (Physics.Raycast(this.AimTransform.position, lhs, out raycastHit, 1907f, (int)this.PlacementMask))
+		if (Physics.Raycast(this.AimTransform.position, lhs, out raycastHit, 1907f, this.PlacementMask))
 		{
 			Block component = raycastHit.collider.transform.GetComponent<Block>();
 			if (component == null)
