@@ -8,22 +8,22 @@ public class AndroidShareBridge
 
 	public static void ShareSimpleText(string value1)
 	{
-		ShareText(value1, (string)null, (string)null);
+		ShareText(value1, null, null);
 	}
 
 	public static void ShareText(string value1)
 	{
-		ShareText(value1, (string)null, (string)null);
+		ShareText(value1, null, null);
 	}
 
 	public static void ShareTextOnly(string value1)
 	{
-		ShareText(value1, (string)null, (string)null);
+		ShareText(value1, null, null);
 	}
 
 	public static void ShareTextSimple(string value1)
 	{
-		ShareText(value1, (string)null, (string)null);
+		ShareText(value1, null, null);
 	}
 
 	public static void ShareText(string value1, string value2, string value3)
@@ -33,7 +33,7 @@ public class AndroidShareBridge
 
 	public static void ShareText(string value1, string value2)
 	{
-		ShareText(value1, value2, (string)null);
+		ShareText(value1, value2, null);
 	}
 
 	static void SendShareIntent(string value1, string value2, string value3)
