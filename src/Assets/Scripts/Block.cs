@@ -223,9 +223,9 @@ public class Block : MonoBehaviour
     /// <summary>
     /// Возвращает джоинт с подшипником нужной стороны
     /// </summary>
-    public ConfigurableJoint GetJointBySide(BearingSide GetTransformDirection)
+    public ConfigurableJoint GetJointBySide(BearingSide Side)
     {
-        switch (GetTransformDirection)
+        switch (Side)
         {
             case BearingSide.Back:
                 return BackBearingJoint;
@@ -284,9 +284,9 @@ public class Block : MonoBehaviour
         return null;
     }
 
-    public void ToggleMultiplier(BearingSide GetTransformDirection)
+    public void ToggleMultiplier(BearingSide Side)
     {
-        switch (GetTransformDirection)
+        switch (Side)
         {
             case BearingSide.Back:
                 BackMultiplier *= -1;
@@ -441,34 +441,34 @@ public class Block : MonoBehaviour
         return false;
     }
 
-    public void SetMultiplierBySide(BearingSide GetTransformDirection, int Magnetic)
+    public void SetMultiplierBySide(BearingSide Side, int Multiplier)
     {
-        switch (GetTransformDirection)
+        switch (Side)
         {
             case BearingSide.Back:
-                BackMultiplier = Magnetic;
+                BackMultiplier = Multiplier;
                 break;
             case BearingSide.Forward:
-                ForwardMultiplier = Magnetic;
+                ForwardMultiplier = Multiplier;
                 break;
             case BearingSide.Up:
-                UpMultiplier = Magnetic;
+                UpMultiplier = Multiplier;
                 break;
             case BearingSide.Bottom:
-                BottomMultiplier = Magnetic;
+                BottomMultiplier = Multiplier;
                 break;
             case BearingSide.Left:
-                LeftMultiplier = Magnetic;
+                LeftMultiplier = Multiplier;
                 break;
             case BearingSide.Right:
-                RightMultiplier = Magnetic;
+                RightMultiplier = Multiplier;
                 break;
         }
     }
 
-    public int GetMultiplierBySide(BearingSide GetTransformDirection)
+    public int GetMultiplierBySide(BearingSide Side)
     {
-        switch (GetTransformDirection)
+        switch (Side)
         {
             case BearingSide.Back:
                 return BackMultiplier;
@@ -589,28 +589,28 @@ public class Block : MonoBehaviour
         Behavior.UpdateRotationIcon();
     }
 
-    public void SetSpeed(BearingSide GetTransformDirection, float Speed)
+    public void SetSpeed(BearingSide Side, float Speed)
     {
-        var MetBearing = GetJointBySide(GetTransformDirection);
-        if (MetBearing == null)
+        var BearingJoint = GetJointBySide(Side);
+        if (BearingJoint == null)
         {
             return;
         }
 
-        MetBearing.targetAngularVelocity = GetAxisBySide(GetTransformDirection)
-                                           * Speed * (float)GetMultiplierBySide(GetTransformDirection);
+        BearingJoint.targetAngularVelocity = GetAxisBySide(Side)
+                                           * Speed * (float)GetMultiplierBySide(Side);
     }
 
-    public void SetBearingRotation(BearingSide GetTransformDirection, float Angle)
+    public void SetBearingRotation(BearingSide Side, float Angle)
     {
-        var MetBearing = GetJointBySide(GetTransformDirection);
-        if (MetBearing == null)
+        var BearingJoint = GetJointBySide(Side);
+        if (BearingJoint == null)
         {
             return;
         }
 
-        MetBearing.targetRotation = Quaternion.AngleAxis(Angle * GetMultiplierBySide(GetTransformDirection)
-            , GetAxisBySide(GetTransformDirection));
+        BearingJoint.targetRotation = Quaternion.AngleAxis(Angle * GetMultiplierBySide(Side)
+            , GetAxisBySide(Side));
     }
 
     public bool IsNormalBlocked(Vector3 Normal)
@@ -627,9 +627,9 @@ public class Block : MonoBehaviour
         return false;
     }
 
-    public void SetJointBySide(BearingSide GetTransformDirection, ConfigurableJoint Joint)
+    public void SetJointBySide(BearingSide Side, ConfigurableJoint Joint)
     {
-        switch (GetTransformDirection)
+        switch (Side)
         {
             case BearingSide.Back:
                 BackBearingJoint = Joint;
@@ -652,9 +652,9 @@ public class Block : MonoBehaviour
         }
     }
 
-    private Vector3 GetAxisBySide(BearingSide GetTransformDirection)
+    private Vector3 GetAxisBySide(BearingSide Side)
     {
-        switch (GetTransformDirection)
+        switch (Side)
         {
             case BearingSide.Back:
                 return Vector3.back;
