@@ -57,15 +57,15 @@ public class ControllerRow : MonoBehaviour
         Rotations[index].text = this.rotationValues[index].ToString();
     }
 
-    public void Init(int Lpx, int[] rotations)
+    public void Init(int rowNumber, int[] rotations)
     {
         this.rotationValues = new int[rotations.Length];
         for (int i = 0; i < rotations.Length; i++)
         {
             this.rotationValues[i] = rotations[i];
         }
-        this.rowNumber = Lpx;
-        this.Number.text = Lpx.ToString();
+        this.rowNumber = rowNumber;
+        this.Number.text = rowNumber.ToString();
         Number.fontSize = Number.text.Length > 1 ? 50 : 72;
         for (int index = 0; index < this.rotationValues.Length; index++)
         {
