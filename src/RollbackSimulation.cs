@@ -576,10 +576,10 @@ public class RollbackSimulation<PC, CMD, WS> : SimulationBase
     {
       foreach (var clientCommand in TickSlots[timeIndex].Commands.Entries)
       {
-        PC prs = GetPlayer(clientCommand.Index);
-        if (prs != null)
+        PC player = GetPlayer(clientCommand.Index);
+        if (player != null)
         {
-          prs.SetCommands(clientCommand.Value);
+          player.SetCommands(clientCommand.Value);
         }
       }
     }
