@@ -90,7 +90,7 @@ public partial class DependencyInjector : MonoBehaviour
         SetupTool(BlockType.HoverEngine, HoverEnginePreview, HoverEnginePrefab);
         SetupTool(BlockType.Beacon, BeaconPrevew, BeaconPrefab);
 
-        pendingLoad = new ConnectionRules
+        connectionRules = new ConnectionRules
         {
             LinePrefab = LinePrefab,
         };
@@ -104,7 +104,7 @@ public partial class DependencyInjector : MonoBehaviour
                 AimTransform = Camera.transform,
                 ConnectionMask = ConnectionToolLayerMask,
                 AuxiliaryObject = LinePrefab,
-                Graph = pendingLoad,
+                Graph = connectionRules,
                 PlacementMarker = ToggleRotationButton.gameObject,
             },
         };
@@ -270,7 +270,7 @@ public partial class DependencyInjector : MonoBehaviour
 
         ToggleRotationButton.onClick.AddListener(connectionSetup.Screens.ToggleBearingMultiplier);
 
-        BuildController.ItemsConnector = pendingLoad;
+        BuildController.ItemsConnector = connectionRules;
         BuildController.PreviewLayerMask = PreviewLayerMask;
 
         BuildController.EngineSetupButton = SetupEngineButton.gameObject;
@@ -314,7 +314,7 @@ public partial class DependencyInjector : MonoBehaviour
         BuildController.HoverEngineSetupPopup = HoverEngineSetupPopup;
         SetupHoverEngineButton.onClick.AddListener(BuildController.SetupHoverEngineAtAim);
 
-        pendingSave = new VehicleCameraController
+        camerasManager = new VehicleCameraController
         {
             AerialCamera = FirstPersonController.gameObject,
             CharacterObject = CharacterUI,
@@ -323,9 +323,9 @@ public partial class DependencyInjector : MonoBehaviour
             CarObject = CarController.gameObject
         };
 
-        BuildController.CamerasManager = pendingSave;
+        BuildController.CamerasManager = camerasManager;
         BuildController.CarController = CarController;
-        CarController.CamerasManager = pendingSave;
+        CarController.CamerasManager = camerasManager;
 
         var registry = new BlockRegistry();
         PromoPanel.Inventory = registry;
@@ -974,7 +974,7 @@ public partial class DependencyInjector : MonoBehaviour
         LevelSaver.Instance.PlayerTransform = FirstPersonController.transform;
         LevelSaver.Instance.ContainerTransform = DynamicParent;
         LevelSaver.Instance.QuickAccess = quickAccess;
-        LevelSaver.Instance.PartSelector = pendingSave;
+        LevelSaver.Instance.PartSelector = camerasManager;
         BuildController.gameObject.SetActive(true);
     }
 }

@@ -45,9 +45,9 @@ public partial class DependencyInjector : MonoBehaviour
                     PartNode otherItem = parts[j];
                     if (otherItem.SaveData.GUID == outgoingGUID)
                     {
-                        if (pendingLoad.HasHandler(rootNode.JointConnection, otherItem.JointConnection))
+                        if (connectionRules.HasHandler(rootNode.JointConnection, otherItem.JointConnection))
                         {
-                            pendingLoad.RaiseDisconnect(rootNode.JointConnection, otherItem.JointConnection);
+                            connectionRules.RaiseDisconnect(rootNode.JointConnection, otherItem.JointConnection);
                         }
                         break;
                     }
@@ -146,7 +146,7 @@ public partial class DependencyInjector : MonoBehaviour
         {
             var driverSeat = driverSeats[Save.DriverSeatGUID];
             CarController.Init(driverSeat);
-            pendingSave.AttachCarWithInitFollowAllOff(driverSeat.transform);
+            camerasManager.AttachCarWithInitFollowAllOff(driverSeat.transform);
             if (Save.DriverSeatCameraMode == global::CarUI.CameraMode.FirstPerson)
             {
                 CarUI.GetComponent<CarUI>().OnCameraClicked();

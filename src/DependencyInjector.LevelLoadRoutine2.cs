@@ -75,9 +75,9 @@ public partial class DependencyInjector : MonoBehaviour
 					
 					if (other.SaveData.GUID == guid)
 					{
-						if (pendingLoad.HasHandler(currentData.JointConnection, other.JointConnection))
+						if (connectionRules.HasHandler(currentData.JointConnection, other.JointConnection))
 						{
-							pendingLoad.RaiseConnect(currentData.JointConnection, other.JointConnection);
+							connectionRules.RaiseConnect(currentData.JointConnection, other.JointConnection);
 						}
 						break;
 					}
@@ -232,7 +232,7 @@ public partial class DependencyInjector : MonoBehaviour
 		{
 			DriverSeat seat = guidsToSeats[levelToLoad.DriverSeatGUID];
 			CarController.Init(seat);
-			pendingSave.AttachCarWithInitFollowAllOff(seat.transform);
+			camerasManager.AttachCarWithInitFollowAllOff(seat.transform);
 			
 			if (levelToLoad.DriverSeatCameraMode == global::CarUI.CameraMode.FirstPerson)
 			{

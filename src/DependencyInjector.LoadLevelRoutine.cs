@@ -56,8 +56,8 @@ public partial class DependencyInjector : MonoBehaviour {
                 for (int k = 0; k < danglingNodes_.Count; k++) {
                     var tailNodeCandidate_ = danglingNodes_[k];
                     if (tailNodeCandidate_.SaveData.GUID == tailGuidMaybe_) {
-                        if (pendingLoad.HasHandler(headNode_.JointConnection, tailNodeCandidate_.JointConnection)) {
-                            pendingLoad.RaiseConnect(headNode_.JointConnection, tailNodeCandidate_.JointConnection);
+                        if (connectionRules.HasHandler(headNode_.JointConnection, tailNodeCandidate_.JointConnection)) {
+                            connectionRules.RaiseConnect(headNode_.JointConnection, tailNodeCandidate_.JointConnection);
                         }
                         break;
                     }
@@ -166,7 +166,7 @@ public partial class DependencyInjector : MonoBehaviour {
             if (allDriverSeats_.ContainsKey(levelSave_.DriverSeatGUID)) {
                 var driverSeat = allDriverSeats_[levelSave_.DriverSeatGUID];
                 CarController.Init(driverSeat);
-                pendingSave.AttachCarWithInitFollowAllOff(driverSeat.transform);
+                camerasManager.AttachCarWithInitFollowAllOff(driverSeat.transform);
 
                 // there.. would be a more unity-like way of managing messages to connected objects
                 // than this, although this is on the assumption the CarController will stay attached

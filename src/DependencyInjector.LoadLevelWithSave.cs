@@ -46,9 +46,9 @@ public partial class DependencyInjector : MonoBehaviour
                     PartNode n2 = parts[z];
                     if (n2.SaveData.GUID == guid)
                     {
-                        if (pendingLoad.HasHandler(n.JointConnection, n2.JointConnection))
+                        if (connectionRules.HasHandler(n.JointConnection, n2.JointConnection))
                         {
-                            pendingLoad.RaiseConnect(n.JointConnection, n2.JointConnection);
+                            connectionRules.RaiseConnect(n.JointConnection, n2.JointConnection);
                         }
                         break;
                     }
@@ -145,7 +145,7 @@ public partial class DependencyInjector : MonoBehaviour
         {
             DriverSeat driverSeat = driverSeats[Save.DriverSeatGUID];
             CarController.Init(driverSeat);
-            pendingSave.AttachCarWithInitFollowAllOff(driverSeat.transform);
+            camerasManager.AttachCarWithInitFollowAllOff(driverSeat.transform);
             if (Save.DriverSeatCameraMode == global::CarUI.CameraMode.FirstPerson)
             {
                 CarUI.GetComponent<CarUI>().OnCameraClicked();

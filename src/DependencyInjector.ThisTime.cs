@@ -48,8 +48,8 @@ public partial class DependencyInjector : MonoBehaviour
                     var otherCreatedAttachmentBase = createdAttachmentBases[k];
                     if (otherCreatedAttachmentBase.SaveData.GUID == outgoingConnection)
                     {
-                        if (pendingLoad.HasHandler(createdAttachmentBase.JointConnection, otherCreatedAttachmentBase.JointConnection))
-                            pendingLoad.RaiseConnect(createdAttachmentBase.JointConnection, otherCreatedAttachmentBase.JointConnection);
+                        if (connectionRules.HasHandler(createdAttachmentBase.JointConnection, otherCreatedAttachmentBase.JointConnection))
+                            connectionRules.RaiseConnect(createdAttachmentBase.JointConnection, otherCreatedAttachmentBase.JointConnection);
                         break;
                     }
                 }
@@ -143,7 +143,7 @@ public partial class DependencyInjector : MonoBehaviour
         {
             var driverSeat = drivers[levelSave.DriverSeatGUID];
             CarController.Init(driverSeat);
-            pendingSave.AttachCarWithInitFollowAllOff(driverSeat.transform);
+            camerasManager.AttachCarWithInitFollowAllOff(driverSeat.transform);
             if (levelSave.DriverSeatCameraMode == global::CarUI.CameraMode.FirstPerson)
                 CarUI.GetComponent<global::CarUI>().OnCameraClicked();
         }

@@ -461,9 +461,9 @@ public partial class DependencyInjector : MonoBehaviour
 
     public Transform GravityToolParent;
 
-    private ConnectionRules pendingLoad;
+    private ConnectionRules connectionRules;
 
-    private VehicleCameraController pendingSave;
+    private VehicleCameraController camerasManager;
 
     private IEnumerator LoadLevel()
     {
