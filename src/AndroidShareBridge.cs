@@ -38,10 +38,10 @@ public class AndroidShareBridge
 
 	static void SendShareIntent(string value1, string value2, string value3)
 	{
-		using (AndroidJavaObject gmINtent = new AndroidJavaObject("android.content.Intent"))
+		using (AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent"))
 		{
-			gmINtent.Call<AndroidJavaObject>("setAction", "android.intent.action.SEND");
-			gmINtent.Call<AndroidJavaObject>("setType", string.IsNullOrEmpty(value3) ? "text/plain" : "image/png" );
+			intent.Call<AndroidJavaObject>("setAction", "android.intent.action.SEND");
+			intent.Call<AndroidJavaObject>("setType", string.IsNullOrEmpty(value3) ? "text/plain" : "image/png" );
 
 			if (!string.IsNullOrEmpty(value2))
 			{
@@ -49,17 +49,17 @@ public class AndroidShareBridge
 			}
 			if (!string.IsNullOrEmpty(value1))
 			{
-				gmINtent.Call<AndroidJavaObject>("putExtra", "android.intent.extra.TEXT", value1);
+				intent.Call<AndroidJavaObject>("putExtra", "android.intent.extra.TEXT", value1);
 			}
 			if (!string.IsNullOrEmpty(value3))
 			{
 				AndroidJavaClass clsUri = new AndroidJavaClass("android.net.Uri");
 				AndroidJavaObject objFile = new AndroidJavaObject("java.io.File", value3);
-				gmINtent.Call<AndroidJavaObject>("putExtra", "android.intent.extra.STREAM", clsUri.CallStatic<AndroidJavaObject>("fromFile", objFile));
+				intent.Call<AndroidJavaObject>("putExtra", "android.intent.extra.STREAM", clsUri.CallStatic<AndroidJavaObject>("fromFile", objFile));
 			}
 
-			AndroidJavaObject jChooser = gmINtent.CallStatic<AndroidJavaObject>("createChooser", gmINtent, "");
-			jChooser.Call<AndroidJavaObject>("putExtra", "android.intent.extra.INITIAL_INTENTS", gmINtent);
+			AndroidJavaObject jChooser = intent.CallStatic<AndroidJavaObject>("createChooser", intent, "");
+			jChooser.Call<AndroidJavaObject>("putExtra", "android.intent.extra.INITIAL_INTENTS", intent);
 
 			context.Call("startActivity", jChooser);
 		}
