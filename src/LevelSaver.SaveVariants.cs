@@ -85,14 +85,14 @@ public partial class LevelSaver
                     }
                 case BlockType.PushButton:
                     {
-                        MultiblockSave und = AddMultiblockSave2(item2, rootSave);
+                        MultiblockSave multiblockSave = AddMultiblockSave2(item2, rootSave);
                         PushButton pushButton = item2.GetComponent<PushButton>();
-                        und.PushButton = new PushButtonSave
+                        multiblockSave.PushButton = new PushButtonSave
                         {
                             IsOn = pushButton.IsOn,
                             Index = pushButton.Index
                         };
-                        SaveMultiblockConnections(item2, und);
+                        SaveMultiblockConnections(item2, multiblockSave);
                         break;
                     }
                 case BlockType.Thruster:
@@ -110,27 +110,27 @@ public partial class LevelSaver
                     }
                 case BlockType.Switch:
                     {
-                        MultiblockSave und = AddMultiblockSave(item2, rootSave);
+                        MultiblockSave multiblockSave = AddMultiblockSave(item2, rootSave);
                         Switcher switcher = item2.GetComponent<Switcher>();
-                        und.Switch = new SwitchSave
+                        multiblockSave.Switch = new SwitchSave
                         {
                             IsOn = switcher.IsOn,
                             Index = switcher.Index
                         };
-                        SaveMultiblockConnections(item2, und);
+                        SaveMultiblockConnections(item2, multiblockSave);
                         break;
                     }
                 case BlockType.Sensor:
                     {
-                        MultiblockSave und = CreateMultiblockSave2(item2, rootSave);
+                        MultiblockSave multiblockSave = CreateMultiblockSave2(item2, rootSave);
                         Sensor sensor = item2.GetComponent<Sensor>();
-                        und.Sensor = new SensorSave
+                        multiblockSave.Sensor = new SensorSave
                         {
                             SwitchMode = sensor.SwitchMode,
                             RayLength = sensor.RayLength,
                             IsOn = sensor.IsOn
                         };
-                        SaveConnection(item2, und);
+                        SaveConnection(item2, multiblockSave);
                         break;
                     }
                 case BlockType.DriverSeat:
@@ -221,40 +221,40 @@ public partial class LevelSaver
                     }
                 case BlockType.HoverEngine:
                     {
-                        MultiblockSave und = AddMultiblockSave2(item2, rootSave);
-                        und.Colors.Add(item2.PaintableRenderers[1].material.GetColor("OnPurchaseSuccess"));
+                        MultiblockSave multiblockSave = AddMultiblockSave2(item2, rootSave);
+                        multiblockSave.Colors.Add(item2.PaintableRenderers[1].material.GetColor("OnPurchaseSuccess"));
                         if (Graphics.activeTier == UnityEngine.Rendering.GraphicsTier.Tier1)
                         {
-                            und.Colors.Add(item2.PaintableRenderers[3].material.GetColor("ReadString() too long: "));
+                            multiblockSave.Colors.Add(item2.PaintableRenderers[3].material.GetColor("ReadString() too long: "));
                         }
                         else
                         {
-                            und.Colors.Add(item2.PaintableRenderers[1].material.GetColor("nickname"));
+                            multiblockSave.Colors.Add(item2.PaintableRenderers[1].material.GetColor("nickname"));
                         }
                         break;
                     }
                 case BlockType.Lamp:
                     {
-                        MultiblockSave und = AddBasicMultiblockSave(item2, rootSave);
+                        MultiblockSave multiblockSave = AddBasicMultiblockSave(item2, rootSave);
                         for (int i = 0; i < 4; i++)
                         {
-                            und.Colors.Add(item2.PaintableRenderers[i].material.GetColor("flashlights"));
+                            multiblockSave.Colors.Add(item2.PaintableRenderers[i].material.GetColor("flashlights"));
                         }
-                        WriteConnections(item2, und);
+                        WriteConnections(item2, multiblockSave);
                         break;
                     }
                 case BlockType.SpeechBlock:
                     {
-                        MultiblockSave und = AddMultiblockSave(item2, rootSave);
-                        und.Colors.Add(item2.PaintableRenderers[0].material.GetColor("BUTTON"));
+                        MultiblockSave multiblockSave = AddMultiblockSave(item2, rootSave);
+                        multiblockSave.Colors.Add(item2.PaintableRenderers[0].material.GetColor("BUTTON"));
                         SpeechBlock component4 = item2.GetComponent<SpeechBlock>();
-                        und.SpeechBlock = new SpeechBlockSave
+                        multiblockSave.SpeechBlock = new SpeechBlockSave
                         {
                             Text = component4.Text,
                             BaseFrequency = component4.BaseFrequency,
                             Voice = component4.Voice
                         };
-                        SaveMultiblockConnections(item2, und);
+                        SaveMultiblockConnections(item2, multiblockSave);
                         break;
                     }
                 case BlockType.Turret:
@@ -272,26 +272,26 @@ public partial class LevelSaver
                 case BlockType.NandGate:
                 case BlockType.NorGate:
                     {
-                        MultiblockSave und = CreateMultiblockSave(item2, rootSave);
+                        MultiblockSave multiblockSave = CreateMultiblockSave(item2, rootSave);
                         Logic logic = item2.GetComponent<Logic>();
-                        und.Logic = new LogicSave
+                        multiblockSave.Logic = new LogicSave
                         {
                             IsOn = logic.Output
                         };
-                        WriteConnectionData(item2, und);
+                        WriteConnectionData(item2, multiblockSave);
                         break;
                     }
                 case BlockType.Timer:
                     {
-                        MultiblockSave und = AddMultiblockSave(item2, rootSave);
+                        MultiblockSave multiblockSave = AddMultiblockSave(item2, rootSave);
                         Timer timer = item2.GetComponent<Timer>();
-                        und.Timer = new TimerSave
+                        multiblockSave.Timer = new TimerSave
                         {
                             IsOn = timer.SignalState,
                             Buffer = timer.Buffer,
                             BufferSize = timer.BufferSize
                         };
-                        WriteConnectionData(item2, und);
+                        WriteConnectionData(item2, multiblockSave);
                         break;
                     }
                 case BlockType.FlashLights:
@@ -317,9 +317,9 @@ public partial class LevelSaver
                 case BlockType.ModBlock:
                 case BlockType.ModBlockLarge:
                     {
-                        MultiblockSave und = CreateMultiblockSave2(item2, rootSave);
+                        MultiblockSave multiblockSave = CreateMultiblockSave2(item2, rootSave);
                         SimpleModBlock component4 = item2.GetComponent<SimpleModBlock>();
-                        und.SimpleModBlock = new SimpleModBlockSave
+                        multiblockSave.SimpleModBlock = new SimpleModBlockSave
                         {
                             modname = component4.ModName,
                             uuid = component4.UUID
@@ -335,9 +335,9 @@ public partial class LevelSaver
                     }
                 case BlockType.SecurityCamera:
                     {
-                        MultiblockSave und = CreateMultiblockSave2(item2, rootSave);
+                        MultiblockSave multiblockSave = CreateMultiblockSave2(item2, rootSave);
                         SecurityCamera component5 = item2.GetComponent<SecurityCamera>();
-                        WriteConnectionData(item2, und);
+                        WriteConnectionData(item2, multiblockSave);
                         break;
                     }
                 case BlockType.Sign:
@@ -354,15 +354,15 @@ public partial class LevelSaver
                     }
                 case BlockType.HoverBlock:
                     {
-                        MultiblockSave und = AddMultiblockSave2(item2, rootSave);
+                        MultiblockSave multiblockSave = AddMultiblockSave2(item2, rootSave);
                         HoverEngine component6 = item2.GetComponent<HoverEngine>();
-                        und.HoverEngine = new HoverEngineSave
+                        multiblockSave.HoverEngine = new HoverEngineSave
                         {
                             Height = component6.HoverLevel,
                             IsOn = component6.IsHoverActive
                         };
-                        und.Colors.Add(item2.PaintableRenderers[1].material.GetColor("825e03b6-7c87-4d81-a989-2a89c9de4e59"));
-                        SaveConnection2(item2, und);
+                        multiblockSave.Colors.Add(item2.PaintableRenderers[1].material.GetColor("825e03b6-7c87-4d81-a989-2a89c9de4e59"));
+                        SaveConnection2(item2, multiblockSave);
                         break;
                     }
                 case BlockType.Bearing:
@@ -402,8 +402,8 @@ public partial class LevelSaver
         levelSave.InDriverSeat = PartSelector.currentMode == global::VehicleCameraController.ViewMode.Car;
         if (levelSave.InDriverSeat)
         {
-            Transform start = PartSelector.currentTarget;
-            MultiBlock component = start.GetComponent<MultiBlock>();
+            Transform currentTarget = PartSelector.currentTarget;
+            MultiBlock component = currentTarget.GetComponent<MultiBlock>();
             levelSave.DriverSeatGUID = component.GUID.ToString();
             levelSave.DriverSeatCameraMode = PartSelector.CarUIObject.GetComponent<CarUI>().CurrentCameraMode;
         }
@@ -457,12 +457,12 @@ public partial class LevelSaver
         RootSave rootSave = new RootSave();
         rootSave.GUID = root.GUID.ToString();
         rootSave.Multiblocks = new List<MultiblockSave>();
-        Root.PointBlockDictionary plkdblocks = root.GetMatrix();
+        Root.PointBlockDictionary matrix = root.GetMatrix();
         List<MultiBlock> list = new List<MultiBlock>();
 
-        foreach (Point item in plkdblocks.Keys)
+        foreach (Point item in matrix.Keys)
         {
-            Block block = plkdblocks[item];
+            Block block = matrix[item];
             if (block.MultiBlock && !list.Contains(block.MultiBlock))
             {
                 list.Add(block.MultiBlock);
@@ -533,27 +533,27 @@ public partial class LevelSaver
                     }
                 case BlockType.Thruster:
                     {
-                        MultiblockSave und = AddMultiblockSave3(item2, rootSave);
+                        MultiblockSave multiblockSave = AddMultiblockSave3(item2, rootSave);
                         JetEngine jet = item2.GetComponent<JetEngine>();
-                        und.Thruster = new ThrusterSave
+                        multiblockSave.Thruster = new ThrusterSave
                         {
                             MaxForce = jet.Throttle,
                             IsOn = jet.IsEngineOn,
                             IsInputConnected = jet.IsDriverSeatConnected
                         };
-                        SaveConnection2(item2, und);
+                        SaveConnection2(item2, multiblockSave);
                         break;
                     }
                 case BlockType.Switch:
                     {
-                        MultiblockSave und = CreateMultiblockSave(item2, rootSave);
+                        MultiblockSave multiblockSave = CreateMultiblockSave(item2, rootSave);
                         Switcher switcher = item2.GetComponent<Switcher>();
-                        und.Switch = new SwitchSave
+                        multiblockSave.Switch = new SwitchSave
                         {
                             IsOn = switcher.IsOn,
                             Index = switcher.Index
                         };
-                        SaveMultiblockConnections(item2, und);
+                        SaveMultiblockConnections(item2, multiblockSave);
                         break;
                     }
                 case BlockType.Sensor:
@@ -571,38 +571,38 @@ public partial class LevelSaver
                     }
                 case BlockType.DriverSeat:
                     {
-                        MultiblockSave und = AddMultiblockSave3(item2, rootSave);
+                        MultiblockSave multiblockSave = AddMultiblockSave3(item2, rootSave);
                         DriverSeat driverSeat = item2.GetComponent<DriverSeat>();
-                        und.DriverSeat = new DriverSeatSave
+                        multiblockSave.DriverSeat = new DriverSeatSave
                         {
                             WheelRotation = driverSeat.WheelRotation,
                         };
                         foreach (Renderer paintableRenderer in item2.PaintableRenderers)
                         {
                             Color color = paintableRenderer.material.GetColor("ON");
-                            und.Colors.Add(color);
+                            multiblockSave.Colors.Add(color);
                         }
-                        WriteConnectionState(item2, und);
+                        WriteConnectionState(item2, multiblockSave);
                         break;
                     }
                 case BlockType.Engine:
                     {
-                        MultiblockSave und = CreateMultiblockSave(item2, rootSave);
+                        MultiblockSave multiblockSave = CreateMultiblockSave(item2, rootSave);
                         Engine engine = item2.GetComponent<Engine>();
-                        und.Engine = new EngineSave
+                        multiblockSave.Engine = new EngineSave
                         {
                             CurrentSpeed = engine.CurrentSpeed,
                             MaxSpeed = engine.BaseSpeed,
                             IsInputConnected = engine.IsDriverSeatConnected
                         };
-                        WriteConnectionInfo(item2, und);
+                        WriteConnectionInfo(item2, multiblockSave);
                         break;
                     }
                 case BlockType.Ladder:
                     {
-                        MultiblockSave und = CreateMultiblockSave(item2, rootSave);
+                        MultiblockSave multiblockSave = CreateMultiblockSave(item2, rootSave);
                         Controller controller = item2.GetComponentInChildren<Controller>();
-                        und.Controller = new ControllerSave
+                        multiblockSave.Controller = new ControllerSave
                         {
                             CurrentPosition = controller.CurrentPosition,
                             IsInputConnected = controller.IsInputConnected,
@@ -611,10 +611,10 @@ public partial class LevelSaver
                             Speed = controller.Speed,
                             Bearings = new List<BearingInfoSave>()
                         };
-                        SaveConnection2(item2, und);
+                        SaveConnection2(item2, multiblockSave);
                         foreach (Controller.BearingEntry bearingEntry in controller.Bearings)
                         {
-                            und.Controller.Bearings.Add(new BearingInfoSave
+                            multiblockSave.Controller.Bearings.Add(new BearingInfoSave
                             {
                                 connectionGUID = bearingEntry.Label,
                                 Tasks = (int[])bearingEntry.Values.Clone()
@@ -625,11 +625,11 @@ public partial class LevelSaver
                 case BlockType.Cannon:
                 case BlockType.WheelMilitary:
                     {
-                        MultiblockSave und = AddMultiblockSave(item2, rootSave);
+                        MultiblockSave multiblockSave = AddMultiblockSave(item2, rootSave);
                         foreach (Renderer paintableRenderer2 in item2.PaintableRenderers)
                         {
                             Color color2 = paintableRenderer2.material.GetColor("Boredom you are demonstrating with that sentence.");
-                            und.Colors.Add(color2);
+                            multiblockSave.Colors.Add(color2);
                         }
                         break;
                     }
@@ -653,47 +653,47 @@ public partial class LevelSaver
                     }
                 case BlockType.RailsLine:
                     {
-                        MultiblockSave und = AddMultiblockSave(item2, rootSave);
-                        und.Colors.Add(item2.PaintableRenderers[0].material.GetColor("CameraDragLayer"));
+                        MultiblockSave multiblockSave = AddMultiblockSave(item2, rootSave);
+                        multiblockSave.Colors.Add(item2.PaintableRenderers[0].material.GetColor("CameraDragLayer"));
                         if (Graphics.activeTier == UnityEngine.Rendering.GraphicsTier.Tier1)
                         {
-                            und.Colors.Add(item2.PaintableRenderers[5].material.GetColor("https://profile.example/asample"));
+                            multiblockSave.Colors.Add(item2.PaintableRenderers[5].material.GetColor("https://profile.example/asample"));
                         }
                         else
                         {
-                            und.Colors.Add(item2.PaintableRenderers[1].material.GetColor("OnLuaConsoleMessage"));
+                            multiblockSave.Colors.Add(item2.PaintableRenderers[1].material.GetColor("OnLuaConsoleMessage"));
                         }
                         break;
                     }
                 case BlockType.PaintYellowishGreen:
                     {
-                        MultiblockSave und = AddBasicMultiblockSave(item2, rootSave);
+                        MultiblockSave multiblockSave = AddBasicMultiblockSave(item2, rootSave);
                         for (int i = 0; i < 8; i++)
                         {
-                            und.Colors.Add(item2.PaintableRenderers[i].material.GetColor("\" property"));
+                            multiblockSave.Colors.Add(item2.PaintableRenderers[i].material.GetColor("\" property"));
                         }
-                        WriteGlassConnections(item2, und);
+                        WriteGlassConnections(item2, multiblockSave);
                         break;
                     }
                 case BlockType.PaintDarkStoneGray:
                     {
-                        MultiblockSave und = AddBasicMultiblockSave(item2, rootSave);
-                        und.Colors.Add(item2.PaintableRenderers[0].material.GetColor("quality"));
+                        MultiblockSave multiblockSave = AddBasicMultiblockSave(item2, rootSave);
+                        multiblockSave.Colors.Add(item2.PaintableRenderers[0].material.GetColor("quality"));
                         SpeechBlock component4 = item2.GetComponent<SpeechBlock>();
-                        und.SpeechBlock = new SpeechBlockSave
+                        multiblockSave.SpeechBlock = new SpeechBlockSave
                         {
                             Text = component4.Text,
                             BaseFrequency = component4.BaseFrequency,
                             Voice = component4.Voice
                         };
-                        SaveMultiblockConnections(item2, und);
+                        SaveMultiblockConnections(item2, multiblockSave);
                         break;
                     }
                 case BlockType.CornerSloper:
                 case BlockType.SciFiCab:
                     {
-                        MultiblockSave und = CreateMultiblockSave2(item2, rootSave);
-                        SaveConnection(item2, und);
+                        MultiblockSave multiblockSave = CreateMultiblockSave2(item2, rootSave);
+                        SaveConnection(item2, multiblockSave);
                         break;
                     }
                 case BlockType.Edge:
@@ -703,37 +703,37 @@ public partial class LevelSaver
                 case BlockType.InnerRound:
                 case BlockType.InnerSlope:
                     {
-                        MultiblockSave und = AddMultiblockSave3(item2, rootSave);
+                        MultiblockSave multiblockSave = AddMultiblockSave3(item2, rootSave);
                         Logic logic = item2.GetComponent<Logic>();
-                        und.Logic = new LogicSave
+                        multiblockSave.Logic = new LogicSave
                         {
                             IsOn = logic.Output
                         };
-                        WriteConnectionData(item2, und);
+                        WriteConnectionData(item2, multiblockSave);
                         break;
                     }
                 case BlockType.PaintWhite:
                     {
-                        MultiblockSave und = CreateMultiblockSave(item2, rootSave);
+                        MultiblockSave multiblockSave = CreateMultiblockSave(item2, rootSave);
                         Timer timer = item2.GetComponent<Timer>();
-                        und.Timer = new TimerSave
+                        multiblockSave.Timer = new TimerSave
                         {
                             IsOn = timer.SignalState,
                             Buffer = timer.Buffer,
                             BufferSize = timer.BufferSize
                         };
-                        WriteConnectionData(item2, und);
+                        WriteConnectionData(item2, multiblockSave);
                         break;
                     }
                 case BlockType.Cube:
                     {
-                        MultiblockSave und = CreateMultiblockSave2(item2, rootSave);
+                        MultiblockSave multiblockSave = CreateMultiblockSave2(item2, rootSave);
                         FlashLights component3 = item2.GetComponent<FlashLights>();
-                        und.FlashLights = new FlashLightsSave
+                        multiblockSave.FlashLights = new FlashLightsSave
                         {
                             Color = component3.BeamColor
                         };
-                        SaveMultiblockConnections(item2, und);
+                        SaveMultiblockConnections(item2, multiblockSave);
                         break;
                     }
                 case BlockType.PaintLightPurple:
@@ -741,16 +741,16 @@ public partial class LevelSaver
                 case BlockType.Controller:
                 case BlockType.GlassBlock:
                     {
-                        MultiblockSave und = CreateMultiblockSave2(item2, rootSave);
-                        und.Colors.Add(item2.PaintableRenderers[1].material.GetColor("https://profile.example/asample"));
+                        MultiblockSave multiblockSave = CreateMultiblockSave2(item2, rootSave);
+                        multiblockSave.Colors.Add(item2.PaintableRenderers[1].material.GetColor("https://profile.example/asample"));
                         break;
                     }
                 case BlockType.PaintBrightBlue:
                 case BlockType.PaintDarkAzure:
                     {
-                        MultiblockSave und = AddMultiblockSave2(item2, rootSave);
+                        MultiblockSave multiblockSave = AddMultiblockSave2(item2, rootSave);
                         SimpleModBlock component4 = item2.GetComponent<SimpleModBlock>();
-                        und.SimpleModBlock = new SimpleModBlockSave
+                        multiblockSave.SimpleModBlock = new SimpleModBlockSave
                         {
                             modname = component4.ModName,
                             uuid = component4.UUID
@@ -759,23 +759,23 @@ public partial class LevelSaver
                     }
                 case BlockType.PaintReddishBrown:
                     {
-                        MultiblockSave und = AddMultiblockSave2(item2, rootSave);
+                        MultiblockSave multiblockSave = AddMultiblockSave2(item2, rootSave);
                         ScreenTexture component2 = item2.GetComponent<ScreenTexture>();
-                        SaveConnection(item2, und);
+                        SaveConnection(item2, multiblockSave);
                         break;
                     }
                 case BlockType.PaintBrickYellow:
                     {
-                        MultiblockSave und = AddMultiblockSave(item2, rootSave);
+                        MultiblockSave multiblockSave = AddMultiblockSave(item2, rootSave);
                         SecurityCamera component5 = item2.GetComponent<SecurityCamera>();
-                        SaveConnection(item2, und);
+                        SaveConnection(item2, multiblockSave);
                         break;
                     }
                 case BlockType.PaintBlack:
                     {
-                        MultiblockSave und = CreateMultiblockSave2(item2, rootSave);
+                        MultiblockSave multiblockSave = CreateMultiblockSave2(item2, rootSave);
                         Sign component = item2.GetComponent<Sign>();
-                        und.Sign = new SignSave
+                        multiblockSave.Sign = new SignSave
                         {
                             Text = component.Text,
                             BackColor = component.BackgroundColor,
@@ -785,15 +785,15 @@ public partial class LevelSaver
                     }
                 case BlockType.WheelPlane:
                     {
-                        MultiblockSave und = CreateMultiblockSave(item2, rootSave);
+                        MultiblockSave multiblockSave = CreateMultiblockSave(item2, rootSave);
                         HoverEngine component6 = item2.GetComponent<HoverEngine>();
-                        und.HoverEngine = new HoverEngineSave
+                        multiblockSave.HoverEngine = new HoverEngineSave
                         {
                             Height = component6.HoverLevel,
                             IsOn = component6.IsHoverActive
                         };
-                        und.Colors.Add(item2.PaintableRenderers[1].material.GetColor("CIEMMHDAPOI"));
-                        WriteConnectionState(item2, und);
+                        multiblockSave.Colors.Add(item2.PaintableRenderers[1].material.GetColor("CIEMMHDAPOI"));
+                        WriteConnectionState(item2, multiblockSave);
                         break;
                     }
                 case BlockType.AntiPyramid:
