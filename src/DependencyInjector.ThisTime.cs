@@ -9,7 +9,7 @@ public partial class DependencyInjector : MonoBehaviour
     {
         List<PartNode> createdAttachmentBases = new List<PartNode>();
         List<JointLink2> createdAttachments = new List<JointLink2>();
-        List<ArticulatedPart> createdMotorGearboxes = new List<ArticulatedPart>();
+        List<ArticulatedPart> bearings = new List<ArticulatedPart>();
         List<Rigidbody> roots = new List<Rigidbody>();
         Dictionary<string, DriverSeat> drivers = new Dictionary<string, DriverSeat>();
         HashSet<BlockMeshController> connected = new HashSet<BlockMeshController>();
@@ -22,7 +22,7 @@ public partial class DependencyInjector : MonoBehaviour
         QuickAccessPanel.Init();
         QuickAccessInventoryPanel.Init();
         Root groundRoot = LevelSaver.GetInstance().MainRoot;
-        BuildMultiblocks(groundRoot, levelSave.GroundRoot, createdAttachmentBases, createdAttachments, createdMotorGearboxes, drivers);
+        BuildMultiblocks(groundRoot, levelSave.GroundRoot, createdAttachmentBases, createdAttachments, bearings, drivers);
         foreach (var rootSave in levelSave.DynamicRoots)
         {
             GameObject go = new GameObject("setType");
@@ -34,7 +34,7 @@ public partial class DependencyInjector : MonoBehaviour
             Transform replacementRootTransform = go.transform;
             replacementRootTransform.localPosition = rootSave.Position;
             replacementRootTransform.localRotation = rootSave.Rotation;
-            BuildMultiblocks(replacementRootFromSave, rootSave, createdAttachmentBases, createdAttachments, createdMotorGearboxes, drivers);
+            BuildMultiblocks(replacementRootFromSave, rootSave, createdAttachmentBases, createdAttachments, bearings, drivers);
             rigidbody.mass = rootSave.Mass;
         }
         for (int i = 0; i < createdAttachmentBases.Count; i++)
@@ -130,14 +130,14 @@ public partial class DependencyInjector : MonoBehaviour
             rb.detectCollisions = true;
         }
         groundRoot.transform.GetChild(0).gameObject.SetActive(true);
-        foreach (var createMotorGearbox in createdMotorGearboxes)
+        foreach (var bearing in bearings)
         {
-            AttachJointByGuid(BearingSide.Back, createMotorGearbox.BearingData.BackJointGUID, createMotorGearbox.BlockHolder, constructedJoints);
-            AttachJointByGuid(BearingSide.Forward, createMotorGearbox.BearingData.ForwardJointGUID, createMotorGearbox.BlockHolder, constructedJoints);
-            AttachJointByGuid(BearingSide.Up, createMotorGearbox.BearingData.UpJointGUID, createMotorGearbox.BlockHolder, constructedJoints);
-            AttachJointByGuid(BearingSide.Bottom, createMotorGearbox.BearingData.DownJointGUID, createMotorGearbox.BlockHolder, constructedJoints);
-            AttachJointByGuid(BearingSide.Left, createMotorGearbox.BearingData.LeftJointGUID, createMotorGearbox.BlockHolder, constructedJoints);
-            AttachJointByGuid(BearingSide.Right, createMotorGearbox.BearingData.RightJointGUID, createMotorGearbox.BlockHolder, constructedJoints);
+            AttachJointByGuid(BearingSide.Back, bearing.BearingData.BackJointGUID, bearing.BlockHolder, constructedJoints);
+            AttachJointByGuid(BearingSide.Forward, bearing.BearingData.ForwardJointGUID, bearing.BlockHolder, constructedJoints);
+            AttachJointByGuid(BearingSide.Up, bearing.BearingData.UpJointGUID, bearing.BlockHolder, constructedJoints);
+            AttachJointByGuid(BearingSide.Bottom, bearing.BearingData.DownJointGUID, bearing.BlockHolder, constructedJoints);
+            AttachJointByGuid(BearingSide.Left, bearing.BearingData.LeftJointGUID, bearing.BlockHolder, constructedJoints);
+            AttachJointByGuid(BearingSide.Right, bearing.BearingData.RightJointGUID, bearing.BlockHolder, constructedJoints);
         }
         if (levelSave.InDriverSeat && drivers.ContainsKey(levelSave.DriverSeatGUID))
         {
