@@ -14,7 +14,7 @@ public partial class DependencyInjector : MonoBehaviour {
 
         List<PartNode> danglingNodes_ = new List<PartNode>();
         List<JointLink2> allJointNodes_ = new List<JointLink2>();
-        List<ArticulatedPart> allCutPlanePanels = new List<ArticulatedPart>();
+        List<ArticulatedPart> allBearings = new List<ArticulatedPart>();
         List<Rigidbody> containerParts = new List<Rigidbody>();
         Dictionary<string, DriverSeat> allDriverSeats_ = new Dictionary<string, DriverSeat>();
         HashSet<BlockMeshController> regeneratedNodes_ = new HashSet<BlockMeshController>();
@@ -29,23 +29,23 @@ public partial class DependencyInjector : MonoBehaviour {
         QuickAccessPanel.Init();
         QuickAccessInventoryPanel.Init();
 
-        var groundNodeScene_ = LevelSaver.Instance.MainRoot;
+        var groundRoot_ = LevelSaver.Instance.MainRoot;
         // regenerate the ground mesh - at the moment, there's probably only one node representing
         // the ground, but in the future well probably have multiple and id just let the code manage that
-        BuildMultiblocks(groundNodeScene_, levelSave_.GroundRoot, danglingNodes_, allJointNodes_, allCutPlanePanels, allDriverSeats_);
+        BuildMultiblocks(groundRoot_, levelSave_.GroundRoot, danglingNodes_, allJointNodes_, allBearings, allDriverSeats_);
 
         foreach (var root in levelSave_.DynamicRoots) {
             var obj_ = new GameObject("object");
             var root_ = obj_.AddComponent<Root>();
-            var enableRigidBody = obj_.AddComponent<Rigidbody>();
-            containerParts.Add(enableRigidBody);
-            enableRigidBody.isKinematic = true; // stop it from falling through the ground before the code runs
-            enableRigidBody.detectCollisions = false; // trigger/custom collision code - only needed when it becomes an actual spawned replica
-            var enableTransform = obj_.transform;
-            enableTransform.localPosition = root.Position;
-            enableTransform.localRotation = root.Rotation;
-            BuildMultiblocks(root_, root, danglingNodes_, allJointNodes_, allCutPlanePanels, allDriverSeats_);
-            enableRigidBody.mass = root.Mass;
+            var rigidbody = obj_.AddComponent<Rigidbody>();
+            containerParts.Add(rigidbody);
+            rigidbody.isKinematic = true; // stop it from falling through the ground before the code runs
+            rigidbody.detectCollisions = false; // trigger/custom collision code - only needed when it becomes an actual spawned replica
+            var rootTransform = obj_.transform;
+            rootTransform.localPosition = root.Position;
+            rootTransform.localRotation = root.Rotation;
+            BuildMultiblocks(root_, root, danglingNodes_, allJointNodes_, allBearings, allDriverSeats_);
+            rigidbody.mass = root.Mass;
         }
 
         // reset head and tails to free joints
@@ -67,12 +67,12 @@ public partial class DependencyInjector : MonoBehaviour {
 
         // we need to do a pass over the hinges to find the anchor points that are computed every frame
         // and regenerate them here. no way of saving them currently
-        foreach (var hingeNodePanel_ in danglingNodes_) {
-            ApplyPendingConnection(hingeNodePanel_);
+        foreach (var hingeNode_ in danglingNodes_) {
+            ApplyPendingConnection(hingeNode_);
         }
 
-        foreach (var hingeNodePanel_ in danglingNodes_) {
-            ApplyPendingConnection(hingeNodePanel_);
+        foreach (var hingeNode_ in danglingNodes_) {
+            ApplyPendingConnection(hingeNode_);
         }
 
         // a list of all the groundedJoint for one-time use code
@@ -109,8 +109,8 @@ public partial class DependencyInjector : MonoBehaviour {
                     head.RootPart.gameObject.transform.position = connectedBody_.transform.TransformPoint(headNode_.InitialPosition);
                     head.RootPart.gameObject.transform.rotation = connectedBody_.transform.rotation * headNode_.InitialRotation;
                 } else {
-                    head.RootPart.gameObject.transform.localPosition = groundNodeScene_.transform.TransformPoint(headNode_.InitialPosition);
-                    head.RootPart.gameObject.transform.localRotation = groundNodeScene_.transform.rotation * headNode_.InitialRotation;
+                    head.RootPart.gameObject.transform.localPosition = groundRoot_.transform.TransformPoint(headNode_.InitialPosition);
+                    head.RootPart.gameObject.transform.localRotation = groundRoot_.transform.rotation * headNode_.InitialRotation;
                 }
 
                 ConfigurableJoint groundedJoint = head.RootPart.gameObject.AddComponent<ConfigurableJoint>();
@@ -150,15 +150,15 @@ public partial class DependencyInjector : MonoBehaviour {
             head.detectCollisions = true; // exp
         }
 
-        groundNodeScene_.transform.GetChild(0).gameObject.SetActive(true);
+        groundRoot_.transform.GetChild(0).gameObject.SetActive(true);
 
-        foreach (var cutPanel in allCutPlanePanels) {
-            AttachJointByGuid(BearingSide.Back, cutPanel.BearingData.BackJointGUID, cutPanel.BlockHolder, allGroundJoints);
-            AttachJointByGuid(BearingSide.Forward, cutPanel.BearingData.ForwardJointGUID, cutPanel.BlockHolder, allGroundJoints);
-            AttachJointByGuid(BearingSide.Up, cutPanel.BearingData.UpJointGUID, cutPanel.BlockHolder, allGroundJoints);
-            AttachJointByGuid(BearingSide.Bottom, cutPanel.BearingData.DownJointGUID, cutPanel.BlockHolder, allGroundJoints);
-            AttachJointByGuid(BearingSide.Left, cutPanel.BearingData.LeftJointGUID, cutPanel.BlockHolder, allGroundJoints);
-            AttachJointByGuid(BearingSide.Right, cutPanel.BearingData.RightJointGUID, cutPanel.BlockHolder, allGroundJoints);
+        foreach (var bearing in allBearings) {
+            AttachJointByGuid(BearingSide.Back, bearing.BearingData.BackJointGUID, bearing.BlockHolder, allGroundJoints);
+            AttachJointByGuid(BearingSide.Forward, bearing.BearingData.ForwardJointGUID, bearing.BlockHolder, allGroundJoints);
+            AttachJointByGuid(BearingSide.Up, bearing.BearingData.UpJointGUID, bearing.BlockHolder, allGroundJoints);
+            AttachJointByGuid(BearingSide.Bottom, bearing.BearingData.DownJointGUID, bearing.BlockHolder, allGroundJoints);
+            AttachJointByGuid(BearingSide.Left, bearing.BearingData.LeftJointGUID, bearing.BlockHolder, allGroundJoints);
+            AttachJointByGuid(BearingSide.Right, bearing.BearingData.RightJointGUID, bearing.BlockHolder, allGroundJoints);
         }
 
         // re-place driver seat
