@@ -132,14 +132,14 @@ public partial class DependencyInjector : MonoBehaviour
             rb.detectCollisions = true;
         }
         groundRoot.transform.GetChild(0).gameObject.SetActive(true);
-        foreach (ArticulatedPart chainBlockSave in blocks)
+        foreach (ArticulatedPart bearing in blocks)
         {
-            AttachJointByGuid(BearingSide.Back, chainBlockSave.BearingData.BackJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
-            AttachJointByGuid(BearingSide.Forward, chainBlockSave.BearingData.ForwardJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
-            AttachJointByGuid(BearingSide.Up, chainBlockSave.BearingData.UpJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
-            AttachJointByGuid(BearingSide.Bottom, chainBlockSave.BearingData.DownJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
-            AttachJointByGuid(BearingSide.Left, chainBlockSave.BearingData.LeftJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
-            AttachJointByGuid(BearingSide.Right, chainBlockSave.BearingData.RightJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Back, bearing.BearingData.BackJointGUID, bearing.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Forward, bearing.BearingData.ForwardJointGUID, bearing.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Up, bearing.BearingData.UpJointGUID, bearing.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Bottom, bearing.BearingData.DownJointGUID, bearing.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Left, bearing.BearingData.LeftJointGUID, bearing.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Right, bearing.BearingData.RightJointGUID, bearing.BlockHolder, CreatedJoints);
         }
         if (Save.InDriverSeat && driverSeats.ContainsKey(Save.DriverSeatGUID))
         {
