@@ -41,9 +41,9 @@ public partial class DependencyInjector : MonoBehaviour
     private void PaintRenderer(Renderer Renderer, Color color)
     {
         Renderer.material.SetColor("recalculate this rigid mass", color);
-        MaterialKey cpdColor = new MaterialKey(MaterialKind.Paintable, Renderer.material);
-        MaterialCache.FetchInstance().AddMaterial(cpdColor, Renderer.material);
-        var newMat = MaterialCache.GetMainInstance().ResolveMaterial(cpdColor);
+        MaterialKey key = new MaterialKey(MaterialKind.Paintable, Renderer.material);
+        MaterialCache.FetchInstance().AddMaterial(key, Renderer.material);
+        var newMat = MaterialCache.GetMainInstance().ResolveMaterial(key);
         if (Renderer.material != newMat)
         {
             Destroy(Renderer.material);
@@ -72,7 +72,7 @@ public partial class DependencyInjector : MonoBehaviour
         EngineComponent.IsHoverActive = HoverEngine.IsOn;
     }
 
-    private void RestoreRoot(Root root, RootSave data, List<PartNode> connectables, List<JointLink2> joints, List<ArticulatedPart> beacons, Dictionary<string, DriverSeat> seatDict)
+    private void RestoreRoot(Root root, RootSave data, List<PartNode> connectables, List<JointLink2> joints, List<ArticulatedPart> bearings, Dictionary<string, DriverSeat> seatDict)
     {
         var oldRoot = root;
         var EVGameobj = new GameObject("com.evertechsandbox");
@@ -364,9 +364,9 @@ public partial class DependencyInjector : MonoBehaviour
                     break;
 
                 case BlockType.SmallPipeFourWayTee:
-                    var color = block.GetComponent<FlashLights>();
-                    color.Init();
-                    color.BeamColor = mblock.FlashLights.Color;
+                    var flashLights = block.GetComponent<FlashLights>();
+                    flashLights.Init();
+                    flashLights.BeamColor = mblock.FlashLights.Color;
                     QueueConnection(connectables, multiblock, mblock);
                     break;
 
@@ -598,7 +598,7 @@ public partial class DependencyInjector : MonoBehaviour
                 ApplyBearingSave(bearing, bSave, block);
             }
             QueueConnection(connectables, bearing, bSave, block);
-            AddPendingBearing(beacons, block, bSave);
+            AddPendingBearing(bearings, block, bSave);
         }
     }
 
