@@ -489,10 +489,10 @@ public partial class DependencyInjector : MonoBehaviour
 		}
 	}
 
-	private void StartDragging(BlockType count, GameObject draggedObject)
+	private void StartDragging(BlockType blockType, GameObject draggedObject)
     {
-		Debug.Log("count" + count);
-		var data = new BlockPlacementController
+		Debug.Log("count" + blockType);
+		var tool = new BlockPlacementController
 		{
 			Placer = new BlockPlacer2
 			{
@@ -507,8 +507,8 @@ public partial class DependencyInjector : MonoBehaviour
 			BlockPrefab = draggedObject,
 			PlaceAudio = BuildController.AudioSource,
 		};
-		data.DragUpdater.DraggableBlock = data; // Super hacky, would be nice to restructure with inheritance.
-		BuildController.SetupTool(count, data);
+		tool.DragUpdater.DraggableBlock = tool; // Super hacky, would be nice to restructure with inheritance.
+		BuildController.SetupTool(blockType, tool);
 	}
 
 
@@ -578,8 +578,8 @@ public partial class DependencyInjector : MonoBehaviour
 				break;
 		}
 	}
-	private void SetupTool(BlockType count, GameObject noDrag, GameObject draggedObject) {
-		var ToolArgs = new BlockPlacementHandler
+	private void SetupTool(BlockType blockType, GameObject noDrag, GameObject draggedObject) {
+		var tool = new BlockPlacementHandler
 		{
 			blockPrefab = draggedObject,
 			previewObject = noDrag,
@@ -591,6 +591,6 @@ public partial class DependencyInjector : MonoBehaviour
 				PlacementMask = PreviewLayerMask,
 			},
 		};
-		BuildController.SetupTool(count, ToolArgs);
+		BuildController.SetupTool(blockType, tool);
 	}
 }
