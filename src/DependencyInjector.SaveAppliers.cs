@@ -72,7 +72,7 @@ public partial class DependencyInjector : MonoBehaviour
 
     private void SetupPreviewTool(BlockType blockType, GameObject previewObject, GameObject blockPrefab)
     {
-        var appliable = new BlockPlacementHandler
+        var tool = new BlockPlacementHandler
         {
             blockPrefab = blockPrefab,
             previewObject = previewObject,
@@ -85,7 +85,7 @@ public partial class DependencyInjector : MonoBehaviour
             }
         };
         BuildController.SetupTool(blockType,
-            appliable);
+            tool);
     }
 
     private void ApplyBearingSave2(Bearing bearing, BearingSave save, Block block)
