@@ -22,10 +22,10 @@ public class TimerSetupPopup : MonoBehaviour {
     public void ShowPopup(Timer timer) {
         gameObject.SetActive(true);
         Timer = timer;
-        var bufferSizeSeconds = Timer.BufferSize % 40;
-        var bufferSizeTicks = Timer.BufferSize / 40;
-        SecondsSlider.value = bufferSizeTicks;
-        TicksSlider.value = bufferSizeSeconds;
+        var bufferSizeTicks = Timer.BufferSize % 40;
+        var bufferSizeSeconds = Timer.BufferSize / 40;
+        SecondsSlider.value = bufferSizeSeconds;
+        TicksSlider.value = bufferSizeTicks;
         DarkBack.SetActive(true);
     }
 
