@@ -276,9 +276,9 @@ public class BuildController : MonoBehaviour
         return ToolsControls[_selectedItemType];
     }
 
-    public void SetupTool(BlockType type, ChainedPartBase ITools)
+    public void SetupTool(BlockType type, ChainedPartBase tool)
     {
-        ToolsControls.Add(type, ITools);
+        ToolsControls.Add(type, tool);
     }
 
     public void Change()
@@ -543,14 +543,14 @@ public class BuildController : MonoBehaviour
     void OnBuildFromNetwork(EventArgs eventArgs)
     {
         TransformPoseArgs args = eventArgs as TransformPoseArgs;
-        ChainedPartBase itools = ToolsControls[args.AttachPoint];
+        ChainedPartBase tool = ToolsControls[args.AttachPoint];
         bool isBuildTool = false;
         Root Root = args.Target.GetComponent<Root>();
 
         MultiBlock mb = null;
-        if (itools is BlockPlacementHandler)
+        if (tool is BlockPlacementHandler)
         {
-            BlockPlacementHandler buildTool = (BlockPlacementHandler)itools;
+            BlockPlacementHandler buildTool = (BlockPlacementHandler)tool;
             GameObject buildToolPrefab = buildTool.blockPrefab;
             Transform parent = args.Target;
             Vector3 pos = parent.TransformPoint(args.Position);
@@ -561,15 +561,15 @@ public class BuildController : MonoBehaviour
             mb.SetGrounded(args.IsLocked);
             isBuildTool = true;
         }
-        else if (itools is BlockPlacementController)
+        else if (tool is BlockPlacementController)
         {
-            BlockPlacementController pistol = (BlockPlacementController)itools;
-            GameObject prefab = pistol.BlockPrefab;
+            BlockPlacementController dragTool = (BlockPlacementController)tool;
+            GameObject prefab = dragTool.BlockPrefab;
             Transform parent = args.Target;
             Vector3 pos = parent.TransformPoint(args.Position);
             Quaternion rot = parent.rotation * args.Rotation;
-            GameObject pistolBuild = Instantiate(prefab, pos, rot, parent);
-            mb = pistolBuild.GetComponent<MultiBlock>();
+            GameObject copiedBuild = Instantiate(prefab, pos, rot, parent);
+            mb = copiedBuild.GetComponent<MultiBlock>();
             mb.SetRoot(Root);
             mb.SetGrounded(args.IsLocked);
             isBuildTool = true;
