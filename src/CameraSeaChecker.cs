@@ -6,14 +6,14 @@ public class CameraSeaChecker : MonoBehaviour
     public float minSize = 5.0f;
     public float maxSize = 10.0f;
     public Material seaMaterial;
-    private float positionSend = 0.0f;
-    private float otherdata = 0.0f;
+    private float pureOnDestroy = 0.0f;
+    private float tileOnDestroy = 0.0f;
     private float latestDepth = -1.0f;
 
     public void Awake()
     {
         currentCam = Camera.main;
-        positionSend = 0.0f;
+        pureOnDestroy = 0.0f;
     }
 
     private void Update()
@@ -39,7 +39,7 @@ public class CameraSeaChecker : MonoBehaviour
     private void OnDestroy()
     {
         if (seaMaterial == null) return;
-        seaMaterial.SetFloat("_Pure", positionSend);
-        seaMaterial.SetFloat("_Tile", otherdata);
+        seaMaterial.SetFloat("_Pure", pureOnDestroy);
+        seaMaterial.SetFloat("_Tile", tileOnDestroy);
     }
 }
