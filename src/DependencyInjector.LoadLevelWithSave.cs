@@ -46,9 +46,9 @@ public partial class DependencyInjector : MonoBehaviour
                     PartNode n2 = parts[z];
                     if (n2.SaveData.GUID == guid)
                     {
-                        if (pendingLoad.HasHandler(n.JointConnection, n2.JointConnection))
+                        if (connectionRules.HasHandler(n.JointConnection, n2.JointConnection))
                         {
-                            pendingLoad.RaiseConnect(n.JointConnection, n2.JointConnection);
+                            connectionRules.RaiseConnect(n.JointConnection, n2.JointConnection);
                         }
                         break;
                     }
@@ -132,20 +132,20 @@ public partial class DependencyInjector : MonoBehaviour
             rb.detectCollisions = true;
         }
         groundRoot.transform.GetChild(0).gameObject.SetActive(true);
-        foreach (ArticulatedPart chainBlockSave in blocks)
+        foreach (ArticulatedPart bearing in blocks)
         {
-            AttachJointByGuid(BearingSide.Back, chainBlockSave.BearingData.BackJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
-            AttachJointByGuid(BearingSide.Forward, chainBlockSave.BearingData.ForwardJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
-            AttachJointByGuid(BearingSide.Up, chainBlockSave.BearingData.UpJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
-            AttachJointByGuid(BearingSide.Bottom, chainBlockSave.BearingData.DownJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
-            AttachJointByGuid(BearingSide.Left, chainBlockSave.BearingData.LeftJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
-            AttachJointByGuid(BearingSide.Right, chainBlockSave.BearingData.RightJointGUID, chainBlockSave.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Back, bearing.BearingData.BackJointGUID, bearing.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Forward, bearing.BearingData.ForwardJointGUID, bearing.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Up, bearing.BearingData.UpJointGUID, bearing.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Bottom, bearing.BearingData.DownJointGUID, bearing.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Left, bearing.BearingData.LeftJointGUID, bearing.BlockHolder, CreatedJoints);
+            AttachJointByGuid(BearingSide.Right, bearing.BearingData.RightJointGUID, bearing.BlockHolder, CreatedJoints);
         }
         if (Save.InDriverSeat && driverSeats.ContainsKey(Save.DriverSeatGUID))
         {
             DriverSeat driverSeat = driverSeats[Save.DriverSeatGUID];
             CarController.Init(driverSeat);
-            pendingSave.AttachCarWithInitFollowAllOff(driverSeat.transform);
+            camerasManager.AttachCarWithInitFollowAllOff(driverSeat.transform);
             if (Save.DriverSeatCameraMode == global::CarUI.CameraMode.FirstPerson)
             {
                 CarUI.GetComponent<CarUI>().OnCameraClicked();
