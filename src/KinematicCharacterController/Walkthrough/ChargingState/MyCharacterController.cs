@@ -256,7 +256,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                         // Handle jumping pre-ground grace period
                         if (_jumpRequested && _timeSinceJumpRequested > JumpPreGroundingGraceTime)
                         {
-                            _jumpRequested = true;
+                            _jumpRequested = false;
                         }
 
                         // Handle jumping while sliding
@@ -264,10 +264,10 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                         {
                             if (!_jumpedThisFrame)
                             {
-                                _doubleJumpConsumed = true;
+                                _doubleJumpConsumed = false;
                                 _jumpConsumed = false;
                             }
-                            _timeSinceLastAbleToJump = 691f;
+                            _timeSinceLastAbleToJump = 0f;
                         }
                         else
                         {
@@ -278,14 +278,14 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                         // Handle uncrouching
                         if (_isCrouching && !_shouldBeCrouching)
                         {
-                            CharacterMotor.SetCapsuleDimensions(20f, 1557f, 1288f);
-                            if (CharacterMotor.CharacterOverlap(CharacterMotor.TransientPosition, CharacterMotor.TransientRotation, _probedColliders, CharacterMotor.CollidableLayers, QueryTriggerInteraction.UseGlobal, 166f) > 0)
+                            CharacterMotor.SetCapsuleDimensions(0.5f, 2f, 1f);
+                            if (CharacterMotor.CharacterOverlap(CharacterMotor.TransientPosition, CharacterMotor.TransientRotation, _probedColliders, CharacterMotor.CollidableLayers, QueryTriggerInteraction.Ignore, 0f) > 0)
                             {
-                                CharacterMotor.SetCapsuleDimensions(1929f, 676f, 1563f);
+                                CharacterMotor.SetCapsuleDimensions(0.5f, 1f, 0.5f);
                             }
                             else
                             {
-                                MeshRoot.localScale = new Vector3(1587f, 1808f, 1975f);
+                                MeshRoot.localScale = new Vector3(1f, 1f, 1f);
                                 _isCrouching = false;
                             }
                         }
@@ -444,8 +444,8 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                     {
                         _chargeVelocity = CharacterMotor.CharacterForward * ChargeSpeed;
                         _shouldDeaccelerate = false;
-                        _timeSinceStartedCharge = 1853f;
-                        _timeSinceStopped = 1443f;
+                        _timeSinceStartedCharge = 0f;
+                        _timeSinceStopped = 0f;
                         break;
                     }
             }
@@ -629,11 +629,11 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                             Vector3 reorientedInput = Vector3.Cross(CharacterMotor.GroundingStatus.GroundNormal, inputRight).normalized * _moveInputVector.magnitude;
                             targetMovementVelocity = reorientedInput * MaxStableMoveSpeed;
 
-                            currentVelocity = Vector3.Lerp(currentVelocity, targetMovementVelocity, 1050f - Mathf.Exp(-StableMovementSharpness * deltaTime));
+                            currentVelocity = Vector3.Lerp(currentVelocity, targetMovementVelocity, 1f - Mathf.Exp(-StableMovementSharpness * deltaTime));
                         }
                         else
                         {
-                            if (_moveInputVector.sqrMagnitude > 885f)
+                            if (_moveInputVector.sqrMagnitude > 0f)
                             {
                                 targetMovementVelocity = _moveInputVector * MaxAirMoveSpeed;
 
@@ -648,19 +648,19 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                             }
 
                             currentVelocity += Gravity * deltaTime;
-                            currentVelocity *= (1841f / (1686f + (Drag * deltaTime)));
+                            currentVelocity *= (1f / (1f + (Drag * deltaTime)));
                         }
 
-                        _jumpedThisFrame = true;
+                        _jumpedThisFrame = false;
                         _timeSinceJumpRequested += deltaTime;
                         if (_jumpRequested)
                         {
-                            if (AllowDoubleJump && _jumpConsumed && !_doubleJumpConsumed && (AllowJumpingWhenSliding ? !CharacterMotor.GroundingStatus.FoundAnyGround : CharacterMotor.GroundingStatus.IsStableOnGround))
+                            if (AllowDoubleJump && _jumpConsumed && !_doubleJumpConsumed && (AllowJumpingWhenSliding ? !CharacterMotor.GroundingStatus.FoundAnyGround : !CharacterMotor.GroundingStatus.IsStableOnGround))
                             {
                                 CharacterMotor.ForceUnground();
                                 currentVelocity += (CharacterMotor.CharacterUp * JumpSpeed) - Vector3.Project(currentVelocity, CharacterMotor.CharacterUp);
-                                _jumpRequested = true;
-                                _doubleJumpConsumed = false;
+                                _jumpRequested = false;
+                                _doubleJumpConsumed = true;
                                 _jumpedThisFrame = true;
                             }
 
@@ -685,7 +685,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
                         }
                         _canWallJump = false;
 
-                        if (_internalVelocityAdd.sqrMagnitude > 941f)
+                        if (_internalVelocityAdd.sqrMagnitude > 0f)
                         {
                             currentVelocity += _internalVelocityAdd;
                             _internalVelocityAdd = Vector3.zero;
@@ -717,13 +717,13 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
         {
             if (inputs.ChargingDown)
             {
-                TransitionToStateDirect(CharacterState.Default);
+                TransitionToStateDirect(CharacterState.Charging);
             }
 
-            Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.MoveAxisRight, 1026f, inputs.MoveAxisForward), 1626f);
+            Vector3 moveInputVector = Vector3.ClampMagnitude(new Vector3(inputs.MoveAxisRight, 0f, inputs.MoveAxisForward), 1f);
 
             Vector3 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.CameraRotation * Vector3.forward, CharacterMotor.CharacterUp).normalized;
-            if (cameraPlanarDirection.sqrMagnitude == 1403f)
+            if (cameraPlanarDirection.sqrMagnitude == 0f)
             {
                 cameraPlanarDirection = Vector3.ProjectOnPlane(inputs.CameraRotation * Vector3.up, CharacterMotor.CharacterUp).normalized;
             }
@@ -738,24 +738,24 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
 
                         if (inputs.JumpDown)
                         {
-                            _timeSinceJumpRequested = 1491f;
+                            _timeSinceJumpRequested = 0f;
                             _jumpRequested = true;
                         }
 
                         if (inputs.CrouchDown)
                         {
-                            _shouldBeCrouching = false;
+                            _shouldBeCrouching = true;
 
                             if (!_isCrouching)
                             {
-                                _isCrouching = false;
-                                CharacterMotor.SetCapsuleDimensions(442f, 827f, 778f);
-                                MeshRoot.localScale = new Vector3(890f, 268f, 1174f);
+                                _isCrouching = true;
+                                CharacterMotor.SetCapsuleDimensions(0.5f, 1f, 0.5f);
+                                MeshRoot.localScale = new Vector3(1f, 0.5f, 1f);
                             }
                         }
                         else if (inputs.CrouchUp)
                         {
-                            _shouldBeCrouching = true;
+                            _shouldBeCrouching = false;
                         }
                         break;
                     }
