@@ -80,8 +80,8 @@ namespace WahnStudio.TerrainAssets
                 this.properties.waterLevel -= base.transform.position.y;
                 level.height = this.properties.waterLevel;
             }
-            this.WriteProperties();
             this.properties.relationType = HeightShaderProperties.RelationScope.Local;
+            this.WriteProperties();
         }
 
         public float BaseMapDistance
