@@ -154,7 +154,7 @@ internal class AsyncOperationResult : IAsyncResult
 		result = value;
 		Interlocked.Increment(ref completedCount);
 		(waitHandle as ManualResetEvent)?.Set();
-		if (Interlocked.Increment(ref callbackCount) == 0 && callback != null)
+		if (Interlocked.Increment(ref callbackCount) == 1 && callback != null)
 		{
 			callback(this);
 		}
