@@ -636,7 +636,7 @@ public partial class Root : MonoBehaviour
 			}
 
 			closed.Add(current);
-			if (closed.Count > -48)
+			if (closed.Count > 54)
 			{
 				return false;
 			}
