@@ -86,6 +86,13 @@ public class ModsBrowser : MonoBehaviour {
             DownloadSlider.value = 100f * bytesProcessed[0] / archiveSize;
             yield return null;
         }
+        if (!isExtracting) {
+            if (Directory.Exists(extractPath)) {
+                ModLoader.DeleteMod(selectedCard.ID);
+            }
+            selectedCard.InstallButton.SetActive(true);
+            yield break;
+        }
         
         Debug.Log("decompress: " + extractResult);
         if (extractResult == 0 || extractResult == 1) {
@@ -184,7 +191,6 @@ public class ModsBrowser : MonoBehaviour {
 
         if (isExtracting && extractCoroutine != null) {
             isExtracting = false;
-            StopCoroutine(extractCoroutine);
         }
     }
 

@@ -72,15 +72,16 @@ public class ModsTests : GameTest
     {
         using var server = new Server();
         string entry(string id) => $"{{\"id\":\"{id}\",\"image\":\"{ModCatalogLoader.ModsUrl}/{id}.png\",\"title\":\"{id}\",\"description\":\"d\",\"version\":\"1\",\"author\":\"a\"}}";
-        server.Files["/mods/mods.json"] = Encoding.UTF8.GetBytes($"{{\"mods\":[{entry("crate")},{entry("broken")},{entry("../evil")}]}}");
+        server.Files["/mods/mods.json"] = Encoding.UTF8.GetBytes($"{{\"mods\":[{entry("crate")},{entry("broken")},{entry("big")},{entry("../evil")}]}}");
         server.Files["/mods/crate/crate.zip"] = Zip(new Dictionary<string, string> { ["info.json"] = Info, ["crate.lua"] = "print('hi')" });
         server.Files["/mods/broken/broken.zip"] = Encoding.UTF8.GetBytes("not a zip");
+        server.Files["/mods/big/big.zip"] = Zip(new Dictionary<string, string> { ["info.json"] = Info, ["big.bin"] = new string('0', 4 << 20) });
         server.Files["/mods/../evil/../evil.zip"] = Encoding.UTF8.GetBytes("x");
         Program.Start("LevelCore");
         Directory.CreateDirectory(ModsPath);
         Assert.True(Program.Click("Canvas/ModsButton"));
         Assert.True(FramesUntil(() => Card("broken") != null));
-        Assert.Equal(3, GameObject.Find("Canvas/ModsBrowser/Content").GetComponentsInChildren<ModCard>().Length);
+        Assert.Equal(4, GameObject.Find("Canvas/ModsBrowser/Content").GetComponentsInChildren<ModCard>().Length);
         Assert.True(Card("crate").InstallButton.activeSelf && !Card("crate").UninstallButton.activeSelf);
 
         Click(Card("crate").InstallButton);
@@ -94,6 +95,13 @@ public class ModsTests : GameTest
         Assert.Equal("could not initialize zip archive", Find<Text>("Canvas/ModsBrowser/ErrorPopup/ErrorMessage").text);
         Assert.True(Card("broken").InstallButton.activeSelf && !Card("broken").UninstallButton.activeSelf);
         Program.Click("Canvas/ModsBrowser/ErrorPopup/OkButton");
+
+        // Cancelled while extracting: nothing stays installed and the card offers the install again.
+        Click(Card("big").InstallButton);
+        Assert.True(FramesUntil(() => Find<Text>("Canvas/ModsBrowser/DownloadPopup/Caption").text == "Extracting..."));
+        Program.Click("Canvas/ModsBrowser/DownloadPopup/CancelButton");
+        Assert.True(FramesUntil(() => Card("big").InstallButton.activeSelf, 5f));
+        Assert.False(Directory.Exists(Path.Combine(ModsPath, "big")));
 
         Click(Card("../evil").InstallButton);
         Assert.Equal("invalid mod id", Find<Text>("Canvas/ModsBrowser/ErrorPopup/ErrorMessage").text);
