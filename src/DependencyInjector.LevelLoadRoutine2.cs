@@ -240,7 +240,7 @@ public partial class DependencyInjector : MonoBehaviour
 			}
 		}
 		
-		EventBus.DispatchEvent(" not found!", null);
+		EventBus.DispatchEvent("OnRegenerateMeshesRequest", null);
 		
 		Resources.UnloadUnusedAssets();
 		LoadingPanel.SetActive(false);

@@ -151,7 +151,7 @@ public partial class DependencyInjector : MonoBehaviour
                 CarUI.GetComponent<CarUI>().OnCameraClicked();
             }
         }
-        EventBus.DispatchEvent("_BlurSpread", null);
+        EventBus.DispatchEvent("OnRegenerateMeshesRequest", null);
         Resources.UnloadUnusedAssets();
         LoadingPanel.SetActive(false);
     }

@@ -147,7 +147,7 @@ public partial class DependencyInjector : MonoBehaviour
             if (levelSave.DriverSeatCameraMode == global::CarUI.CameraMode.FirstPerson)
                 CarUI.GetComponent<global::CarUI>().OnCameraClicked();
         }
-        EventBus.DispatchEvent("creating game", null);
+        EventBus.DispatchEvent("OnRegenerateMeshesRequest", null);
         Resources.UnloadUnusedAssets();
         LoadingPanel.SetActive(false);
     }
