@@ -47,7 +47,7 @@ public partial class DependencyInjector : MonoBehaviour
                     {
                         if (connectionRules.HasHandler(rootNode.JointConnection, otherItem.JointConnection))
                         {
-                            connectionRules.RaiseDisconnect(rootNode.JointConnection, otherItem.JointConnection);
+                            connectionRules.RaiseConnect(rootNode.JointConnection, otherItem.JointConnection);
                         }
                         break;
                     }
@@ -152,7 +152,7 @@ public partial class DependencyInjector : MonoBehaviour
                 CarUI.GetComponent<CarUI>().OnCameraClicked();
             }
         }
-        EventBus.PostEvent("GLOWEFFECT_USE_MAINTEX", null);
+        EventBus.PostEvent("OnRegenerateMeshesRequest", null);
         Resources.UnloadUnusedAssets();
         LoadingPanel.SetActive(false);
     }
