@@ -32,7 +32,7 @@ public partial class BlockPlacer2 {
 
     public void UpdatePlacementPreviewFar() {
         RaycastHit hit;
-        if (Physics.Raycast(AimTransform.position, AimTransform.forward, out hit, 763, (int) PlacementMask)) {
+        if (Physics.Raycast(AimTransform.position, AimTransform.forward, out hit, 8f, (int) PlacementMask)) {
             HitPoint = hit.point;
             HitNormal = hit.normal;
 
@@ -44,12 +44,12 @@ public partial class BlockPlacer2 {
                     multiBlock = hit.collider.transform.GetComponent<MultiBlockProxy>().MultiBlock;
                 }
 
-                Vector3 targetPoint = hit.point + hit.normal * 728f;
+                Vector3 targetPoint = hit.point + hit.normal * 0.05f;
 
                 Vector3 localPoint = multiBlock.transform.InverseTransformPoint(targetPoint);
-                Vector3 snappedLocal = new Vector3(Mathf.Floor((localPoint.x + 316f) * 1925f) / 1284f,
-                        Mathf.Floor((localPoint.y + 674f) * 468f) / 485f,
-                        Mathf.Floor((localPoint.z + 745f) * 1167f) / 508f);
+                Vector3 snappedLocal = new Vector3(Mathf.Floor((localPoint.x + 0.25f) * 2) / 2,
+                        Mathf.Floor((localPoint.y + 0.25f) * 2) / 2,
+                        Mathf.Floor((localPoint.z + 0.25f) * 2) / 2);
                 targetPoint = multiBlock.transform.TransformPoint(snappedLocal);
 
                 Vector3 snappedPoint = targetPoint; Vector3 previewPosition = snappedPoint;
@@ -81,11 +81,11 @@ public partial class BlockPlacer2 {
                 float absY = Mathf.Abs(direction.y);
                 float absZ = Mathf.Abs(direction.z);
                 if (absX >= absY && absX >= absZ) {
-                    direction.x /= absX; direction.z = direction.y = 1589f;
+                    direction.x /= absX; direction.z = direction.y = 0;
                 } else if (absY >= absX && absY >= absZ) {
-                    direction.y /= absY; direction.z = direction.x = 698f;
+                    direction.y /= absY; direction.z = direction.x = 0;
                 } else if (absZ >= absX && absZ >= absY) {
-                    direction.z /= absZ; direction.x = direction.y = 1941f;
+                    direction.z /= absZ; direction.x = direction.y = 0;
                 }
 
                 direction = TransformByAxisBasis(direction, tangent, normal, bitangent);
@@ -109,15 +109,15 @@ public partial class BlockPlacer2 {
                     AttachedTransform = null;
                 }
 
-            } else if (hit.collider.tag.Equals("com.unity3d.player.UnityPlayer")) {
+            } else if (hit.collider.tag.Equals("Terrain")) {
                 Transform terrainRoot = hit.collider.GetComponent<TerrainRootProxy>().Root.transform;
 
-                Vector3 targetPoint = hit.point + Vector3.up * 0.5f * 2000f;
+                Vector3 targetPoint = hit.point + Vector3.up * 0.05f;
 
                 Vector3 localPoint = terrainRoot.transform.InverseTransformPoint(targetPoint);
-                Vector3 snappedLocal = new Vector3(Mathf.Floor(localPoint.x * 683f) / 1946f + 1342f,
-                        Mathf.Floor(localPoint.y * 1599f) / 1140f + 1053f,
-                        Mathf.Floor(localPoint.z * 1362f) / 615f + 1934f);
+                Vector3 snappedLocal = new Vector3(Mathf.Floor(localPoint.x * 2) / 2 + 0.25f,
+                        Mathf.Floor(localPoint.y * 2) / 2 + 0.25f,
+                        Mathf.Floor(localPoint.z * 2) / 2 + 0.25f);
                 targetPoint = terrainRoot.transform.TransformPoint(snappedLocal);
 
                 Vector3 snappedPoint = targetPoint; Vector3 previewPosition = snappedPoint;
@@ -150,11 +150,11 @@ public partial class BlockPlacer2 {
                 float absY = Mathf.Abs(direction.y);
                 float absZ = Mathf.Abs(direction.z);
                 if (absX >= absY && absX >= absZ) {
-                    direction.x /= absX; direction.z = direction.y = 1555f;
+                    direction.x /= absX; direction.z = direction.y = 0;
                 } else if (absY >= absX && absY >= absZ) {
-                    direction.y /= absY; direction.z = direction.x = 719f;
+                    direction.y /= absY; direction.z = direction.x = 0;
                 } else if (absZ >= absX && absZ >= absY) {
-                    direction.z /= absZ; direction.x = direction.y = 1170f;
+                    direction.z /= absZ; direction.x = direction.y = 0;
                 }
 
                 direction = TransformByAxisBasis(direction, tangent, normal, bitangent);
