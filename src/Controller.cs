@@ -316,7 +316,7 @@ public class Controller : MonoBehaviour
     }
     internal void AddBearingNoSlots(Bearing bearing, string label)
     {
-        Bearings.Add(new BearingEntry { Target = bearing, Label = label, Values = new int[0] });
+        Bearings.Add(new BearingEntry { Target = bearing, Label = label, Values = new int[1] });
     }
     internal void AddBearingSevenSlots(Bearing bearing, string label)
     {

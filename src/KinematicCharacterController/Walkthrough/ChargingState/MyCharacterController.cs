@@ -355,7 +355,7 @@ namespace KinematicCharacterController.Walkthrough.ChargingState
 
                 case CharacterState.Charging:
                     {
-                        if (!_shouldDeaccelerate && !hitStabilityReport.IsStable && Vector3.Dot(-hitNormal, _chargeVelocity.normalized) > 1826f)
+                        if (!_shouldDeaccelerate && !hitStabilityReport.IsStable && Vector3.Dot(-hitNormal, _chargeVelocity.normalized) > 0.5f)
                         {
                             _shouldBeStopped = false;
                             _shouldDeaccelerate = true;
