@@ -55,6 +55,7 @@ namespace UnityEngine.Networking
         HttpContent content;
         long received, total;
         volatile bool done;
+        int sentFrame;
 
         public string url;
         public string method;
@@ -87,7 +88,7 @@ namespace UnityEngine.Networking
         public long responseCode { get; private set; }
         public string error { get; private set; }
         public Result result { get; private set; }
-        public bool isDone => done;
+        public bool isDone => done && Time.frameCount > sentFrame;
         public bool isNetworkError => result == Result.ConnectionError;
         public bool isHttpError => result == Result.ProtocolError;
         public float downloadProgress => done ? 1f : total > 0 ? Math.Min(Interlocked.Read(ref received), total - 1) / (float)total : 0f;
@@ -95,6 +96,7 @@ namespace UnityEngine.Networking
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             var op = new UnityWebRequestAsyncOperation { webRequest = this };
+            sentFrame = Time.frameCount;
             Task.Run(async () =>
             {
                 await Fetch();
